@@ -1,0 +1,42 @@
+using Fenranor.Model.Constants;
+using Fenranor.Model.Extensions;
+
+namespace Fenranor.ViewModel.ADSC_10
+{
+    /// <summary>
+    /// One selectable account type entry: the text shown in the picker and the account type it maps
+    /// to.
+    /// </summary>
+    public class AccountTypeArrayData
+    {
+        public AccountTypeArrayData(string displayName, BankAccountType? accountType)
+        {
+            DisplayName = displayName;
+            AccountType = accountType;
+        }
+
+
+        public string DisplayName
+        {
+            get;
+            set;
+        }
+
+        public BankAccountType? AccountType
+        {
+            get;
+            set;
+        }
+
+
+
+        /// <summary>
+        /// Picker entries in display order, ordinary first, then current.
+        /// </summary>
+        public static AccountTypeArrayData[] AccountTypeArrayDatas { get; } = new[]
+        {
+            new AccountTypeArrayData(BankAccountType.ORDINARY.GetDisplayName(), BankAccountType.ORDINARY),
+            new AccountTypeArrayData(BankAccountType.CURRENT.GetDisplayName(), BankAccountType.CURRENT)
+        };
+    }
+}

@@ -1,0 +1,28 @@
+namespace Fenranor.ViewModel.Entities
+{
+    /// <summary>
+    /// Suicaポケットの残高一覧に表示するアイテム
+    /// </summary>
+    public class FenranorPocketItem
+    {
+        /// <summary>
+        /// Balance row with every value already formatted as text, so no number or date parsing is
+        /// done here.
+        /// </summary>
+        public string ServiceName { get; }
+
+        public string Price { get; }
+
+        public string VendorName { get; }
+
+        public string Due { get; }
+
+        public FenranorPocketItem(string serviceName, string price, string vendorName, string due)
+        {
+            ServiceName = serviceName;
+            Price = price;
+            VendorName = vendorName;
+            Due = due;
+        }
+    }
+}

@@ -1,0 +1,201 @@
+using ReactiveUI;
+using Splat;
+using Fenranor.Model.ApplicationStates;
+using Fenranor.Model.ImportFenranor;
+using Fenranor.Model.Services;
+using Fenranor.Utility;
+using System;
+using System.Reactive;
+using System.Reactive.Linq;
+using System.Threading.Tasks;
+
+namespace Fenranor.ViewModel
+{
+    /// <summary>
+    /// Screen that takes an existing card's four number parts and its expiry date, validates both
+    /// and hands them to the service for confirmation.
+    /// </summary>
+    public class InputFenranorInfoWhenNewIssueFenranorViewModel : FenranorBaseViewModel
+    {
+        public ReactiveCommand<Unit, Unit> FooterButton_Click { get; private set; }
+        public Interaction<string, Unit> ValidationFenranorNumberInteraction { get; } = new Interaction<string, Unit>();
+
+        IImportFenranorCardWhenNewIssueFenranorService _importFenranorCardService;
+
+        bool _buttonEnable;
+        public bool ButtonEnable
+        {
+            get => _buttonEnable;
+            set => this.RaiseAndSetIfChanged(ref _buttonEnable, value);
+        }
+        /// <summary>
+        /// The footer button is enabled only when all four number parts are non-empty and year,
+        /// month and day all have values.
+        /// </summary>
+        bool IsAllInput => _isFenranorNumber1Input && _isFenranorNumber2Input && _isFenranorNumber3Input && _isFenranorNumber4Input && _isYearInput && _isMonthInput && _isDayInput;
+
+        string _fenranorNumber1;
+        bool _isFenranorNumber1Input;
+
+        string _fenranorNumber2;
+        bool _isFenranorNumber2Input;
+
+        string _fenranorNumber3;
+        bool _isFenranorNumber3Input;
+
+        string _fenranorNumber4;
+        bool _isFenranorNumber4Input;
+
+
+        public ReactiveCommand<Unit, Unit> ReadByOCRCommand { get; private set; }
+        public ReactiveCommand<Unit, Unit> TransitionNextCommand { get; private set; }
+        public string FenranorNumber1
+        {
+            get => _fenranorNumber1;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _fenranorNumber1, value);
+                _isFenranorNumber1Input = !string.IsNullOrEmpty(value);
+                // Recomputed on every edit, so clearing any one field disables the button again.
+                ButtonEnable = IsAllInput;
+            }
+        }
+        public string FenranorNumber2
+        {
+            get => _fenranorNumber2;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _fenranorNumber2, value);
+                _isFenranorNumber2Input = !string.IsNullOrEmpty(value);
+                ButtonEnable = IsAllInput;
+            }
+        }
+        public string FenranorNumber3
+        {
+            get => _fenranorNumber3;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _fenranorNumber3, value);
+                _isFenranorNumber3Input = !string.IsNullOrEmpty(value);
+                ButtonEnable = IsAllInput;
+            }
+        }
+        public string FenranorNumber4
+        {
+            get => _fenranorNumber4;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _fenranorNumber4, value);
+                _isFenranorNumber4Input = !string.IsNullOrEmpty(value);
+                ButtonEnable = IsAllInput;
+            }
+        }
+
+        public InputFenranorInfoWhenNewIssueFenranorViewModel(
+            IBackgroundTaskService backgroundTaskService,
+            IAppStateService appState,
+            IImportFenranorCardWhenNewIssueFenranorService importFenranorCardService) : base(backgroundTaskService, appState)
+        {
+            _importFenranorCardService = importFenranorCardService;
+            FooterButton_Click = CreateMSAsyncCommand(FooterButton_ClickImpl);
+        }
+        int? _year;
+        public int? ExpiredYear
+        {
+            get => _year;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _year, value);
+                _isYearInput = value.HasValue;
+                ButtonEnable = IsAllInput;
+            }
+        }
+        bool _isYearInput;
+
+        int? _month;
+        public int? ExpiredMonth
+        {
+            get => _month;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _month, value);
+                _isMonthInput = value.HasValue;
+                ButtonEnable = IsAllInput;
+            }
+        }
+        bool _isMonthInput;
+
+        int? _day;
+        public int? ExpiredDay
+        {
+            get => _day;
+            set
+            {
+                this.RaiseAndSetIfChanged(ref _day, value);
+                _isDayInput = value.HasValue;
+                ButtonEnable = IsAllInput;
+            }
+        }
+        bool _isDayInput;
+
+        protected virtual async Task FooterButton_ClickImpl()
+        {
+            // The fixed "JE" prefix is added here, so the four parts hold only the digits after
+            // it, and the prefix counts toward the length rule.
+            string fenranorNumber = $"JE{FenranorNumber1}{FenranorNumber2}{FenranorNumber3}{FenranorNumber4}";
+
+            MSValidationCheckResult result = MSValidationCheck.JudgeRule3(fenranorNumber);
+            string ValidationErrorMessage = MSValidationUtil.JudgeRule3(result);
+            // Only these three results stop the flow; any other non-success value from JudgeRule3
+            // falls through to the date check.
+            if (result == MSValidationCheckResult.LengthError)
+            {
+                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                return;
+            }
+            if (result == MSValidationCheckResult.CharTypeError)
+            {
+                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                return;
+            }
+            if (result == MSValidationCheckResult.NoRequiredError)
+            {
+                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                return;
+            }
+
+            // The button is enabled only once year, month and day all have values, so these hold
+            // when the command runs from the button.
+            System.Diagnostics.Debug.Assert(_year is not null);
+            System.Diagnostics.Debug.Assert(_month is not null);
+            System.Diagnostics.Debug.Assert(_day is not null);
+
+            // Formats the date as year then two-digit month and day, e.g. year 2027, month 3, day
+            // 9 gives "20270309". A null value would add nothing and give a shorter string.
+            result = MSValidationCheck.JudgeRule21(_year + string.Format("{0:00}", _month) + string.Format("{0:00}", _day));
+            ValidationErrorMessage = MSValidationUtil.JudgeRule21(result);
+
+            // Only missing-value and character-type errors block the flow; any other result
+            // continues to the hand-off.
+            switch (result)
+            {
+                case MSValidationCheckResult.NoRequiredError:
+                    await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                    return;
+                case MSValidationCheckResult.CharTypeError:
+                    await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                    return;
+                default:
+                    break;
+            }
+            // The service is filled only after both checks pass, so the confirmation screen never
+            // sees values that failed them.
+            _importFenranorCardService.Year = _year.Value;
+            _importFenranorCardService.Month = _month.Value;
+            _importFenranorCardService.Day = _day.Value;
+            _importFenranorCardService.FenranorID = fenranorNumber;
+
+            Transition<CheckInputFenranorInfoWhenNewIssueFenranorViewModel>();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using ReactiveUI;
+using System.Reactive;
+using System.Reactive.Threading.Tasks;
+using Fenranor.Model.ApplicationStates;
+using Fenranor.Model.Services;
+
+namespace Fenranor.ViewModel
+{
+    /// <summary>
+    /// Confirmation dialog for the import-card payment step; it holds only the user's confirm
+    /// choice in IsConfirmed, which raises change notifications for binding.
+    /// </summary>
+    public class SelectRegisterCreditCardNewIssueImportCardConfirmDialogViewModel
+        : FenranorDialogBaseViewModel
+    {
+        private bool _isConfirmed;
+        public bool IsConfirmed
+        {
+            get => _isConfirmed;
+            set => this.RaiseAndSetIfChanged(ref _isConfirmed, value);
+        }
+
+        public SelectRegisterCreditCardNewIssueImportCardConfirmDialogViewModel(
+            IBackgroundTaskService backgroundTaskService
+            , IAppStateService appState
+        ) : base(backgroundTaskService, appState)
+        {
+        }
+    }
+}

@@ -1,0 +1,572 @@
+using EventTicket;
+using MFCCommonLibrary;
+using MFCCommonLibrary.Models;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAKHEV;
+using MobileSuicaNGAPI.API.NAKHGR;
+using MobileSuicaNGAPIWrapper;
+using ReactiveUI;
+using System.Reactive;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using FavoriteSettings;
+using GreenTicket;
+using Newtonsoft.Json;
+using Realm;
+using Suica.App;
+using Suica.Debug.Utility;
+using Suica.Model;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.Charge;
+using Suica.Model.ChargeAmountListLayout;
+using Suica.Model.CommuterTicketInfo;
+using Suica.Model.Constants;
+using Suica.Model.ContactInformationRegister;
+using Suica.Model.Converter.Compositor;
+using Suica.Model.DB;
+using Suica.Model.DisplayString;
+using Suica.Model.Error;
+using Suica.Model.Extensions;
+using Suica.Model.Fare;
+using Suica.Model.FareInquiryHistory;
+using Suica.Model.Local.DAO;
+using Suica.Model.Local.DAO.Sql;
+using Suica.Model.Local.Domain;
+using Suica.Model.Managers.Subscriber;
+using Suica.Model.OauthToken;
+using Suica.Model.OneShotCreditCard;
+using Suica.Model.Transitio;
+using Suica.Model.UseCaseSessionProviders;
+using Suica.Model.Util;
+using Suica.Model.Utils;
+using Suica.ViewModel.ADSC_11;
+using Suica.ViewModel.ADSC_7;
+using Suica.ViewModel.ADSC_8;
+using Suica.ViewModel.ADSC_9;
+using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
+using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Util;
+using static Suica.Model.Constants.Constants;
+using static Suica.Model.Constants.ServiceConst;
+using static Suica.Model.Constants.StyleName;
+using static Suica.Model.Constants.View;
+using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition;
+using static Suica.Model.Error.DialogMessage;
+using static Suica.Model.Error.ErrorMessage;
+using static Suica.Model.LogEvent.ScreenId;
+using static Suica.Model.Statistics.StatisticsId;
+using static Suica.Model.Util.StringUtility;
+using static Suica.Model.Util.TransitioNavigateUtility;
+using static Suica.ViewModel.BannerComposition.BannerButtonType;
+using static Suica.ViewModel.BannerComposition.BannerExtensions;
+using static Suica.ViewModel.BannerComposition.BannerMessagePairList;
+using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater;
+using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater.BannerType;
+using static Suica.ViewModel.FreeChargeRestartAction;
+using Xamarin.Essentials;
+using Suica.Model.SFRefund;
+using Suica.ViewModel.BannerComposition;
+using MFCCommonLibrary.GooglePay;
+using MFCCommonLibrary.GooglePay.Enum;
+using MobileSuicaNGAPI.API.NAIQCU;
+using MobileSuicaNGAPI.API.NAKHED;
+using MobileSuicaNGAPI.API.NAKHED.Common;
+
+namespace Suica.ViewModel
+{
+    public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
+    {
+        /// <summary>
+        /// Event data for a finished recovery, telling whether the net pay side was recovered.
+        /// </summary>
+        public class RecoveryCompletedEvent : EventArgs
+        {
+            public bool WasNetPayRecovered { get; private set; }
+
+            public RecoveryCompletedEvent(bool wasNetPayRecovered)
+            {
+                this.WasNetPayRecovered = wasNetPayRecovered;
+            }
+        }
+
+        /// <summary>
+        /// Text for a two-button recovery confirmation dialog.
+        /// </summary>
+        public class RecoveryConfirmDialogModel
+        {
+            public RecoveryConfirmDialogModel(string title, string leftButtonText, string rightButtonText)
+            {
+                this.Title = title;
+                this.LeftButtonText = leftButtonText;
+                this.RightButtonText = rightButtonText;
+            }
+
+            public string Title { get; private set; }
+
+            public string LeftButtonText { get; private set; }
+
+            public string RightButtonText { get; private set; }
+        }
+
+        /// <summary>
+        /// Text for a one-button recovery notice dialog.
+        /// </summary>
+        public class RecoveryShowDialogModel
+        {
+            public RecoveryShowDialogModel(string title, string buttonText)
+            {
+                this.Title = title;
+                this.ButtonText = buttonText;
+            }
+
+            public string Title { get; private set; }
+
+            public string ButtonText { get; private set; }
+        }
+
+        /// <summary>
+        /// 次年度定期券購入画面へ遷移する
+        /// </summary>
+        private async Task GoPurchaseReservationCommuterPassAsync()
+        {
+            // 区間変更予約済みバナータップ時
+            if (await this._topMenuSessionProvider
+                         .GetCommuterPassStateProvider(false)
+                         .ExistsReservationChangeSectionTicket.GetValueOrDefault())
+            {
+                // Booking already made for a section change: a confirmation dialog is shown first,
+                // and fare info is loaded and the screen changed only if the user confirms.
+                await this.RegisterCallBack(async () =>
+                {
+                    if (await this.ShowChangeSectionReservationPassDialogInteraction.Handle(Unit.Default))
+                    {
+                        await this.ExecuteBackGroundTask(async cancellationToken =>
+                        {
+                            //「次年度定期券購入区分」取得のため、ボタン表示判定APL取得
+                            await InitCommuterPassConditionImpl();
+                            await this._topMenuSessionProvider
+                                      .GetReservationCommuterPassService(true)
+                                      .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid, isNextYear: false);
+                        }, "");
+                        // The transition is registered even when the background task fails,
+                        // because ExecuteBackGroundTask's result is not checked here.
+                        this.RegisterCallBack(() =>
+                        {
+                            this.Transition<ReservationCommuterPassConfirmRouteViewModel>();
+                        }, nameof(GoPurchaseReservationCommuterPassAsync));
+                    }
+                }, nameof(GoPurchaseReservationCommuterPassAsync));
+            }
+            else
+            {
+                await this.RegisterCallBack(async () =>
+                {
+                    await this.ExecuteBackGroundTask(async cancellationToken =>
+                    {
+                        // [MOBILEAPPG-577]次年度定期券を購入後は購入アプリを起動する導線としないので処理終了
+                        await InitCommuterPassConditionImpl();
+                        // Once the next-year pass is already confirmed, fare info is not fetched
+                        // and no transition follows.
+                        if (await this._topMenuSessionProvider.GetCommuterPassStateProvider(false).ReservationNewPass.GetValueOrDefault() == eReservationNewPass.IsAlreadyConfirmed)
+                        {
+                            return;
+                        }
+
+                        //「次年度定期券購入区分」取得のため、ボタン表示判定APL取得
+                        await this._topMenuSessionProvider
+                                  .GetReservationCommuterPassService(true)
+                                  .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid, isNextYear: false);
+                    }, "");
+                    // Checked again outside the background task, because the return inside that
+                    // task only ends the task itself and would still let the transition be
+                    // registered.
+                    if (await this._topMenuSessionProvider.GetCommuterPassStateProvider(false).ReservationNewPass.GetValueOrDefault() == eReservationNewPass.IsAlreadyConfirmed)
+                    {
+                        return;
+                    }
+
+                    this.RegisterCallBack(() =>
+                    {
+                        this.Transition<ReservationCommuterPassConfirmRouteViewModel>();
+                    }, nameof(GoPurchaseReservationCommuterPassAsync));
+                }, nameof(GoPurchaseReservationCommuterPassAsync));
+            }
+        }
+
+        /// <summary>
+        /// 再発行確認画面へ遷移する
+        /// </summary>
+        private async Task GoReissueCommuterPassAsync()
+        {
+            this.RegisterCallBack(() =>
+            {
+                this.Transition<ConfirmRedeliveryCommuterPassViewModel>();
+            }, nameof(GoReissueCommuterPassAsync));
+        }
+
+        /// <summary>
+        /// SF精算画面に遷移する
+        /// </summary>
+        private async Task GoSfSettlementAsync()
+        {
+            this.RegisterCallBack(() =>
+            {
+                this.Transition<ChangeMemberInfoViewModel>();
+            }, nameof(GoSfSettlementAsync));
+        }
+
+        /// <summary>
+        /// SFポケット残高返金画面に遷移する
+        /// </summary>
+        private async Task GoSuicaPocketAsync()
+        {
+            this.Transition<SuicaPocketBalanceRefundWeGoInputResultViewModel>();
+        }
+
+        /// <summary>
+        /// メールアドレス確認処理
+        /// </summary>
+        private async Task GoConfirmMailaddressAsync()
+        {
+            this.Transition<MailAddressConfirmViewModel>();
+        }
+
+        /// <summary>
+        /// メールアドレス登録処理
+        /// </summary>
+        private async Task SubMailAddressRegisterAsync()
+        {
+            this.Transition<MailAddressRegisterViewModel>();
+        }
+
+        /// <summary>
+        /// SF払戻画面に遷移する
+        /// </summary>
+        private async Task GoSFRefundAsync()
+        {
+            var viewModel = this._topMenuSessionProvider.GetSFRefundManager(true);
+
+            // Moves to the refund screen only when the repay info was loaded. On failure it only
+            // logs.
+            if (await this.ExecuteBackGroundTask(async _ => await viewModel.GetSFRepayObservable(), ""))
+            {
+                this.RegisterCallBack(() =>
+                {
+                    Transition<SFRefundViewModel>();
+                }, nameof(GoSFRefundAsync));
+            }
+            else
+            {
+                Logger.Debug("Failed to get repay info");
+            }
+
+        }
+
+        /// <summary>
+        /// Rebuilds the banner list for the selected card. Runs off the main thread under
+        /// _bannerInfoListLock, so the list is never rebuilt by two calls at once.
+        /// BannerNoMsg_Visibility ends as 0 when no card has banners, 1 when some card has banners
+        /// but none are shown for this one, and 2 when this card shows at least one.
+        /// </summary>
+        private async Task SummarizeDisplayBannersImpl()
+        {
+            await Task.Run(() =>
+            {
+                lock (_bannerInfoListLock)
+                {
+                    _displayBannerInfo.Clear();
+                    // Resets to state 1 with no flip before filtering, so stale banners from the
+                    // previous card are not left visible while the new list is worked out.
+                    SetBannerViewState(1, false);
+
+                    // Checked across every card, not just the selected one. It decides between
+                    // state 1 and state 0 when the selected card ends up showing nothing.
+                    var hasAnyBanner = CardList.Any(item => item.BannerList != null && item.BannerList.Count > 0);
+                    var banners = CardList.FirstOrDefault(c => c.IDm == CurrentIDm && c.Cid == CurrentCid)?.BannerList;
+                    if (banners == null || !banners.Any())
+                    {
+                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        return;
+                    }
+
+                    var cardStatus = _appStateService.SuicaCardInfoList.FirstOrDefault(c => c.CardInfo.Cid == CurrentCid)?.CardInfo.CardStatus;
+                    var negaState = _appStateService.SuicaPassProperties.FirstOrDefault(c => c.IDm == CurrentIDm && c.Cid == CurrentCid)?.NegaState;
+                    var cardCondition = CardList.FirstOrDefault(c => c.IDm == CurrentIDm && c.Cid == CurrentCid)?.CardCondition;
+
+                    // Banners are shown only when card status is 1, the condition is Normal and
+                    // the nega state is exactly false. A null from any of the three lookups also
+                    // hides them.
+                    if (!(cardStatus == 1 && cardCondition == eCardCondition.Normal && negaState == false))
+                    {
+                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        return;
+                    }
+
+                    // SetBannerDefaultTitle runs lazily inside Select, so titles are filled in
+                    // only as LimitBannerDisplayByGroup enumerates the sequence, after OrderBy has
+                    // sorted it.
+                    var orderedBanners = banners.Select(b =>
+                    {
+                        BannerExtensions.SetBannerDefaultTitle(b);
+                        return b;
+                    })?.OrderBy(s => s.Order);
+                    if (orderedBanners == null)
+                    {
+                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        return;
+                    }
+
+                    foreach (var banner in BannerExtensions.LimitBannerDisplayByGroup(orderedBanners))
+                    {
+                        _displayBannerInfo.Add(new BannerInfo(banner, BannerButtonType.BannerButton));
+                    }
+
+                    // Flip is turned on only when more than one banner is shown. For example,
+                    // three shown banners give state 2 with flip, one gives state 2 without flip,
+                    // and none falls back to 1 or 0.
+                    SetBannerViewState(_displayBannerInfo.Any() ? 2 : hasAnyBanner ? 1 : 0, _displayBannerInfo.Count > 1);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Property changes are posted to the main thread because the caller runs inside Task.Run.
+        /// Posts run in call order, so the final state from SummarizeDisplayBannersImpl wins over
+        /// the reset made at its start.
+        /// </summary>
+        private void SetBannerViewState(int visibility, bool isFlip)
+        {
+            MainThread.BeginInvokeOnMainThread(() =>
+            {
+                BannerNoMsg_Visibility = visibility;
+                IsBannerNeedFlip = isFlip;
+            });
+        }
+
+        /// <summary>
+        /// Resets the one-shot credit card info before reloading pass menu state, so a later
+        /// purchase starts without card data from an earlier flow.
+        /// </summary>
+        private async Task<bool> InitCommuterPassConditionImpl()
+        {
+            var service = this._topMenuSessionProvider
+                              .GetCommuterPassStateProvider(true);
+
+            this._oneShotCreditCardService.InitCreditCardInfo();
+
+            return await this.ExecuteBackGroundTask(
+                async cancellationToken => await service.GetPassMenuObservable(CurrentIDm, CurrentCid), "");
+        }
+
+        /// <summary>
+        /// Stores the green condition response only when its header reports success. A null
+        /// response counts as failure and leaves _greenTicketViewParam unchanged.
+        /// </summary>
+        private async Task<bool> InitGreenTicketConditionAndInfo()
+        {
+            var service = this._topMenuSessionProvider.GetFavoriteGreenSectionManager(true);
+            return await this.ExecuteBackGroundTask(async cancellationToken =>
+            {
+                var response = await service.GetGreenTicketConditionObservable();
+                if (WebApiUtil.Succeeded(response?.Header))
+                {
+                    _greenTicketViewParam.SetCheckGreenConditionResponse(response);
+                    return true;
+                }
+                else
+                {
+                    Logger.Debug("Failed to get green Info");
+                    return false;
+                }
+            }, "");
+        }
+
+        public IObservable<Unit> ChargeFailedObservable { get { return this._chargeFailedSubject.AsObservable(); } }
+
+        public IObservable<Unit> ChargeSuccededObservable
+        {
+            get { return this._chargeSuccededSubject.AsObservable(); }
+        }
+
+        #region Public Commands
+
+        public ReactiveCommand<Unit, Unit> Cmd_ExecuteCharge { get; }
+
+        #endregion Public Commands
+
+        #region public Properties
+
+        public bool IsShowChargeProgress { get; set; }
+
+        #endregion
+
+        #region Private Methods
+
+        /// <summary>
+        /// Starts a top-up. The finally block always signals success and hides the indicator, even
+        /// on failure, a null result or an exception, so the indicator never stays on screen.
+        /// </summary>
+        private async Task ExecuteChargeImpl()
+        {
+            try
+            {
+                IChargeSessionProvider chargeSessionProvider = this._chargeSessionProvider;
+
+                // チャージオブジェクトを初期化する(7.2.1.4. チャージ画面の初期表示)
+                var chargeService = chargeSessionProvider.GetChargeService();
+                var chargeDepositInfoManager = chargeSessionProvider.GetChargeDepositInfoManager();
+                var chargePayDepositManager = chargeSessionProvider.GetChargePayDepositManager();
+                var chargeCardFaceInfoManager = chargeSessionProvider.GetChargeCardFaceInfoManager();
+                await this.ShowIndicator();
+                var result = await this.ExecuteBackGroundTask<bool?>(async cancellationToken =>
+                {
+                    // After card emission, the current card is removed from the face info list. If
+                    // 1 to 3 other cards remain, the flow jumps to the unauthenticated charge
+                    // start. For example, 2 others remain gives a jump and returns true, while 0
+                    // or 4 and more fall through to NotifyScreenTransition.
+                    if (IsCardEmisson == true)
+                    {
+                        chargeCardFaceInfoManager.CardFaceInfo.RemoveAll(c => c.Cid == CurrentCid);
+                        if (chargeCardFaceInfoManager.CardFaceInfo.Count > 0 &&
+                            chargeCardFaceInfoManager.CardFaceInfo.Count < 4)
+                        {
+                            await this._topMenuSessionProvider.JumpUnauthenticatedToStarts(JumpTo.Charge);
+                            // The face info list is always cleared on the emission path, whether
+                            // or not the jump is taken.
+                            chargeCardFaceInfoManager.CardFaceInfo.Clear();
+                            return true;
+                        }
+
+                        chargeCardFaceInfoManager.CardFaceInfo.Clear();
+                    }
+
+                    return await chargeService.NotifyScreenTransition(cancellationToken);
+                }, _ =>
+                {
+                    // do nothing
+                }, err =>
+                {
+                    // Failure is broadcast on the message bus as both a charge-completed and a
+                    // recharge event, so both kinds of subscriber are told.
+                    SendChargeResult(ChargeResultEntity.Fail);
+                    Logger.Debug($"{nameof(ExecuteChargeImpl)} failed with error: {err}");
+                }, new CancellationToken(), true);
+
+                // A null result means the background task produced no value, so deposit state is
+                // left as it was and check mode is skipped.
+                if (result == null)
+                {
+                    Logger.Debug($"{nameof(ExecuteChargeImpl)} result is null");
+                    return;
+                }
+
+                // The emission flag alone is enough to go on to check mode, even when result is
+                // false. The cast is reached only when the flag is not true, and result is already
+                // known to be non-null there.
+                if (IsCardEmisson == true || (bool)result)
+                {
+                    chargeDepositInfoManager.Clear();
+                    chargePayDepositManager.Clear();
+                    await ExecuteCheckMode();
+                }
+            }
+            finally
+            {
+                // Fired on every exit path, including errors, so subscribers see this as the
+                // charge flow ending rather than as proof of a successful charge.
+                _chargeSuccededSubject.OnNext(Unit.Default);
+                await this.HideIndicator();
+            }
+        }
+        private async Task ExecuteCheckMode()
+        {
+            var chargeService = this._chargeSessionProvider.GetChargeService();
+            await chargeService.ExecuteCheckMode(null);
+        }
+
+        private void SendChargeResult(ChargeResultEntity entity)
+        {
+            ReactiveUI.MessageBus.Current.SendMessage(new ChargeCompletedEventArgs(entity), null);
+            ReactiveUI.MessageBus.Current.SendMessage(new RechargeEventArgs(RechargeResult.CompleteChoudoCharge), null);
+        }
+
+        #endregion Private Methods
+
+        #region Public Command
+
+        public ReactiveCommand<Unit,Unit> Cmd_HistoryButton_Click { get; }
+        public ReactiveCommand<Unit,Unit> Cmd_TicketListAdapter_ItemClick { get; }
+        public IObservable<Unit> ShowCommuterTicketObservable { get { return _showCommuterTicketObservable; } }
+
+        public IObservable<Unit> ShowGreenTicketDialogObservable
+        {
+            get { return this._showGreenTicketDialogSubject.AsObservable(); }
+        }
+
+        public IObservable<Unit> ShowCommuterPassDialogObservable
+        {
+            get { return this._showCommuterPassDialogSubject.AsObservable(); }
+        }
+        #endregion Public Command
+
+        #region Public Method
+
+        /// <summary>
+        /// The dialog opens only after the latest card emission. Otherwise error E1002011 is shown
+        /// and nothing is emitted.
+        /// </summary>
+        private async Task ShowGreenTicketDialogImpl()
+        {
+            if (!FlagManager.IsLatestCardEmission())
+            {
+                await this.ShowMessageDialog(E1002011);
+                return;
+            }
+
+            this._showGreenTicketDialogSubject.OnNext(Unit.Default);
+        }
+
+        private async Task ShowEventTicketDialogImpl()
+        {
+            await ShowMessageDialog(E1002009);
+        }
+
+        /// <summary>
+        /// Checks run in this order: not yet up to date shows an error; a pending IC pass
+        /// confirmation shows the pre-check dialog; a failed pass lookup does nothing more here;
+        /// otherwise the pass face screen is opened.
+        /// </summary>
+        private async Task<Unit> ShowTicketFaceDialogImpl()
+        {
+            if (!FlagManager.IsLatestCardEmission())
+            {
+                //●最新化未済
+                await ShowMessageDialog(E1002021);
+            }
+            else if (ShowCommuterInfoConfirmMessage())
+            {
+                //※IC定期情報確認前ダイアログ
+                this._showCommuterTicketObservable.OnNext(Unit.Default);
+            }
+            else if (!await new CommuterTicketHandler(this._topMenuSessionProvider).ShowCommuterTicketProc())
+            {
+                // IC定期券面一覧取得世代管理DB更新処理
+                // ＩＣ定期券面一覧取得
+                // 定期券状態取得
+                // ※反則金状態はTransion時に確認する
+                // 反則金精算待ち
+                //10002
+            }
+            else
+            {
+                // IC定期券面表示画面へ遷移
+                this.Transition<SuicaCommutePasseViewModel>();
+            }
+
+            return Unit.Default;
+        }
+
+        #endregion Public Method
+    }
+}

@@ -1,0 +1,65 @@
+using System.Reactive.Disposables.Fluent;
+using System.Reactive.Linq;
+using MobileSuicaNGAPI.API;
+using MobileSuicaNGAPI.API.NECMOL;
+using MobileSuicaNGAPI.API.NECMOL.Entity;
+using MobileSuicaNGAPI.Util;
+using ReactiveUI;
+using ReactiveUI.Fody.Helpers;
+using Suica.Controller.Purchase.ByGooglePay;
+using Suica.Model;
+using Suica.Model.Core.PresentationAction;
+using Suica.Model.Fonts;
+using Suica.Model.Info;
+using Suica.Model.NativeApp.ChargeByBankAccount;
+using Suica.Model.NativeApp.ByBankAccount;
+using Suica.Model.NetPayment;
+using Suica.Model.Purchase;
+using Suica.Model.Purchase.ByGooglePay;
+using Suica.Model.Purchase.ByWebPayment.Service;
+using Suica.Model.Purchase.WebPayment;
+using Suica.Model.Recovery;
+using Suica.Model.ReceiveShuica;
+using Suica.Model.ReceiveSuicaPocket;
+using Suica.Model.Splash;
+using Suica.Model.TopMenu;
+using Suica.ViewModel.Purchase;
+using Suica.ViewModel.Purchase.BySuicaInAppMode;
+using Suica.ViewModel.Purchase.ByWebPayment;
+using Suica.ViewModel.Recovery;
+using Suica.ViewModel.Splash;
+using Suica.ViewModel.TopMenu;
+using Suica.ViewModel.TopMenu.Entry;
+
+namespace Suica.ViewModel;
+
+public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
+{
+    private async Task OnCheckPointImpl()
+    {
+        // The generic completion message is shown only when no net payment or pocket recovery took
+        // place.
+        if (!netPayOrSuicaPocketWasRecovered)
+        {
+            await ExecutionCompletedConfirm.Handle("前回の処理が完了しました。");
+        }
+
+        // Card deletion takes priority, so splash is shown even if a payment flag is set too.
+        if (deletedCardWasRecoverd)
+        {
+            await GoSplash();
+        }
+        else if (netPayOrSuicaPocketWasRecovered)
+        {
+            MessageBus.Current.SendMessage(new RecoveryCompletedEvent(wasNetPayRecovered));
+            // Reset after the event is sent so a later checkpoint does not send it again.
+            netPayOrSuicaPocketWasRecovered = false;
+        }
+        else
+        {
+            // With neither a deletion nor a recovered payment, shows the SF completion message and
+            // refreshes card info in the background.
+            await ExecuteBackGroundTask(_ => OnAfterRecovery());
+        }
+    }
+}

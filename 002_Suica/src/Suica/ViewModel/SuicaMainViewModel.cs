@@ -1,0 +1,262 @@
+using System.Reactive;
+using System.Reactive.Disposables;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using Suica.Model;
+using Suica.Model.Infomations;
+using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAIQIR;
+using Suica.Model.ApplicationPreferences;
+using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
+using System.Collections.ObjectModel;
+using static MFCCommonLibrary.Interfaces.IMfcCommonLibrary;
+using System.Net.Mail;
+using MFCCommonLibrary.Exceptions;
+using static MobileSuicaNGAPI.API.NAIQIR.GetSuicaSfHistoryResponse;
+using ReactiveUI;
+using Suica.Model.ApplicationStates;
+using Newtonsoft.Json.Linq;
+using Xamarin.Essentials;
+using Suica.Model.Exceptions;
+using Realms;
+using DynamicData;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.Exceptions.Realm;
+using Suica.Model.UseCaseSessions.MTicket;
+using Suica.Model.UseCaseSessionProviders;
+using MFCCommonLibrary.Models.Dto;
+using Suica.Model.UseCases.MTicket;
+using Suica.Model.BusinessEntity.MTickets;
+using Suica.Model.UseCases.CreditCard;
+using Newtonsoft.Json;
+using Suica.Model.UseCases.Announcement;
+using Suica.Model.InformationDetail.PushNotification;
+using MobileSuicaNGAPI.API.Base;
+using static Suica.Model.Constants;
+using MobileSuicaNGAPI.API.NAIQVTM;
+using static MFCCommonLibrary.Interfaces.IApplicationPreferences;
+using MFCCommonLibrary;
+using Suica.Model.MTicket.Preferences;
+using Suica.Model.BusinessEntity.CreditCard.DigitalGift.Response;
+using static MFCCommonLibrary.Interfaces.IPreferencesManager;
+using static Suica.Model.Constants.Common;
+using MFCCommonLibrary.Models.Event;
+using static System.Net.WebRequestMethods;
+using Suica.Model.UseCaseSessions.CreditCard;
+using Suica.Model.UseCaseSessions.Common;
+using MFCCommonLibrary.Models.HistoryViewParam;
+using MFCCommonLibrary.Models.HistoryHeaderParam;
+using MFCCommonLibrary.Models.AdapterParam;
+using Xamarin.Essentials.Interfaces;
+using Suica.Model.BusinessEntity.Suica;
+using Suica.Model.UseCases.SuicaManageTop;
+using System.Text.Json.Serialization;
+using Newtonsoft.Json.Serialization;
+using static MFCCommonLibrary.Constants.Common;
+using Newtonsoft.Json.Converters;
+using Suica.Model.Resources;
+using Suica.Model.RepositoryInsertData;
+using MobileSuicaNGAPI.API.NAIQIU;
+using ReactiveUI.Fody.Helpers;
+using Suica.Model.BusinessEntity.ApplePayBalance;
+using StringResource = Suica.Model.Resources.StringResource;
+using InputCardInfoGreenTicket = Suica.Model.InformationDetail.GreenTicket.InputCardInfoGreenTicket;
+using Xamarin.Essentials.Models;
+using Suica.Model.MTicket.UseCases.MTicket;
+using MFCCommonLibrary.Models.MessageDialog;
+using MFCCommonLibrary.Features.ViewModel.ViewModelParams;
+using static Suica.Model.Constants.Common.SuicaImageKey;
+using eLoginState = Suica.Model.UseCaseSessions.ActivationAndSuicaManage.IActivationRegSession.eLoginState;
+using Suica.Model.PredictTicket;
+using Suica.Model.BusinessEntity.Suica.ResponseConverter;
+using Suica.Model.Auth;
+using Suica.Model.Common;
+using Suica.Model.Banner;
+using Suica.Model.OneShotCreditCard;
+using Suica.ViewModel.PrepaidPurchaseAgreement;
+using MFCCommonLibrary.Models.MessageBox;
+using Suica.Model.UseCaseSessions.PACA;
+using Suica.Debug.Utility;
+using Suica.Model.UseCases.WalletSDK;
+using Suica.ViewModel.BroadcastMessageServices;
+using Suica.Model.BusinessEntity.CreditCard.Tds;
+using Suica.Model.Extensions;
+using Suica.ViewModel.SuicaEasyLogin;
+using MFCCommonLibrary.Abstructs;
+using static MFCCommonLibrary.Constants.ApplePayBalance;
+using Suica.Model.AutoLoginSettings;
+
+namespace Suica.ViewModel;
+
+public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
+{
+
+    /// <summary>
+    /// Log tag for this view model; kept equal to the class name so log lines can be filtered by
+    /// it.
+    /// </summary>
+    private const string TAG = "SuicaMainViewModel";
+
+    /// <summary>
+    /// These collections are read-only views owned by the shared app state service, so every screen
+    /// sees the same card data and this view model never adds or removes items itself.
+    /// </summary>
+    public ReadOnlyObservableCollection<GetSuicaCardInfoResponse.Card> CardList => _appStateService.CardList;
+    public ReadOnlyObservableCollection<ICard> SuicaCardInfoList => _appStateService.SuicaCardInfoList;
+    public ReadOnlyObservableCollection<CardProperty> SuicaPassProperties => _appStateService.SuicaPassProperties;
+    /// <summary>
+    /// A replay subject hands its buffered values to late subscribers, so the current card id
+    /// properties get a value even when they subscribe after the card was selected.
+    /// </summary>
+    private ReplaySubject<string> CurrentSuicaCardCidSubject => _appStateService.CurrentSuicaCardCidSubject;
+    private ReplaySubject<string> CurrentSuicaCardIdmSubject => _appStateService.CurrentSuicaCardIdmSubject;
+
+
+    private readonly ISuicaInfomationProvider _suicaInfomationProvider;
+    private readonly Suica.Model.ApplicationPreferences.IPreferencesManager _preferencesManager;
+    private readonly IGreenTicketViewParam _greenTicketViewParam;
+    private readonly INoticeDialogManager _noticeDialogManager;
+    private readonly IFelicaProvider _felicaProvider;
+    private readonly ITopMenuSessionProvider _topMenuSessionProvider;
+    private readonly ISuicaManageTopSessionProvider _suicaManageTopSessionProvider;
+    private readonly IChargeSessionProvider _chargeSessionProvider;
+    private readonly IInfomationDetailViewModelParam _infomationDetailViewModelParam;
+    private readonly IAppProperties _appProperties;
+    private readonly IOneShotCreditCardService _oneShotCreditCardService;
+    private readonly IAutoLoginSettingsManager _autoLoginSettingsManager;
+    /// <summary>
+    /// Backed by an output property helper; the value stays at its default until the helper is
+    /// created and its source observable emits.
+    /// </summary>
+    public string CurrentCid => _currentCid.Value;
+    private ObservableAsPropertyHelper<string> _currentCid;
+    public string CurrentIDm => _currentIDm.Value;
+    private ObservableAsPropertyHelper<string> _currentIDm;
+    /// <summary>
+    /// Index into the card list for the card shown first; setting the same value again raises no
+    /// change notification.
+    /// </summary>
+    public int DefaultCardSelectedPosition
+    {
+        get => _defaultCardSelectedPosition;
+        set => this.RaiseAndSetIfChanged(ref _defaultCardSelectedPosition, value);
+    }
+    private int _defaultCardSelectedPosition;
+
+    /// <summary>
+    /// Index of the selected card face, kept separate from the default card position so the user's
+    /// choice can differ from the default.
+    /// </summary>
+    public int SelectedSuicaCardFacePosition
+    {
+        get => _selectedSuicaCardFacePosition;
+        set => this.RaiseAndSetIfChanged(ref _selectedSuicaCardFacePosition, value);
+    }
+    private int _selectedSuicaCardFacePosition;
+    /// <summary>
+    /// Public observable list over the private face collection; callers observe changes and should
+    /// not replace the collection.
+    /// </summary>
+    public IObservableList<SuicaCardFaceInfo> SuicaCardFaceInfoList { get; }
+    private ObservableCollection<SuicaCardFaceInfo> _suicaCardFaceInfoList;
+
+    /// <summary>
+    /// Exposed with AsObservable so subscribers cannot push values into the underlying replay
+    /// subject.
+    /// </summary>
+    public IObservable<Unit> SuicaCardFaceInfoUpdatedObservable => _suicaCardFaceInfoUpdatedObservable.AsObservable();
+
+    public int SelectedTicketFacePosition
+    {
+        get => _selectedTicketFacePosition;
+        set => this.RaiseAndSetIfChanged(ref _selectedTicketFacePosition, value);
+    }
+    private int _selectedTicketFacePosition;
+
+    /// <summary>
+    /// Ticket faces for the currently selected card only; the collection is rebuilt when the
+    /// selected card changes.
+    /// </summary>
+    private ObservableCollection<TicketFace> _currentCardTicketFaces;
+    /// <summary>
+    /// Public field rather than a property, so assigning it raises no change notification and
+    /// bindings need the instance to be set before they attach.
+    /// </summary>
+    public IObservableList<TicketFace> CurrentCardTicketFaces;
+
+    /// <summary>
+    /// The bought-ticket and no-ticket flags are set independently, so the code that updates them
+    /// has to keep them from both being true.
+    /// </summary>
+    public bool ClBoughtTicket_Visibility
+    {
+        get => _clBoughtTicket_Visibility;
+        set => this.RaiseAndSetIfChanged(ref _clBoughtTicket_Visibility, value);
+    }
+    private bool _clBoughtTicket_Visibility;
+    public bool ClNoTicket_Visibility
+    {
+        get => _clNoTicket_Visibility;
+        set => this.RaiseAndSetIfChanged(ref _clNoTicket_Visibility, value);
+    }
+    private bool _clNoTicket_Visibility;
+
+    public bool BtCardStatus_Visibility
+    {
+        get => _btCardStatus_Visibility;
+        set => this.RaiseAndSetIfChanged(ref _btCardStatus_Visibility, value);
+    }
+    private bool _btCardStatus_Visibility;
+    public bool BannerCardStatus_Visibility
+    {
+        get => _bannerCardStatus_Visibility;
+        set => this.RaiseAndSetIfChanged(ref _bannerCardStatus_Visibility, value);
+    }
+    private bool _bannerCardStatus_Visibility;
+    /// <summary>
+    /// Unfinished-procedure state of the card at the current position; the pending-procedure
+    /// display is driven from this value.
+    /// </summary>
+    public eUnfinishedState CurrentCardPosition_UnfinishedState
+    {
+        get => _currentCardPosition_UnfinishedState;
+        set => this.RaiseAndSetIfChanged(ref _currentCardPosition_UnfinishedState, value);
+    }
+    private eUnfinishedState _currentCardPosition_UnfinishedState;
+    private GetSuicaSfHistoryResponse _response;
+    private bool _modelChangeProcedureContainer_Visibility;
+    /// <summary>
+    /// Public mutable flag set from outside to mark that the screen was opened from a message.
+    /// </summary>
+    public bool callingFromMessage;
+    public ReactiveCommand<Unit, Unit> Cmd_FooterButton_Click { get; }
+    private ObservableCollection<BannerInfo> _displayBannerInfo;
+    private PersonalNoticeDetailEntity _selectedPersonalNotice;
+    private int _bannerNoMsg_Visibility;
+    private bool _isBannerNeedFlip;
+    private int _selectedBannerItemIndex;
+    /// <summary>
+    /// Refund flag and refund reservation type come from output property helpers; the type is
+    /// nullable, so null means no reservation state is known.
+    /// </summary>
+    private ObservableAsPropertyHelper<bool> _isRefund;
+    private ObservableAsPropertyHelper<GetSuicaCardInfoResponse.eRefundReservationState?> _refundType;
+    private bool _transferAccountFlg;
+
+
+    /// <summary>
+    /// Integer visibility values Gone, Invisible and Visible, used where a view needs three states
+    /// instead of a bool.
+    /// </summary>
+    private const int ViewGone = 0;
+    private const int ViewInvisible = 1;
+    private const int ViewVisible = 2;
+
+    /// <summary>
+    /// Emits Unit after the card face list has been updated, so views can refresh once the whole
+    /// update has finished.
+    /// </summary>
+    private ReplaySubject<Unit> _suicaCardFaceInfoUpdatedObservable;
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Net.Http;
+
+namespace MobileFenranorNGAPI.Exceptions
+{
+    /// <summary>
+    /// タイムアウトエラー
+    /// </summary>
+    public class HttpTimeoutException : Exception
+    {
+        /// <summary>
+        /// Distinct from WebApiTimeoutException; carries no data.
+        /// </summary>
+        public HttpTimeoutException()
+        {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using MobileFenranorNGAPI.API.Common;
+
+namespace MobileFenranorNGAPI.Exceptions
+{
+    /// <summary>
+    /// 重要なエラー
+    /// </summary>
+    public class WebApiCriticalException : WebApiException
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="commonResponseHeader">共通応答ヘッダー</param>
+        public WebApiCriticalException(CommonResponseHeader commonResponseHeader) : base(commonResponseHeader)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using MobileFenranorNGAPI.API.Common;
+
+namespace MobileFenranorNGAPI.Exceptions
+{
+    public class WebApiCustomException : WebApiException
+    {
+        /// <summary>
+        /// Adds nothing to WebApiException; only the type tells callers apart.
+        /// </summary>
+        public WebApiCustomException(CommonResponseHeader commonResponseHeader) : base(commonResponseHeader)
+        {
+        }
+    }
+}

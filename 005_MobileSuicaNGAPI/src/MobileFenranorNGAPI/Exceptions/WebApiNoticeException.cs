@@ -1,0 +1,18 @@
+using MobileFenranorNGAPI.API.Common;
+
+namespace MobileFenranorNGAPI.Exceptions
+{
+    /// <summary>
+    /// お知らせエラー
+    /// </summary>
+    public class WebApiNoticeException : WebApiException
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="commonResponseHeader">共通応答ヘッダー</param>
+        public WebApiNoticeException(CommonResponseHeader commonResponseHeader) : base(commonResponseHeader)
+        {
+        }
+    }
+}

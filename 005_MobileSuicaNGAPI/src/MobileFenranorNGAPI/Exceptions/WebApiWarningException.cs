@@ -1,0 +1,18 @@
+using MobileFenranorNGAPI.API.Common;
+
+namespace MobileFenranorNGAPI.Exceptions
+{
+    /// <summary>
+    /// 警告エラー
+    /// </summary>
+    public class WebApiWarningException : WebApiException
+    {
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="commonResponseHeader">共通応答ヘッダー</param>
+        public WebApiWarningException(CommonResponseHeader commonResponseHeader) : base(commonResponseHeader)
+        {
+        }
+    }
+}

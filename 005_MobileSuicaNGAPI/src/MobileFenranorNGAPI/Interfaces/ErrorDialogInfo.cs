@@ -1,0 +1,23 @@
+using System.Net.Http;
+using Newtonsoft.Json;
+using MobileFenranorNGAPI.Util;
+using MobileFenranorNGAPI.Constants;
+
+namespace MobileFenranorNGAPI.Interfaces
+{
+    /// <summary>
+    /// エラー発生時にダイアログを表示するのに必要な情報
+    /// </summary>
+    public class ErrorDialogInfo
+	{
+        /// <summary>
+        /// タイトル
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// メッセージ
+        /// </summary>
+        public string Message { get; set; }
+	}
+}

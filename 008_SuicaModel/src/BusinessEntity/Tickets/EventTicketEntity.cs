@@ -1,0 +1,12 @@
+namespace Suica.Model.BusinessEntity.Tickets
+{
+    /// <summary>
+    /// Empty placeholder with no state; nothing reads or writes it here.
+    /// </summary>
+    public class EventTicketEntity
+    {
+        public EventTicketEntity()
+        {
+        }
+    }
+}
