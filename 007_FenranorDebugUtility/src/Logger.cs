@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 
-namespace Fenranor.Debug.Utility
+namespace Suica.Debug.Utility
 {
     public static class Logger
     {

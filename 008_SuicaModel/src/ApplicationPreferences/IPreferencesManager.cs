@@ -1,5 +1,4 @@
 using Suica.Model.Charge;
-using Suica.Model.EventTicket.EventTicketService;
 using Suica.Model.Notifications;
 using System.Threading.Tasks;
 

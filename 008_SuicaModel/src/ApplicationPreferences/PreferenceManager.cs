@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
-using Suica.Model.EventTicket.EventTicketService;
 using Suica.Debug.Utility;
 
 namespace Suica.Model.ApplicationPreferences

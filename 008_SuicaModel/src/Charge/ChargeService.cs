@@ -12,7 +12,6 @@ using MobileSuicaNGAPI.Constants;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
-using Suica.Model.CommuterPass;
 using Suica.Model.Constants;
 using Suica.Model.BusinessEntity.Tickets;
 using Suica.Model.Utils;

@@ -1,4 +1,3 @@
-using Suica.Model.Deposite_Withdrawal;
 
 namespace Suica.Model.Charge;
 

@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using System.Reactive;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using MobileSuicaNGAPI.BusinessEntity;
 
 namespace Suica.Model.CommuterPassPurchase
 {

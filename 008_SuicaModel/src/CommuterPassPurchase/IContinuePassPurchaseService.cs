@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using MobileSuicaNGAPI.BusinessEntity;
 using MobileSuicaNGAPI.Constants;
 
 namespace Suica.Model.CommuterPassPurchase

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Reactive.Subjects;
 using MobileSuicaNGAPI.API.NAKHTK;
-using MobileSuicaNGAPI.Utility;
-using Suica.Model.BlackoutManagement;
 using Suica.Model.CommuterPassPurchase;
 using Suica.Model.Enum;
 

@@ -3,8 +3,6 @@ using MobileSuicaNGAPI.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Interfaces.Stations;
-using Suica.Model.Interfaces.Tickets;
 using Suica.Model.SearchStation;
 using Suica.Model.Utils;
 using System;

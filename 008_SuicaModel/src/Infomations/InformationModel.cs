@@ -1,4 +1,3 @@
-using MobileSuicaNGAPI.API.TKIQIR;
 using MobileSuicaNGAPI.Client;
 using Newtonsoft.Json;
 using PropertyChanged;

@@ -7,8 +7,6 @@ using MobileSuicaNGAPI.API.NAVASP;
 using MobileSuicaNGAPI.Client;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Dao.Suica.Card;
-using Suica.Model.Exceptions;
 using Suica.Model.Extensions;
 using Suica.Model.Utils;
 using System;

@@ -2,7 +2,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Auth.MobileSuicaMembership;
 using Suica.Model.Enum;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using Suica.Model.SearchBank;

@@ -1,4 +1,4 @@
-using MobileSuicaNGAPI.API.NAKAMD.RegistCreditCardInfoRequest;
+using static MobileSuicaNGAPI.API.NAKAMD.RegistCreditCardInfoRequest;
 using Suica.Debug.Utility;
 using Suica.Model.DAO;
 using System;

@@ -1,4 +1,3 @@
-using MobileSuicaNGAPI.API.NASBAD;
 using MobileSuicaNGAPI.API.NAKAEN;
 using MobileSuicaNGAPI.API.NAKHTK;
 using MobileSuicaNGAPI.Constants;

@@ -3,7 +3,6 @@ using MobileSuicaNGAPI.Client;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
-using Suica.Utilities.PayByID;
 using System;
 using System.Linq;
 using System.Net;

@@ -5,7 +5,6 @@ using MobileSuicaNGAPI.API.NAKHTK;
 using MobileSuicaNGAPI.Constants;
 using Suica.Model.ChangeCommuterPass;
 using Suica.Model.CommuterPassPurchase;
-using Suica.Model.SearchMuseum;
 using Suica.Model.SearchBank;
 using System.Collections.ObjectModel;
 using System.Reactive;

@@ -1,5 +1,4 @@
 using MobileSuicaNGAPI.API.NAKAQT;
-using Suica.Model.Entities.RealmObjects.BankSearch;
 using System.Reactive.Subjects;
 
 namespace Suica.Model.SearchBank

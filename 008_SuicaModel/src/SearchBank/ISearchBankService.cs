@@ -1,4 +1,3 @@
-using Suica.Model.Entities.RealmObjects.BankSearch;
 using System.Reactive.Subjects;
 
 namespace Suica.Model.SearchBank

@@ -16,7 +16,6 @@ namespace Suica.Model.SearchStation
     using System.Reactive.Concurrency;
     using System.Reactive.Linq;
     using System.Reactive.Subjects;
-    using Model.Utils;
 
     /// <summary>
     /// Searches stations that sell green (first-class) tickets as the user types; results depend on

@@ -1,4 +1,3 @@
-using Suica.Model.Amazon;
 using Suica.Model.Utils;
 using System.Reactive.Subjects;
 

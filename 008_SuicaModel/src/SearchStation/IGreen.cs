@@ -1,8 +1,5 @@
 using Realms;
-using Suica.Model.Confirmations.GreenTicket;
-using Suica.Model.Entities.RealmObjects.SearchStation;
 using Suica.Model.Interfaces;
-using Suica.Model.Launch;
 using Suica.Model.SearchStation;
 using Suica.Model.Utils;
 

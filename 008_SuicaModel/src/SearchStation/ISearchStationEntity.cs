@@ -1,5 +1,4 @@
 using Realms;
-using Suica.Model.Confirmations.GreenTicket;
 using System;
 using System.Collections.Generic;
 

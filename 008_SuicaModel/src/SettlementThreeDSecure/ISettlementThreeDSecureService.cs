@@ -1,5 +1,4 @@
 using MobileSuicaNGAPI.API.NACMSB;
-using MobileSuicaNGAPI.API.NASBXF;
 using MobileSuicaNGAPI.API.NAVAMC;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using System.Reactive.Subjects;

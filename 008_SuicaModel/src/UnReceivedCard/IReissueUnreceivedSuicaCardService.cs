@@ -1,4 +1,3 @@
-using MobileSuicaNGAPI.API.NASBAD;
 using System;
 using System.Reactive.Subjects;
 

@@ -1,6 +1,5 @@
 using Suica.Model.Charge;
 using Suica.Model.CommuterTicketInfo;
-using Suica.Model.Entities.RealmObjects.BankSearch;
 using Suica.Model.Recovery;
 using Suica.Model.Redelivery;
 using Suica.Model.SearchBank;

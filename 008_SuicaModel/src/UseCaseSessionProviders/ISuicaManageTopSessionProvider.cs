@@ -1,6 +1,4 @@
 using Suica.Model.AutoChargeSetting;
-using Suica.Model.BackHome;
-using Suica.Model.Entities.RealmObjects.BankSearch;
 using Suica.Model.ModelChange;
 using Suica.Model.NetPayment;
 using Suica.Model.RegisterBank;
@@ -8,7 +6,6 @@ using Suica.Model.RegisterMembership;
 using Suica.Model.SuicaDelete;
 using Suica.Model.SuicaNameChange;
 using Suica.Model.SuicaOtherSettings;
-using Suica.Model.User;
 using Suica.Model.ViewExpress;
 
 namespace Suica.Model.UseCaseSessionProviders

@@ -4,21 +4,21 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ReactiveUI;
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.Exceptions;
-using MobileFenranorNGAPI.Util;
-using Fenranor.Model.ChangeMembership;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.Services;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.Exceptions;
+using MobileSuicaNGAPI.Util;
+using Suica.Model.ChangeMembership;
+using Suica.Model.LaunchApplication;
+using Suica.Model.Services;
 using Command = System.Reactive.Unit;
 using System.Threading.Tasks;
-using Fenranor.Model.ApplicationStates;
+using Suica.Model.ApplicationStates;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {    /// <summary>
      /// Suica変更設定画面のViewModel
      /// </summary>
-    public class ChangeMemberInfoViewModel : FenranorBaseViewModel
+    public class ChangeMemberInfoViewModel : SuicaBaseViewModel
     {
         IChangeMembershipService _changeMembershipService;
         readonly ILaunchAppService _launchAppService;
@@ -295,8 +295,8 @@ namespace Fenranor.ViewModel
 
             // The card Cid and IDm are bound last, after the commands are created, and are
             // disposed along with the other bindings.
-            _currentCid = _appStateService.CurrentFenranorCardCidSubject.ToProperty(this, vm => vm.CurrentCid).DisposeWith(_disposeBag);
-            _currentIDm = _appStateService.CurrentFenranorCardIdmSubject.ToProperty(this, vm => vm.CurrentIDm).DisposeWith(_disposeBag);
+            _currentCid = _appStateService.CurrentSuicaCardCidSubject.ToProperty(this, vm => vm.CurrentCid).DisposeWith(_disposeBag);
+            _currentIDm = _appStateService.CurrentSuicaCardIdmSubject.ToProperty(this, vm => vm.CurrentIDm).DisposeWith(_disposeBag);
 
         }
 
@@ -448,7 +448,7 @@ namespace Fenranor.ViewModel
                             // .Result blocks the background task until the card lookup finishes.
                             // The four true flags are passed as they stand. When no card is found,
                             // info is null and null IDm and Cid are sent.
-                            GetFenranorCardInfoResponse.Card info = _appStateService.GetAvailableCardFirstOrDefault(true, true, true, true).Result;
+                            GetSuicaCardInfoResponse.Card info = _appStateService.GetAvailableCardFirstOrDefault(true, true, true, true).Result;
                             return await _changeMembershipService.UpdateUserInfoNotRegisterSubMailAddressAsync(info?.IDm, info?.Cid);
                         });
                         // Success is decided from the response header, not from an exception. A

@@ -5,32 +5,32 @@ using System.Reactive;
 using System.Reactive.Linq;
 using DynamicData;
 using System.Reactive.Disposables;
-using MobileFenranorNGAPI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.Services;
+using MobileSuicaNGAPI;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.Services;
 using ReactiveUI;
-using Fenranor.Model.BusinessEntity.Tickets;
+using Suica.Model.BusinessEntity.Tickets;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
-using Fenranor.Model;
-using MobileFenranorNGAPI.API.NAKHTK;
-using Fenranor.Model.Utils;
-using Fenranor.Model.ChangeCommuterPass;
-using MobileFenranorNGAPI.Constants;
-using Fenranor.ViewModel.Utils;
-using Fenranor.Model.SearchBank;
+using Suica.Model;
+using MobileSuicaNGAPI.API.NAKHTK;
+using Suica.Model.Utils;
+using Suica.Model.ChangeCommuterPass;
+using MobileSuicaNGAPI.Constants;
+using Suica.ViewModel.Utils;
+using Suica.Model.SearchBank;
 using System.Threading.Tasks;
-using Fenranor.Model.TextResourceProvider;
+using Suica.Model.TextResourceProvider;
 using System.Text;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.SettlementThreeDSecure;
-using MobileFenranorNGAPI.API.NACMSB;
-using MobileFenranorNGAPI.API.NAKAQT;
-using MobileFenranorNGAPI.API.NAIQCI;
+using Suica.Debug.Utility;
+using Suica.Model.SettlementThreeDSecure;
+using MobileSuicaNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NAIQCI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     public class ChangePassSectionConfirmViewModel : PurchaseCommuterPassAfterCompletionViewModelBase
     {
@@ -603,10 +603,10 @@ namespace Fenranor.ViewModel
 
         private async Task PaymentImpl(eSettlementInfoMode eSettlementInfoMode)
         {
-            MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.TicketFace ticketFace = null;
-            MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.Contents refundContents = null;
-            MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
-            MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
+            MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.TicketFace ticketFace = null;
+            MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.Contents refundContents = null;
+            MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
+            MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
             int convertedCommuterPassType;
 
             // CommuterPassType comes from the purchased ticket face. A null or unmappable type
@@ -666,7 +666,7 @@ namespace Fenranor.ViewModel
                                 var id = _settlementThreeDSecureService.TdsrTransID.Value;
                                 if (id != null)
                                 {
-                                    credit = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard
+                                    credit = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard
                                     {
                                         TdsrTransID = id
                                     };
@@ -695,7 +695,7 @@ namespace Fenranor.ViewModel
                             }
                         }
 
-                        ticketFace = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.TicketFace
+                        ticketFace = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.TicketFace
                         {
                             DepartureStationName1 = PurchasePassDeparture,
                             ArrivalStationName1 = PurchasePassArrival,
@@ -714,7 +714,7 @@ namespace Fenranor.ViewModel
                         // bankAccount stays null.
                         if (refundContents.RefundType == eRefundType.Cash)
                         {
-                            bankAccount = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount
+                            bankAccount = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount
                             {
                                 BankCode = DecideBankInfo?.Code,
                                 BranchCode = DecideBranchInfo?.Code,
@@ -732,7 +732,7 @@ namespace Fenranor.ViewModel
                             // succeed, so the flag stays set if either throws.
                             _isProgressingWithLinkageData = true;
                             var res = await _changePassSectionService.RequestPassPurchase(CurrentCardIdm, CurrentCardCid, null, ticketFace, new List<string> { SelectedRouteList.PassRouteInfo },
-                                eSettlementInfoMode, new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.RefundInfoContents
+                                eSettlementInfoMode, new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.RefundInfoContents
                                 {
                                     RefundType = refundContents.RefundType,
                                     RefundAmount = refundContents.RefundAmount,

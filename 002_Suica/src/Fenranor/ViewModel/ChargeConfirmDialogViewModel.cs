@@ -1,19 +1,18 @@
-using MSLogger;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Charge;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Charge;
+using Suica.Model.Services;
 using ReactiveUI;
 using System.Reactive.Linq;
-using Fenranor.Model;
+using Suica.Model;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Shows the chosen top-up and the balance it will leave; both values follow the charge service
     /// streams.
     /// </summary>
-    public class ChargeConfirmDialogViewModel : FenranorDialogBaseViewModel
+    public class ChargeConfirmDialogViewModel : SuicaDialogBaseViewModel
     {
         private readonly IChargeService _chargeService;
 

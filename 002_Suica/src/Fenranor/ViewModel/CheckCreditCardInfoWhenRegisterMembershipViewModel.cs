@@ -1,21 +1,21 @@
-using MobileFenranorNGAPI.Constants;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.RegisterMembership;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Parsers;
+using MobileSuicaNGAPI.Constants;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.RegisterMembership;
+using Suica.Model.Services;
+using Suica.ViewModel.Parsers;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// Review step for the credit card entered during membership sign-up; every displayed value is
 /// derived from the card service's observables.
 /// </summary>
-public class CheckCreditCardInfoWhenRegisterMembershipViewModel : FenranorBaseViewModel
+public class CheckCreditCardInfoWhenRegisterMembershipViewModel : SuicaBaseViewModel
 {
     // MARK: - Dependency Property Declaration
 
@@ -123,7 +123,7 @@ public class CheckCreditCardInfoWhenRegisterMembershipViewModel : FenranorBaseVi
     /// </summary>
     Task FooterButtonCallback()
     {
-        Transition<SelectImportFenranorCardViewModel>();
+        Transition<SelectImportSuicaCardViewModel>();
         return Task.CompletedTask;
     }
 }

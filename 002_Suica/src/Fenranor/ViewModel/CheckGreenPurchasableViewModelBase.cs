@@ -1,20 +1,20 @@
 using DynamicData.Binding;
 using MFCCommonLibrary.Models;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.BusinessEntity.Tickets;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// Base for screens that sell a premium-seat ticket: blocks a disallowed purchase and warns when
 /// the current card still holds an unused, valid one.
 /// </summary>
-public abstract class CheckGreenPurchasableViewModelBase : FenranorDialogBaseViewModel
+public abstract class CheckGreenPurchasableViewModelBase : SuicaDialogBaseViewModel
 {
     private IGreenTicketViewParam _greenTicketViewParam;
 
@@ -22,7 +22,7 @@ public abstract class CheckGreenPurchasableViewModelBase : FenranorDialogBaseVie
 
     private ObservableAsPropertyHelper<Boolean> _existsGreenTicket;
 
-    private ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.Card?> _currentCard;
+    private ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.Card?> _currentCard;
 
     private ObservableAsPropertyHelper<Boolean> _punched;
 
@@ -43,15 +43,15 @@ public abstract class CheckGreenPurchasableViewModelBase : FenranorDialogBaseVie
 
         // Cards without GreenTicketInfo are filtered out, so CurrentCard keeps the last card that
         // had one rather than turning null when the user switches to a card without it.
-        _currentCard = _appStateService.CurrentFenranorCardCidSubject.Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid))
+        _currentCard = _appStateService.CurrentSuicaCardCidSubject.Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid))
             .Where(currentCard => currentCard?.GreenTicketInfo != null)
             .ToProperty(this, v => v.CurrentCard)
             .DisposeWith(_disposeBag);
 
         // A chip sale field of all zeros is read as no premium ticket on the chip; a missing
         // property entry also counts as none.
-        _chipHasGreen = _appStateService.CurrentFenranorCardCidSubject
-            .Select(cid => _appStateService.FenranorPassProperties.FirstOrDefault(card => card.Cid == cid))
+        _chipHasGreen = _appStateService.CurrentSuicaCardCidSubject
+            .Select(cid => _appStateService.SuicaPassProperties.FirstOrDefault(card => card.Cid == cid))
             .Select(property => property != null && property.GreenSaleInfo != @"00000000000000000000")
             .ToProperty(this, v => v.ChiphasGreen)
             .DisposeWith(_disposeBag);
@@ -63,8 +63,8 @@ public abstract class CheckGreenPurchasableViewModelBase : FenranorDialogBaseVie
             .DisposeWith(_disposeBag);
 
         // No matching property entry yields false, so the ticket counts as not yet used.
-        _punched = _appStateService.CurrentFenranorCardCidSubject
-            .Select(cid => _appStateService.FenranorPassProperties.FirstOrDefault(prop => prop.Cid == cid))
+        _punched = _appStateService.CurrentSuicaCardCidSubject
+            .Select(cid => _appStateService.SuicaPassProperties.FirstOrDefault(prop => prop.Cid == cid))
             .Select(prop => prop?.IsGreenCarTicketUsed ?? false)
             .ToProperty(this, v => v.Punched)
             .DisposeWith(_disposeBag);
@@ -94,7 +94,7 @@ public abstract class CheckGreenPurchasableViewModelBase : FenranorDialogBaseVie
 
     public Boolean ExistsGreenTicket => _existsGreenTicket.Value;
 
-    public MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.Card? CurrentCard => _currentCard.Value;
+    public MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.Card? CurrentCard => _currentCard.Value;
 
     public Boolean Punched => _punched.Value;
 

@@ -1,26 +1,26 @@
-using MobileFenranorNGAPI.API.NAKAEN;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.AutoLoginSettings;
-using Fenranor.Model.ImportFenranor;
-using Fenranor.Model.RegisterMembership;
-using Fenranor.Model.Services;
+using MobileSuicaNGAPI.API.NAKAEN;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.ApplicationStates;
+using Suica.Model.AutoLoginSettings;
+using Suica.Model.ImportSuica;
+using Suica.Model.RegisterMembership;
+using Suica.Model.Services;
 using System.Reactive;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// Confirmation step that registers the membership, either with an imported card number and expiry
 /// date (footer button) or without them (cancel link).
 /// </summary>
-public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
+public class CheckInputSuicaInfoViewModel : SuicaBaseViewModel
 {
     // MARK: - Dependency Property Declaration
 
     private readonly IRegisterMembershipService _registerMembershipService;
     private readonly IRegisterCreditCardWhenRegisterMembershipService _registerCreditCardService;
-    private readonly IImportFenranorCardService _importFenranorCardService;
+    private readonly IImportSuicaCardService _importSuicaCardService;
     private readonly IPreferencesManager _preferencesManager;
     private readonly IAutoLoginSettingsManager _autoLoginSettingsManager;
 
@@ -37,19 +37,19 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
 
     // MARK: - Constructor
 
-    public CheckInputFenranorInfoViewModel(
+    public CheckInputSuicaInfoViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appState,
         IRegisterCreditCardWhenRegisterMembershipService registerCreditCardService,
         IRegisterMembershipService registerMembershipService,
-        IImportFenranorCardService importFenranorCardService,
+        IImportSuicaCardService importSuicaCardService,
         IPreferencesManager preferencesManager,
         IAutoLoginSettingsManager autoLoginSettingsManager
     ) : base(backgroundTaskService, appState)
     {
         _registerCreditCardService = registerCreditCardService;
         _registerMembershipService = registerMembershipService;
-        _importFenranorCardService = importFenranorCardService;
+        _importSuicaCardService = importSuicaCardService;
         _preferencesManager = preferencesManager;
         _autoLoginSettingsManager = autoLoginSettingsManager;
         _flagResultCode3xxxToAppFinish = true;
@@ -60,12 +60,12 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
 
     // MARK: - Reactive Proprties
 
-    public string? FenranorNumber
+    public string? SuicaNumber
     {
         get
         {
             // Yields null when the import service holds no number.
-            _importFenranorCardService.FenranorNumber.TryGetValue(out string? number);
+            _importSuicaCardService.SuicaNumber.TryGetValue(out string? number);
             return number;
         }
     }
@@ -78,9 +78,9 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
     {
         get
         {
-            _importFenranorCardService.ExpiredYear.TryGetValue(out var year);
-            _importFenranorCardService.ExpiredMonth.TryGetValue(out var month);
-            _importFenranorCardService.ExpiredDay.TryGetValue(out var day);
+            _importSuicaCardService.ExpiredYear.TryGetValue(out var year);
+            _importSuicaCardService.ExpiredMonth.TryGetValue(out var month);
+            _importSuicaCardService.ExpiredDay.TryGetValue(out var day);
 
             return new DateTime(year!.Value, month!.Value, day!.Value);
         }
@@ -127,7 +127,7 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
     Task RegisterSuccessCallBack()
     {
         // Records that no card was imported before moving to the completion screen.
-        _registerMembershipService.IsFenranorCardImported = false;
+        _registerMembershipService.IsSuicaCardImported = false;
         Transition<CompleteRegisterMembershipViewModel>();
         return Task.CompletedTask;
     }
@@ -149,7 +149,7 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
                 var result =
                     await _registerMembershipService.RegisterUserInfoObservable(
                         creditCard: creditCard,
-                        cardNo: FenranorNumber,
+                        cardNo: SuicaNumber,
                         cardExpiredDate: ExpiredDate
                     );
                 _isProgressingWithLinkageData = false;
@@ -171,7 +171,7 @@ public class CheckInputFenranorInfoViewModel : FenranorBaseViewModel
     {
         // Success here goes to the import-complete screen rather than the plain
         // membership-complete screen.
-        Transition<CompleteImportingFenranorCardViewModel>();
+        Transition<CompleteImportingSuicaCardViewModel>();
         return Task.CompletedTask;
     }
 

@@ -5,23 +5,23 @@ using System.Reactive.Subjects;
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Interfaces;
-using Fenranor.Model.SearchStation;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.Model.Utils;
-using Fenranor.Debug.Utility;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.Enum;
+using Suica.Model.Interfaces;
+using Suica.Model.SearchStation;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
+using Suica.Model.Utils;
+using Suica.Debug.Utility;
 using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
-public class CommuterPassInputStationViewModel : FenranorBaseViewModel
+public class CommuterPassInputStationViewModel : SuicaBaseViewModel
 {
     readonly ICommuterPassPurchaseService _commuterPassPurchaseService;
     readonly ObservableAsPropertyHelper<string?> _DepartureStation;

@@ -1,15 +1,14 @@
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 using DynamicData;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.Interfaces;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.SearchStation;
-using Fenranor.Model.Services;
-using Fenranor.Model.Utils;
-using Fenranor.Strings;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.Interfaces;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.SearchStation;
+using Suica.Model.Services;
+using Suica.Model.Utils;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;
@@ -17,7 +16,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBaseViewModel
+public class CommuterPassInputStation_WhenIssueNewSuicaViewModel : SuicaBaseViewModel
 {
     #region プロパティ
 
@@ -49,7 +48,7 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
 
     #region プライベート変数
 
-    private readonly ICommuterPassPurchaseWhenIssueNewFenranorService _commuterPassPurchaseService;
+    private readonly ICommuterPassPurchaseWhenIssueNewSuicaService _commuterPassPurchaseService;
     private readonly ObservableAsPropertyHelper<PassType?> _selectedPassType;
     private readonly ObservableAsPropertyHelper<bool> _btAddTransition_Visibility;
     private readonly ObservableAsPropertyHelper<bool> _tvAddTransition_Visibility;
@@ -62,7 +61,7 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
     #endregion プライベート変数
 
     #region コンストラクタ
-    public CommuterPassInputStation_WhenIssueNewFenranorViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ICommuterPassPurchaseWhenIssueNewFenranorService commuterPassPurchaseService) : base(backgroundTaskService, appStateService)
+    public CommuterPassInputStation_WhenIssueNewSuicaViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ICommuterPassPurchaseWhenIssueNewSuicaService commuterPassPurchaseService) : base(backgroundTaskService, appStateService)
     {
         _commuterPassPurchaseService = commuterPassPurchaseService;
         _selectedPassType = _commuterPassPurchaseService.CommuterPassType.ToProperty(this, x => x.SelectedPassType).DisposeWith(_disposeBag);
@@ -100,17 +99,17 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
             // The side is published before the transition, so the search screen knows which field
             // it fills.
             _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.DEPARTURE);
-            Transition<CommuterPassAutoCompleteDepartureStationWhenIssueNewFenranorViewModel>();
+            Transition<CommuterPassAutoCompleteDepartureStationWhenIssueNewSuicaViewModel>();
         });
         GoArrivalStationSearch = CreateMSCommand(() =>
         {
             _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ARRIVAL);
-            Transition<CommuterPassAutoCompleteArrivalStationWhenIssueNewFenranorViewModel>();
+            Transition<CommuterPassAutoCompleteArrivalStationWhenIssueNewSuicaViewModel>();
         });
         AddViaStationCommand = CreateMSCommand(() =>
         {
             _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.VIA);
-            Transition<CommuterPassAutoCompleteViaStationWhenIssueNewFenranorViewModel>();
+            Transition<CommuterPassAutoCompleteViaStationWhenIssueNewSuicaViewModel>();
         });
         RemoveDepartureStation = CreateMSCommand(() =>
         {
@@ -162,7 +161,7 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
                 _commuterPassPurchaseService.InvalidOtherCompanySingleLine(departureStationEntity.DisplayName, arrivalStationEntity.DisplayName);
                 RegisterCallBack(GetPassRouteInfoCompletedCallback);
             }
-            else if (Fenranor.Model.Enum.BusinessResultCodeConstants.IsSuccessCode(await _backgroundTaskService.ExecuteBackGroundTask(GetPassRouteInfo, true)))
+            else if (Suica.Model.Enum.BusinessResultCodeConstants.IsSuccessCode(await _backgroundTaskService.ExecuteBackGroundTask(GetPassRouteInfo, true)))
             {
                 // A non-empty result message means the green-car pass notice must be shown. It is
                 // registered as a callback so it appears around the route selection transition.
@@ -174,7 +173,7 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
                         await ShowGreenCommuterPassGuideDialog.Handle(resultMessage);
                     });
                 }
-                Transition<CommuterPassSelectRoute_WhenIssueNewFenranorViewModel>();
+                Transition<CommuterPassSelectRoute_WhenIssueNewSuicaViewModel>();
             }
         }, this.WhenAnyValue(vm => vm.IsValidInputs));
         // The add-transition visibility is true only while fewer than five via stations exist and
@@ -200,12 +199,12 @@ public class CommuterPassInputStation_WhenIssueNewFenranorViewModel : FenranorBa
     /// </summary>
     private void GetPassRouteInfoCompletedCallback()
     {
-        Transition<CommuterPassSelectRoute_WhenIssueNewFenranorViewModel>();
+        Transition<CommuterPassSelectRoute_WhenIssueNewSuicaViewModel>();
     }
     #endregion コールバック
 
     #region プライベート関数
-    private async Task<Fenranor.Model.Enum.BusinessResultCode> GetPassRouteInfo(CancellationToken token)
+    private async Task<Suica.Model.Enum.BusinessResultCode> GetPassRouteInfo(CancellationToken token)
     {
         // The other-company single-line flag is cleared before each fetch, so a value left from an
         // earlier run of the rule does not carry into this request.

@@ -5,26 +5,24 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using DynamicData;
-using MobileFenranorNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.API.NAKHTK;
 using ReactiveUI;
-using MobileFenranorNGAPI.Util;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommonSubEntityIsolatorHelpers;
-using Fenranor.Model.CommonSubEntityIsolatorInterfaces;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.Services;
+using MobileSuicaNGAPI.Util;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.Services;
 using System.Threading.Tasks;
-using MobileFenranorNGAPI.API.NAKHTK.GetPassFareInfoResponse;
-using Fenranor.Model.SearchStation;
+using static MobileSuicaNGAPI.API.NAKHTK.GetPassFareInfoResponse;
+using Suica.Model.SearchStation;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
-    public class CommuterPassSelectPeriod_WhenIssueNewFenranorViewModel : FenranorBaseViewModel
+    public class CommuterPassSelectPeriod_WhenIssueNewSuicaViewModel : SuicaBaseViewModel
     {
         // 定期購入情報を取得するためのサービス。定期券金額の取得や設定などを行うもの。
-        private readonly ICommuterPassPurchaseWhenIssueNewFenranorService _commuterPassPurchaseService;
+        private readonly ICommuterPassPurchaseWhenIssueNewSuicaService _commuterPassPurchaseService;
 
         #region ReadonlyProperties
         // 定期券種別。画面データ取得用。
@@ -157,7 +155,7 @@ namespace Fenranor.ViewModel
         }
         #endregion
 
-        public CommuterPassSelectPeriod_WhenIssueNewFenranorViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ICommuterPassPurchaseWhenIssueNewFenranorService commuterPassPurchaseService)
+        public CommuterPassSelectPeriod_WhenIssueNewSuicaViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ICommuterPassPurchaseWhenIssueNewSuicaService commuterPassPurchaseService)
             : base(backgroundTaskService, appStateService, null)
         {
             _commuterPassPurchaseService = commuterPassPurchaseService;
@@ -647,7 +645,7 @@ namespace Fenranor.ViewModel
                 await _backgroundTaskService.ExecuteBackGroundTask(async token =>
                 {
                     // 定期券記載情報照会要求を送信し、定期券記載情報照会応答が取得出来るか確認する。
-                    MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoRequest.TicketFace purchaseCommuterPassTicketFace = new MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoRequest.TicketFace
+                    MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoRequest.TicketFace purchaseCommuterPassTicketFace = new MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoRequest.TicketFace
                     {
                         DepartureStationName1 = DepartureStation,
                         ArrivalStationName1 = ArrivalStation,
@@ -680,7 +678,7 @@ namespace Fenranor.ViewModel
                         else
                         {
                             RegisterCallBack(() => 
-                            Transition<ConfirmPurchaseCommuterPass_WhenIssueNewFenranorViewModel>()
+                            Transition<ConfirmPurchaseCommuterPass_WhenIssueNewSuicaViewModel>()
                             , nameof(FooterButton_ClickImpl));
                         }
                     }
@@ -691,7 +689,7 @@ namespace Fenranor.ViewModel
         }
         private void OffeakCommuterPassAgreementCallback()
         {
-            Transition<OffpeakCommuterPassAgreementForIssueNewFenranorViewModel>();
+            Transition<OffpeakCommuterPassAgreementForIssueNewSuicaViewModel>();
         }
         private void OtherCompanyPassPurchaseFlowCallback()
         {

@@ -1,10 +1,10 @@
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Services;
-using Fenranor.Model.Utils;
-using Fenranor.ViewModel.CommuterPass.Student;
+using Suica.Debug.Utility;
+using Suica.Model.CommuterPassStudent;
+using Suica.Model.Enum;
+using Suica.Model.Services;
+using Suica.Model.Utils;
+using Suica.ViewModel.CommuterPass.Student;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -12,13 +12,13 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Confirmation screen for a student commuter pass reservation. Display values come from
     /// ICommuterPassStudentService streams, and every subscription is tied to _disposeBag.
     /// </summary>
-    public class CommuterPassStudentConfirmReservationViewModel : FenranorBaseViewModel
+    public class CommuterPassStudentConfirmReservationViewModel : SuicaBaseViewModel
     {
         readonly ICommuterPassStudentService _commuterPassStudentService;
         readonly IJapaneseCharacterConverter _japaneseCharacterConverter;
@@ -28,8 +28,8 @@ namespace Fenranor.ViewModel
         readonly ObservableAsPropertyHelper<byte[]> _backCardData;
         public byte[] BackCardData => _backCardData.Value;
 
-        readonly ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace> _ticketFace;
-        public MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace TicketFace => _ticketFace.Value;
+        readonly ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace> _ticketFace;
+        public MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace TicketFace => _ticketFace.Value;
 
         /// <summary>
         /// Set once in the constructor from GraduationYM and never updated later.

@@ -4,19 +4,19 @@ using System.Linq;
 using System.Threading.Tasks;
 using ReactiveUI;
 using Splat;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.Model.Services;
+using Suica.Model.CommuterPassStudent;
+using Suica.Model.Services;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive;
-using Fenranor.Model.ApplicationStates;
+using Suica.Model.ApplicationStates;
 using DynamicData;
-using Fenranor.ViewModel.Utility;
-using Fenranor.ViewModel.Extensions;
+using Suica.ViewModel.Utility;
+using Suica.ViewModel.Extensions;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
-    public class CommuterPassStudentGuideViewModel : FenranorBaseViewModel
+    public class CommuterPassStudentGuideViewModel : SuicaBaseViewModel
     {
         private readonly ICommuterPassStudentService _commuterPassStudentService;
         public Interaction<Unit, Unit> ShowDetailsPopupInteraction = new Interaction<Unit, Unit>();

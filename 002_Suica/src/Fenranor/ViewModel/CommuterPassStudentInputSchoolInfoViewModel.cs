@@ -3,21 +3,21 @@ using System.Threading.Tasks;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using ReactiveUI;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.ViewModel.Extensions;
-using Fenranor.ViewModel.Utility;
+using Suica.Model.CommuterPassStudent;
+using Suica.ViewModel.Extensions;
+using Suica.ViewModel.Utility;
 using System.Collections.Generic;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.Model.Extensions;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
+using Suica.Model.Extensions;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Input screen for the school and home details of a student pass; each field is stored in the
     /// shared student service, so values survive leaving and returning to this screen.
     /// </summary>
-    public class CommuterPassStudentInputSchoolInfoViewModel : FenranorBaseViewModel
+    public class CommuterPassStudentInputSchoolInfoViewModel : SuicaBaseViewModel
     {
         #region field
         private readonly ICommuterPassStudentService _commuterPassStudentService;

@@ -1,19 +1,18 @@
 using ReactiveUI;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.Model.SearchStation;
-using Fenranor.ViewModel.Extensions;
-using Fenranor.ViewModel.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.Model.TicketIssue;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.CommuterPassStudent;
+using Suica.Model.SearchStation;
+using Suica.ViewModel.Extensions;
+using Suica.ViewModel.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Purchase guide screen whose only action leads to the pass type choice.
     /// </summary>
-    public class CommuterPassStudentPurchasingGuideViewModel : FenranorBaseViewModel
+    public class CommuterPassStudentPurchasingGuideViewModel : SuicaBaseViewModel
     {
         #region field
         private readonly ICommuterPassPurchaseService _commuterPassPurchaseService;

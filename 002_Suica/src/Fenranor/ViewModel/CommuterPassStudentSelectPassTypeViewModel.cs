@@ -1,19 +1,19 @@
-using Fenranor.ViewModel.Utility;
+using Suica.ViewModel.Utility;
 using System;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.ViewModel.Extensions;
-using Fenranor.ViewModel.Models;
+using Suica.Model.CommuterPassPurchase;
+using Suica.ViewModel.Extensions;
+using Suica.ViewModel.Models;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Pass type screen for university, high school or junior high school; the three flags act as
     /// one radio group.
     /// </summary>
-    public class CommuterPassStudentSelectPassTypeViewModel : FenranorBaseViewModel
+    public class CommuterPassStudentSelectPassTypeViewModel : SuicaBaseViewModel
     {
         #region field
         private readonly ICommuterPassPurchaseService _commuterPassPurchaseService;

@@ -1,13 +1,12 @@
-using MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest;
-using MobileFenranorNGAPI.Constants;
-using MobileFenranorNGAPI.Extension.Entity;
+using static MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest;
+using MobileSuicaNGAPI.Constants;
 using MFCCommonLibrary.Interfaces;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.Enum;
-using Fenranor.Model.OneShotCreditCard;
-using Fenranor.Model.SettlementThreeDSecure;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.Enum;
+using Suica.Model.OneShotCreditCard;
+using Suica.Model.SettlementThreeDSecure;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,13 +16,12 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
-using Fenranor.Model.Utils;
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.Constants.Settlement.SettlementErrorDetail;
-using Fenranor.Model.Services;
-using Fenranor.Model.ApplicationPreferences;
+using Suica.Model.Utils;
+using MobileSuicaNGAPI.API.NAIQCI;
+using Suica.Model.Services;
+using Suica.Model.ApplicationPreferences;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// This view model confirms and carries out a commuter or student pass purchase. Every path
@@ -142,13 +140,13 @@ namespace Fenranor.ViewModel
 
                 var tdsrTransID = _settlementThreeDSecureService.TdsrTransID.Value;
 
-                MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard creditcard = null;
+                MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard creditcard = null;
 
                 // With no 3-D Secure transaction ID, creditcard stays null and the purchase is
                 // sent without card details.
                 if (tdsrTransID != null)
                 {
-                    creditcard = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard { TdsrTransID = tdsrTransID };
+                    creditcard = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard { TdsrTransID = tdsrTransID };
                 }
 
                 var purchaseResult = await ExecuteBackGroundTask(async (cancellationToken) =>
@@ -317,7 +315,7 @@ namespace Fenranor.ViewModel
 
                     if (result)
                     {
-                        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard creditcard = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard();
+                        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard creditcard = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard();
 
                         // Each card field is awaited from the one-time card service and holds what
                         // the card entry screens published earlier.

@@ -1,10 +1,10 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.OneShotCreditCard;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.OneShotCreditCard;
+using Suica.Model.Services;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// クレジットカード3Dセキュア認証画面ViewModel

@@ -1,10 +1,10 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.OneShotCreditCard;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.OneShotCreditCard;
+using Suica.Model.Services;
 using System.Reactive.Disposables;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Tokenization screen for one-shot credit card payment; input values and results are kept in

@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Carries no data; only the event type itself is used as the signal.

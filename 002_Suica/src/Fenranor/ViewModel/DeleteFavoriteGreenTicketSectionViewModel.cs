@@ -1,19 +1,19 @@
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.GreenTicket;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.GreenTicket;
+using Suica.Model.Services;
 using System.Reactive.Linq;
 using System.Reactive;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// Lets the user tick saved favourite routes, delete the ticked ones, then refresh the card data
 /// and go back.
 /// </summary>
-public class DeleteFavoriteGreenTicketSectionViewModel : FenranorBaseViewModel
+public class DeleteFavoriteGreenTicketSectionViewModel : SuicaBaseViewModel
 {
     public ReactiveCommand<Unit, Unit> Footer_RightButton_Click { get; }
 
@@ -89,7 +89,7 @@ public class DeleteFavoriteGreenTicketSectionViewModel : FenranorBaseViewModel
         {
             // The list is materialised inside the background task, so it reflects the ticks at the
             // time the task runs.
-            var sectionList = list.Select(s => new MobileFenranorNGAPI.API.NAKHGR.DeleteFavoriteSectionRequest.FavoriteSection()
+            var sectionList = list.Select(s => new MobileSuicaNGAPI.API.NAKHGR.DeleteFavoriteSectionRequest.FavoriteSection()
             {
                  DepartureStation = s.DepartureStation,
                  ArrivalStation = s.ArrivalStation,
@@ -102,7 +102,7 @@ public class DeleteFavoriteGreenTicketSectionViewModel : FenranorBaseViewModel
             {
                 // Card info is refreshed only after a successful delete; a failed delete leaves
                 // the cached data as it was.
-                await _appStateService.GetFenranorCardInfoAsync(true);
+                await _appStateService.GetSuicaCardInfoAsync(true);
             }
 
             return isSuccess;

@@ -6,28 +6,27 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using DynamicData;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.Infomations;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.Services;
-using Fenranor.Model.Utility;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Extensions;
+using Suica.Model.Infomations;
+using Suica.Model.LaunchApplication;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_10;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
 	/// <summary>
 	/// Lists the notices valid at the current time, marks a selected notice as read and suppresses
 	/// its popup, then either opens its link in a browser or moves to the detail screen.
 	/// </summary>
-	public class DisplayFenranorInfomationViewModel : FenranorBaseViewModel
+	public class DisplaySuicaInfomationViewModel : SuicaBaseViewModel
 	{
         public bool IsShowEvdenexFlag;
 
         private readonly IAppProperties _appProperties;
-        private readonly IFenranorInfomationProvider _fenranorInfomationProvider;
+        private readonly ISuicaInfomationProvider _fenranorInfomationProvider;
         private readonly IInfomationDetailViewModelParam _infomationDetailViewModelParam;
         private readonly ILaunchAppService _launchAppService;
 
@@ -35,11 +34,11 @@ namespace Fenranor.ViewModel
 
         public Interaction<Unit, Unit> UpdateRecyclerViewAdapter { get; } = new();
 
-        public DisplayFenranorInfomationViewModel(IAppProperties appProperties,
+        public DisplaySuicaInfomationViewModel(IAppProperties appProperties,
                                                IInfomationDetailViewModelParam infomationDetailViewModelParam,
                                                IBackgroundTaskService backgroundTaskService,
                                                IAppStateService appState,
-                                               IFenranorInfomationProvider fenranorInfomationProvider,
+                                               ISuicaInfomationProvider fenranorInfomationProvider,
                                                ILaunchAppService launchAppService)
             : base(backgroundTaskService, appState)
         {
@@ -67,12 +66,12 @@ namespace Fenranor.ViewModel
         {
             // Both bounds are inclusive and compare against the local clock at the moment of
             // building; the result is a snapshot of the items, not a live view of the provider.
-            NoticeList        = new ObservableCollection<FenranorInfomationCellParam>(
+            NoticeList        = new ObservableCollection<SuicaInfomationCellParam>(
                                     _fenranorInfomationProvider.NoticeList
                                     .Where(n => n.StartDate <= DateTime.Now)
                                     .Where(n => n.EndDate >= DateTime.Now)
                                     .AsObservableChangeSet()
-                                    .Transform(n => new FenranorInfomationCellParam()
+                                    .Transform(n => new SuicaInfomationCellParam()
                                         {
                                             ImageBody            = n.ImageBody,
                                             InfomationTitle      = n.Title,
@@ -156,6 +155,6 @@ namespace Fenranor.ViewModel
             set => this.RaiseAndSetIfChanged(ref _NoticeListSelectedItemMessageId, value);
         }
 
-        public ObservableCollection<FenranorInfomationCellParam> NoticeList { get; private set; }
+        public ObservableCollection<SuicaInfomationCellParam> NoticeList { get; private set; }
 	}
 }

@@ -10,18 +10,18 @@ using System.Text;
 using System.Threading.Tasks;
 using DynamicData;
 using MFCCommonLibrary.Interfaces;
-using MobileFenranorNGAPI.API.NAKHEV;
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.API.NAKHEV;
+using MobileSuicaNGAPI.Constants;
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.EventTicket;
-using Fenranor.Model.SettlementThreeDSecure;
-using Fenranor.Model.Services;
-using static MobileFenranorNGAPI.API.NAKHEV.GetEventPurchaseInfoResponse;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.EventTicket;
+using Suica.Model.SettlementThreeDSecure;
+using Suica.Model.Services;
+using static MobileSuicaNGAPI.API.NAKHEV.GetEventPurchaseInfoResponse;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     public class EventTicketConfirmEventTicketViewModel : SettlementThreeDSecureBaseViewModel
     {
@@ -140,11 +140,11 @@ namespace Fenranor.ViewModel
             _felicaProvider = felicaProvider;
             _appProperties = appProperties;
 
-            _cid = _appStateService.CurrentFenranorCardCidSubject
+            _cid = _appStateService.CurrentSuicaCardCidSubject
                 .ToProperty(this, vm => vm.Cid)
                 .DisposeWith(_disposeBag);
 
-            _idm = _appStateService.CurrentFenranorCardIdmSubject
+            _idm = _appStateService.CurrentSuicaCardIdmSubject
                 .ToProperty(this, vm => vm.IDm)
                 .DisposeWith(_disposeBag);
 

@@ -3,28 +3,27 @@ using System.Collections.Generic;
 using System.Linq;
 using MFCCommonLibrary.Interfaces;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.EventTicket;
-using Fenranor.Model.Services;
-using Fenranor.Model.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.EventTicket;
+using Suica.Model.Services;
 using System.Reactive.Disposables;
-using static MobileFenranorNGAPI.API.NAKHEV.GetEventMenuInfoResponse;
-using MobileFenranorNGAPI.API.NAKHEV;
+using static MobileSuicaNGAPI.API.NAKHEV.GetEventMenuInfoResponse;
+using MobileSuicaNGAPI.API.NAKHEV;
 using System.Threading.Tasks;
 using System.Reactive;
-using Fenranor.Model.Enum;
+using Suica.Model.Enum;
 using MFCCommonLibrary.Models;
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Detail screen for one event ticket, filled either from the service's ticket list or from a
     /// single TicketFace. The footer command checks the card's gate state before asking the server
     /// whether purchase is allowed.
     /// </summary>
-    public class EventTicketDetailViewModel : FenranorBaseViewModel
+    public class EventTicketDetailViewModel : SuicaBaseViewModel
     {
         private readonly IFelicaProvider _felicaProvider;
         private readonly IEventTicketService _eventTicketService;
@@ -104,7 +103,7 @@ namespace Fenranor.ViewModel
             _felicaProvider = felicaProvider;
             _eventTicketService = eventTicketService;
 
-            _cid = appStateService.CurrentFenranorCardCidSubject
+            _cid = appStateService.CurrentSuicaCardCidSubject
                  .ToProperty(this, x => x.Cid);
 
             _showPurchaseButton = _eventTicketService.ShowPurchaseButton

@@ -1,10 +1,10 @@
 using MFCCommonLibrary.Interfaces;
-using MobileFenranorNGAPI.API.NAKHEV;
-using MobileFenranorNGAPI.Constants;
-using Fenranor.Model.Enum;
-using Fenranor.Model.EventTicket;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Services;
+using MobileSuicaNGAPI.API.NAKHEV;
+using MobileSuicaNGAPI.Constants;
+using Suica.Model.Enum;
+using Suica.Model.EventTicket;
+using Suica.Model.Services;
+using Suica.ViewModel.Services;
 using System;
 using System.Linq;
 using System.Net.Http;
@@ -16,29 +16,29 @@ using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using MFCCommonLibrary.Models;
 using ReactiveUI;
-using Fenranor.ViewModel.Rut;
-using Fenranor.ViewModel.Services.BusinessCommon;
+using Suica.ViewModel.Rut;
+using Suica.ViewModel.Services.BusinessCommon;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// イベントチケット_初期画面
     /// </summary>
-    public class EventTicketMainViewModel : FenranorBaseViewModel
+    public class EventTicketMainViewModel : SuicaBaseViewModel
     {
         #region Interactions
         /// <summary>
-        /// モバイル「Fenranor」（改札内）を表示する
+        /// モバイル「Suica」（改札内）を表示する
         /// </summary>
         public Interaction<Unit, Unit> ShowInsideLocalGate = new();
 
         /// <summary>
-        /// モバイル「Fenranor」（ビュースイカ改札内）を表示する
+        /// モバイル「Suica」（ビュースイカ改札内）を表示する
         /// </summary>
         public Interaction<Unit, Unit> ShowInsideBulletGate = new();
 
 		/// <summary>
-		/// モバイル「Fenranor」（改札内）を表示する（払戻時）
+		/// モバイル「Suica」（改札内）を表示する（払戻時）
 		/// </summary>
 		public Interaction<Unit, Unit> ShowInsideLocalGateWhenRefund = new();
 
@@ -71,17 +71,17 @@ namespace Fenranor.ViewModel
         #region Constructor
 
         public EventTicketMainViewModel(IBackgroundTaskService backgroundTaskService,
-			Fenranor.Model.ApplicationStates.IAppStateService appStateService,
+			Suica.Model.ApplicationStates.IAppStateService appStateService,
             IFelicaProvider felicaProvider,
             IEventTicketService eventTicketService) : base(backgroundTaskService, appStateService)
         {
             _felicaProvider = felicaProvider;
             _eventTicketService = eventTicketService;
 
-            _cid = appStateService.CurrentFenranorCardCidSubject
+            _cid = appStateService.CurrentSuicaCardCidSubject
                 .ToProperty(this, x => x.Cid);
 
-			_idm = appStateService.CurrentFenranorCardIdmSubject
+			_idm = appStateService.CurrentSuicaCardIdmSubject
 				.ToProperty(this, x => x.IDm);
 
 			_ticketFace = _eventTicketService.TicketFace
@@ -472,7 +472,7 @@ namespace Fenranor.ViewModel
         }
 
 		/// <summary>
-		/// モバイル「Fenranor」（改札内）を表示する
+		/// モバイル「Suica」（改札内）を表示する
 		/// </summary>
 		/// <returns></returns>
 		private async Task InsideLocalCallback()
@@ -481,7 +481,7 @@ namespace Fenranor.ViewModel
 		}
 
 		/// <summary>
-		/// モバイル「Fenranor」（ビュースイカ改札内）を表示する
+		/// モバイル「Suica」（ビュースイカ改札内）を表示する
 		/// </summary>
 		/// <returns></returns>
 		private async Task InsideBulletCallback()
@@ -515,7 +515,7 @@ namespace Fenranor.ViewModel
 		}
 
         /// <summary>
-        /// モバイル「Fenranor」（改札内）を表示する
+        /// モバイル「Suica」（改札内）を表示する
         /// </summary>
         /// <returns></returns>
         private async Task InsideLocalWhenRefundCallback()

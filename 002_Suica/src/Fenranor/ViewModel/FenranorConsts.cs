@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// マイナンバーチェックの結果
@@ -180,7 +180,7 @@ public enum NewIssueImportCardRegisterCreditCardMode
     Cancel
 }
 
-public enum NewIssueMyFenranorRegisterCreditCardMode
+public enum NewIssueMySuicaRegisterCreditCardMode
 {
     AddCard,
     ChangeCard,

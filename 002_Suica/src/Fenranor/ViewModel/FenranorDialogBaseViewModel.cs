@@ -2,19 +2,19 @@ using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using MobileFenranorNGAPI.Interfaces;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using MobileSuicaNGAPI.Interfaces;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Base for dialog view models; subclasses signal closing by pushing onto the dismiss subject,
     /// and observers see only the read-only stream.
     /// </summary>
-    public abstract class FenranorDialogBaseViewModel : FenranorBaseViewModel
+    public abstract class SuicaDialogBaseViewModel : SuicaBaseViewModel
     {
-        public FenranorDialogBaseViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ILogger logger = null) : base(backgroundTaskService, appStateService, logger)
+        public SuicaDialogBaseViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, ILogger logger = null) : base(backgroundTaskService, appStateService, logger)
         {
         }
 

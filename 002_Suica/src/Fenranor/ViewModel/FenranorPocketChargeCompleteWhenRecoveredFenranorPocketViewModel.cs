@@ -1,25 +1,24 @@
-using MobileFenranorNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.API.NACMSB;
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CardOperationResult;
-using Fenranor.Model.ReceiveFenranorPocket;
-using Fenranor.Model.Services;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ReceiveSuicaPocket;
+using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Result screen for a pocket top-up that had already been received; the layout depends on
     /// getDisplayType.
     /// </summary>
-    public class FenranorPocketChargeCompleteWhenRecoveredFenranorPocketViewModel : FenranorBaseViewModel
+    public class SuicaPocketChargeCompleteWhenRecoveredSuicaPocketViewModel : SuicaBaseViewModel
     {
-        private const string TAG = "FenranorPocketChargeCompleteWhenRecoveredFenranorPocketViewModel";
+        private const string TAG = "SuicaPocketChargeCompleteWhenRecoveredSuicaPocketViewModel";
 
-        private readonly IReceiveFenranorPocketService _receiveFenranorPocketService;
+        private readonly IReceiveSuicaPocketService _receiveSuicaPocketService;
         private readonly Model.MemberStoreService.IMemberStoreService _memberStoreService;
 
         public ReactiveCommand<Unit, Unit> FooterTopButton_Click { get; }
@@ -88,13 +87,13 @@ namespace Fenranor.ViewModel
             }
         }
 
-        public FenranorPocketChargeCompleteWhenRecoveredFenranorPocketViewModel(
+        public SuicaPocketChargeCompleteWhenRecoveredSuicaPocketViewModel(
             IBackgroundTaskService backgroundTaskService,
             IAppStateService appStateService,
-            IReceiveFenranorPocketService receiveFenranorPocketService,
+            IReceiveSuicaPocketService receiveSuicaPocketService,
             Model.MemberStoreService.IMemberStoreService memberStoreService) : base(backgroundTaskService, appStateService)
         {
-            _receiveFenranorPocketService = receiveFenranorPocketService;
+            _receiveSuicaPocketService = receiveSuicaPocketService;
             _memberStoreService = memberStoreService;
 
             FooterTopButton_Click = CreateMSCommand(() => FooterTopButtonClickCommandoImpl());
@@ -104,7 +103,7 @@ namespace Fenranor.ViewModel
             {
                 // Values are read once here, so later changes to the service's info are not shown;
                 // missing info leaves the strings null and the amount zero.
-                var completeInfo = _receiveFenranorPocketService.FenranorPocketCompleteInfoWhenRecovered;
+                var completeInfo = _receiveSuicaPocketService.SuicaPocketCompleteInfoWhenRecovered;
 
                 // 受け取り完了サービス名（サービス名）
                 ServiceName = completeInfo?.ServiceName;
@@ -123,14 +122,14 @@ namespace Fenranor.ViewModel
                 ChargePrice = completeInfo?.Amount ?? 0;
                 // Adds the received amount to the stored balance: a stored 500 plus an amount of
                 // 1000 shows 1500.
-                TransitBalanceAfterReceived = _receiveFenranorPocketService.TransitBalance + ChargePrice;
+                TransitBalanceAfterReceived = _receiveSuicaPocketService.TransitBalance + ChargePrice;
             }
         }
 
         private void FooterTopButtonClickCommandoImpl()
         {
             // ポケットSuica受取完了サービス（受取済の場合）登録Suicaカード設定画面へ遷移
-            Transition<FenranorPocketChargeCompleteRegisterCardWhenRecoveredViewModel>();
+            Transition<SuicaPocketChargeCompleteRegisterCardWhenRecoveredViewModel>();
         }
 
         /// <summary>
@@ -142,10 +141,10 @@ namespace Fenranor.ViewModel
             OutputLog(TAG, "begin.");
             await ExecuteBackGroundTask(async (cancellationToken) =>
             {
-                await _receiveFenranorPocketService.GetFenranorPocketInfoAsync();
-                OutputLog(TAG, "GetFenranorPocketInfoAsync succeeded.");
+                await _receiveSuicaPocketService.GetSuicaPocketInfoAsync();
+                OutputLog(TAG, "GetSuicaPocketInfoAsync succeeded.");
 
-                await _appStateService.GetFenranorCardInfoAsync(true);
+                await _appStateService.GetSuicaCardInfoAsync(true);
 
                 await GoMainImpl();
             });
@@ -160,7 +159,7 @@ namespace Fenranor.ViewModel
         {
             // Asks for confirmation before opening; the URL may be null when no complete info is
             // held.
-            await ShowConfirmOpenUrlInteraction.Handle(_receiveFenranorPocketService?.FenranorPocketCompleteInfoWhenRecovered?.ReturnUrl);
+            await ShowConfirmOpenUrlInteraction.Handle(_receiveSuicaPocketService?.SuicaPocketCompleteInfoWhenRecovered?.ReturnUrl);
         }
 
         /// <summary>
@@ -181,14 +180,14 @@ namespace Fenranor.ViewModel
         {
             // A null service, null info or empty URL all give TypeA, which shows only the OK
             // button.
-            if (string.IsNullOrEmpty(_receiveFenranorPocketService?.FenranorPocketCompleteInfoWhenRecovered?.ReturnUrl) == true)
+            if (string.IsNullOrEmpty(_receiveSuicaPocketService?.SuicaPocketCompleteInfoWhenRecovered?.ReturnUrl) == true)
             {
                 return eDisplayType.TypeA;
             }
 
             // Only NoCreate gives the link layout; any other value offers setting the receiving
             // card.
-            if (_receiveFenranorPocketService.FenranorPocketCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NoCreate)
+            if (_receiveSuicaPocketService.SuicaPocketCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NoCreate)
             {
                 return eDisplayType.TypeB;
 

@@ -1,27 +1,24 @@
 using System;
 using ReactiveUI;
 
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.BusinessEntity.Tickets;
-using Fenranor.Model.Services;
-using Fenranor.Model.Settings;
-using Fenranor.Model.FenranorServices;
-using Fenranor.Model.Tickets;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.Services;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Result screen for the card status check; ScreenId is stored as given by the caller.
     /// </summary>
-    public class FenranorStatusDiagnosisResultsViewModel : FenranorBaseViewModel
+    public class SuicaStatusDiagnosisResultsViewModel : SuicaBaseViewModel
     {
 
         public string ScreenId { get; set; }
 
 
-        public FenranorStatusDiagnosisResultsViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appState, string screenId) : base(backgroundTaskService, appState, null)
+        public SuicaStatusDiagnosisResultsViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appState, string screenId) : base(backgroundTaskService, appState, null)
         {
             ScreenId = screenId;
         }

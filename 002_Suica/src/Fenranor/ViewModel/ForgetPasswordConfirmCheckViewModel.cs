@@ -1,10 +1,10 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.ResetPassword;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.Extensions;
+using Suica.Model.ResetPassword;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -12,13 +12,13 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Second step of the password reset: checks the code, family name, given name and birth date
     /// locally, then verifies them with the server before moving on to set a new password.
     /// </summary>
-    public class ForgetPasswordConfirmCheckViewModel : FenranorBaseViewModel
+    public class ForgetPasswordConfirmCheckViewModel : SuicaBaseViewModel
     {
         /// <summary>
         /// モバイルSuicaのパスワード再発行API

@@ -1,10 +1,10 @@
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.ResetPassword;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.Extensions;
+using Suica.Model.ResetPassword;
+using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -13,13 +13,13 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// First step of the password reset: asks the server to e-mail a verification code, then moves
     /// on to the code entry screen.
     /// </summary>
-    public class ForgetPasswordConfirmPublishViewModel: FenranorBaseViewModel
+    public class ForgetPasswordConfirmPublishViewModel: SuicaBaseViewModel
     {
         /// <summary>
         /// モバイルSuicaのパスワード再発行API

@@ -1,24 +1,23 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.BusinessEntity.Tickets;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.ContainerDispatherAbstraction;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.Model.Utils;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.Model.ApplicationStates;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
+using Suica.Model.Utils;
+using Suica.ViewModel.ADSC_10;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using MobileFenranorNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAIQCI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// GuideRegisterBankAccountForChangePassSectionView のビューモデルです。
     /// </summary>
-    public class GuideRegisterBankAccountForChangePassSectionViewModel : FenranorBaseViewModel
+    public class GuideRegisterBankAccountForChangePassSectionViewModel : SuicaBaseViewModel
     {
         private readonly IChangePassSectionService _changePassSectionService;
         private readonly ICurrentCommuterPassProvider _currentCommuterPassProvider;
@@ -27,10 +26,10 @@ namespace Fenranor.ViewModel
 
         public ReactiveCommand<Unit, Unit> FooterButton_Click { get; private set; }
 
-        private readonly ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.CommuterPassInfoTicketFace> _currentPassInfoTicketFace;
-        public MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.CommuterPassInfoTicketFace CurrentPassInfoTicketFace => _currentPassInfoTicketFace.Value;
-        private readonly ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
-        public MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
+        private readonly ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.CommuterPassInfoTicketFace> _currentPassInfoTicketFace;
+        public MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.CommuterPassInfoTicketFace CurrentPassInfoTicketFace => _currentPassInfoTicketFace.Value;
+        private readonly ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
+        public MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
         /// <summary>
         /// 'yyyy年MM月dd日' + '有効'
         /// </summary>
@@ -152,7 +151,7 @@ namespace Fenranor.ViewModel
         /// Same name format as the Name selector in the constructor; this method is not called in
         /// this class.
         /// </summary>
-        private string GetName(GetFenranorCardInfoResponse.CommuterPassInfoTicketFace face)
+        private string GetName(GetSuicaCardInfoResponse.CommuterPassInfoTicketFace face)
         {
             string hankanaLastName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.LastNameKana); // 姓カナ
             string hankanaFirstName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.FirstNameKana); // 名カナ

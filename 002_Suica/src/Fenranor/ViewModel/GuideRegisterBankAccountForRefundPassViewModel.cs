@@ -1,24 +1,23 @@
-using MobileFenranorNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.BusinessEntity.Tickets;
-using Fenranor.Model.ContainerDispatherAbstraction;
-using Fenranor.Model.RefundCommuterPass;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.Model.Utils;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.Model.ApplicationStates;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.RefundCommuterPass;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
+using Suica.Model.Utils;
+using Suica.ViewModel.ADSC_10;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// GuideRegisterBankAccountForRefundPassView のビューモデルです。
     /// </summary>
-    public class GuideRegisterBankAccountForRefundPassViewModel : FenranorBaseViewModel
+    public class GuideRegisterBankAccountForRefundPassViewModel : SuicaBaseViewModel
     {
         /// <summary>
         /// Refund service holding the ticket face, refund info and expiry state set by earlier
@@ -29,12 +28,12 @@ namespace Fenranor.ViewModel
 
         public ReactiveCommand<Unit, Unit> GoInputBankAccount { get; private set; }
 
-        private readonly ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.CommuterPassInfoTicketFace> _refundPassInfoTicketFace;
+        private readonly ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.CommuterPassInfoTicketFace> _refundPassInfoTicketFace;
 
-        public MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.CommuterPassInfoTicketFace RefundPassInfoTicketFace => _refundPassInfoTicketFace.Value;
+        public MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.CommuterPassInfoTicketFace RefundPassInfoTicketFace => _refundPassInfoTicketFace.Value;
 
-        private readonly ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
-        public MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
+        private readonly ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
+        public MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
         /// <summary>
         /// TicketExpiryState
         /// </summary>
@@ -150,7 +149,7 @@ namespace Fenranor.ViewModel
         /// <summary>
         /// Repeats the Name selector's format; this method is not called in this class.
         /// </summary>
-        private string GetName(GetFenranorCardInfoResponse.CommuterPassInfoTicketFace face)
+        private string GetName(GetSuicaCardInfoResponse.CommuterPassInfoTicketFace face)
         {
             string hankanaLastName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.LastNameKana); // 姓カナ
             string hankanaFirstName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.FirstNameKana); // 名カナ

@@ -1,27 +1,27 @@
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAKHTK;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.BusinessEntity.Tickets;
-using Fenranor.Model.ChangeCommuterPass;
-using Fenranor.Model.Reservation;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.Model.Utils;
+using Suica.Model.ApplicationStates;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.Model.ChangeCommuterPass;
+using Suica.Model.Reservation;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
+using Suica.Model.Utils;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Schema;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.ViewModel.ADSC_10;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// 定期券払戻後の預かり金などを払い戻す銀行口座の情報を登録画面に移行する前の案内画面
     /// </summary>
-    public class GuideRegisterBankAccountForReservationChangePassSectionViewModel : FenranorBaseViewModel
+    public class GuideRegisterBankAccountForReservationChangePassSectionViewModel : SuicaBaseViewModel
     {
         readonly IReservationCommuterPassService _reservationCommuterPassService;
         readonly ICurrentCommuterPassProvider _currentCommuterPassProvider;
@@ -30,8 +30,8 @@ namespace Fenranor.ViewModel
 
         public ReactiveCommand<Unit, Unit> GoInputBankAccount { get; private set; }
 
-        readonly ObservableAsPropertyHelper<GetFenranorCardInfoResponse.CommuterPassInfoTicketFace> _ticketFace;
-        public GetFenranorCardInfoResponse.CommuterPassInfoTicketFace TicketFace => _ticketFace.Value;
+        readonly ObservableAsPropertyHelper<GetSuicaCardInfoResponse.CommuterPassInfoTicketFace> _ticketFace;
+        public GetSuicaCardInfoResponse.CommuterPassInfoTicketFace TicketFace => _ticketFace.Value;
 
         readonly ObservableAsPropertyHelper<GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
         public GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
@@ -124,7 +124,7 @@ namespace Fenranor.ViewModel
         /// <summary>
         /// This produces the same "last first" half-width kana format as the Name property.
         /// </summary>
-        string GetNameFromCurrentCommuterPassTicketFace(GetFenranorCardInfoResponse.CommuterPassInfoTicketFace face)
+        string GetNameFromCurrentCommuterPassTicketFace(GetSuicaCardInfoResponse.CommuterPassInfoTicketFace face)
         {
             var lastName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.LastNameKana);
             var firstName = _japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(face.FirstNameKana);

@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// お知らせ詳細画面に渡す情報（以降インターフェースの向け）

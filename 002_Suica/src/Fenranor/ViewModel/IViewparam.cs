@@ -1,6 +1,6 @@
-using MobileFenranorNGAPI.API.NAKHGR;
+using MobileSuicaNGAPI.API.NAKHGR;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// エラーメッセージの要求および判定可否表示、グリンチケット購入、表示、プレビューなどの画面表示をもつ画面（以降向けインターフェース）

@@ -1,22 +1,21 @@
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.Logs;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.ADSC_02;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.LaunchApplication;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_02;
 using System;
 using System.Reactive;
 using ReactiveUI;
 using System.Threading.Tasks;
-using Fenranor.Model.ApplicationStates;
+using Suica.Model.ApplicationStates;
 using System.Reactive.Linq;
-using Fenranor.ViewModel.ADSC_03;
+using Suica.ViewModel.ADSC_03;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Notice detail shown before login, with an optional link opened in the browser and a button that
 /// routes to login or back to the splash screen.
 /// </summary>
-public class InfomationDetailWithoutLoginViewModel : FenranorBaseViewModel
+public class InfomationDetailWithoutLoginViewModel : SuicaBaseViewModel
 {
     private readonly IInfomationDetailViewModelParam _infomationDetailViewModelParam;
     private readonly ILaunchAppService _launchAppService;

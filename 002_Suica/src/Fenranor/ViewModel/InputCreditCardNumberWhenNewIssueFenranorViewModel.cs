@@ -2,17 +2,17 @@
 #pragma warning disable CA2007 // ConfigureAwaitが出ているが発生元が特定できないため
 
 using MFCCommonLibrary.Extensions;
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Constants;
-using MobileFenranorNGAPI.Util;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Util;
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Extensions;
-using Fenranor.ViewModel.Utility;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.Services;
+using Suica.ViewModel.Extensions;
+using Suica.ViewModel.Utility;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -23,19 +23,19 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// クレジットカード番号入力画面のViewModelです。
     /// </summary>
-    public class InputCreditCardNumberWhenNewIssueFenranorViewModel : FenranorBaseViewModel
+    public class InputCreditCardNumberWhenNewIssueSuicaViewModel : SuicaBaseViewModel
     {
         #region フィールド
 
         /// <summary>
         /// クレジットカード登録の各サービス
         /// </summary>
-        private readonly IRegisterCreditCardWhenNewIssueFenranorService _registerCreditCardService;
+        private readonly IRegisterCreditCardWhenNewIssueSuicaService _registerCreditCardService;
 
         /// <summary>
         /// 入力されたクレジットカード番号が正しいかどうか
@@ -449,12 +449,12 @@ namespace Fenranor.ViewModel
                     {
                         case TransitionType.RequireSecurityCode:
                             {
-                                Transition<InputSecurityCodeWhenNewIssueFenranorViewModel>();
+                                Transition<InputSecurityCodeWhenNewIssueSuicaViewModel>();
                                 break;
                             }
                         case TransitionType.NonRequireSecurityCode:
                             {
-                                Transition<CheckCreditCardInfoWhenNewIssueFenranorViewModel>();
+                                Transition<CheckCreditCardInfoWhenNewIssueSuicaViewModel>();
                                 break;
                             }
                     }
@@ -526,10 +526,10 @@ namespace Fenranor.ViewModel
 
         #region コンストラクタ
 
-        public InputCreditCardNumberWhenNewIssueFenranorViewModel(
+        public InputCreditCardNumberWhenNewIssueSuicaViewModel(
             IBackgroundTaskService backgroundTaskService,
             IAppStateService appStateService,
-            IRegisterCreditCardWhenNewIssueFenranorService registerCreditCardService
+            IRegisterCreditCardWhenNewIssueSuicaService registerCreditCardService
             ) : base(backgroundTaskService, appStateService)
         {
             _registerCreditCardService = registerCreditCardService;
@@ -567,10 +567,10 @@ namespace Fenranor.ViewModel
                 ).DisposeWith(_disposeBag);
 
             // メールアドレス、電話番号の取得
-            _mailAddress = _appStateService.CardList.FirstOrDefault(card => card.Cid == _appStateService.DefaultFenranorCardCid)?.UserInfo.Personal.MailAddress;
+            _mailAddress = _appStateService.CardList.FirstOrDefault(card => card.Cid == _appStateService.DefaultSuicaCardCid)?.UserInfo.Personal.MailAddress;
             // The mail address and phone number come from the card whose Cid matches the default
             // card. Both stay null if no card matches, and are later passed to GetMethodUrlAsync.
-            _phoneNumber = _appStateService.CardList.FirstOrDefault(card => card.Cid == _appStateService.DefaultFenranorCardCid)?.UserInfo.Personal.PhoneNumber;
+            _phoneNumber = _appStateService.CardList.FirstOrDefault(card => card.Cid == _appStateService.DefaultSuicaCardCid)?.UserInfo.Personal.PhoneNumber;
         }
 
         #endregion

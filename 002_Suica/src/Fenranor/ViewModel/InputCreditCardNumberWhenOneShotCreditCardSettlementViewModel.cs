@@ -1,25 +1,25 @@
 using System;
 using System.Linq;
 using System.Reactive.Linq;
-using MobileFenranorNGAPI.Constants;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.OneShotCreditCard;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Extensions;
-using Fenranor.ViewModel.Utility;
+using MobileSuicaNGAPI.Constants;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.OneShotCreditCard;
+using Suica.Model.Services;
+using Suica.ViewModel.Extensions;
+using Suica.ViewModel.Utility;
 using System.Collections.Generic;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
-using MobileFenranorNGAPI.API.NACMSB;
-using Fenranor.Debug.Utility;
-using MobileFenranorNGAPI.Util;
+using MobileSuicaNGAPI.API.NACMSB;
+using Suica.Debug.Utility;
+using MobileSuicaNGAPI.Util;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
-public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : FenranorBaseViewModel
+public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : SuicaBaseViewModel
 {
     public InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel(
         IBackgroundTaskService backgroundTaskService,

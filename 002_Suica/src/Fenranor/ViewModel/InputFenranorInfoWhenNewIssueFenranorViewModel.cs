@@ -1,26 +1,25 @@
 using ReactiveUI;
 using Splat;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ImportFenranor;
-using Fenranor.Model.Services;
-using Fenranor.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ImportSuica;
+using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen that takes an existing card's four number parts and its expiry date, validates both
     /// and hands them to the service for confirmation.
     /// </summary>
-    public class InputFenranorInfoWhenNewIssueFenranorViewModel : FenranorBaseViewModel
+    public class InputSuicaInfoWhenNewIssueSuicaViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> FooterButton_Click { get; private set; }
-        public Interaction<string, Unit> ValidationFenranorNumberInteraction { get; } = new Interaction<string, Unit>();
+        public Interaction<string, Unit> ValidationSuicaNumberInteraction { get; } = new Interaction<string, Unit>();
 
-        IImportFenranorCardWhenNewIssueFenranorService _importFenranorCardService;
+        IImportSuicaCardWhenNewIssueSuicaService _importSuicaCardService;
 
         bool _buttonEnable;
         public bool ButtonEnable
@@ -32,71 +31,71 @@ namespace Fenranor.ViewModel
         /// The footer button is enabled only when all four number parts are non-empty and year,
         /// month and day all have values.
         /// </summary>
-        bool IsAllInput => _isFenranorNumber1Input && _isFenranorNumber2Input && _isFenranorNumber3Input && _isFenranorNumber4Input && _isYearInput && _isMonthInput && _isDayInput;
+        bool IsAllInput => _isSuicaNumber1Input && _isSuicaNumber2Input && _isSuicaNumber3Input && _isSuicaNumber4Input && _isYearInput && _isMonthInput && _isDayInput;
 
         string _fenranorNumber1;
-        bool _isFenranorNumber1Input;
+        bool _isSuicaNumber1Input;
 
         string _fenranorNumber2;
-        bool _isFenranorNumber2Input;
+        bool _isSuicaNumber2Input;
 
         string _fenranorNumber3;
-        bool _isFenranorNumber3Input;
+        bool _isSuicaNumber3Input;
 
         string _fenranorNumber4;
-        bool _isFenranorNumber4Input;
+        bool _isSuicaNumber4Input;
 
 
         public ReactiveCommand<Unit, Unit> ReadByOCRCommand { get; private set; }
         public ReactiveCommand<Unit, Unit> TransitionNextCommand { get; private set; }
-        public string FenranorNumber1
+        public string SuicaNumber1
         {
             get => _fenranorNumber1;
             set
             {
                 this.RaiseAndSetIfChanged(ref _fenranorNumber1, value);
-                _isFenranorNumber1Input = !string.IsNullOrEmpty(value);
+                _isSuicaNumber1Input = !string.IsNullOrEmpty(value);
                 // Recomputed on every edit, so clearing any one field disables the button again.
                 ButtonEnable = IsAllInput;
             }
         }
-        public string FenranorNumber2
+        public string SuicaNumber2
         {
             get => _fenranorNumber2;
             set
             {
                 this.RaiseAndSetIfChanged(ref _fenranorNumber2, value);
-                _isFenranorNumber2Input = !string.IsNullOrEmpty(value);
+                _isSuicaNumber2Input = !string.IsNullOrEmpty(value);
                 ButtonEnable = IsAllInput;
             }
         }
-        public string FenranorNumber3
+        public string SuicaNumber3
         {
             get => _fenranorNumber3;
             set
             {
                 this.RaiseAndSetIfChanged(ref _fenranorNumber3, value);
-                _isFenranorNumber3Input = !string.IsNullOrEmpty(value);
+                _isSuicaNumber3Input = !string.IsNullOrEmpty(value);
                 ButtonEnable = IsAllInput;
             }
         }
-        public string FenranorNumber4
+        public string SuicaNumber4
         {
             get => _fenranorNumber4;
             set
             {
                 this.RaiseAndSetIfChanged(ref _fenranorNumber4, value);
-                _isFenranorNumber4Input = !string.IsNullOrEmpty(value);
+                _isSuicaNumber4Input = !string.IsNullOrEmpty(value);
                 ButtonEnable = IsAllInput;
             }
         }
 
-        public InputFenranorInfoWhenNewIssueFenranorViewModel(
+        public InputSuicaInfoWhenNewIssueSuicaViewModel(
             IBackgroundTaskService backgroundTaskService,
             IAppStateService appState,
-            IImportFenranorCardWhenNewIssueFenranorService importFenranorCardService) : base(backgroundTaskService, appState)
+            IImportSuicaCardWhenNewIssueSuicaService importSuicaCardService) : base(backgroundTaskService, appState)
         {
-            _importFenranorCardService = importFenranorCardService;
+            _importSuicaCardService = importSuicaCardService;
             FooterButton_Click = CreateMSAsyncCommand(FooterButton_ClickImpl);
         }
         int? _year;
@@ -142,7 +141,7 @@ namespace Fenranor.ViewModel
         {
             // The fixed "JE" prefix is added here, so the four parts hold only the digits after
             // it, and the prefix counts toward the length rule.
-            string fenranorNumber = $"JE{FenranorNumber1}{FenranorNumber2}{FenranorNumber3}{FenranorNumber4}";
+            string fenranorNumber = $"JE{SuicaNumber1}{SuicaNumber2}{SuicaNumber3}{SuicaNumber4}";
 
             MSValidationCheckResult result = MSValidationCheck.JudgeRule3(fenranorNumber);
             string ValidationErrorMessage = MSValidationUtil.JudgeRule3(result);
@@ -150,17 +149,17 @@ namespace Fenranor.ViewModel
             // falls through to the date check.
             if (result == MSValidationCheckResult.LengthError)
             {
-                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                await ValidationSuicaNumberInteraction.Handle(ValidationErrorMessage);
                 return;
             }
             if (result == MSValidationCheckResult.CharTypeError)
             {
-                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                await ValidationSuicaNumberInteraction.Handle(ValidationErrorMessage);
                 return;
             }
             if (result == MSValidationCheckResult.NoRequiredError)
             {
-                await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                await ValidationSuicaNumberInteraction.Handle(ValidationErrorMessage);
                 return;
             }
 
@@ -180,22 +179,22 @@ namespace Fenranor.ViewModel
             switch (result)
             {
                 case MSValidationCheckResult.NoRequiredError:
-                    await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                    await ValidationSuicaNumberInteraction.Handle(ValidationErrorMessage);
                     return;
                 case MSValidationCheckResult.CharTypeError:
-                    await ValidationFenranorNumberInteraction.Handle(ValidationErrorMessage);
+                    await ValidationSuicaNumberInteraction.Handle(ValidationErrorMessage);
                     return;
                 default:
                     break;
             }
             // The service is filled only after both checks pass, so the confirmation screen never
             // sees values that failed them.
-            _importFenranorCardService.Year = _year.Value;
-            _importFenranorCardService.Month = _month.Value;
-            _importFenranorCardService.Day = _day.Value;
-            _importFenranorCardService.FenranorID = fenranorNumber;
+            _importSuicaCardService.Year = _year.Value;
+            _importSuicaCardService.Month = _month.Value;
+            _importSuicaCardService.Day = _day.Value;
+            _importSuicaCardService.SuicaID = fenranorNumber;
 
-            Transition<CheckInputFenranorInfoWhenNewIssueFenranorViewModel>();
+            Transition<CheckInputSuicaInfoWhenNewIssueSuicaViewModel>();
         }
     }
 }

@@ -1,27 +1,26 @@
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 using ReactiveUI;
 using Splat;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.Services;
-using Fenranor.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen that takes the payment card's security code, validates it locally, checks it in the
     /// background and then moves to the confirmation screen.
     /// </summary>
-    public class InputSecurityCodeWhenNewIssueFenranorViewModel : FenranorBaseViewModel
+    public class InputSecurityCodeWhenNewIssueSuicaViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btGoNext_Click { get; private set; }
         public Interaction<string, Unit> ValidationSecurityCodeInteraction { get; } = new Interaction<string, Unit>();
 
-        readonly IRegisterCreditCardWhenNewIssueFenranorService _registerCreditCardService;
+        readonly IRegisterCreditCardWhenNewIssueSuicaService _registerCreditCardService;
 
         string _securityCode;
         public string SecurityCode
@@ -42,8 +41,8 @@ namespace Fenranor.ViewModel
 
         public bool IsCreditCardFront { get; set; }
 
-        public InputSecurityCodeWhenNewIssueFenranorViewModel(
-            IBackgroundTaskService backgroundTaskService, IAppStateService appState, IRegisterCreditCardWhenNewIssueFenranorService registerCreditCardService) : base(backgroundTaskService, appState)
+        public InputSecurityCodeWhenNewIssueSuicaViewModel(
+            IBackgroundTaskService backgroundTaskService, IAppStateService appState, IRegisterCreditCardWhenNewIssueSuicaService registerCreditCardService) : base(backgroundTaskService, appState)
         {
             _registerCreditCardService = registerCreditCardService;
 
@@ -75,7 +74,7 @@ namespace Fenranor.ViewModel
             // has completed.
             await ExecuteBackGroundTask(async (cancellationToken) => await _registerCreditCardService.CheckSecurityCodeAsync().ConfigureAwait(false), "");
 
-            Transition<CheckCreditCardInfoWhenNewIssueFenranorViewModel>();
+            Transition<CheckCreditCardInfoWhenNewIssueSuicaViewModel>();
         }
     }
 }

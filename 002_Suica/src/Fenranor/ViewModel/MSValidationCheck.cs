@@ -6,9 +6,9 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Net.Mail;
 using System.Text.Json.Serialization;
-using Fenranor.ViewModel.Utility;
+using Suica.ViewModel.Utility;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     public static class MSValidationCheck
     {

@@ -2,21 +2,20 @@ using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Fenranor.ViewModel.Services;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.Services;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.Utility;
-using Fenranor.Model.ApplicationPreferences;
+using Suica.ViewModel.Services;
+using Suica.Model.LaunchApplication;
+using Suica.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Extensions;
+using Suica.Model.ApplicationPreferences;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
 	/// <summary>
 	/// Exposes a command that saves the app's preferences.
 	/// </summary>
-	public class MainActivityViewModel : FenranorBaseViewModel
+	public class MainActivityViewModel : SuicaBaseViewModel
 	{
         private readonly IPreferencesManager _preferencesManager;
 

@@ -1,21 +1,21 @@
 using System;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Extensions;
+using Suica.Model.ModelChange;
+using Suica.Model.Extensions;
 using System.Reactive;
 using System.Reactive.Subjects;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen that checks the mailed confirmation code together with name and birthday, then moves
     /// on to password setup.
     /// </summary>
-    public class ModelChangeConfirmCodeCheckViewModel : FenranorBaseViewModel
+    public class ModelChangeConfirmCodeCheckViewModel : SuicaBaseViewModel
     {
         IModelChangeService _modelChangeService;
 

@@ -1,20 +1,19 @@
 using System;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen that validates the mail address and asks for a confirmation code to be mailed.
     /// </summary>
-    public class ModelChangeConfirmCodePublishViewModel : FenranorBaseViewModel
+    public class ModelChangeConfirmCodePublishViewModel : SuicaBaseViewModel
     {
         IModelChangeService _registerMembershipService;
 

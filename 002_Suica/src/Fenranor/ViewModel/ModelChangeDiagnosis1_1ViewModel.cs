@@ -1,18 +1,17 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// First diagnosis step: the old device's platform picks the next question.
     /// </summary>
-    public class ModelChangeDiagnosis1_1ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis1_1ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> AndroiButton_Click { get; }
         public ReactiveCommand<Unit, Unit> IPhoneButton_Click { get; }

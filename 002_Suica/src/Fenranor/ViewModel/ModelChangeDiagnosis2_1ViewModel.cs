@@ -1,18 +1,17 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Android branch: whether the new phone uses the same Google account.
     /// </summary>
-    public class ModelChangeDiagnosis2_1ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis2_1ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btSameGoogle_Click { get; }
         public ReactiveCommand<Unit, Unit> btDifferentGoogle_Click { get; }

@@ -1,22 +1,21 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// iPhone branch: the state of the old device and of the app on it.
     /// </summary>
-    public class ModelChangeDiagnosis2_2ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis2_2ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btInitializeTerminal_Click { get; }
-        public ReactiveCommand<Unit, Unit> btFenranorDeleted_Click { get; }
-        public ReactiveCommand<Unit, Unit> btNotFenranorDeleted_Click { get; }
+        public ReactiveCommand<Unit, Unit> btSuicaDeleted_Click { get; }
+        public ReactiveCommand<Unit, Unit> btNotSuicaDeleted_Click { get; }
         public ReactiveCommand<Unit, Unit> Link1_Click { get; }
         public ReactiveCommand<Unit, Unit> Link2_Click { get; }
 
@@ -26,8 +25,8 @@ namespace Fenranor.ViewModel
         {
             // A reset device and a deleted app both lead to a fresh login.
             btInitializeTerminal_Click = CreateMSCommand(() => this.Transition<FirstMembershipLoginViewModel>());
-            btFenranorDeleted_Click = CreateMSCommand(() => this.Transition<FirstMembershipLoginViewModel>());
-            btNotFenranorDeleted_Click = CreateMSCommand(() => this.Transition<ModelChangeDiagnosis3_2ViewModel>());
+            btSuicaDeleted_Click = CreateMSCommand(() => this.Transition<FirstMembershipLoginViewModel>());
+            btNotSuicaDeleted_Click = CreateMSCommand(() => this.Transition<ModelChangeDiagnosis3_2ViewModel>());
             Link1_Click = CreateMSCommand(Link1_ClickImpl);
             Link2_Click = CreateMSCommand(Link2_ClickImpl);
         }

@@ -1,19 +1,18 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Asks whether the card is deposited; each answer leads to the diagnosis result or to step
     /// 4_1.
     /// </summary>
-    public class ModelChangeDiagnosis3_1ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis3_1ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btNotDeposited_Click { get; }
         public ReactiveCommand<Unit, Unit> btNotUnderstand_Click { get; }
@@ -39,19 +38,19 @@ namespace Fenranor.ViewModel
         public void btDepositedCard_ClickImpl()
         {
             ScreenId = "C1";
-            this.Transition<FenranorStatusDiagnosisResultsViewModel>();
+            this.Transition<SuicaStatusDiagnosisResultsViewModel>();
         }
 
         public void Link1_ClickImpl()
         {
             ScreenId = "C3";
-            this.Transition<FenranorStatusDiagnosisResultsViewModel>();
+            this.Transition<SuicaStatusDiagnosisResultsViewModel>();
         }
 
         public void Link2_ClickImpl()
         {
             ScreenId = "C5";
-            this.Transition<FenranorStatusDiagnosisResultsViewModel>();
+            this.Transition<SuicaStatusDiagnosisResultsViewModel>();
         }
     }
 }

@@ -1,18 +1,17 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Whether the old device can still reach the network.
     /// </summary>
-    public class ModelChangeDiagnosis3_2ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis3_2ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btConnectNetwork_Click { get; }
         public ReactiveCommand<Unit, Unit> btInoperable_Click { get; }
@@ -20,7 +19,7 @@ namespace Fenranor.ViewModel
         {
             // A device that can connect goes to the diagnosis result, one that cannot goes to the
             // migration error screen.
-            btConnectNetwork_Click = CreateMSCommand(() => this.Transition<FenranorStatusDiagnosisResultsViewModel>());
+            btConnectNetwork_Click = CreateMSCommand(() => this.Transition<SuicaStatusDiagnosisResultsViewModel>());
             btInoperable_Click = CreateMSCommand(() => this.Transition<AlternateIdMigrationErrorViewModel>());
 
         }

@@ -1,18 +1,17 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Last diagnosis step; both answers go to the result screen.
     /// </summary>
-    public class ModelChangeDiagnosis4_1ViewModel : FenranorBaseViewModel
+    public class ModelChangeDiagnosis4_1ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> btConnectNetwork_Click { get; }
         public ReactiveCommand<Unit, Unit> btInoperable_Click { get; }
@@ -30,13 +29,13 @@ namespace Fenranor.ViewModel
         public void btConnectNetwork_ClickImpl()
         {
             ScreenId = "C2";
-            this.Transition<FenranorStatusDiagnosisResultsViewModel>();
+            this.Transition<SuicaStatusDiagnosisResultsViewModel>();
         }
 
         public void btInoperable_ClickImpl()
         {
             ScreenId = "C3";
-            this.Transition<FenranorStatusDiagnosisResultsViewModel>();
+            this.Transition<SuicaStatusDiagnosisResultsViewModel>();
         }
 
     }

@@ -1,18 +1,17 @@
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model.UserMemberships;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 
 using System.Reactive;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Explanation screen that starts the move; its button opens the first diagnosis step.
     /// </summary>
-    public class ModelChangeExplainViewModel : FenranorBaseViewModel
+    public class ModelChangeExplainViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> FooterButton_Click { get; }
         public ModelChangeExplainViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appState, IModelChangeService modelChangeService) : base(backgroundTaskService, appState)

@@ -1,21 +1,20 @@
-using MSEntity;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
+using Suica.Model;
 using System.Reactive.Linq;
 using ReactiveUI;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen for setting a new password when moving to a new phone; the entered password is held
     /// in the model-change service rather than in this view model.
     /// </summary>
-    public class ModelChangeSettingPasswordViewModel : FenranorBaseViewModel
+    public class ModelChangeSettingPasswordViewModel : SuicaBaseViewModel
     {
         private IModelChangeService _modelChangeService;
         private bool _ButtonEnable;
@@ -70,21 +69,21 @@ namespace Fenranor.ViewModel
         private bool IsAllInput { get { return _isPasswordInput && _isConfirmInput; } }
 
         /// <summary>
-        /// Reads back the latest value pushed to FenranorPasswordAfter; if none is available, the
+        /// Reads back the latest value pushed to SuicaPasswordAfter; if none is available, the
         /// getter returns null.
         /// </summary>
         public string Password
         {
             get
             {
-                _modelChangeService.FenranorPasswordAfter.TryGetValue(out string passwordValue);
+                _modelChangeService.SuicaPasswordAfter.TryGetValue(out string passwordValue);
                 return passwordValue;
             }
             set
             {
                 // The change is raised by hand because the value lives in the service, not in a
                 // backing field.
-                _modelChangeService.FenranorPasswordAfter.OnNext(value);
+                _modelChangeService.SuicaPasswordAfter.OnNext(value);
                 this.RaisePropertyChanged(nameof(Password));
                 _isPasswordInput = !String.IsNullOrEmpty(value);
                 ButtonEnable = IsAllInput;
@@ -121,7 +120,7 @@ namespace Fenranor.ViewModel
                 await PasswordUpdateSuccessPopup.Handle(Unit.Default);
                 // Both stored passwords are cleared only after the success popup closes, so they
                 // never outlive a successful update.
-                _modelChangeService.FenranorPasswordAfter.OnNext("");
+                _modelChangeService.SuicaPasswordAfter.OnNext("");
                 _modelChangeService.AccountPassword.OnNext("");
 
                 Transition(PopStackKeys.FirstMembershipLogin);

@@ -1,27 +1,26 @@
-using Fenranor.Model.MembershipMenuSelectedFenranorCard;
-using Fenranor.Model.NetPayment;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.Model.MembershipMenuSelectedSuicaCard;
+using Suica.Model.NetPayment;
+using Suica.ViewModel.ADSC_10;
 using System;
 using System.Reactive;
 using ReactiveUI;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Fenranor.Model.Services;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.MemberStoreService;
-using Fenranor.Model.LaunchApplication;
-using Driver.MobileFelicaNGEG.Common;
-using MobileFenranorNGAPI.API.NACMSB;
-using Fenranor.ViewModel.ADSC_Main;
+using Suica.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.MemberStoreService;
+using Suica.Model.LaunchApplication;
+using MobileSuicaNGAPI.API.NACMSB;
+using Suica.ViewModel.ADSC_Main;
 using System.Reactive.Subjects;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Completion screen for a recovered online card payment: shows shop, amount, balance after payment
 /// and date, and picks its buttons from the return URL and the transaction ID state.
 /// </summary>
-public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : FenranorBaseViewModel
+public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : SuicaBaseViewModel
 {
     enum eDisplayType
     {
@@ -30,18 +29,18 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : Fenrano
         TypeC   //返却URLが空でない場合、かつ、トランザクションID押下状態が未押下の場合
     }
     private readonly INetPaymentService _netPaymentService;
-    private readonly IMembershipMenuSelectedFenranorCardService _membershipMenuSelectedFenranorCardService;
+    private readonly IMembershipMenuSelectedSuicaCardService _membershipMenuSelectedSuicaCardService;
     private readonly IMainViewModelParam _mainViewModelParam;
     private readonly ILaunchAppService _launchAppService;
     private readonly IMemberStoreService _memberStoreService;
     private readonly Subject<Unit> _getSfSettlementInfoErrorSubject = new Subject<Unit>();
-    private readonly ObservableAsPropertyHelper<string> _selectedFenranorCardIDm;
-    private readonly ObservableAsPropertyHelper<string> _selectedFenranorCardCid;
-    public NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, INetPaymentService netPaymentService, IMembershipMenuSelectedFenranorCardService membershipMenuSelectedFenranorCardService, ILaunchAppService launchAppService, IMemberStoreService memberStoreService, IMainViewModelParam mainViewModelParam) : base(backgroundTaskService, appStateService, null)
+    private readonly ObservableAsPropertyHelper<string> _selectedSuicaCardIDm;
+    private readonly ObservableAsPropertyHelper<string> _selectedSuicaCardCid;
+    public NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, INetPaymentService netPaymentService, IMembershipMenuSelectedSuicaCardService membershipMenuSelectedSuicaCardService, ILaunchAppService launchAppService, IMemberStoreService memberStoreService, IMainViewModelParam mainViewModelParam) : base(backgroundTaskService, appStateService, null)
     {
         _netPaymentService = netPaymentService;
         _mainViewModelParam = mainViewModelParam;
-        _membershipMenuSelectedFenranorCardService = membershipMenuSelectedFenranorCardService;
+        _membershipMenuSelectedSuicaCardService = membershipMenuSelectedSuicaCardService;
         _launchAppService = launchAppService;
         _memberStoreService = memberStoreService;
 
@@ -52,12 +51,12 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : Fenrano
         FooterTopButtonClickCommand = CreateMSCommand(FooterTopButtonClickCommandoImpl);
         FooterBottomButtonClickCommand = CreateMSAsyncCommand(TransitionMainViewImpl);
 
-        _selectedFenranorCardIDm = _membershipMenuSelectedFenranorCardService.SelectedFenranorIDm
-        .ToProperty(this, x => x.SelectedFenranorCardIDm)
+        _selectedSuicaCardIDm = _membershipMenuSelectedSuicaCardService.SelectedSuicaIDm
+        .ToProperty(this, x => x.SelectedSuicaCardIDm)
         .DisposeWith(_disposeBag);
 
-        _selectedFenranorCardCid = _membershipMenuSelectedFenranorCardService.SelectedFenranorCid
-        .ToProperty(this, x => x.SelectedFenranorCardCid)
+        _selectedSuicaCardCid = _membershipMenuSelectedSuicaCardService.SelectedSuicaCid
+        .ToProperty(this, x => x.SelectedSuicaCardCid)
         .DisposeWith(_disposeBag);
     }
 
@@ -193,8 +192,8 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : Fenrano
             return eDisplayType.TypeC;
         }
     }
-    public string SelectedFenranorCardIDm => _selectedFenranorCardIDm.Value;
-    public string SelectedFenranorCardCid => _selectedFenranorCardCid.Value;
+    public string SelectedSuicaCardIDm => _selectedSuicaCardIDm.Value;
+    public string SelectedSuicaCardCid => _selectedSuicaCardCid.Value;
     public ReactiveCommand<Unit, Unit> FooterTopButtonClickCommand { get; private set; }
     public ReactiveCommand<Unit, Unit> FooterBottomButtonClickCommand { get; private set; }
     public ReactiveCommand<Unit, Unit> LinkButton_Click { get; }

@@ -2,12 +2,12 @@
 using System.Reactive;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
-public class OsaifuStartupViewModel : FenranorDialogBaseViewModel
+public class OsaifuStartupViewModel : SuicaDialogBaseViewModel
 {
     /// <summary>
     /// App起動Cmd

@@ -3,12 +3,12 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
-    public class OtherCompanyPassGuideViewModel : FenranorBaseViewModel
+    public class OtherCompanyPassGuideViewModel : SuicaBaseViewModel
     {
         /// <summary>
         /// Each constant names one purchase or route-change flow; the values must stay distinct
@@ -85,7 +85,7 @@ namespace Fenranor.ViewModel
                     Transition<ConfirmPurchaseContinueCommuterPassViewModel>();
                     break;
                 case AddCardOfOtherCompanyPass:
-                    Transition<ConfirmPurchaseCommuterPass_WhenIssueNewFenranorViewModel>();
+                    Transition<ConfirmPurchaseCommuterPass_WhenIssueNewSuicaViewModel>();
                     break;
                 case ChangeSectionOfOtherCompanyPass:
                     Transition<ChangePassSectionConfirmViewModel>();

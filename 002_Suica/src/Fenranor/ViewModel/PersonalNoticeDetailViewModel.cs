@@ -1,18 +1,18 @@
-using MobileFenranorNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Copies only the message body and URL out of a personal notice from the card info response.
     /// </summary>
     public class PersonalNoticeDetailEntity
     {
-        public PersonalNoticeDetailEntity(GetFenranorCardInfoResponse.PersonalNotice personalNotice)
+        public PersonalNoticeDetailEntity(GetSuicaCardInfoResponse.PersonalNotice personalNotice)
         {
             MessageDetail = personalNotice.MessageDetail;
             Link = personalNotice.Url;
@@ -25,7 +25,7 @@ namespace Fenranor.ViewModel
     /// Detail view for a personal notice, with an optional browser link and a back button to the
     /// main screen.
     /// </summary>
-    public class PersonalNoticeDetailViewModel : FenranorBaseViewModel
+    public class PersonalNoticeDetailViewModel : SuicaBaseViewModel
     {
         private string? _noticeDetailMessage;
         private string? _noticeUrl;

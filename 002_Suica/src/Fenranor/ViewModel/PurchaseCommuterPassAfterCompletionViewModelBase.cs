@@ -2,13 +2,13 @@ using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using MobileFenranorNGAPI.Interfaces;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.Model.SettlementThreeDSecure;
+using MobileSuicaNGAPI.Interfaces;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
+using Suica.Model.SettlementThreeDSecure;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     public abstract class PurchaseCommuterPassAfterCompletionViewModelBase : SettlementThreeDSecureBaseViewModel
     {
@@ -46,7 +46,7 @@ namespace Fenranor.ViewModel
             _preferencesManager = preferencesManager;
             // Cid follows the card id the app state publishes, so it changes whenever the current
             // card changes; the subscription is disposed with the view model.
-            _currentCardCid = _appStateService.CurrentFenranorCardCidSubject
+            _currentCardCid = _appStateService.CurrentSuicaCardCidSubject
                 .ToProperty(this, vm => vm.Cid)
                 .DisposeWith(_disposeBag);
         }

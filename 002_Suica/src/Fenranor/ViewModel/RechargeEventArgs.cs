@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Carries the result of a recharge to event subscribers.

@@ -1,23 +1,23 @@
 using MFCCommonLibrary.Utils;
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.RegisterMembership;
-using Fenranor.Model.Services;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.ViewModel.Handler;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.RegisterMembership;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
+using Suica.ViewModel.Handler;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// メール認証コードチェック画面のビューモデル
     /// </summary>
-    public class RegisterMembershipConfirmCodeCheckViewModel : FenranorBaseViewModel
+    public class RegisterMembershipConfirmCodeCheckViewModel : SuicaBaseViewModel
     {
         /// <summary>
         /// 新規会員登録サービス

@@ -1,20 +1,20 @@
 using MFCCommonLibrary.Utils;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.RegisterMembership;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.RegisterMembership;
+using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// メール認証コードの発行画面のビューモデル
     /// </summary>
-    public class RegisterMembershipConfirmCodePublishViewModel : FenranorBaseViewModel
+    public class RegisterMembershipConfirmCodePublishViewModel : SuicaBaseViewModel
     {
         #region フィールド定義
 

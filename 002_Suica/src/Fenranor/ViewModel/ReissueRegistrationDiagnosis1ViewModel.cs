@@ -1,15 +1,15 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// First question of the reissue questionnaire: Android continues to the second question,
     /// iPhone goes straight to the alternate-ID migration error.
     /// </summary>
-    public class ReissueRegistrationDiagnosis1ViewModel : FenranorBaseViewModel
+    public class ReissueRegistrationDiagnosis1ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> AndroiButton_Click { get; }
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> IPhoneButton_Click { get; }

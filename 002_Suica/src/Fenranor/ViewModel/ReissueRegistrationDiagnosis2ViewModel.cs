@@ -1,15 +1,15 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Second question: the same Google account leads to the status diagnosis result, a different
     /// one to the alternate-ID migration error.
     /// </summary>
-    public class ReissueRegistrationDiagnosis2ViewModel : FenranorBaseViewModel
+    public class ReissueRegistrationDiagnosis2ViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> btSameGoogle_Click { get; }
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> btDifferentGoogle_Click { get; }
@@ -17,7 +17,7 @@ namespace Fenranor.ViewModel
 
         public ReissueRegistrationDiagnosis2ViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appState, IModelChangeService modelChangeService) : base(backgroundTaskService, appState, null)
         {
-            btSameGoogle_Click = CreateMSCommand(Transition<FenranorStatusDiagnosisResultsViewModel>);
+            btSameGoogle_Click = CreateMSCommand(Transition<SuicaStatusDiagnosisResultsViewModel>);
             btDifferentGoogle_Click = CreateMSCommand(Transition<AlternateIdMigrationErrorViewModel>);
         }
     }

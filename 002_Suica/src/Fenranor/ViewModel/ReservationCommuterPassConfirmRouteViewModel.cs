@@ -1,25 +1,25 @@
 using MFCCommonLibrary.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ChangeCommuterPass;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.Model.CommuterTicketInfo;
-using Fenranor.Model.Reservation;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.ADSC_Main;
-using Fenranor.ViewModel.Entities;
-using MobileFenranorNGAPI.API.NAKHTK;
-using MobileFenranorNGAPI.Constants;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ChangeCommuterPass;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.CommuterPassStudent;
+using Suica.Model.CommuterTicketInfo;
+using Suica.Model.Reservation;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_Main;
+using Suica.ViewModel.Entities;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.Constants;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel {
+namespace Suica.ViewModel {
     /// <summary>
     /// 予約挿入_通定期券ルート確認ViewModel
     /// </summary>
-    public class ReservationCommuterPassConfirmRouteViewModel : FenranorBaseViewModel {
+    public class ReservationCommuterPassConfirmRouteViewModel : SuicaBaseViewModel {
         /// <summary>
         /// 確認dialog。
         /// </summary>
@@ -241,10 +241,10 @@ namespace Fenranor.ViewModel {
             // These four pass types always go to period selection without fetching reservation
             // ticket info, regardless of SelectDateOperationFlag; a null CommuterPassType matches
             // none of them and falls through.
-            if(CommuterPassType == Fenranor.Model.CommuterPassPurchase.PassType.Commute ||
-            CommuterPassType == Fenranor.Model.CommuterPassPurchase.PassType.GreenAndCommute ||
-            CommuterPassType == Fenranor.Model.CommuterPassPurchase.PassType.ShinkansenAndCommute ||
-            CommuterPassType == Fenranor.Model.CommuterPassPurchase.PassType.ReservationPurchase)
+            if(CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.Commute ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.GreenAndCommute ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.ShinkansenAndCommute ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.ReservationPurchase)
             {
                 Transition<ReservationCommuterPassSelectPeriodViewModel>();
                 return;
@@ -304,7 +304,7 @@ namespace Fenranor.ViewModel {
                     Transition<GuideRegisterBankAccountForReservationChangePassSectionViewModel>();
                     return;
                 }
-                Transition<Fenranor.ViewModel.ADSC_06.ReservationChangePassSectinConfimViewModel>();
+                Transition<Suica.ViewModel.ADSC_06.ReservationChangePassSectinConfimViewModel>();
                 return;
             }
 

@@ -1,16 +1,14 @@
 using MFCCommonLibrary;
-using MobileFenranorNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.API.NAKHTK;
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model;
-using Fenranor.Model.ChangeCommuterPass;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.CommuterPassStudent;
-using Fenranor.Model.Reservation;
-using Fenranor.Model.RouteSearch;
-using Fenranor.Model.Services;
-using Fenranor.Model.Specifications;
-using Fenranor.Model.TextResourceProvider;
+using Suica.Debug.Utility;
+using Suica.Model;
+using Suica.Model.ChangeCommuterPass;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.CommuterPassStudent;
+using Suica.Model.Reservation;
+using Suica.Model.Services;
+using Suica.Model.TextResourceProvider;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -18,19 +16,16 @@ using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommuterTicketInfo;
-using Fenranor.Model.Common;
-using Fenranor.Model.Common.FormControlSample;
-using Fenranor.Model.FenranorVaricationItem;
-using PassTypeKind = Fenranor.Model.CommuterPassPurchase.PassType;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterTicketInfo;
+using PassTypeKind = Suica.Model.CommuterPassPurchase.PassType;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// 予約通勤定期券期間選択ビュー モデルです。
     /// </summary>
-    public class ReservationCommuterPassSelectPeriodViewModel : FenranorBaseViewModel
+    public class ReservationCommuterPassSelectPeriodViewModel : SuicaBaseViewModel
     {
         #region インスタンス変数
 

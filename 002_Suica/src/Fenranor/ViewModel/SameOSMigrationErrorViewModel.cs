@@ -1,19 +1,19 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ModelChange;
-using Fenranor.Model.Services;
-using Fenranor.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ModelChange;
+using Suica.Model.Services;
+using Suica.Model;
 using System.Reactive.Linq;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Disposables;
 
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Error screen whose only action sends the user back to the first login screen.
     /// </summary>
-    public class SameOSMigrationErrorViewModel : FenranorBaseViewModel
+    public class SameOSMigrationErrorViewModel : SuicaBaseViewModel
     {
         // FooterButton 設定 
         public ReactiveCommand<System.Reactive.Unit, System.Reactive.Unit> Cmd_FooterMainButton { get; }

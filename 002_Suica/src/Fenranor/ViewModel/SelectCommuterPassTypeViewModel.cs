@@ -3,24 +3,24 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.Services;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ApplicationPreferences;
+using Suica.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ApplicationPreferences;
 using System;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.CommuterPassPurchase;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.CommuterPassPurchase;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen for choosing a regular or first-class commuter pass; the next step stays disabled
     /// until one of the two is picked.
     /// </summary>
     public class SelectCommuterPassTypeViewModel
-        : FenranorBaseViewModel
+        : SuicaBaseViewModel
     {
         private readonly IPreferencesManager _preferencesManager = default!;
-        private readonly ICommuterPassPurchaseWhenIssueNewFenranorService _commuterPassPurchaseService = default!;
+        private readonly ICommuterPassPurchaseWhenIssueNewSuicaService _commuterPassPurchaseService = default!;
         public ReactiveCommand<Unit, Unit> HeaderLinkText_Click = default!;
         public ReactiveCommand<Unit, Unit> CommuterPassButton_Click = default!;
         public ReactiveCommand<Unit, Unit> GreenPassButton_Click = default!;
@@ -33,7 +33,7 @@ namespace Fenranor.ViewModel
             IBackgroundTaskService backgroundTaskService
             , IAppStateService appStateService
             , IPreferencesManager preferencesManager
-            , ICommuterPassPurchaseWhenIssueNewFenranorService commuterPassPurchaseService)
+            , ICommuterPassPurchaseWhenIssueNewSuicaService commuterPassPurchaseService)
             : base(backgroundTaskService, appStateService)
         {
             _preferencesManager = preferencesManager;
@@ -116,7 +116,7 @@ namespace Fenranor.ViewModel
             // The chosen type is pushed to the shared purchase service before the transition, so
             // the station-input screen can read it.
             _commuterPassPurchaseService.CommuterPassType.OnNext(_commuterPassType);
-            this.Transition<CommuterPassInputStation_WhenIssueNewFenranorViewModel>();
+            this.Transition<CommuterPassInputStation_WhenIssueNewSuicaViewModel>();
         }
     }
 }

@@ -3,32 +3,32 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Screen for choosing the kind of card to issue; each mode leads to its own name-registration
     /// screen.
     /// </summary>
-    public class SelectNewIssueFenranorCardViewModel : FenranorBaseViewModel
+    public class SelectNewIssueSuicaCardViewModel : SuicaBaseViewModel
     {
         public ReactiveCommand<Unit, Unit> FooterButton_Click { get; }
 
         private ObservableAsPropertyHelper<bool> _modeSelected;
         public bool ModeSelected => _modeSelected.Value;
 
-        private IssueNewFenranorCardMode? _mode;
-        public IssueNewFenranorCardMode? IssueMode
+        private IssueNewSuicaCardMode? _mode;
+        public IssueNewSuicaCardMode? IssueMode
         {
             get => _mode;
             set => this.RaiseAndSetIfChanged(ref _mode, value);
         }
 
 
-        public SelectNewIssueFenranorCardViewModel(
+        public SelectNewIssueSuicaCardViewModel(
             IBackgroundTaskService backgroundTaskService
             , IAppStateService appState
         ) : base(backgroundTaskService, appState)
@@ -48,13 +48,13 @@ namespace Fenranor.ViewModel
             // Any mode outside the three cases leaves the user on this screen.
             switch (IssueMode)
             {
-                case IssueNewFenranorCardMode.New:
-                    this.Transition<RegisterNameNewIssueMyFenranorViewModel>();
+                case IssueNewSuicaCardMode.New:
+                    this.Transition<RegisterNameNewIssueMySuicaViewModel>();
                     break;
-                case IssueNewFenranorCardMode.CommuterPass:
+                case IssueNewSuicaCardMode.CommuterPass:
                     this.Transition<RegisterNameNewIssueCommuterPassViewModel>();
                     break;
-                case IssueNewFenranorCardMode.ImportCard:
+                case IssueNewSuicaCardMode.ImportCard:
                     this.Transition<RegisterNameNewIssueImportCardViewModel>();
                     break;
             }

@@ -1,24 +1,24 @@
 using ReactiveUI;
 using System.Reactive;
-using MobileFenranorNGAPI.API.NAKAMD;
+using MobileSuicaNGAPI.API.NAKAMD;
 using DynamicData;
 using DynamicData.Binding;
 using System.Reactive.Linq;
-using Fenranor.Model.Constants;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.Constants;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Lets the user keep a stored payment card, pick a different one, or add a new one before
     /// choosing the pass type.
     /// </summary>
     public class SelectRegisterCreditCardNewIssueCommuterPassViewModel
-        : FenranorBaseViewModel
+        : SuicaBaseViewModel
     {
-        private readonly IRegisterCreditCardWhenNewIssueFenranorService _registerCreditCardService = default!;
+        private readonly IRegisterCreditCardWhenNewIssueSuicaService _registerCreditCardService = default!;
         private readonly INewCreditCardInfoContainer _newCreditCardInfoContainer = default!;
 
         public IObservableList<GetUserInfoDataResponse.CreditCard> CreditCards { get; }
@@ -41,7 +41,7 @@ namespace Fenranor.ViewModel
         public SelectRegisterCreditCardNewIssueCommuterPassViewModel(
             IBackgroundTaskService backgroundTaskService
             , IAppStateService appState
-            , IRegisterCreditCardWhenNewIssueFenranorService registerCreditCardService
+            , IRegisterCreditCardWhenNewIssueSuicaService registerCreditCardService
             , INewCreditCardInfoContainer newCreditCardInfoContainer
         ) : base(backgroundTaskService, appState)
         {
@@ -84,8 +84,8 @@ namespace Fenranor.ViewModel
                     // AddCard resets the container and records the commuter-pass mode before
                     // opening card-number entry, so that flow knows where the card belongs.
                     _newCreditCardInfoContainer.Initialize();
-                    _newCreditCardInfoContainer.IssueNewFenranorCardMode = IssueNewFenranorCardMode.CommuterPass;
-                    this.Transition<InputCreditCardNumberWhenNewIssueFenranorViewModel>();
+                    _newCreditCardInfoContainer.IssueNewSuicaCardMode = IssueNewSuicaCardMode.CommuterPass;
+                    this.Transition<InputCreditCardNumberWhenNewIssueSuicaViewModel>();
                     break;
             }
         }
@@ -94,9 +94,9 @@ namespace Fenranor.ViewModel
         /// Copies only brand, number, period and token version into the request shape; no other
         /// fields are carried over.
         /// </summary>
-        private MobileFenranorNGAPI.API.NAKAEN.RegistUserInfoTempProcessRequest.CreditCard ConvertUserInfoCreditCard(GetUserInfoDataResponse.CreditCard creditCard)
+        private MobileSuicaNGAPI.API.NAKAEN.RegistUserInfoTempProcessRequest.CreditCard ConvertUserInfoCreditCard(GetUserInfoDataResponse.CreditCard creditCard)
         {
-            var ret = new MobileFenranorNGAPI.API.NAKAEN.RegistUserInfoTempProcessRequest.CreditCard()
+            var ret = new MobileSuicaNGAPI.API.NAKAEN.RegistUserInfoTempProcessRequest.CreditCard()
             {
                 BrandType = creditCard.BrandType
                  , CardNumber = creditCard.CardNumber

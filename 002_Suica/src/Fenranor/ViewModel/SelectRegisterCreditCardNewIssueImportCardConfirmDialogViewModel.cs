@@ -1,17 +1,17 @@
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Threading.Tasks;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Confirmation dialog for the import-card payment step; it holds only the user's confirm
     /// choice in IsConfirmed, which raises change notifications for binding.
     /// </summary>
     public class SelectRegisterCreditCardNewIssueImportCardConfirmDialogViewModel
-        : FenranorDialogBaseViewModel
+        : SuicaDialogBaseViewModel
     {
         private bool _isConfirmed;
         public bool IsConfirmed

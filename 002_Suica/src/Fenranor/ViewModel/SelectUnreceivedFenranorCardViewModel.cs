@@ -2,20 +2,19 @@ using DynamicData;
 using DynamicData.Binding;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Libraries;
-using MobileFenranorNGAPI;
-using MobileFenranorNGAPI.API;
-using MobileFenranorNGAPI.API.NAMAID;
-using MobileFenranorNGAPI.API.NAKAQT;
-using MobileFenranorNGAPI.API.NAVAMC;
+using MobileSuicaNGAPI;
+using MobileSuicaNGAPI.API;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NAVAMC;
 using ReactiveUI;
-using Fenranor.Droid.RecyclerViewItems;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Services;
-using Fenranor.Model.UnReceivedCard;
-using Fenranor.Model.Utils;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.UseCaseSessionProviders;
+using Suica.Droid.RecyclerViewItems;
+using Suica.Model.Enum;
+using Suica.Model.Services;
+using Suica.Model.UnReceivedCard;
+using Suica.Model.Utils;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.UseCaseSessionProviders;
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
@@ -26,9 +25,9 @@ using System.Reactive.Concurrency;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
-public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
+public class SelectUnreceivedSuicaCardViewModel : SuicaBaseViewModel
 {
     public Interaction<bool, Unit> ShowReIssueCompleteDialogWithResult { get; } =
         new Interaction<bool, Unit>();
@@ -41,9 +40,9 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
     public Interaction<string, bool> NoticeErrorConfirm { get; } = new();
 
-    public readonly IObservableList<UnreceivedFenranorItem> UnreceivedFenranorList;
+    public readonly IObservableList<UnreceivedSuicaItem> UnreceivedSuicaList;
 
-    private readonly IUnreceivedFenranorCardProvider _unreceivedFenranorCardProvider;
+    private readonly IUnreceivedSuicaCardProvider _unreceivedSuicaCardProvider;
 
     private readonly IPreferencesManager _preferencesManager;
 
@@ -51,19 +50,19 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
     private readonly ITopMenuSessionProvider _topMenuSessionProvider;
 
-    private ObservableAsPropertyHelper<bool> _existsUnreceivedFenranorCard;
+    private ObservableAsPropertyHelper<bool> _existsUnreceivedSuicaCard;
 
-    public bool ExistsUnreceivedFenranorCard => _existsUnreceivedFenranorCard.Value;
+    public bool ExistsUnreceivedSuicaCard => _existsUnreceivedSuicaCard.Value;
 
     private readonly ObservableAsPropertyHelper<string> _currentCardCid;
 
-    private int _lastSelectedFenranorIndex;
+    private int _lastSelectedSuicaIndex;
 
     public string Cid => _currentCardCid.Value;
 
     public string SelectCid { get; private set; }
 
-    private UnreceivedFenranorItem _selectedCard;
+    private UnreceivedSuicaItem _selectedCard;
 
     private ObservableAsPropertyHelper<bool> _isFaver;
 
@@ -93,22 +92,22 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
             _preferencesManager.WillShowingUseSFOnExpiredCommuterPass = value;
     }
 
-    public int LastSelectedFenranorIndex
+    public int LastSelectedSuicaIndex
     {
-        get => _lastSelectedFenranorIndex;
-        set => this.RaiseAndSetIfChanged(ref _lastSelectedFenranorIndex, value);
+        get => _lastSelectedSuicaIndex;
+        set => this.RaiseAndSetIfChanged(ref _lastSelectedSuicaIndex, value);
     }
 
-    public SelectUnreceivedFenranorCardViewModel(
+    public SelectUnreceivedSuicaCardViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appStateService,
-        IUnreceivedFenranorCardProvider unreceivedFenranorCardProvider,
+        IUnreceivedSuicaCardProvider unreceivedSuicaCardProvider,
         IPreferencesManager preferencesManager,
         IFelicaProvider felicaProvider,
         ITopMenuSessionProvider topMenuSessionProvider
     ) : base(backgroundTaskService, appStateService)
     {
-        _unreceivedFenranorCardProvider = unreceivedFenranorCardProvider;
+        _unreceivedSuicaCardProvider = unreceivedSuicaCardProvider;
         _preferencesManager = preferencesManager;
         _felicaProvider = felicaProvider;
         _topMenuSessionProvider = topMenuSessionProvider;
@@ -118,15 +117,15 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
         // Only cards whose WalletLinkStatus is nonzero are listed. ReissueCommandImpl and the
         // refund task re-apply this same filter to the provider list and index it with
-        // LastSelectedFenranorIndex, so both filters must stay identical or the index selects a
+        // LastSelectedSuicaIndex, so both filters must stay identical or the index selects a
         // different card.
-        UnreceivedFenranorList = new ObservableCollection<UnreceivedFenranorItem>
+        UnreceivedSuicaList = new ObservableCollection<UnreceivedSuicaItem>
             (
-                _unreceivedFenranorCardProvider.UnreceivedCardList
+                _unreceivedSuicaCardProvider.UnreceivedCardList
                     .Where(fenranor => fenranor.ModelChangeInfo.WalletLinkStatus != 0)
-                    .Select(fenranor => new UnreceivedFenranorItem()
+                    .Select(fenranor => new UnreceivedSuicaItem()
                         {
-                            CardName = TextUtil.ReplaceBackSlashToYen(fenranor.UserInfo.Group.FenranorCardName),
+                            CardName = TextUtil.ReplaceBackSlashToYen(fenranor.UserInfo.Group.SuicaCardName),
                             IsBalanceDecided = !(fenranor.ModelChangeInfo.SfBalanceFlg ?? false),
                             BalanceText = !(fenranor.ModelChangeInfo.SfBalanceFlg ?? false)
                                 ? (fenranor.ModelChangeInfo.SfBalance ?? 0).ToString("#,0")
@@ -134,8 +133,8 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
                             IDm = fenranor.IDm,
                             Cid = fenranor.Cid,
                             Message = fenranor.ModelChangeInfo.AppDisplayMessage,
-                            IsCommuterPass = "234567".Contains(fenranor.ModelChangeInfo.FenranorType),
-                            FenranorTypeCode = fenranor.ModelChangeInfo.FenranorType,
+                            IsCommuterPass = "234567".Contains(fenranor.ModelChangeInfo.SuicaType),
+                            SuicaTypeCode = fenranor.ModelChangeInfo.SuicaType,
                             Enabled = fenranor.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.Refundable
                                       || fenranor.ModelChangeInfo.WalletLinkStatus ==
                                       GetBeforeChgCardInfoResponse.eWalletLinkStatus.PriorToSFReceipt
@@ -147,9 +146,9 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
         // The list instance is created once and never reassigned, so this emits only for its
         // initial count.
-        _existsUnreceivedFenranorCard = this.WhenAnyValue(vm => vm.UnreceivedFenranorList,
+        _existsUnreceivedSuicaCard = this.WhenAnyValue(vm => vm.UnreceivedSuicaList,
                 a => a.Count > 0)
-            .ToProperty(this, vm => vm.ExistsUnreceivedFenranorCard, false)
+            .ToProperty(this, vm => vm.ExistsUnreceivedSuicaCard, false)
             .DisposeWith(_disposeBag);
 
         // SE type "00" marks the device as Faver, and reissue is disabled on such devices.
@@ -161,7 +160,7 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
         // Reissue needs a non-negative selected index and a non-Faver device. IsFaver starts false
         // until the SE info arrives.
         _canReIssue = Observable.CombineLatest(
-                this.WhenAnyValue(vm => vm.LastSelectedFenranorIndex),
+                this.WhenAnyValue(vm => vm.LastSelectedSuicaIndex),
                 this.WhenAnyValue(vm => vm.IsFaver),
                 (x, y) => x >= 0 && y == false
             )
@@ -169,7 +168,7 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
             .DisposeWith(_disposeBag);
 
         _currentCardCid = _appStateService
-            .CurrentFenranorCardCidSubject
+            .CurrentSuicaCardCidSubject
             .ToProperty(this, vm => vm.Cid)
             .DisposeWith(_disposeBag);
     }
@@ -178,10 +177,10 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
     {
         // The array is materialized from the list items in display order. An index outside the
         // list throws.
-        _selectedCard = UnreceivedFenranorList.Items.ToArray()[LastSelectedFenranorIndex];
+        _selectedCard = UnreceivedSuicaList.Items.ToArray()[LastSelectedSuicaIndex];
 
-        _unreceivedFenranorCardProvider.CurrentSelectUnreceivedCardIDm.OnNext(_selectedCard.IDm);
-        _unreceivedFenranorCardProvider.CurrentSelectUnreceivedCardCid.OnNext(_selectedCard.Cid);
+        _unreceivedSuicaCardProvider.CurrentSelectUnreceivedCardIDm.OnNext(_selectedCard.IDm);
+        _unreceivedSuicaCardProvider.CurrentSelectUnreceivedCardCid.OnNext(_selectedCard.Cid);
         SelectCid = _selectedCard.Cid;
 
         if (!await ReissueCommandImpl())
@@ -194,16 +193,16 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
     private async Task ReissueCallback()
     {
-        var reissueUnreceivedFenranorCardService =
-            _topMenuSessionProvider.GetReissueUnreceivedFenranorCardService();
+        var reissueUnreceivedSuicaCardService =
+            _topMenuSessionProvider.GetReissueUnreceivedSuicaCardService();
 
         // These properties are created only once the reissue callback runs. NewCid and NewIdm must
         // not be read before then.
-        _newCid = reissueUnreceivedFenranorCardService.ReissuedFenranorCardCid
+        _newCid = reissueUnreceivedSuicaCardService.ReissuedSuicaCardCid
             .ToProperty(this, vm => vm.NewCid, false)
             .DisposeWith(_disposeBag);
 
-        _newIdm = reissueUnreceivedFenranorCardService.ReissuedFenranorCardIdm
+        _newIdm = reissueUnreceivedSuicaCardService.ReissuedSuicaCardIdm
             .ToProperty(this, vm => vm.NewIdm, false)
             .DisposeWith(_disposeBag);
 
@@ -227,10 +226,10 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
         // the WalletLinkStatus and raw ModelChangeInfo are needed here. The position must match
         // the filtered list built in the constructor.
         var selectedCard =
-            _unreceivedFenranorCardProvider.UnreceivedCardList
+            _unreceivedSuicaCardProvider.UnreceivedCardList
                 .Where(fenranor => fenranor.ModelChangeInfo.WalletLinkStatus != 0)
                 .ToArray()
-            [LastSelectedFenranorIndex];
+            [LastSelectedSuicaIndex];
 
         SelectCid = selectedCard.Cid;
 
@@ -243,15 +242,15 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
             return false;
         }
 
-        var reissueUnreceivedFenranorCardService =
-            _topMenuSessionProvider.GetReissueUnreceivedFenranorCardService(true);
+        var reissueUnreceivedSuicaCardService =
+            _topMenuSessionProvider.GetReissueUnreceivedSuicaCardService(true);
 
         var result = await ExecuteBackGroundTask(
             async (cancellationToken) =>
             {
                 _isProgressingWithLinkageData = true;
 
-                var result = await reissueUnreceivedFenranorCardService.ReissueUnreceivedFenranor(
+                var result = await reissueUnreceivedSuicaCardService.ReissueUnreceivedSuica(
                     selectedCard.IDm,
                     selectedCard.Cid
                 );
@@ -270,15 +269,15 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
     private async Task btRefund_ClickImpl()
     {
         var selectedCard =
-            UnreceivedFenranorList.Items.ToArray()
-            [LastSelectedFenranorIndex];
+            UnreceivedSuicaList.Items.ToArray()
+            [LastSelectedSuicaIndex];
 
-        _unreceivedFenranorCardProvider.CurrentSelectUnreceivedCardIDm.OnNext(selectedCard.IDm);
-        _unreceivedFenranorCardProvider.CurrentSelectUnreceivedCardCid.OnNext(selectedCard.Cid);
+        _unreceivedSuicaCardProvider.CurrentSelectUnreceivedCardIDm.OnNext(selectedCard.IDm);
+        _unreceivedSuicaCardProvider.CurrentSelectUnreceivedCardCid.OnNext(selectedCard.Cid);
         SelectCid = selectedCard.Cid;
 
-        var deleteUnreceivedFenranorCardService = _topMenuSessionProvider
-            .GetDeleteUnreceivedFenranorCardService(true);
+        var deleteUnreceivedSuicaCardService = _topMenuSessionProvider
+            .GetDeleteUnreceivedSuicaCardService(true);
 
         var responce = await ExecuteBackGroundTask(
             async (cancellationToken) =>
@@ -286,12 +285,12 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
                 // The card is resolved again inside the background task from the filtered provider
                 // list, at the same index as the outer selection.
                 var selectedCard =
-                    _unreceivedFenranorCardProvider.UnreceivedCardList
+                    _unreceivedSuicaCardProvider.UnreceivedCardList
                         .Where(fenranor => fenranor.ModelChangeInfo.WalletLinkStatus != 0)
                         .ToArray()
-                    [LastSelectedFenranorIndex];
+                    [LastSelectedSuicaIndex];
 
-                return await deleteUnreceivedFenranorCardService
+                return await deleteUnreceivedSuicaCardService
                     .GetQuitRefundInfoUploadAsync(
                         selectedCard.IDm,
                         selectedCard.Cid
@@ -321,29 +320,29 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
 
             // When no status has been stored, the wait gives up after 1500. A null status then
             // counts as having nothing unsettled.
-            var status = await deleteUnreceivedFenranorCardService
+            var status = await deleteUnreceivedSuicaCardService
                 .RefundCardUserInfoStatus
                 .GetValueOrDefault(1500);
 
             if (ExistsUnprocessed(status))
             {
-                RegisterCallBack(ExistUnprocessedFenranorCallback);
+                RegisterCallBack(ExistUnprocessedSuicaCallback);
             }
             else
             {
-                RegisterCallBack(NotExistUnprocessedFenranorCallback);
+                RegisterCallBack(NotExistUnprocessedSuicaCallback);
             }
         });
     }
 
-    private void ExistUnprocessedFenranorCallback()
+    private void ExistUnprocessedSuicaCallback()
     {
-        Transition<UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel>();
+        Transition<UnprocessedSuicaConfirmWhenUnreceivedSuicaViewModel>();
     }
 
-    private void NotExistUnprocessedFenranorCallback()
+    private void NotExistUnprocessedSuicaCallback()
     {
-        Transition<DeleteFenranorGuideWhenUnreceivedFenranorViewModel>();
+        Transition<DeleteSuicaGuideWhenUnreceivedSuicaViewModel>();
     }
 
     /// <summary>
@@ -353,7 +352,7 @@ public class SelectUnreceivedFenranorCardViewModel : FenranorBaseViewModel
     private bool ExistsUnprocessed(GetQuitRefundInfoUploadResponse.UserInfoStatus? status)
     {
         return (status?.HasSFSettlementInfo ?? false)
-               || (status?.HasFenranorPocket ?? false)
+               || (status?.HasSuicaPocket ?? false)
                || (status?.HasGreenTicketExchange ?? false)
                || (status?.HasGreenTicketPresent ?? false);
     }

@@ -1,10 +1,10 @@
 using DynamicData;
 using MFCCommonLibrary.Interfaces;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Charge;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Entities;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Charge;
+using Suica.Model.Services;
+using Suica.ViewModel.Entities;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,13 +16,13 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// View model for choosing a target balance; the top-up sent on is the gap between the chosen
     /// figure and the card's current balance.
     /// </summary>
-    public class SetChoudoChargeAmountViewModel : FenranorBaseViewModel
+    public class SetChoudoChargeAmountViewModel : SuicaBaseViewModel
     {
         private readonly IChargeService _chargeService;
         private readonly IFelicaProvider _felicaProvider;
@@ -57,7 +57,7 @@ namespace Fenranor.ViewModel
             _felicaProvider = felicaProvider;
 
             // Tracks the current card so the balance read in the list command uses the latest CID.
-            _currentCardCid = _appStateService.CurrentFenranorCardCidSubject.ToProperty(this, x => x.CurrentCardCid).DisposeWith(_disposeBag);
+            _currentCardCid = _appStateService.CurrentSuicaCardCidSubject.ToProperty(this, x => x.CurrentCardCid).DisposeWith(_disposeBag);
 
             // Items are added through the returned collection, which feeds the observable list the
             // view binds to.

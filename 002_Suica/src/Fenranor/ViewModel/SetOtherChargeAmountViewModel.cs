@@ -1,22 +1,22 @@
 using DynamicData;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Charge;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Entities;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Charge;
+using Suica.Model.Services;
+using Suica.ViewModel.Entities;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// View model for picking one of the preset top-up amounts, each marked whether it can be
     /// charged on the current balance.
     /// </summary>
-    public class SetOtherChargeAmountViewModel : FenranorBaseViewModel
+    public class SetOtherChargeAmountViewModel : SuicaBaseViewModel
     {
         private readonly IChargeService _chargeService;
 

@@ -1,24 +1,24 @@
 using DynamicData;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Charge;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.NewIssueFenranor;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.Entities;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Charge;
+using Suica.Model.Extensions;
+using Suica.Model.NewIssueSuica;
+using Suica.Model.Services;
+using Suica.ViewModel.Entities;
 using System.Collections.ObjectModel;
 using System.Reactive;
 using System.Reactive.Subjects;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Screen where the user picks an extra top-up amount while issuing a new card; the choice is
 /// handed back through the charge service.
 /// </summary>
-public class SetOtherChargeAmountWhenIssueNewFenranorViewModel : FenranorBaseViewModel
+public class SetOtherChargeAmountWhenIssueNewSuicaViewModel : SuicaBaseViewModel
 {
     public ObservableCollection<SelectableAmountEntity> _selectableChargeAmountList;
-    private readonly INewIssueFenranorChargeService _newIssueFenranorChargeService;
+    private readonly INewIssueSuicaChargeService _newIssueSuicaChargeService;
 
     public IObservableList<SelectableAmountEntity> SelectableChargeAmountList { get; private set; }
 
@@ -28,12 +28,12 @@ public class SetOtherChargeAmountWhenIssueNewFenranorViewModel : FenranorBaseVie
         get => _selectedChargeAmount;
         set => this.RaiseAndSetIfChanged(ref _selectedChargeAmount, value);
     }
-    public SetOtherChargeAmountWhenIssueNewFenranorViewModel(
+    public SetOtherChargeAmountWhenIssueNewSuicaViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appStateService,
-        INewIssueFenranorChargeService newIssueFenranorChargeService) : base(backgroundTaskService, appStateService, null)
+        INewIssueSuicaChargeService newIssueSuicaChargeService) : base(backgroundTaskService, appStateService, null)
     {
-        _newIssueFenranorChargeService = newIssueFenranorChargeService;
+        _newIssueSuicaChargeService = newIssueSuicaChargeService;
 
         SelectableChargeAmountList = ObservableListExtensions.CreateInstanceWithSource(out _selectableChargeAmountList);
         // Only amounts at or above the new-card minimum are offered, so any selectable amount
@@ -54,7 +54,7 @@ public class SetOtherChargeAmountWhenIssueNewFenranorViewModel : FenranorBaseVie
         // The amount goes out tagged as Other, so whoever listens on SelectAmountSubject can tell
         // it from other charge types. It is published before going back, so the previous screen
         // has the value when it reappears.
-        _newIssueFenranorChargeService.SelectAmountSubject.OnNext(
+        _newIssueSuicaChargeService.SelectAmountSubject.OnNext(
             new ChargeAmountAndType(
                 SelectedChargeAmount,
                 SelectableChargeType.Other));

@@ -1,21 +1,21 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.MemberStoreService;
-using Fenranor.Model.ReceiveFenranorPocket;
-using Fenranor.Model.Services;
-using Fenranor.StoredFareHistory;
-using Fenranor.ViewModel.Entities;
+using Suica.Model.ApplicationStates;
+using Suica.Model.MemberStoreService;
+using Suica.Model.ReceiveSuicaPocket;
+using Suica.Model.Services;
+using Suica.StoredFareHistory;
+using Suica.ViewModel.Entities;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Turns the service's usage history into read-only display rows, built once at construction.
     /// </summary>
-    public class StoredFareHistoryViewModel : FenranorBaseViewModel
+    public class StoredFareHistoryViewModel : SuicaBaseViewModel
     {
         private readonly IStoredFareHistoryService _storedFareHistoryService;
 

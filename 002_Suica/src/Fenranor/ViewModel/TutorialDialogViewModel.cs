@@ -1,13 +1,13 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Dialog view model with no state or commands of its own; behaviour comes from the dialog base
 /// class.
 /// </summary>
-public class TutorialDialogViewModel : FenranorDialogBaseViewModel
+public class TutorialDialogViewModel : SuicaDialogBaseViewModel
 {
     public TutorialDialogViewModel(
         IBackgroundTaskService backgroundTaskService,

@@ -1,15 +1,15 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.ADSC_Main;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_Main;
 using System.Reactive;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Tutorial menu. The first two entries navigate away and replay a tutorial; the last three ask the
 /// view to show one through an interaction.
 /// </summary>
-public class TutorialListViewModel : FenranorBaseViewModel
+public class TutorialListViewModel : SuicaBaseViewModel
 {
     private readonly IMainViewModelParam _mainViewModelParam;
 

@@ -1,19 +1,19 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.Model.UnReceivedCard;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
+using Suica.Model.UnReceivedCard;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 /// <summary>
 /// Confirmation for a card never received: shows which balances and tickets remain, then lets the
 /// user go on to deletion or cancel the refund.
 /// </summary>
-public class UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel : FenranorBaseViewModel
+public class UnprocessedSuicaConfirmWhenUnreceivedSuicaViewModel : SuicaBaseViewModel
 {
-    private readonly IDeleteUnreceivedFenranorCardService _deleteUnreceivedFenranorCardService;
+    private readonly IDeleteUnreceivedSuicaCardService _deleteUnreceivedSuicaCardService;
 
     public ReactiveCommand<Unit, Unit> LinkButton_Click { get; private set; }
     public ReactiveCommand<Unit, Unit> FooterMainButton_Click;
@@ -22,19 +22,19 @@ public class UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel : Fenrano
 
     public ObservableAsPropertyHelper<bool> _llSfSettlementArea_Visible;
     public bool llSfSettlementArea_Visible => _llSfSettlementArea_Visible.Value;
-    public ObservableAsPropertyHelper<bool> _llFenranorPocketArea_Visible;
-    public bool llFenranorPocketArea_Visible => _llFenranorPocketArea_Visible.Value;
+    public ObservableAsPropertyHelper<bool> _llSuicaPocketArea_Visible;
+    public bool llSuicaPocketArea_Visible => _llSuicaPocketArea_Visible.Value;
     public ObservableAsPropertyHelper<bool> _llPointExchangeGreenTicketArea_Visible;
     public bool llPointExchangeGreenTicketArea_Visible => _llPointExchangeGreenTicketArea_Visible.Value;
     public ObservableAsPropertyHelper<bool> _llPresentGreenTicketArea_Visible;
     public bool llPresentGreenTicketArea_Visible => _llPresentGreenTicketArea_Visible.Value;
 
-    public UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel(
+    public UnprocessedSuicaConfirmWhenUnreceivedSuicaViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appStateService,
-        IDeleteUnreceivedFenranorCardService deleteUnreceivedFenranorCardService) : base(backgroundTaskService, appStateService, null)
+        IDeleteUnreceivedSuicaCardService deleteUnreceivedSuicaCardService) : base(backgroundTaskService, appStateService, null)
     {
-        _deleteUnreceivedFenranorCardService = deleteUnreceivedFenranorCardService;
+        _deleteUnreceivedSuicaCardService = deleteUnreceivedSuicaCardService;
 
         FooterMainButton_Click = CreateMSCommand(FooterMainButton_ClickImpl);
         LinkButton_Click = CreateMSCommand(LinkButton_ClickImpl);
@@ -42,19 +42,19 @@ public class UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel : Fenrano
         // Each area is shown only when the status carries the matching flag; a null status or a
         // missing flag hides it. All four helpers go into the dispose bag, so their subscriptions
         // end with the view model.
-        _llSfSettlementArea_Visible = _deleteUnreceivedFenranorCardService.RefundCardUserInfoStatus
+        _llSfSettlementArea_Visible = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
             .Select(i => i?.HasSFSettlementInfo == true)
             .ToProperty(this, x => x.llSfSettlementArea_Visible)
             .DisposeWith(_disposeBag);
-        _llFenranorPocketArea_Visible = _deleteUnreceivedFenranorCardService.RefundCardUserInfoStatus
-            .Select(i => i?.HasFenranorPocket == true)
-            .ToProperty(this, x => x.llFenranorPocketArea_Visible)
+        _llSuicaPocketArea_Visible = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
+            .Select(i => i?.HasSuicaPocket == true)
+            .ToProperty(this, x => x.llSuicaPocketArea_Visible)
             .DisposeWith(_disposeBag);
-        _llPointExchangeGreenTicketArea_Visible = _deleteUnreceivedFenranorCardService.RefundCardUserInfoStatus
+        _llPointExchangeGreenTicketArea_Visible = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
             .Select(i => i?.HasGreenTicketExchange == true)
             .ToProperty(this, x => x.llPointExchangeGreenTicketArea_Visible)
             .DisposeWith(_disposeBag);
-        _llPresentGreenTicketArea_Visible = _deleteUnreceivedFenranorCardService.RefundCardUserInfoStatus
+        _llPresentGreenTicketArea_Visible = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
             .Select(i => i?.HasGreenTicketPresent == true)
             .ToProperty(this, x => x.llPresentGreenTicketArea_Visible)
             .DisposeWith(_disposeBag);
@@ -62,7 +62,7 @@ public class UnprocessedFenranorConfirmWhenUnreceivedFenranorViewModel : Fenrano
 
     public void FooterMainButton_ClickImpl()
     {
-        Transition<DeleteFenranorGuideWhenUnreceivedFenranorViewModel>();
+        Transition<DeleteSuicaGuideWhenUnreceivedSuicaViewModel>();
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
-using Fenranor.ViewModel;
-using Fenranor.ViewModel.ADSC_Main;
+using Suica.ViewModel;
+using Suica.ViewModel.ADSC_Main;
 
-namespace Fenranor.ViewModel
+namespace Suica.ViewModel
 {
     /// <summary>
     /// Holds the parameter objects handed between screens; both are created once per manager and

@@ -1,19 +1,18 @@
 using System.Reactive;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.Services;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enums;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.Services;
+using Suica.Model.ApplicationStates;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel;
+namespace Suica.ViewModel;
 
 /// <summary>
 /// Paged onboarding tutorial; the same pages serve the first-run tutorial and a later redisplay of
 /// it.
 /// </summary>
-public class WelcomeViewModel : FenranorBaseViewModel
+public class WelcomeViewModel : SuicaBaseViewModel
 {
     // MARK: - Constant Declaration
 

@@ -11,10 +11,10 @@ using System.Reactive.Concurrency;
 using Suica.Model.Utils;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.API.NAKAQT;
-using MobileSuicaNGAPI.API.NAKAQT.GetQuitRefundInfoUploadResponse;
+using static MobileSuicaNGAPI.API.NAKAQT.GetQuitRefundInfoUploadResponse;
 using Suica.Model.SearchBank;
-using MobileSuicaNGAPI.API.NAKAQT.RequestQuitRefundInfoUploadRequest;
-using MobileSuicaNGAPI.API.NAKAQT.CheckAccountInputResponse;
+using static MobileSuicaNGAPI.API.NAKAQT.RequestQuitRefundInfoUploadRequest;
+using static MobileSuicaNGAPI.API.NAKAQT.CheckAccountInputResponse;
 using Suica.ViewModel.ADSC_10;
 
 namespace Suica.ViewModel

@@ -6,7 +6,6 @@ using ReactiveUI;
 using Splat;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Navigation;
 
 namespace Suica.ViewModel
 {

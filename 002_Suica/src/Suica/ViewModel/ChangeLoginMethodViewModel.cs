@@ -2,7 +2,7 @@ using ReactiveUI;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;
-using Suica.ViewModel.QUATEZO_Main;
+using Suica.ViewModel.ADSC_Main;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 

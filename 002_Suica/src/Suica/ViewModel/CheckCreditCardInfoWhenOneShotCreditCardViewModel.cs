@@ -9,7 +9,6 @@ using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model;
 using Suica.Model.ApplicationStates;
-using Suica.Model.AttentionMessage;
 using Suica.Model.Constants;
 using Suica.Model.OneShotCreditCard;
 using Suica.Model.Services;

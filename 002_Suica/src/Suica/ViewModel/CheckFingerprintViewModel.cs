@@ -3,8 +3,6 @@ using System.Reactive.Threading.Tasks;
 using System.Reactive.Linq;
 using ReactiveUI;
 using Suica.Model.Services;
-using Suica.Resources;
-using Suica.Model.Messaging;
 using Suica.Model.ApplicationStates;
 using System.Reactive.Subjects;
 

@@ -10,7 +10,6 @@ using DynamicData;
 using DynamicData.Binding;
 
 using Suica.Model;
-using Suica.Model.Config;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterCreditCard;

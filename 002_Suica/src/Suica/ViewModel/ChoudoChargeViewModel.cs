@@ -26,7 +26,6 @@ using Suica.Model.Services;
 using Suica.Model.SettlementThreeDSecure;
 using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.Utils;
-using Suica.Model.ViewModel;
 using Suica.ViewModel.Parsers;
 
 namespace Suica.ViewModel

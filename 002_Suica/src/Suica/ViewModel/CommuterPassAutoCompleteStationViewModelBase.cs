@@ -8,7 +8,6 @@ using ReactiveUI;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.SearchStation;
-using Suica.Model.Exceptions;
 using Suica.Model;
 using Suica.Model.CommuterPassPurchase;
 

@@ -6,7 +6,6 @@ using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.CommuterTicketInfo;
 using Suica.Model.Enum;
-using Suica.Model.Error;
 using Suica.Model.RefundCommuterPass;
 using Suica.Model.Redelivery;
 using Suica.Model.Reservation;

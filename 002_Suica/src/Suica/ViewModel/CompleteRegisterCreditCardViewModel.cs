@@ -3,7 +3,6 @@ using System.Reactive.Subjects;
 using ReactiveUI;
 
 using Suica.Model;
-using Suica.Model.Config;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterCreditCard;

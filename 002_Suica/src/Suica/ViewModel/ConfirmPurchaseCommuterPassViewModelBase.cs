@@ -10,18 +10,15 @@ using System.Reactive;
 using Suica.Model.CommuterPassPurchase;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
-using Suica.Model.ViewModels;
 using Suica.Model.Utils;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Suica.Model.Debugs;
 using Suica.Model.Constants;
 using Suica.ViewModel.Presenters.ContentsChildren.AddCommuterPassConfirmation;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.OneShotCreditCard;
 using MFCCommonLibrary.Models;
 using Suica.Model.SettlementThreeDSecure;
-using Suica.Model.GooglePayment;
 
 namespace Suica.ViewModel
 {

@@ -1,5 +1,5 @@
 using MFCCommonLibrary.Interfaces;
-using MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
+using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
 using MobileSuicaNGAPI.Constants;
 using Suica.Model;
 using Suica.Model.ApplicationPreferences;

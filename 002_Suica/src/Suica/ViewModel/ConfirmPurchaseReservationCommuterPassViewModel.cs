@@ -24,8 +24,6 @@ using Newtonsoft.Json;
 using MobileSuicaNGAPI.API.NAKHTK;
 using Suica.Debug.Utility;
 using MobileSuicaNGAPI.Util;
-using Suica.Model.Functional;
-using Suica.Model.Exceptions;
 using MobileSuicaNGAPI.API.NACMSB;
 
 namespace Suica.ViewModel

@@ -11,7 +11,6 @@ using ReactiveUI;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.CommuterTicketInfo;
-using Suica.Model.EntranceTicketInfo;
 using Suica.Model.Enum;
 using Suica.Model.Redelivery;
 using Suica.Model.Services;

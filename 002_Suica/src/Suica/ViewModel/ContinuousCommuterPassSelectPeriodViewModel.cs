@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using DynamicData;
 using DynamicData.Binding;
 using MobileSuicaNGAPI.API.NAKHTK;
-using MobileSuicaNGAPI.API.NAKHTK.GetPassFareInfoResponse;
+using static MobileSuicaNGAPI.API.NAKHTK.GetPassFareInfoResponse;
 using ReactiveUI;
 using Splat;
 using Suica.Debug.Utility;

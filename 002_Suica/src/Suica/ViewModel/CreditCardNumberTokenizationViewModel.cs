@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using ReactiveUI;
 
 using Suica.Model;
-using Suica.Model.Config;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterCreditCard;

@@ -11,12 +11,10 @@ using Suica.Model.UnReceivedCard;
 using Suica.Model.Enum;
 using MobileSuicaNGAPI;
 using Suica.Model.Utils;
-using Suica.Model.SfResetCondition;
 using Suica.Model.SearchBank;
 using Suica.Model;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.API.NAKAQT;
-using MobileSuicaNGAPI.API.FCICWebView;
 
 namespace Suica.ViewModel
 {

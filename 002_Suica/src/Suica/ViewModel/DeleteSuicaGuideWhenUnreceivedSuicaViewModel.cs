@@ -1,11 +1,9 @@
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
-using Suica.Model.PageTransition;
 using ReactiveUI;
 using System.Reactive;
 using System.Reactive.Linq;
 using Suica.Model.UnReceivedCard;
-using Umbrella.PlatformType;
 using System.Reactive.Disposables;
 
 namespace Suica.ViewModel;

@@ -13,7 +13,7 @@ using DynamicData;
 using ReactiveUI;
 using System.Reactive.Disposables;
 using System.Collections.Generic;
-using MobileSuicaNGAPI.API.NAKHGR.GetGreenTicketInfoResponse;
+using static MobileSuicaNGAPI.API.NAKHGR.GetGreenTicketInfoResponse;
 
 namespace Suica.ViewModel
 {

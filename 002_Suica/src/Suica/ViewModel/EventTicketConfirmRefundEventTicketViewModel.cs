@@ -11,7 +11,6 @@ using Suica.Model;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Enum;
 using Suica.Model.EventTicket;
-using Suica.Model.Repositories;
 using Suica.Model.SearchBank;
 using Suica.Model.Services;
 using Suica.Model.Utils;

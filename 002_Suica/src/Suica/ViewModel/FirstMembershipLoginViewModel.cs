@@ -2,15 +2,12 @@ namespace Suica.ViewModel
 {
     using MobileSuicaNGAPI.API.NAKALG;
     using MobileSuicaNGAPI.API.NAVAMC;
-    using Realms.Logging;
     using ReactiveUI;
     using Suica.Model.ApplicationStates;
     using Suica.Model.Evdenex;
     using Suica.Model.LaunchApplication;
     using Suica.Model.ModelChange;
     using Suica.Model.Services;
-    using Suica.Model.View;
-    using Suica.Resources;
     using System;
     using System.Linq;
     using System.Reactive;

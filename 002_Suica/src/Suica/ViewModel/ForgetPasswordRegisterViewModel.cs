@@ -10,8 +10,6 @@ using System.Reactive.Subjects;
 using Suica.Model.Services;
 using Suica.Model.ResetPassword;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Settings.Const;
-using Suica.Model.JenkinsVariables;
 using static TransitionExtensions;
 using Suica.Model.Enum;
 

@@ -6,7 +6,6 @@ using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
-using Suica.Model.CommunicationServices;
 using Suica.Model.Constants;
 using Suica.Model.Enum;
 using Suica.Model.GreenTicket;

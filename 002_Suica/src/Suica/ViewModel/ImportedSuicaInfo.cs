@@ -5,8 +5,6 @@ namespace Suica.ViewModel
     using Suica.Model.ApplicationStates;
     using Suica.Model.ModelChange;
     using Suica.Model.Services;
-    using Suica.Model.View;
-    using Suica.Resources;
 
     /// <summary>
     /// Display data for one card on the import confirmation screen.

@@ -1,5 +1,4 @@
 using MobileSuicaNGAPI.Constants;
-using MobileSuicaNGAPI.Debug.API.NAIQCI;
 using MobileSuicaNGAPI.Util;
 using ReactiveUI;
 using Suica.Debug.Utility;

@@ -2,7 +2,6 @@ using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Journeys;
 using Suica.Model.MemberShips;
 using Suica.Model.RegisterCreditCard;
 using Suica.Model.Services;

@@ -1,9 +1,7 @@
 using ReactiveUI;
-using Suica.Model.Exceptions;
 using Suica.Model.NewIssueSuica;
 using Suica.Model.OneShotCreditCard;
 using Suica.Model.Services;
-using Suica.Model.Utility;
 using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;

@@ -15,7 +15,6 @@ using Suica.Model.Utils;
 using System.Net.NetworkInformation;
 using Suica.Model;
 using System.Reactive.Disposables;
-using Suica.Model.Models;
 using Suica.ViewModel.ReactivePropertySlim;
 using Suica.Model.ModelChange;
 

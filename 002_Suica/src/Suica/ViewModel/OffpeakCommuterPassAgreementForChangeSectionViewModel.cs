@@ -1,14 +1,10 @@
 using MobileSuicaNGAPI.API.NAKHTK;
-using MobileSuicaNGAPI.API.NAKHTK.Base.IBankAccount;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
 using Suica.Model.CommuterPassPurchase;
-using Suica.Model.Exceptions;
-using Suica.Model.ServerError;
 using Suica.Model.Services;
-using Suica.Model.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,7 +11,6 @@ using Suica.Model.Reservation;
 using Suica.Model.NewIssueSuica;
 using Suica.Model.Services;
 using MobileSuicaNGAPI.API.NAKHTK;
-using MobileSuicaNGAPI.Model.Response;
 
 namespace Suica.ViewModel
 {

@@ -15,7 +15,6 @@ using MobileSuicaNGAPI.API.NAKHTK;
 using Suica.Model.NewIssueSuica;
 using Suica.Model.Services;
 using MobileSuicaNGAPI.Util;
-using MobileSuicaNGAPI.Model.Response;
 
 namespace Suica.ViewModel
 {

@@ -3,8 +3,6 @@ using MobileSuicaNGAPI.Util;
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
 using Suica.Model.CommuterPassPurchase;
-using Suica.Model.Exceptions;
-using Suica.Model.ServerError;
 using Suica.Model.Services;
 using System;
 using System.Collections.Generic;

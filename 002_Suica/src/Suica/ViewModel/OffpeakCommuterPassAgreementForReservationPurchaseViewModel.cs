@@ -14,7 +14,6 @@ using Suica.ViewModel.ADSC_06;
 using MobileSuicaNGAPI.API.NAKHTK;
 using Suica.Model.NewIssueSuica;
 using Suica.Model.Services;
-using MobileSuicaNGAPI.Model.Response;
 
 namespace Suica.ViewModel
 {

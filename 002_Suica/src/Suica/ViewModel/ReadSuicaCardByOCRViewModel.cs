@@ -1,9 +1,7 @@
 using System.Reactive;
 using ReactiveUI;
 using Suica.Model.Services;
-using Suica.Model.SuicaMembership;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Log;
 
 namespace Suica.ViewModel
 {

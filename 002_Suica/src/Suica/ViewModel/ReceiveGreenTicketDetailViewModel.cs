@@ -1,4 +1,3 @@
-using MobileSuicaNGAPI.API.RCS;
 using ReactiveUI;
 using System;
 using System.Reactive.Disposables;

@@ -8,12 +8,7 @@ using System;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Reactive.Threading.Tasks;
-using Suica.Model.Utility;
 using System.Security.Cryptography;
-using Suica.Model.DataUtil;
-using MobileSuicaNGAPI.Model.Suica;
-using Suica.Model.Business;
-using MobileSuicaNGAPI.Model.Suica.History;
 using System.Reactive;
 
 namespace Suica.ViewModel;

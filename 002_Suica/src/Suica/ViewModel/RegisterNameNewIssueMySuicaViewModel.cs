@@ -1,6 +1,5 @@
 using MFCCommonLibrary.Util;
 using ReactiveUI;
-using Suica.Debug.Utility.LogUtil;
 using Suica.Model;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Extensions;

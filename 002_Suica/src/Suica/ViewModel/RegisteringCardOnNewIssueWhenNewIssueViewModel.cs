@@ -11,7 +11,6 @@ using MobileSuicaNGAPI.API.NAKAEN;
 using MobileSuicaNGAPI.API.NAKAMD;
 using DynamicData;
 using DynamicData.Binding;
-using MobileSuicaNGAPI.HTTP;
 
 namespace Suica.ViewModel
 {

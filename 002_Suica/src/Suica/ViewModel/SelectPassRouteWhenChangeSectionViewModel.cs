@@ -1,5 +1,4 @@
 using Suica.Model.ApplicationStates;
-using Suica.Model.Commons;
 using System.Reactive;
 using Suica.Model.SearchStation;
 using Suica.Model.Services;

@@ -2,7 +2,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.CommuterPassPurchase;
 using Suica.Model.CommuterTicketInfo;
 using Suica.Model.Services;
-using Suica.Model.WalletRegister;
 using ReactiveUI;
 using System;
 using System.Reactive;

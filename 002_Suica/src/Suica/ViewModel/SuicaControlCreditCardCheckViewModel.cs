@@ -1,5 +1,4 @@
 using MobileSuicaNGAPI.API.NAKAMD;
-using Realms.Exceptions.Sync;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Enum;

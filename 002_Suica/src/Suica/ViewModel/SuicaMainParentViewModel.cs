@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using Suica.Model.ApplicationStates;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationPreferences;
-using MobileSuicaNGAPI.API.NDJEN;
 using MFCCommonLibrary.Exceptions;
 using MobileSuicaNGAPI.API.NAIQCI;
 using System.Net.Http;

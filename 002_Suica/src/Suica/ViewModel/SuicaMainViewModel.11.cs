@@ -1,8 +1,6 @@
 using MFCCommonLibrary.Common.Constants;
 using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
-using Suica.DataRealm;
-using Suica.DataRealm.Display;
 using Suica.Debug.Utility;
 using Suica.Model;
 using Suica.Model.Charge;

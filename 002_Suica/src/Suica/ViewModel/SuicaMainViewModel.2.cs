@@ -4,21 +4,16 @@ using MFCCommonLibrary.Interfaces;
 
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.API.NAIQIR;
-using MobileSuicaNGAPI.Framework;
 using MobileSuicaNGAPI.Interfaces;
 
 using ReactiveUI;
 
-using Realms.Logging;
 
-using Suica.AppLog;
 using Suica.Model;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Commands;
 using Suica.Model.Infomations;
 using Suica.Model.Services;
-using Suica.Model.Utility;
 using Suica.Model.UseCaseSessionProviders;
 using Suica.ViewModel.Listings;
 

@@ -9,10 +9,8 @@ using MobileSuicaNGAPI.API.NAVASP;
 using MobileSuicaNGAPI.Util;
 using ReactiveUI;
 using Suica.Model.NetPayment;
-using Suica.Model.Purchase;
 using Suica.Model.Recovery;
 using Suica.Model.ReceiveSuicaPocket;
-using Suica.Model.Splash;
 using Suica.ViewModel.Splash;
 
 namespace Suica.ViewModel;

@@ -1,5 +1,4 @@
 using MobileSuicaNGAPI.Constants;
-using Realms.Exceptions.Sync;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Enum;

@@ -7,10 +7,8 @@ using MobileSuicaNGAPI.API.NACMSB;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Enum;
-using Suica.Model.Exceptions;
 using Suica.Model.MemberStoreService;
 using Suica.Model.ReceiveSuicaPocket;
-using Suica.Model.Screen;
 using Suica.Model.Services;
 using IBackgroundTaskService = Suica.Model.Services.IBackgroundTaskService;
 

@@ -8,7 +8,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.LaunchApplication;
 using Suica.Model.MemberStoreService;
 using Suica.Model.ReceiveSuicaPocket;
-using Suica.Model.Screen;
 using Suica.Model.Services;
 
 namespace Suica.ViewModel;

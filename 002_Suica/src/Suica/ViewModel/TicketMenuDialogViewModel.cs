@@ -1,4 +1,3 @@
-using MobileSuicaNGAPI.API.NAKHKO;
 using MobileSuicaNGAPI.API.NAKHGR;
 using Suica.Debug.Utility;
 using Suica.Model;
@@ -16,7 +15,6 @@ using static Suica.ViewModel.SJSRequest_GreenTicketParentViewModel;
 using System.Reactive;
 using System.Reactive.Subjects;
 using ReactiveUI;
-using Suica.Model.Services.Dialog;
 using Suica.Model.ApplicationStates;
 using EventTicketViewModel = Suica.ViewModel.EventTicketParentViewModel.EventTicketViewModel;
 using Suica.Model.CommuterTicketInfo;

@@ -2,7 +2,6 @@ using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.ChangeCommuterPass;
 using Suica.Model.CommuterPassPurchase;
-using Suica.Model.Ticket;
 using Suica.Model.Services;
 using Suica.ViewModel.ADSC_06;
 using System;

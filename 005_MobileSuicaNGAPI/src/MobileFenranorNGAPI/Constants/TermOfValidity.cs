@@ -1,4 +1,4 @@
-namespace MobileFenranorNGAPI.Constants
+namespace MobileSuicaNGAPI.Constants
 {
     /// <summary>
     /// 有効期間

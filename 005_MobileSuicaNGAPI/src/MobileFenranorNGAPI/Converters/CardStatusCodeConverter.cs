@@ -1,9 +1,9 @@
 using System;
-using MobileFenranorNGAPI.API.NAVAMC;
+using MobileSuicaNGAPI.API.NAVAMC;
 using Newtonsoft.Json;
-using MobileFenranorNGAPI.Extensions;
+using MobileSuicaNGAPI.Extensions;
 
-namespace MobileFenranorNGAPI.Converters
+namespace MobileSuicaNGAPI.Converters
 {
     /// <summary>
     /// Maps wire codes to enum members named with a leading "_", for example "01" becomes _01,

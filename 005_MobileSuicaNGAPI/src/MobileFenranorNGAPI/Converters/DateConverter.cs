@@ -1,7 +1,7 @@
 using System;
 using Newtonsoft.Json;
 
-namespace MobileFenranorNGAPI.Converters
+namespace MobileSuicaNGAPI.Converters
 {
     public class DateConverter : JsonConverter
     {

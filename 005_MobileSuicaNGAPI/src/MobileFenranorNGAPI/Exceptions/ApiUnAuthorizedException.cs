@@ -1,5 +1,5 @@
 using System;
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
 	/// <summary>
 	/// ユーザー認証失敗（再認証が必要です。）エラー

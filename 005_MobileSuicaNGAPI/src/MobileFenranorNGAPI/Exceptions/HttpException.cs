@@ -2,7 +2,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
     /// <summary>
     /// HTTPエラー

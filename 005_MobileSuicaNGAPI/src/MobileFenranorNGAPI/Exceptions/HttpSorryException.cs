@@ -1,7 +1,7 @@
 using System.Net.Http;
 using Newtonsoft.Json;
 
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
     /// <summary>
     /// Webサイト停止中エラー

@@ -1,7 +1,7 @@
 using System;
 using System.Net.Http;
 
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
     /// <summary>
     /// タイムアウトエラー

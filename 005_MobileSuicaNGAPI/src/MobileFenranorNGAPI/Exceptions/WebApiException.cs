@@ -1,7 +1,7 @@
 using System;
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
     /// <summary>
     /// WebAPIエラー

@@ -1,5 +1,5 @@
 using System;
-namespace MobileFenranorNGAPI.Exceptions
+namespace MobileSuicaNGAPI.Exceptions
 {
 	/// <summary>
 	/// WebAPIタイムアウトエラー

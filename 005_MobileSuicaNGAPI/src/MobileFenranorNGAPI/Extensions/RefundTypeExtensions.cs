@@ -1,7 +1,7 @@
 using System;
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 
-namespace MobileFenranorNGAPI.Extensions
+namespace MobileSuicaNGAPI.Extensions
 {
     /// <summary>
 	/// 払戻種別の拡張クラス

@@ -1,7 +1,7 @@
 using System;
-using MobileFenranorNGAPI.API.NASRRI;
+using MobileSuicaNGAPI.API.NASRRI;
 
-namespace MobileFenranorNGAPI.Extensions
+namespace MobileSuicaNGAPI.Extensions
 {
 	/// <summary>
 	/// 返金先種類の拡張クラス

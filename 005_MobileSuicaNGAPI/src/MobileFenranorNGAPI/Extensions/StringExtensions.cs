@@ -1,6 +1,6 @@
 using System;
 
-namespace MobileFenranorNGAPI.Extensions
+namespace MobileSuicaNGAPI.Extensions
 {
 	/// <summary>
 	/// Parses by exact, case-sensitive member name; numeric strings are never accepted.

@@ -1,9 +1,9 @@
 using System.Net.Http;
 using Newtonsoft.Json;
-using MobileFenranorNGAPI.Util;
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.Util;
+using MobileSuicaNGAPI.Constants;
 
-namespace MobileFenranorNGAPI.Interfaces
+namespace MobileSuicaNGAPI.Interfaces
 {
     /// <summary>
     /// エラー発生時にダイアログを表示するのに必要な情報

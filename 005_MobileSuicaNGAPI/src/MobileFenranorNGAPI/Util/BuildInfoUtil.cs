@@ -2,7 +2,7 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 
-namespace MobileFenranorNGAPI.Util
+namespace MobileSuicaNGAPI.Util
 {
     /// <summary>
     /// ビルド情報ユーティリティ
@@ -17,7 +17,7 @@ namespace MobileFenranorNGAPI.Util
         {
             // The resource name must match the assembly's default namespace plus the folder path
             // of the embedded file; renaming either breaks the lookup.
-            var resourceName = "MobileFenranorNGAPI.Resources.BuildID.txt";
+            var resourceName = "MobileSuicaNGAPI.Resources.BuildID.txt";
 
             // The stream is disposed with the reader; the whole text is returned as is, including
             // any trailing newline.

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.API.NAVAMC;
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Interfaces;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAVAMC;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Interfaces;
 
-namespace MobileFenranorNGAPI.Util
+namespace MobileSuicaNGAPI.Util
 {
     /// <summary>
     /// Keeps optimistic-lock tokens per card IDm for two card-list sources, so later calls can send
@@ -102,7 +102,7 @@ namespace MobileFenranorNGAPI.Util
         /// NAIQCI01用の楽観ロックIDをセット
         /// </summary>
         /// <param name="response">応答</param>
-        public void SetOptimist(GetFenranorCardInfoResponse response)
+        public void SetOptimist(GetSuicaCardInfoResponse response)
         {
             // Replaces the whole list, so tokens updated since the last fetch are discarded; a
             // null response or card list leaves the list null.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace MobileFenranorNGAPI.Util
+namespace MobileSuicaNGAPI.Util
 {
     /// <summary>
     /// テキストユーティリティ

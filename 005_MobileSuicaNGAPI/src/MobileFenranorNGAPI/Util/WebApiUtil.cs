@@ -1,9 +1,9 @@
 using System;
 using System.Threading.Tasks;
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Exceptions;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Exceptions;
 
-namespace MobileFenranorNGAPI.Util
+namespace MobileSuicaNGAPI.Util
 {
     /// <summary>
     /// WebAPIユーティリティ

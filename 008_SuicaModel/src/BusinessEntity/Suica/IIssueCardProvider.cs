@@ -1,4 +1,3 @@
-using Suica.Model.DataModel;
 
 namespace Suica.Model.BusinessEntity.Suica;
 

@@ -1,11 +1,11 @@
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Threading.Tasks;
 using ReactiveUI;
 using Xamarin.Essentials;
 
-namespace Fenranor.ViewModel.ADSC_01;
+namespace Suica.ViewModel.ADSC_01;
 
 /// <summary>
 /// アプリケーション情報ダイアログのビューモデルクラス。
@@ -13,7 +13,7 @@ namespace Fenranor.ViewModel.ADSC_01;
 /// <description>
 /// 使用する画面: アプリケーション情報ダイアログ("ADSC-01-39")
 /// </description>
-public class AppInfoDialogViewModel : FenranorDialogBaseViewModel
+public class AppInfoDialogViewModel : SuicaDialogBaseViewModel
 {
     private readonly IDeviceIDProvider _deviceIDProvider;
     #region プロパティ

@@ -1,13 +1,13 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Evdenex;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Evdenex;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using MobileFenranorNGAPI.Interfaces;
+using MobileSuicaNGAPI.Interfaces;
 
-namespace Fenranor.ViewModel.ADSC_02;
+namespace Suica.ViewModel.ADSC_02;
 
 /// <summary>
 /// JRE ID有無確認画面
@@ -15,7 +15,7 @@ namespace Fenranor.ViewModel.ADSC_02;
 /// <description>
 /// 使用する画面: "ADSC-02-20"
 /// </description>
-public class EvdenexRegisterCheckViewModel : FenranorBaseViewModel
+public class EvdenexRegisterCheckViewModel : SuicaBaseViewModel
 {
     /// <summary>
     /// JRE IDを新規作成するボタンが押下されたときのコマンド

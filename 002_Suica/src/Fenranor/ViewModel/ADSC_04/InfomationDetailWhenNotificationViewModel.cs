@@ -1,18 +1,18 @@
-using MobileFenranorNGAPI.Interfaces;
+using MobileSuicaNGAPI.Interfaces;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel.ADSC_04;
+namespace Suica.ViewModel.ADSC_04;
 
 /// <summary>
 /// Notice detail screen. Its message, URL and image are copied from the passed parameter once, in
 /// the constructor.
 /// </summary>
-public class InfomationDetailWhenNotificationViewModel : FenranorBaseViewModel
+public class InfomationDetailWhenNotificationViewModel : SuicaBaseViewModel
 {
     #region インタラクション
 

@@ -1,29 +1,29 @@
 #nullable disable
-namespace Fenranor.ViewModel.ADSC_06
+namespace Suica.ViewModel.ADSC_06
 {
   using MFCCommonLibrary.Interfaces;
   using MFCCommonLibrary.Models;
-  using MobileFenranorNGAPI;
-  using MobileFenranorNGAPI.API.NACMSB;
-  using MobileFenranorNGAPI.API.NAIQCI;
-  using MobileFenranorNGAPI.API.NAKAQT;
-  using MobileFenranorNGAPI.API.NAKHTK;
-  using MobileFenranorNGAPI.Constants;
+  using MobileSuicaNGAPI;
+  using MobileSuicaNGAPI.API.NACMSB;
+  using MobileSuicaNGAPI.API.NAIQCI;
+  using MobileSuicaNGAPI.API.NAKAQT;
+  using MobileSuicaNGAPI.API.NAKHTK;
+  using MobileSuicaNGAPI.Constants;
   using ReactiveUI;
-  using Fenranor.Debug.Utility;
-  using Fenranor.Model;
-  using Fenranor.Model.ApplicationPreferences;
-  using Fenranor.Model.ApplicationStates;
-  using Fenranor.Model.BusinessEntity.Tickets;
-  using Fenranor.Model.ChangeCommuterPass;
-  using Fenranor.Model.CommuterPassPurchase;
-  using Fenranor.Model.OneShotCreditCard;
-  using Fenranor.Model.Reservation;
-  using Fenranor.Model.SearchBank;
-  using Fenranor.Model.Services;
-  using Fenranor.Model.SettlementThreeDSecure;
-  using Fenranor.Model.TextResourceProvider;
-  using Fenranor.Model.Utils;
+  using Suica.Debug.Utility;
+  using Suica.Model;
+  using Suica.Model.ApplicationPreferences;
+  using Suica.Model.ApplicationStates;
+  using Suica.Model.BusinessEntity.Tickets;
+  using Suica.Model.ChangeCommuterPass;
+  using Suica.Model.CommuterPassPurchase;
+  using Suica.Model.OneShotCreditCard;
+  using Suica.Model.Reservation;
+  using Suica.Model.SearchBank;
+  using Suica.Model.Services;
+  using Suica.Model.SettlementThreeDSecure;
+  using Suica.Model.TextResourceProvider;
+  using Suica.Model.Utils;
   using System;
   using System.Collections.Generic;
   using System.Linq;
@@ -36,13 +36,13 @@ namespace Fenranor.ViewModel.ADSC_06
   using System.Text;
   using System.Threading;
   using System.Threading.Tasks;
-  using static Fenranor.Debug.Utility.Logger;
-  using Card = MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.Card;
-  using CommuterPassInfoTicketFace = MobileFenranorNGAPI.API.NAIQCI.GetFenranorCardInfoResponse.CommuterPassInfoTicketFace;
-  using TicketFace = MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace;
-  using RefundInfo = MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo;
-  using CommuterPassInfo = MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.CommuterPassInfo;
-  using RouteList = MobileFenranorNGAPI.API.NAKHTK.GetPassFareInfoResponse.RouteList;
+  using static Suica.Debug.Utility.Logger;
+  using Card = MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.Card;
+  using CommuterPassInfoTicketFace = MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.CommuterPassInfoTicketFace;
+  using TicketFace = MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.TicketFace;
+  using RefundInfo = MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo;
+  using CommuterPassInfo = MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.CommuterPassInfo;
+  using RouteList = MobileSuicaNGAPI.API.NAKHTK.GetPassFareInfoResponse.RouteList;
 
   public class ReservationChangePassSectinConfimViewModel : PurchaseCommuterPassAfterCompletionViewModelBase
   {
@@ -368,10 +368,10 @@ namespace Fenranor.ViewModel.ADSC_06
       {
         switch (passType)
         {
-          case Fenranor.Model.CommuterPassPurchase.PassType.OneMonth:
-          case Fenranor.Model.CommuterPassPurchase.PassType.Adult:
-          case Fenranor.Model.CommuterPassPurchase.PassType.Mixed:
-          case Fenranor.Model.CommuterPassPurchase.PassType.ThreeMonth:
+          case Suica.Model.CommuterPassPurchase.PassType.OneMonth:
+          case Suica.Model.CommuterPassPurchase.PassType.Adult:
+          case Suica.Model.CommuterPassPurchase.PassType.Mixed:
+          case Suica.Model.CommuterPassPurchase.PassType.ThreeMonth:
             return true;
           default:
             return false;
@@ -385,11 +385,11 @@ namespace Fenranor.ViewModel.ADSC_06
         {
           switch (passType.GetValueOrDefault())
           {
-            case Fenranor.Model.CommuterPassPurchase.PassType.OneMonth:
-            case Fenranor.Model.CommuterPassPurchase.PassType.Mixed:
+            case Suica.Model.CommuterPassPurchase.PassType.OneMonth:
+            case Suica.Model.CommuterPassPurchase.PassType.Mixed:
               return "しない";
-            case Fenranor.Model.CommuterPassPurchase.PassType.Adult:
-            case Fenranor.Model.CommuterPassPurchase.PassType.ThreeMonth:
+            case Suica.Model.CommuterPassPurchase.PassType.Adult:
+            case Suica.Model.CommuterPassPurchase.PassType.ThreeMonth:
               return "する";
           }
         }
@@ -498,7 +498,7 @@ namespace Fenranor.ViewModel.ADSC_06
             return;
         }
       }
-      MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
+      MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
       if (eSettlementInfoMode == eSettlementInfoMode.CreditCard)
       {
         // 3-D Secure runs against the fare held by this view model. A false result aborts with
@@ -511,7 +511,7 @@ namespace Fenranor.ViewModel.ADSC_06
         // without a credit card block.
         string tdsrTransId = this._settlementThreeDSecureService.TdsrTransID.Value;
         if (tdsrTransId != null)
-          credit = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard()
+          credit = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard()
           {
             TdsrTransID = tdsrTransId
           };
@@ -529,12 +529,12 @@ namespace Fenranor.ViewModel.ADSC_06
         // The token is pushed as Base64 of its UTF-8 bytes. For example, "ab" becomes "YWI=".
         this._reservationCommuterPassService.GooglePayTokenSubject.OnNext(Convert.ToBase64String(Encoding.UTF8.GetBytes(googlePayToken)));
       }
-      MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
+      MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
       // Bank details are only sent when the old pass refunds to a bank account. For any other
       // refund type, bankAccount stays null.
       if (this.RefundInfo?.Pass?.Contents?.RefundType == eRefundType.BankAccount)
       {
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount1 = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount();
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount1 = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount();
         bankAccount1.BankCode = this.DecideBankInfo?.Code;
         bankAccount1.BranchCode = this.DecideBranchInfo?.Code;
         // The account type goes as its integer text, or null when none is selected. For example, 1
@@ -550,10 +550,10 @@ namespace Fenranor.ViewModel.ADSC_06
         // This flag marks that linkage data is being written. It is set before the request and
         // cleared only after the card write and the result check both finish.
         this._isProgressingWithLinkageData = true;
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse purchaseResevationPass = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode), null, credit, this.RefundInfo, bankAccount);
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse purchaseResevationPass = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode), null, credit, this.RefundInfo, bankAccount);
         // The response may list several cards, so the entry is matched by CID. If there is no
         // match, the task throws instead of writing another card.
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card card = purchaseResevationPass.CardList?.FirstOrDefault<MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card>(c => c.Cid == this.CurrentCardCid);
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card card = purchaseResevationPass.CardList?.FirstOrDefault<MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card>(c => c.Cid == this.CurrentCardCid);
         if (card == null)
         {
           Logger.Debug("Card not found in response");
@@ -605,11 +605,11 @@ namespace Fenranor.ViewModel.ADSC_06
       // token is read.
       if (!await this.ExecuteChangeSectionConfirmation.Handle(this.TicketFaceAfter.Fare.Value))
         return;
-      MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
-      MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
+      MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
+      MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount = null;
       if (this.RefundInfo?.Pass?.Contents?.RefundType == eRefundType.BankAccount)
       {
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount1 = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount();
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount bankAccount1 = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount();
         bankAccount1.BankCode = this.DecideBankInfo?.Code;
         bankAccount1.BranchCode = this.DecideBranchInfo?.Code;
         bankAccount1.AccountType = !this.AccountType.HasValue ? null : this.AccountType.ToString();
@@ -621,7 +621,7 @@ namespace Fenranor.ViewModel.ADSC_06
 
             // The one-shot card fields are each awaited from their own observable. Every
             // observable must produce a value, or this step does not complete.
-            var tempCredit = new MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard();
+            var tempCredit = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard();
             {
                 tempCredit.BrandType = await _oneShotCreditCardService.CardBrandTypeObservable;
                 tempCredit.TokenVersion = await _oneShotCreditCardService.TokenVersionObservable;
@@ -636,8 +636,8 @@ namespace Fenranor.ViewModel.ADSC_06
         this._isProgressingWithLinkageData = true;
         // Sent as credit card mode with the extra flag set to true, which is what separates this
         // request from the PaymentImpl one.
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse respons = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode.CreditCard), new bool?(true), credit, this.RefundInfo, bankAccount);
-        MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card card = respons.CardList?.FirstOrDefault<MobileFenranorNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card>(c => c.Cid == this.CurrentCardCid);
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse respons = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode.CreditCard), new bool?(true), credit, this.RefundInfo, bankAccount);
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card card = respons.CardList?.FirstOrDefault<MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card>(c => c.Cid == this.CurrentCardCid);
         if (card == null)
         {
           Logger.Debug("Card not found in response");

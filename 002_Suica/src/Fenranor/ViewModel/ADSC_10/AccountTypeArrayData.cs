@@ -1,7 +1,7 @@
-using Fenranor.Model.Constants;
-using Fenranor.Model.Extensions;
+using Suica.Model.Constants;
+using Suica.Model.Extensions;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// One selectable account type entry: the text shown in the picker and the account type it maps

@@ -8,12 +8,12 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Splat;
 
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.SearchBank;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.Constants;
+using Suica.Model.ApplicationStates;
+using Suica.Model.SearchBank;
+using Suica.Model.Extensions;
+using Suica.Model.Constants;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// View model for typing a bank name, listing matching banks and picking one; the chosen bank

@@ -1,21 +1,21 @@
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
-using MobileFenranorNGAPI.API.NACMSB;
-using MobileFenranorNGAPI.API.NAKAQT;
-using MobileFenranorNGAPI.API.NAVAMC;
-using MobileFenranorNGAPI.API.NAVASP;
-using MobileFenranorNGAPI.Client;
-using MobileFenranorNGAPI.Constants;
-using MobileFenranorNGAPI.Util;
+using MobileSuicaNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NAVAMC;
+using MobileSuicaNGAPI.API.NAVASP;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Util;
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.RegisterBank;
-using Fenranor.Model.SearchBank;
-using Fenranor.Model.Services;
-using Fenranor.Model.FenranorDelete;
-using Fenranor.Model.Utils;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.RegisterBank;
+using Suica.Model.SearchBank;
+using Suica.Model.Services;
+using Suica.Model.SuicaDelete;
+using Suica.Model.Utils;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -25,14 +25,14 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel.ADSC_10;
+namespace Suica.ViewModel.ADSC_10;
 
 /// <summary>
 /// Suica解約確認画面
 /// </summary>
-public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
+public class SuicaCardDeleteConfirmViewModel : SuicaBaseViewModel
 {
-    private readonly IFenranorDeleteService _fenranorDeleteService;
+    private readonly ISuicaDeleteService _fenranorDeleteService;
     private readonly IRegisterBankService _registerBankService;
     private readonly IFelicaProvider _felicaProvider;
     private readonly IWebAPI _webAPI;
@@ -84,7 +84,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// <summary>
     /// ダイアログ表示要求
     /// </summary>
-    public Interaction<Unit, bool> ShowDeleteFenranorCardConfirmDialog = new();
+    public Interaction<Unit, bool> ShowDeleteSuicaCardConfirmDialog = new();
 
     /// <summary>
     /// ダイアログ表示要求
@@ -92,7 +92,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// <remarks>
     /// Suica解約が完了しました。
     /// </remarks>
-    public Interaction<Unit, Unit> ShowDeleteFenranorCardCompletedDialog = new();
+    public Interaction<Unit, Unit> ShowDeleteSuicaCardCompletedDialog = new();
 
     /// <summary>
     /// ダイアログ表示要求
@@ -100,7 +100,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// <remarks>
     /// キャンセルした場合は、前の画面に戻る
     /// </remarks>
-    public Interaction<Unit, bool> CancelToDeleteFenranorCardConfirm { get; } = new();
+    public Interaction<Unit, bool> CancelToDeleteSuicaCardConfirm { get; } = new();
 
     /// <summary>
     /// コンストラクタ
@@ -108,11 +108,11 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// <param name="backgroundTaskService"></param>
     /// <param name="appStateService"></param>
     /// <exception cref="ArgumentNullException"></exception>
-    public FenranorCardDeleteConfirmViewModel(
+    public SuicaCardDeleteConfirmViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appStateService,
         IFelicaProvider felicaProvider,
-        IFenranorDeleteService fenranorDeleteService,
+        ISuicaDeleteService fenranorDeleteService,
         IRegisterBankService registerBankService,
         IWebAPI webApi)
         : base(backgroundTaskService, appStateService)
@@ -126,11 +126,11 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
         FooterLinkButton_Click = CreateMSAsyncCommand(FooterLinkButton_ClickImpl);
         FooterMainButton_Click = CreateMSAsyncCommand(FooterMainButton_ClickImpl);
 
-        _deleteCardCid = _fenranorDeleteService.CurrentFenranorDeleteCid
+        _deleteCardCid = _fenranorDeleteService.CurrentSuicaDeleteCid
             .ToProperty(this, x => x.DeleteCardCid)
             .DisposeWith(_disposeBag);
 
-        _deleteCardIDm = _fenranorDeleteService.CurrentFenranorDeleteIDm
+        _deleteCardIDm = _fenranorDeleteService.CurrentSuicaDeleteIDm
             .ToProperty(this, x => x.DeleteCardIDm)
             .DisposeWith(_disposeBag);
 
@@ -141,7 +141,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
             .DisposeWith(_disposeBag);
 
         _isDeletingLastCard = _fenranorDeleteService.QuitRefundUserStatus
-            .Select(x => x.UserInfoStatus.LastFenranorFlg)
+            .Select(x => x.UserInfoStatus.LastSuicaFlg)
             .ToProperty(this, x => x.IsDeletingLastCard)
             .DisposeWith(_disposeBag);
 
@@ -395,7 +395,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// <summary>
     /// 解約確認対象のSuica初期化成功したカードリスト
     /// </summary>
-    public ObservableCollection<MobileFenranorNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.Card> BeforeChgCardList => _fenranorDeleteService.BeforeChgCardList;
+    public ObservableCollection<MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.Card> BeforeChgCardList => _fenranorDeleteService.BeforeChgCardList;
 
     public bool WillGreenRefundWithCreditCard => _willGreenRefundWithCreditCard.Value;
 
@@ -493,9 +493,9 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// </summary>
     private async Task FooterMainButton_ClickImpl()
     {
-        Logger.Debug($"StartDeleteFenranorCardImpl");
+        Logger.Debug($"StartDeleteSuicaCardImpl");
         // If the user declines, nothing is sent and no state changes.
-        bool agreement = await ShowDeleteFenranorCardConfirmDialog.Handle(Unit.Default);
+        bool agreement = await ShowDeleteSuicaCardConfirmDialog.Handle(Unit.Default);
 
         if (agreement == false)
         {
@@ -516,7 +516,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
             // data, check the result, delete the card on the server, then apply the deletion
             // linkage data to the chip. Each step needs what the step before it returned or
             // changed.
-            MobileFenranorNGAPI.API.NAKAQT.RequestQuitRefundInfoResponse? quitRefundInfoCard = await RequestQuitRefundInfoCardAsync();
+            MobileSuicaNGAPI.API.NAKAQT.RequestQuitRefundInfoResponse? quitRefundInfoCard = await RequestQuitRefundInfoCardAsync();
             this._appStateService.ResultCode2xxxErrorFromLinkageDataApi = false;
             // A failed header ends the task with false, so the completion callback is not
             // registered and the user stays on this screen.
@@ -595,7 +595,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
             await RegisterCallBack(CardDeleteCompletedCallback, nameof(FooterMainButton_ClickImpl));
         }
 
-        Logger.Debug($"FinishDeleteFenranorCardImpl");
+        Logger.Debug($"FinishDeleteSuicaCardImpl");
     }
 
     /// <summary>
@@ -603,7 +603,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     /// </summary>
     private async Task CardDeleteCompletedCallback()
     {
-        await ShowDeleteFenranorCardCompletedDialog.Handle(Unit.Default);
+        await ShowDeleteSuicaCardCompletedDialog.Handle(Unit.Default);
         // Cancelling the last card goes straight to the unsubscribe-completed screen. Otherwise
         // the app refreshes the chip and asks the server where to restart.
         if (IsDeletingLastCard == true)
@@ -747,7 +747,7 @@ public class FenranorCardDeleteConfirmViewModel : FenranorBaseViewModel
     private async Task FooterLinkButton_ClickImpl()
     {
         // Only a confirmed cancel leaves this screen. Declining keeps the user here.
-        bool cancel = await CancelToDeleteFenranorCardConfirm.Handle(Unit.Default);
+        bool cancel = await CancelToDeleteSuicaCardConfirm.Handle(Unit.Default);
 
         if (cancel == false)
         {

@@ -1,9 +1,9 @@
-using MobileFenranorNGAPI.API.NAKAMD;
+using MobileSuicaNGAPI.API.NAKAMD;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.MembershipMenuSelectedFenranorCard;
-using Fenranor.Model.RegisterCreditCard;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.MembershipMenuSelectedSuicaCard;
+using Suica.Model.RegisterCreditCard;
+using Suica.Model.Services;
 using System;
 using System.Linq;
 using System.Reactive;
@@ -12,17 +12,17 @@ using System.Reactive.Subjects;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DynamicData;
-using MobileFenranorNGAPI.Util;
+using MobileSuicaNGAPI.Util;
 using System.Reactive.Disposables;
 
-namespace Fenranor.ViewModel.ADSC_10 {
+namespace Suica.ViewModel.ADSC_10 {
     /// <summary>
     /// Screen where a member swaps the credit card tied to the selected transit card; the Next
     /// button is enabled only once a Mode has been chosen.
     /// </summary>
-    public class FenranorControlCreditCardChangeViewModel : FenranorBaseViewModel {
+    public class SuicaControlCreditCardChangeViewModel : SuicaBaseViewModel {
         private readonly IRegisterCreditCardService _registerCreditCardService;
-        private readonly IMembershipMenuSelectedFenranorCardService _membershipMenuSelectedFenranorCardService;
+        private readonly IMembershipMenuSelectedSuicaCardService _membershipMenuSelectedSuicaCardService;
 
         private readonly ObservableAsPropertyHelper<string> _idm;
         private readonly ObservableAsPropertyHelper<string> _cid;
@@ -117,14 +117,14 @@ namespace Fenranor.ViewModel.ADSC_10 {
                             }
                             // Returns to card management only on success; after a failure the
                             // member stays on this screen and can retry.
-                            await GoFenranorManagementTop();
+                            await GoSuicaManagementTop();
                         }
 
                         break;
                     case RegisterCreditCardMode.AddCard:
                         // Adding a new card leaves this screen for number entry instead of
                         // registering a saved card.
-                        Transition<InputCreditCardNumberWhenFenranorManagementViewModel>();
+                        Transition<InputCreditCardNumberWhenSuicaManagementViewModel>();
                         break;
                     case RegisterCreditCardMode.Cancel:
                         await GoMainImpl();
@@ -135,14 +135,14 @@ namespace Fenranor.ViewModel.ADSC_10 {
             }
         }
 
-        public FenranorControlCreditCardChangeViewModel(
+        public SuicaControlCreditCardChangeViewModel(
             IBackgroundTaskService backgroundTaskService,
             IAppStateService appStateService,
             IRegisterCreditCardService registerCreditCardService,
-            IMembershipMenuSelectedFenranorCardService membershipMenuSelectedFenranorCardService
+            IMembershipMenuSelectedSuicaCardService membershipMenuSelectedSuicaCardService
         ) : base(backgroundTaskService, appStateService) {
             _registerCreditCardService = registerCreditCardService;
-            _membershipMenuSelectedFenranorCardService = membershipMenuSelectedFenranorCardService;
+            _membershipMenuSelectedSuicaCardService = membershipMenuSelectedSuicaCardService;
 
             GoNextButton_Click = CreateMSAsyncCommand(GoNextCommandImpl, this.WhenAnyValue(vm => vm.Mode).Select(mode => mode.HasValue));
             // Both statuses are read from the cached card list in the app state, not from the
@@ -151,8 +151,8 @@ namespace Fenranor.ViewModel.ADSC_10 {
             _viewExpressStatus = GetViewExpressStatus().ToProperty(this, x => x.ViewExpressStatus).DisposeWith(_disposeBag);
             _showAutoChargeSettingDialog = _registerCreditCardService.AutoChargeSettingNotice.ToProperty(this, vm => vm.ShowAutoChargeSettingDialog).DisposeWith(_disposeBag);
 
-            _idm = _membershipMenuSelectedFenranorCardService.SelectedFenranorIDm.ToProperty(this, x => x.IDm).DisposeWith(_disposeBag);
-            _cid = _membershipMenuSelectedFenranorCardService.SelectedFenranorCid.ToProperty(this, x => x.Cid).DisposeWith(_disposeBag);
+            _idm = _membershipMenuSelectedSuicaCardService.SelectedSuicaIDm.ToProperty(this, x => x.IDm).DisposeWith(_disposeBag);
+            _cid = _membershipMenuSelectedSuicaCardService.SelectedSuicaCid.ToProperty(this, x => x.Cid).DisposeWith(_disposeBag);
             // Null and empty card numbers both become "", so comparisons against CardNumber never
             // see null.
             _cardNumber = _registerCreditCardService.RegisteredCreditCard
@@ -183,7 +183,7 @@ namespace Fenranor.ViewModel.ADSC_10 {
         /// treat that the same as off.
         /// </summary>
         public IObservable<bool?> GetAutoChargeStatus() {
-            return _membershipMenuSelectedFenranorCardService.SelectedFenranorCid.Select(cid => {
+            return _membershipMenuSelectedSuicaCardService.SelectedSuicaCid.Select(cid => {
                 return _appStateService.CardList.FirstOrDefault(card => card.Cid == cid)?.UserInfo.Status.AutoChargeStatus;
             });
         }
@@ -191,7 +191,7 @@ namespace Fenranor.ViewModel.ADSC_10 {
         public bool? ViewExpressStatus => _viewExpressStatus.Value;
 
         public IObservable<bool?> GetViewExpressStatus() {
-            return _membershipMenuSelectedFenranorCardService.SelectedFenranorCid.Select(cid => {
+            return _membershipMenuSelectedSuicaCardService.SelectedSuicaCid.Select(cid => {
                 return _appStateService.CardList.FirstOrDefault(card => card.Cid == cid)?.UserInfo.Status.ViewExpressStatus;
             });
         }

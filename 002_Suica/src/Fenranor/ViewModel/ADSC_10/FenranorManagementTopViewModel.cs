@@ -1,36 +1,32 @@
 using DynamicData;
 using MFCCommonLibrary.Models;
-using MobileFenranorNGAPI.API;
-using MobileFenranorNGAPI.API.NAEXVI;
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.API.NAIQIR;
-using MobileFenranorNGAPI.API.NAKAMD;
-using MobileFenranorNGAPI.API.NAKAQT;
-using MobileFenranorNGAPI.API.NASPSE;
-using MobileFenranorNGAPI.Exceptions;
-using MobileFenranorNGAPI.Util;
+using MobileSuicaNGAPI.API;
+using MobileSuicaNGAPI.API.NAEXVI;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAIQIR;
+using MobileSuicaNGAPI.API.NAKAMD;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NASPSE;
+using MobileSuicaNGAPI.Exceptions;
+using MobileSuicaNGAPI.Util;
 using ReactiveUI;
 using Realms;
-using Fenranor.Debug.Utility;
-using Fenranor.Model;
-using Fenranor.Model.AutoChargeSetting;
-using Fenranor.Model.CardFace;
-using Fenranor.Model.Constants;
-using Fenranor.Model.Interfaces;
-using Fenranor.Model.NetPayment;
-using Fenranor.Model.ReceiveFenranorPocket;
-using Fenranor.Model.RegisterCreditCard;
-using Fenranor.Model.FenranorCardFace;
-using Fenranor.Model.FenranorDelete;
-using Fenranor.Model.FenranorEntryHistory;
-using Fenranor.Model.FenranorIdIdentification;
-using Fenranor.Model.FenranorNameChange;
-using Fenranor.Model.FenranorOtherSettings;
-using Fenranor.Model.FenranorPocket;
-using Fenranor.Model.UseCaseSessionProviders;
-using Fenranor.Model.Utils;
-using Fenranor.Model.ViewExpress;
-using Fenranor.ViewModel.ADSC_Main;
+using Suica.Debug.Utility;
+using Suica.Model;
+using Suica.Model.AutoChargeSetting;
+using Suica.Model.Constants;
+using Suica.Model.Interfaces;
+using Suica.Model.NetPayment;
+using Suica.Model.ReceiveSuicaPocket;
+using Suica.Model.RegisterCreditCard;
+using Suica.Model.SuicaCardFace;
+using Suica.Model.SuicaDelete;
+using Suica.Model.SuicaNameChange;
+using Suica.Model.SuicaOtherSettings;
+using Suica.Model.UseCaseSessionProviders;
+using Suica.Model.Utils;
+using Suica.Model.ViewExpress;
+using Suica.ViewModel.ADSC_Main;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,67 +40,67 @@ using System.Threading.Tasks;
 using System.Reactive;
 using Xamarin.Essentials;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// Management top screen for the selected card. Most button commands run a background request,
     /// then register a callback that performs the screen transition.
     /// </summary>
-    public class FenranorManagementTopViewModel : FenranorBaseViewModel
+    public class SuicaManagementTopViewModel : SuicaBaseViewModel
     {
-        public const string TAG = nameof(FenranorManagementTopViewModel);
+        public const string TAG = nameof(SuicaManagementTopViewModel);
         
         #region private members
 
         private readonly ViewModel.ADSC_Main.IMainViewModelParam _mainViewModelParam;
         private readonly ITopMenuSessionProvider _topMenuSessionProvider;
-        private readonly IFenranorManageTopSessionProvider _fenranorManageTopSessionProvider;
+        private readonly ISuicaManageTopSessionProvider _fenranorManageTopSessionProvider;
         private readonly IRealmAccessService _realmAccessService;
 
         /// <summary>
         /// Both identify the selected card and are passed together to every card-scoped request
         /// below.
         /// </summary>
-        private readonly ObservableAsPropertyHelper<string> _selectedFenranorCardIDm;
-        private readonly ObservableAsPropertyHelper<string> _selectedFenranorCardCid;
+        private readonly ObservableAsPropertyHelper<string> _selectedSuicaCardIDm;
+        private readonly ObservableAsPropertyHelper<string> _selectedSuicaCardCid;
         private ObservableAsPropertyHelper<string> _campaignCode;
 
         #endregion
         
         #region readonly / readwrite member
 
-        public string SelectedFenranorCardIDm => _selectedFenranorCardIDm.Value;
-        public string SelectedFenranorCardCid => _selectedFenranorCardCid.Value;
+        public string SelectedSuicaCardIDm => _selectedSuicaCardIDm.Value;
+        public string SelectedSuicaCardCid => _selectedSuicaCardCid.Value;
         public string CampaignCode => _campaignCode.Value;
 
         #endregion
 
         public ReactiveCommand<Unit, Unit> Cmd_OverridedOnBackPressed { get; }
        
-        public ReactiveCommand<Unit, Unit> Cmd_GetFenranorCardInfo { get; }
-        public ReactiveCommand<Unit, Unit> Cmd_InitFenranorManagementSession { get; }
-        public Interaction<Unit, Unit> DownloadErrorNewFenranorImgInteraction { get; }
+        public ReactiveCommand<Unit, Unit> Cmd_GetSuicaCardInfo { get; }
+        public ReactiveCommand<Unit, Unit> Cmd_InitSuicaManagementSession { get; }
+        public Interaction<Unit, Unit> DownloadErrorNewSuicaImgInteraction { get; }
         
-        private async Task Cmd_GetFenranorCardInfoImpl()
+        private async Task Cmd_GetSuicaCardInfoImpl()
         {
             try
             {
                 await this.ExecuteBackGroundTask(async _ =>
                 {
-                    await _appStateService.GetFenranorCardInfoAsync();
+                    await _appStateService.GetSuicaCardInfoAsync();
                 }, "");
 
                 // The condition check runs only after a completed fetch. Either a card condition
                 // or an unfinished state other than NORMAL shows the T001 popup.
                 RegisterCallBack(() =>
                 {
-                    if (FenranorCardInfo.CardCondition != GetFenranorCardInfoResponse.eCardCondition.NORMAL
-                        || FenranorCardInfo.UnfinishedState != GetFenranorCardInfoResponse.eUnfinishedState.NORMAL)
+                    if (SuicaCardInfo.CardCondition != GetSuicaCardInfoResponse.eCardCondition.NORMAL
+                        || SuicaCardInfo.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.NORMAL)
                     {
                             fenranorMessageString = "このSuicaはご利用になれません。（T001）";
                             ShowCmnPopupToTop.OnNext(Unit.Default);
                     }
-                }, nameof(Cmd_GetFenranorCardInfoImpl));
+                }, nameof(Cmd_GetSuicaCardInfoImpl));
 
             }
             catch (Exception e)
@@ -113,39 +109,39 @@ namespace Fenranor.ViewModel.ADSC_10
                     || e is InvalidResponseException
                     || e is HttpRequestException)
             {
-                RegisterCallBack(GetFenranorCardInfoExceptionCallback, nameof(Cmd_GetFenranorCardInfoImpl));
+                RegisterCallBack(GetSuicaCardInfoExceptionCallback, nameof(Cmd_GetSuicaCardInfoImpl));
             }
         }
-        private void GetFenranorCardInfoExceptionCallback()
+        private void GetSuicaCardInfoExceptionCallback()
         {
             fenranorMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
             ShowCmnPopupTimeout.OnNext(Unit.Default);
         }
         
-        #region  FenranorInfo
+        #region  SuicaInfo
         
-        private readonly ObservableAsPropertyHelper<GetFenranorCardInfoResponse.Card> _FenranorCardInfo;
-        private ObservableAsPropertyHelper<string> _FenranorName;
-        private ObservableAsPropertyHelper<string> _FenranorDesignTitle;
-        private ObservableAsPropertyHelper<string> _FenranorID;
-        private ObservableAsPropertyHelper<string> _FenranorNumber;
+        private readonly ObservableAsPropertyHelper<GetSuicaCardInfoResponse.Card> _SuicaCardInfo;
+        private ObservableAsPropertyHelper<string> _SuicaName;
+        private ObservableAsPropertyHelper<string> _SuicaDesignTitle;
+        private ObservableAsPropertyHelper<string> _SuicaID;
+        private ObservableAsPropertyHelper<string> _SuicaNumber;
 
-        public GetFenranorCardInfoResponse.Card FenranorCardInfo => _FenranorCardInfo.Value;
-        public string FenranorName => _FenranorName.Value;
-        public string FenranorDesignTitle => _FenranorDesignTitle.Value;
-        public string FenranorID => _FenranorID.Value;
-        public string FenranorNumber => _FenranorNumber.Value;
+        public GetSuicaCardInfoResponse.Card SuicaCardInfo => _SuicaCardInfo.Value;
+        public string SuicaName => _SuicaName.Value;
+        public string SuicaDesignTitle => _SuicaDesignTitle.Value;
+        public string SuicaID => _SuicaID.Value;
+        public string SuicaNumber => _SuicaNumber.Value;
 
         #endregion
 
-        #region  FenranorIdentification
+        #region  SuicaIdentification
         
-        public ReactiveCommand<Unit, Unit> FenranorIdButton_Click { get; private set; }
-        public Interaction<Unit, Unit> FenranorIdentification;
+        public ReactiveCommand<Unit, Unit> SuicaIdButton_Click { get; private set; }
+        public Interaction<Unit, Unit> SuicaIdentification;
         
-        private async Task<Unit> ShowFenranorIdentificationIdDialog()
+        private async Task<Unit> ShowSuicaIdentificationIdDialog()
         {
-            await FenranorIdentification.Handle(Unit.Default);
+            await SuicaIdentification.Handle(Unit.Default);
             return Unit.Default;
         }
 
@@ -191,8 +187,8 @@ namespace Fenranor.ViewModel.ADSC_10
 
             var card = new NetPaymentCard()
             {
-                Cid = SelectedFenranorCardCid,
-                IDm = SelectedFenranorCardIDm
+                Cid = SelectedSuicaCardCid,
+                IDm = SelectedSuicaCardIDm
             };
 
             var response = await this.ExecuteBackGroundTask(async cancellationToken =>
@@ -238,19 +234,19 @@ namespace Fenranor.ViewModel.ADSC_10
 
         #endregion
         
-        #region FenranorPocket
+        #region SuicaPocket
 
-        public ReactiveCommand<Unit, Unit> FenranorPocketArea_Click { get; private set; }
-        private async Task GoFenranorPocketImpl()
+        public ReactiveCommand<Unit, Unit> SuicaPocketArea_Click { get; private set; }
+        private async Task GoSuicaPocketImpl()
         {
-            var idm = SelectedFenranorCardIDm;
-            var cid = SelectedFenranorCardCid;
+            var idm = SelectedSuicaCardIDm;
+            var cid = SelectedSuicaCardCid;
 
-            var receiveFenranorPocketService =
-                _topMenuSessionProvider.GetReceiveFenranorPocketService();
+            var receiveSuicaPocketService =
+                _topMenuSessionProvider.GetReceiveSuicaPocketService();
             // Read once before the background task, so the logged value and the branch below use
             // the same value.
-            var isAgreeTermsOfService = receiveFenranorPocketService.IsAgreeTermsOfService;
+            var isAgreeTermsOfService = receiveSuicaPocketService.IsAgreeTermsOfService;
 
             OutputLog(TAG, $"begin. (" +
                            $"idm:{idm}, " +
@@ -259,7 +255,7 @@ namespace Fenranor.ViewModel.ADSC_10
             
             await this.ExecuteBackGroundTask(async cancellationToken =>
             {
-                await receiveFenranorPocketService.InitializeAsync(idm, cid);
+                await receiveSuicaPocketService.InitializeAsync(idm, cid);
                 _appStateService.SetScreenTranslationSource();
 
                 // Without agreement the pocket info request is skipped and the terms screen opens.
@@ -267,27 +263,27 @@ namespace Fenranor.ViewModel.ADSC_10
                 if (isAgreeTermsOfService)
                 {
                     //スイカポケット情報取得API実行
-                    await receiveFenranorPocketService.GetFenranorPocketInfoAsync();
-                    OutputLog(TAG, $"GetFenranorPocketInfoAsync succeeded.");
-                    RegisterCallBack(GetFenranorPocketInfoCompletedCallback, nameof(GoFenranorPocketImpl));
+                    await receiveSuicaPocketService.GetSuicaPocketInfoAsync();
+                    OutputLog(TAG, $"GetSuicaPocketInfoAsync succeeded.");
+                    RegisterCallBack(GetSuicaPocketInfoCompletedCallback, nameof(GoSuicaPocketImpl));
                     return;
                 }
 
-                RegisterCallBack(AgreeFenranorPocketCallback, nameof(GoFenranorPocketImpl));
+                RegisterCallBack(AgreeSuicaPocketCallback, nameof(GoSuicaPocketImpl));
 
             }, "");
 
 
         }
         
-        private void GetFenranorPocketInfoCompletedCallback()
+        private void GetSuicaPocketInfoCompletedCallback()
         {
-            Transition<FenranorPocketTabViewModel>();
+            Transition<SuicaPocketTabViewModel>();
         }
 
-        private void AgreeFenranorPocketCallback()
+        private void AgreeSuicaPocketCallback()
         {
-            Transition<FenranorPocketTermsOfServiceViewModel>();
+            Transition<SuicaPocketTermsOfServiceViewModel>();
         }
         
         #endregion
@@ -295,16 +291,16 @@ namespace Fenranor.ViewModel.ADSC_10
         #region SfUseHistory
 
         public ReactiveCommand<Unit, Unit> SfUseHistoryButton_Click { get; }
-        public Interaction<GetFenranorSfHistoryResponse, Unit> SFUseHistoryError;
+        public Interaction<GetSuicaSfHistoryResponse, Unit> SFUseHistoryError;
 
         private async Task StoredFareHistoryImpl()
         {
 
-            var response = await this.ExecuteBackGroundTask<GetFenranorSfHistoryResponse>(async cancellationToken =>
+            var response = await this.ExecuteBackGroundTask<GetSuicaSfHistoryResponse>(async cancellationToken =>
             {
                 return await _topMenuSessionProvider
                     .GetStoredFareHistoryService()
-                    .ProcessStoredFareHistory(SelectedFenranorCardIDm, SelectedFenranorCardCid);
+                    .ProcessStoredFareHistory(SelectedSuicaCardIDm, SelectedSuicaCardCid);
 
             }, "");
 
@@ -329,20 +325,20 @@ namespace Fenranor.ViewModel.ADSC_10
         /// The error interaction is awaited first, so the transition to the main screen happens
         /// only after it completes.
         /// </summary>
-        private async Task StoredFareHistoryImplFailuredCallback(GetFenranorSfHistoryResponse response)
+        private async Task StoredFareHistoryImplFailuredCallback(GetSuicaSfHistoryResponse response)
         {
             await SFUseHistoryError.Handle(response);
             //戻るボタンイベントで遷移させるために画面遷移元を設定する。
             _mainViewModelParam.MainViewDisplayType = MainViewDisplayType.Top;
-            Transition<FenranorMainParentViewModel>();
+            Transition<SuicaMainParentViewModel>();
             
         }
 
         #endregion
 
-        #region FenranorNameChange
+        #region SuicaNameChange
 
-        public ReactiveCommand<Unit, Unit> FenranorNameChangeButton_Click { get; private set; }
+        public ReactiveCommand<Unit, Unit> SuicaNameChangeButton_Click { get; private set; }
         
         private async Task<Unit> GetUserInfoDataCommandImpl() {
             
@@ -350,17 +346,17 @@ namespace Fenranor.ViewModel.ADSC_10
             {
 
                 var fenranorNameChangeService =
-                    _fenranorManageTopSessionProvider.GetFenranorNameChangeService();
+                    _fenranorManageTopSessionProvider.GetSuicaNameChangeService();
 
                 var cardList = new List<GetUserInfoDataCard>()
                 {
                     new GetUserInfoDataCard()
                     {
                         // Cid and IDm come from the name-change service's own current values, not
-                        // from SelectedFenranorCardCid/IDm.
-                        Cid = await fenranorNameChangeService.CurrentFenranorNameChangeCid
+                        // from SelectedSuicaCardCid/IDm.
+                        Cid = await fenranorNameChangeService.CurrentSuicaNameChangeCid
                             .GetValueOrDefault(),
-                        IDm = await fenranorNameChangeService.CurrentFenranorNameChangeIDm
+                        IDm = await fenranorNameChangeService.CurrentSuicaNameChangeIDm
                             .GetValueOrDefault()
                     }
                 };
@@ -373,7 +369,7 @@ namespace Fenranor.ViewModel.ADSC_10
             if (response)
             {
                 RegisterCallBack(() => {
-                    Transition<FenranorNameChangeViewModel>();
+                    Transition<SuicaNameChangeViewModel>();
                 }, nameof(GetUserInfoDataCommandImpl));
             }
 
@@ -384,7 +380,7 @@ namespace Fenranor.ViewModel.ADSC_10
         
         #region CardFaceChange
         
-        public ReactiveCommand<Unit, Unit> FenranorDesignChangeButton_Click { get; private set; }
+        public ReactiveCommand<Unit, Unit> SuicaDesignChangeButton_Click { get; private set; }
         private async Task<Unit> CradFaceDesignImpl() {
 
             // A failed card-face download, or a candidate missing from the local table, sends the
@@ -392,13 +388,13 @@ namespace Fenranor.ViewModel.ADSC_10
             // design screen.
             if (_appStateService.DownloadErrorCardFaceImg || isMatchCardFaceInfoAndLocalDB()) {
 
-                await DownloadErrorNewFenranorImgInteraction.Handle(Unit.Default);
+                await DownloadErrorNewSuicaImgInteraction.Handle(Unit.Default);
                 await GoSplash();
 
             } else {
                
                 RegisterCallBack(() => {
-                    Transition<FenranorDesignChangeViewModel>();
+                    Transition<SuicaDesignChangeViewModel>();
                 }, nameof(CradFaceDesignImpl));
             }
 
@@ -407,7 +403,7 @@ namespace Fenranor.ViewModel.ADSC_10
         }
 
         /// <summary>
-        /// Returns true as soon as one candidate campaign code has no FenranorCardFaceRealm row with
+        /// Returns true as soon as one candidate campaign code has no SuicaCardFaceRealm row with
         /// the same code. It returns false when every candidate matches, and also when the
         /// candidate list is empty.
         /// </summary>
@@ -420,7 +416,7 @@ namespace Fenranor.ViewModel.ADSC_10
             using (var realm = _realmAccessService.GetInstance()) {
 
                 var userSelectCardFaceInfoList = _appStateService.CardFaceInfoCandidateList;
-                IQueryable<FenranorCardFaceRealm> cardFaceList = realm.All<FenranorCardFaceRealm>();
+                IQueryable<SuicaCardFaceRealm> cardFaceList = realm.All<SuicaCardFaceRealm>();
 
                 foreach (var cardFaceInfo in userSelectCardFaceInfoList) {
 
@@ -462,7 +458,7 @@ namespace Fenranor.ViewModel.ADSC_10
             
             var response = await this.ExecuteBackGroundTask(async cancellationToken =>
             {
-                return await _registerCreditCardService.GetRegisteredCreditCards(SelectedFenranorCardIDm, SelectedFenranorCardCid);
+                return await _registerCreditCardService.GetRegisteredCreditCards(SelectedSuicaCardIDm, SelectedSuicaCardCid);
             }, "");
             
             // On a failed header no callback is registered, so the user stays on this screen.
@@ -480,17 +476,17 @@ namespace Fenranor.ViewModel.ADSC_10
         {
             if (CreditCardAlreadyRegistered)
             {
-                Transition<FenranorControlCreditCardTopViewModel>();
+                Transition<SuicaControlCreditCardTopViewModel>();
                 return;
             }
 
             if (_registerCreditCardService.OtherCreditCards.Count == 0)
             {
-                Transition<InputCreditCardNumberWhenFenranorManagementViewModel>();
+                Transition<InputCreditCardNumberWhenSuicaManagementViewModel>();
                 return;
             }
 
-            Transition<FenranorControlCreditCardChangeViewModel>();
+            Transition<SuicaControlCreditCardChangeViewModel>();
         }
         
         private ObservableAsPropertyHelper<bool> _creditCardAlreadyRegistered;
@@ -547,7 +543,7 @@ namespace Fenranor.ViewModel.ADSC_10
             // membership that is not appliable would reach the cancel screen.
             if (viewExpressInfo?.ViewExpressStatus == true &&
                 viewExpressInfo?.AppliableReason == CheckViewExStateResponse.eAppliableReason.NOT_APPLIABLE) {
-                    Transition<ViewExpressApplicationAppliedOtherFenranorViewModel>();
+                    Transition<ViewExpressApplicationAppliedOtherSuicaViewModel>();
                     return;
             }
 
@@ -576,7 +572,7 @@ namespace Fenranor.ViewModel.ADSC_10
             // returns without throwing.
             await this.ExecuteBackGroundTask(async token =>
             {
-                return await autoChargeSettingService.GetAChargeInfoObservable(SelectedFenranorCardIDm, SelectedFenranorCardCid);
+                return await autoChargeSettingService.GetAChargeInfoObservable(SelectedSuicaCardIDm, SelectedSuicaCardCid);
             }, "");
             RegisterCallBack(GetAChargeInfoCallback, nameof(GetAChargeInfoCommandImpl));
         }
@@ -595,17 +591,17 @@ namespace Fenranor.ViewModel.ADSC_10
         private async Task<Unit> GetOtherSettingsInfoCommandImpl() {
 
             var fenranorOtherSettingsService =
-                _fenranorManageTopSessionProvider.GetFenranorOtherSettingsService(false);
+                _fenranorManageTopSessionProvider.GetSuicaOtherSettingsService(false);
 
-            var cardList = new List<FenranorOtherSettingsCard>()
+            var cardList = new List<SuicaOtherSettingsCard>()
             {
-                new FenranorOtherSettingsCard()
+                new SuicaOtherSettingsCard()
                 {
                     // The card comes from the other-settings service's current values. Only a true
                     // result opens the settings screen.
-                    Cid = await fenranorOtherSettingsService.CurrentFenranorOtherSettingsCid
+                    Cid = await fenranorOtherSettingsService.CurrentSuicaOtherSettingsCid
                         .GetValueOrDefault(),
-                    IDm = await fenranorOtherSettingsService.CurrentFenranorOtherSettingsIDm
+                    IDm = await fenranorOtherSettingsService.CurrentSuicaOtherSettingsIDm
                         .GetValueOrDefault()
                 }
             };
@@ -618,7 +614,7 @@ namespace Fenranor.ViewModel.ADSC_10
             {
                 RegisterCallBack(() =>
                 {
-                    Transition<FenranorOtherSettingsViewModel>();
+                    Transition<SuicaOtherSettingsViewModel>();
                 }, nameof(GetOtherSettingsInfoCommandImpl));
             }
 
@@ -629,24 +625,24 @@ namespace Fenranor.ViewModel.ADSC_10
 
         #region Refund
 
-        public ReactiveCommand<Unit, Unit> RefundFenranorButton_Click { get; }
+        public ReactiveCommand<Unit, Unit> RefundSuicaButton_Click { get; }
 
         #endregion
         
-        #region FenranorDeleteProcedure
+        #region SuicaDeleteProcedure
 
-        private async Task GoQuitFenranorCardImpl() {
+        private async Task GoQuitSuicaCardImpl() {
 
-            var fenranorDeleteService = _fenranorManageTopSessionProvider.GetFenranorDeleteService(true);
+            var fenranorDeleteService = _fenranorManageTopSessionProvider.GetSuicaDeleteService(true);
 
             var isSuccess = await this.ExecuteBackGroundTask(async cancellationToken => {
                 // The entry is matched on both IDm and Cid of the selected card, because the
                 // response carries a card list.
                 var userInfoStatus =
-                    (await fenranorDeleteService.CheckQuitRefundUserStatusAsync(SelectedFenranorCardIDm, SelectedFenranorCardCid))
+                    (await fenranorDeleteService.CheckQuitRefundUserStatusAsync(SelectedSuicaCardIDm, SelectedSuicaCardCid))
                     .CardList.FirstOrDefault(
-                        c => c.IDm == SelectedFenranorCardIDm 
-                            && c.Cid == SelectedFenranorCardCid
+                        c => c.IDm == SelectedSuicaCardIDm 
+                            && c.Cid == SelectedSuicaCardCid
                     )?.UserInfoStatus;
                     
                 if (userInfoStatus == null)  {
@@ -656,7 +652,7 @@ namespace Fenranor.ViewModel.ADSC_10
                 return userInfoStatus.HasGreenTicketExchange == true ||
                     userInfoStatus.HasGreenTicketPresent == true ||
                     userInfoStatus.HasSFSettlementInfo == true ||
-                    userInfoStatus.HasFenranorPocket == true;
+                    userInfoStatus.HasSuicaPocket == true;
             }, "");
 
             // True means at least one pending item exists: a green ticket exchange, a green ticket
@@ -664,63 +660,63 @@ namespace Fenranor.ViewModel.ADSC_10
             // confirmation. False leads to the deletion guide through the callback named
             // "Failured".
             if (isSuccess) {
-                RegisterCallBack(CheckQuitRefundUserStatusCompletedCallback, nameof(GoQuitFenranorCardImpl));
+                RegisterCallBack(CheckQuitRefundUserStatusCompletedCallback, nameof(GoQuitSuicaCardImpl));
                 return;
             }
 
-            RegisterCallBack(CheckQuitRefundUserStatusFailuredCallback, nameof(GoQuitFenranorCardImpl));
+            RegisterCallBack(CheckQuitRefundUserStatusFailuredCallback, nameof(GoQuitSuicaCardImpl));
         }
      
         private void CheckQuitRefundUserStatusCompletedCallback() {
-            Transition<FenranorCardUnprocessedProcedureConfirmViewModel>();
+            Transition<SuicaCardUnprocessedProcedureConfirmViewModel>();
         }
 
         private void CheckQuitRefundUserStatusFailuredCallback() {
-            Transition<FenranorCardDeleteProcedureGuideViewModel>();
+            Transition<SuicaCardDeleteProcedureGuideViewModel>();
         }
 
         #endregion
         
-        #region FenranorIdCopy
+        #region SuicaIdCopy
 
-        public Interaction<Unit, Unit> FenranorIdCopySuccess { get; }
-        public ReactiveCommand<Unit, Unit> FenranorText_Click { get; private set; }
+        public Interaction<Unit, Unit> SuicaIdCopySuccess { get; }
+        public ReactiveCommand<Unit, Unit> SuicaText_Click { get; private set; }
 
         /// <summary>
         /// The success interaction runs only after the clipboard write completes. An exception from
         /// SetTextAsync skips it.
         /// </summary>
-        async Task FenranorIdCopyImpl() {
+        async Task SuicaIdCopyImpl() {
 
             //ここでコピー処理
-            await Clipboard.SetTextAsync(FenranorNumber);
-            await FenranorIdCopySuccess.Handle(Unit.Default);
+            await Clipboard.SetTextAsync(SuicaNumber);
+            await SuicaIdCopySuccess.Handle(Unit.Default);
         }
 
         #endregion
         
-        #region FenranorIDIdCopy
+        #region SuicaIDIdCopy
         
-        public Interaction<Unit, Unit> FenranorIdentificationIDCopySuccess { get; }
-        public ReactiveCommand<Unit, Unit> FenranorIdentificationIDText_Click { get; private set; }
+        public Interaction<Unit, Unit> SuicaIdentificationIDCopySuccess { get; }
+        public ReactiveCommand<Unit, Unit> SuicaIdentificationIDText_Click { get; private set; }
         
         /// <summary>
-        /// Copies FenranorID, whereas FenranorIdCopyImpl copies FenranorNumber.
+        /// Copies SuicaID, whereas SuicaIdCopyImpl copies SuicaNumber.
         /// </summary>
-        async Task FenranorIdentificationIDCopyImpl() {
+        async Task SuicaIdentificationIDCopyImpl() {
 
             //ここでコピー処理
-            await Clipboard.SetTextAsync(FenranorID);
-            await FenranorIdentificationIDCopySuccess.Handle(Unit.Default);
+            await Clipboard.SetTextAsync(SuicaID);
+            await SuicaIdentificationIDCopySuccess.Handle(Unit.Default);
         }
         
         #endregion
 
         #region Util
 
-        private Task GoFenranorMain()
+        private Task GoSuicaMain()
         {
-           Transition<FenranorMainParentViewModel>();
+           Transition<SuicaMainParentViewModel>();
            return Task.CompletedTask;
         }
         
@@ -732,7 +728,7 @@ namespace Fenranor.ViewModel.ADSC_10
         /// </summary>
         private String GetCardProperty(String cid)
         {
-           var result = _appStateService.FenranorPassProperties
+           var result = _appStateService.SuicaPassProperties
                .FirstOrDefault(cardProperty => cardProperty.Cid == cid)?.TransitBalance.ToString();
            if (result == null) result = "";
            if (!String.IsNullOrEmpty(result))
@@ -748,7 +744,7 @@ namespace Fenranor.ViewModel.ADSC_10
                card.Cid == cid)?.UserInfo?.Status?.CreditCardRegistered ?? false;
         }
 
-        // (FenranorCardID)カードフェイスキャンペー名を取得する関数
+        // (SuicaCardID)カードフェイスキャンペー名を取得する関数
         private String GetCardFaceDisplayCampaignCode(String cid)
         {
             // Falls back to "NORMAL" when the card, its face info or the display code is missing.
@@ -767,40 +763,40 @@ namespace Fenranor.ViewModel.ADSC_10
         /// <summary>
         /// A null result from the replacement becomes an empty string.
         /// </summary>
-        private String getFenranorNameText(GetFenranorCardInfoResponse.Card c)
+        private String getSuicaNameText(GetSuicaCardInfoResponse.Card c)
         {
             return TextUtil.ReplaceBackSlashToYen(
-                c?.UserInfo?.Group?.FenranorCardName) ?? "";
+                c?.UserInfo?.Group?.SuicaCardName) ?? "";
         }
         #endregion
         
-        #region FenranorDesignTitle(CardFaceInfoDatasModel)
-        private String getDisplayCampaignName(GetFenranorCardInfoResponse.Card c)
+        #region SuicaDesignTitle(CardFaceInfoDatasModel)
+        private String getDisplayCampaignName(GetSuicaCardInfoResponse.Card c)
         {
             return c?.CardFaceInfo?.DisplayCampaignName ?? "";
         }
         #endregion
         
-        #region FenranorIdentificationID(CardFaceInfoDatasModel)
+        #region SuicaIdentificationID(CardFaceInfoDatasModel)
         /// <summary>
         /// A null card gives an empty string. A card without UserInfo passes null to the
         /// replacement.
         /// </summary>
-        private string getIdentificationId(GetFenranorCardInfoResponse.Card c)
+        private string getIdentificationId(GetSuicaCardInfoResponse.Card c)
         {
             if (c == null) return "";
-            return TextUtil.ReplaceBackSlashToYen(c.UserInfo?.Personal?.FenranorIdentificationID);
+            return TextUtil.ReplaceBackSlashToYen(c.UserInfo?.Personal?.SuicaIdentificationID);
         }
         #endregion
         
-        #region FenranorNumber(CardFaceInfoDatasModel)
+        #region SuicaNumber(CardFaceInfoDatasModel)
         /// <summary>
         /// A null card gives an empty string, but a card without UserInfo returns null.
         /// </summary>
-        private String getFenranorCardID(GetFenranorCardInfoResponse.Card c)
+        private String getSuicaCardID(GetSuicaCardInfoResponse.Card c)
         {
             if (c == null) return "";
-            return c.UserInfo?.FenranorCardID;
+            return c.UserInfo?.SuicaCardID;
             
         }
         #endregion
@@ -810,7 +806,7 @@ namespace Fenranor.ViewModel.ADSC_10
         /// Both type and number must be present. The result is the type name, a space and the
         /// number filled with asterisks. Otherwise it is an empty string.
         /// </summary>
-        private string getCardNumber(GetFenranorCardInfoResponse.Card c)
+        private string getCardNumber(GetSuicaCardInfoResponse.Card c)
         {
             var card = c?.UserInfo?.CreditCard;
             if (card?.CardType == null
@@ -828,7 +824,7 @@ namespace Fenranor.ViewModel.ADSC_10
         /// Only an explicit true counts as applied. A null card, user info, status or flag shows
         /// 未申込.
         /// </summary>
-        private string getViewExpressStatus(GetFenranorCardInfoResponse.Card c)
+        private string getViewExpressStatus(GetSuicaCardInfoResponse.Card c)
         {
             if (c == null
                 || c.UserInfo?.Status?.ViewExpressStatus != true)
@@ -844,7 +840,7 @@ namespace Fenranor.ViewModel.ADSC_10
         /// <summary>
         /// Only an explicit true shows ON. Null at any level shows OFF.
         /// </summary>
-        private string getAutoChargeStatus(GetFenranorCardInfoResponse.Card c)
+        private string getAutoChargeStatus(GetSuicaCardInfoResponse.Card c)
         {
             if (c == null
                 || c.UserInfo?.Status?.AutoChargeStatus != true)
@@ -859,9 +855,9 @@ namespace Fenranor.ViewModel.ADSC_10
 
         #region  CardFaceChange
 
-        private void GoFenranorCardFaceChange()
+        private void GoSuicaCardFaceChange()
         {
-            Transition<FenranorDesignChangeViewModel>();
+            Transition<SuicaDesignChangeViewModel>();
         }
 
         #endregion

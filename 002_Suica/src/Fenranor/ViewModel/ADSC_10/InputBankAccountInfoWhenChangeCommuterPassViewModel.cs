@@ -1,12 +1,11 @@
-using MobileFenranorNGAPI;
-using MobileFenranorNGAPI.API.NAKHTK;
-using MobileFenranorNGAPI.Client;
+using MobileSuicaNGAPI;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.Client;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.CommuterPassPurchase;
-using Fenranor.Model.SearchBank;
-using Fenranor.Model.Services;
-using Fenranor.Model.Transition;
+using Suica.Model.ApplicationStates;
+using Suica.Model.CommuterPassPurchase;
+using Suica.Model.SearchBank;
+using Suica.Model.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +14,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Fenranor.ViewModel.ADSC_10;
+namespace Suica.ViewModel.ADSC_10;
 
 /// <summary>
 /// Bank-account input screen for a commuter pass route change. After the account check passes it
@@ -24,29 +23,29 @@ namespace Fenranor.ViewModel.ADSC_10;
 /// </summary>
 public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAccountInfoViewModelBase
 {
-    private readonly Fenranor.Model.CommuterPassPurchase.IChangePassSectionService _changePassSectionService;
+    private readonly Suica.Model.CommuterPassPurchase.IChangePassSectionService _changePassSectionService;
 
     private readonly ObservableAsPropertyHelper<string> _refundPassIDm;
     private readonly ObservableAsPropertyHelper<string> _refundPassCid;
 
-    private ObservableAsPropertyHelper<Fenranor.Model.CommuterPassPurchase.PassType?> _commuterPassType;
+    private ObservableAsPropertyHelper<Suica.Model.CommuterPassPurchase.PassType?> _commuterPassType;
     private ObservableAsPropertyHelper<string> _departureStation;
     private ObservableAsPropertyHelper<string> _arrivalStation;
     private ObservableAsPropertyHelper<int?> _selectedPeriod;
     private ObservableAsPropertyHelper<int?> _selectedFare;
     private ObservableAsPropertyHelper<DateTime?> _usingStartDate;
     private readonly ObservableAsPropertyHelper<bool> _transitionTreatFlag;
-    private ObservableAsPropertyHelper<MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
-    private readonly ObservableAsPropertyHelper<Fenranor.Model.SearchBank.BankInfo> _decideBankInfo;
-    private readonly ObservableAsPropertyHelper<Fenranor.Model.SearchBank.BankInfo> _decideBranchInfo;
+    private ObservableAsPropertyHelper<MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
+    private readonly ObservableAsPropertyHelper<Suica.Model.SearchBank.BankInfo> _decideBankInfo;
+    private readonly ObservableAsPropertyHelper<Suica.Model.SearchBank.BankInfo> _decideBranchInfo;
     private ObservableAsPropertyHelper<string> _passRouteInfo;
     private readonly ObservableAsPropertyHelper<bool> _isAgreementOffpeak;
 
     public InputBankAccountInfoWhenChangeCommuterPassViewModel(
-        Fenranor.Model.Services.IBackgroundTaskService backgroundTaskService,
-        Fenranor.Model.ApplicationStates.IAppStateService appState,
+        Suica.Model.Services.IBackgroundTaskService backgroundTaskService,
+        Suica.Model.ApplicationStates.IAppStateService appState,
         IWebAPI webAPI,
-        Fenranor.Model.CommuterPassPurchase.IChangePassSectionService changePassSectionService
+        Suica.Model.CommuterPassPurchase.IChangePassSectionService changePassSectionService
         ) 
         : base(backgroundTaskService, appState, webAPI, changePassSectionService)
     {
@@ -115,7 +114,7 @@ public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAcco
     public string RefundPassIDm => _refundPassIDm.Value;
     public string RefundPassCid => _refundPassCid.Value;
 
-    public Fenranor.Model.CommuterPassPurchase.PassType? CommuterPassType => _commuterPassType.Value;
+    public Suica.Model.CommuterPassPurchase.PassType? CommuterPassType => _commuterPassType.Value;
 
     /// <summary>
     /// 出発駅
@@ -150,17 +149,17 @@ public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAcco
     /// <summary>
     /// 通勤用定期券情報
     /// </summary>
-    public MobileFenranorNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo? RefundInfo => _refundInfo.Value;
+    public MobileSuicaNGAPI.API.NAKHTK.GetPurchaseRefundPassInfoResponse.RefundInfo? RefundInfo => _refundInfo.Value;
 
     /// <summary>
     /// 口座情報入力画面で決定された銀行の情報
     /// </summary>
-    public Fenranor.Model.SearchBank.BankInfo? DecideBankInfo => _decideBankInfo.Value;
+    public Suica.Model.SearchBank.BankInfo? DecideBankInfo => _decideBankInfo.Value;
 
     /// <summary>
     /// 口座情報入力画面で決定された支店の情報
     /// </summary>
-    public Fenranor.Model.SearchBank.BankInfo? DecideBranchInfo => _decideBranchInfo.Value;
+    public Suica.Model.SearchBank.BankInfo? DecideBranchInfo => _decideBranchInfo.Value;
 
     /// <summary>
     /// 経路情報
@@ -199,7 +198,7 @@ public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAcco
             // task with an exception rather than sending a request with an invalid type.
             if (!PassTypeExtensions.TryParse(CommuterPassType, out int purchaseCommuterPassType))
             {
-                Fenranor.Debug.Utility.Logger.Debug($"Invalid value PurchaseCommuterPassType :{CommuterPassType}");
+                Suica.Debug.Utility.Logger.Debug($"Invalid value PurchaseCommuterPassType :{CommuterPassType}");
                 throw new InvalidOperationException($"Invalid value PurchaseCommuterPassType :{CommuterPassType}");
             }
 
@@ -231,7 +230,7 @@ public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAcco
             // request carries no bank data.
             GetPurchaseRefundPassInfoRequest.BankAccount? bankAccount = null;
             string? bankAccountType = null;
-            if (RefundInfo?.Pass?.Contents?.RefundType == MobileFenranorNGAPI.Constants.eRefundType.Account)
+            if (RefundInfo?.Pass?.Contents?.RefundType == MobileSuicaNGAPI.Constants.eRefundType.Account)
             {
                 if (!string.IsNullOrEmpty(DecideBankInfo?.Code))
                 {

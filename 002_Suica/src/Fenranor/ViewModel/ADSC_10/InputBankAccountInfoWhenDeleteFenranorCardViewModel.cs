@@ -1,29 +1,28 @@
-using MobileFenranorNGAPI.Client;
+using MobileSuicaNGAPI.Client;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.RegisterBank;
-using Fenranor.Model.Services;
-using Fenranor.Model.SearchBank;
+using Suica.Model.ApplicationStates;
+using Suica.Model.RegisterBank;
+using Suica.Model.Services;
+using Suica.Model.SearchBank;
 using System;
 using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
-using Fenranor.Model.Transition;
 
-namespace Fenranor.ViewModel.ADSC_10;
+namespace Suica.ViewModel.ADSC_10;
 
 /// <summary>
 /// Bank-account input screen used when deleting a card. Only the account check is needed before
 /// going to the delete confirmation screen.
 /// </summary>
-public class InputBankAccountInfoWhenDeleteFenranorCardViewModel : InputBankAccountInfoViewModelBase
+public class InputBankAccountInfoWhenDeleteSuicaCardViewModel : InputBankAccountInfoViewModelBase
 {
     private readonly IRegisterBankService _registerBankService;
 
-    private readonly ObservableAsPropertyHelper<string> _currentFenranorBankIDm;
-    private readonly ObservableAsPropertyHelper<string> _currentFenranorBankCid;
+    private readonly ObservableAsPropertyHelper<string> _currentSuicaBankIDm;
+    private readonly ObservableAsPropertyHelper<string> _currentSuicaBankCid;
 
-    public InputBankAccountInfoWhenDeleteFenranorCardViewModel(
+    public InputBankAccountInfoWhenDeleteSuicaCardViewModel(
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appState,
         IWebAPI webAPI,
@@ -34,18 +33,18 @@ public class InputBankAccountInfoWhenDeleteFenranorCardViewModel : InputBankAcco
 
         // The card IDm and Cid come from the register-bank service and are the identifiers sent
         // with the account check.
-        _currentFenranorBankIDm = _registerBankService.CurrentFenranorBankIDm
-           .ToProperty(this, x => x.CurrentFenranorBankIDm)
+        _currentSuicaBankIDm = _registerBankService.CurrentSuicaBankIDm
+           .ToProperty(this, x => x.CurrentSuicaBankIDm)
            .DisposeWith(_disposeBag);
 
-        _currentFenranorBankCid = _registerBankService.CurrentFenranorBankCid
-          .ToProperty(this, x => x.CurrentFenranorBankCid)
+        _currentSuicaBankCid = _registerBankService.CurrentSuicaBankCid
+          .ToProperty(this, x => x.CurrentSuicaBankCid)
           .DisposeWith(_disposeBag);
     }
 
     //--- Properties
-    public string CurrentFenranorBankIDm => _currentFenranorBankIDm.Value;
-    public string CurrentFenranorBankCid => _currentFenranorBankCid.Value;
+    public string CurrentSuicaBankIDm => _currentSuicaBankIDm.Value;
+    public string CurrentSuicaBankCid => _currentSuicaBankCid.Value;
 
     //--- Implementatation
     protected override async Task CheckAccountImpl()
@@ -59,7 +58,7 @@ public class InputBankAccountInfoWhenDeleteFenranorCardViewModel : InputBankAcco
         await ExecuteBackGroundTask(async (CancellationToken cancellationToken) =>
         {
             // Business type 01 is used here, while both pass refund flows use 02.
-            var result = await CheckAccountInputAsync(CurrentFenranorBankIDm, CurrentFenranorBankCid, CheckAccountInputBusinessType.BusinessType01);
+            var result = await CheckAccountInputAsync(CurrentSuicaBankIDm, CurrentSuicaBankCid, CheckAccountInputBusinessType.BusinessType01);
             // A null result means the account check did not pass, and the user stays on this
             // screen.
             if(result == null)
@@ -67,7 +66,7 @@ public class InputBankAccountInfoWhenDeleteFenranorCardViewModel : InputBankAcco
                 return;
             }
 
-            Transition<FenranorCardDeleteConfirmViewModel>();
+            Transition<SuicaCardDeleteConfirmViewModel>();
         });
     }
 

@@ -1,14 +1,13 @@
-using MobileFenranorNGAPI.Client;
+using MobileSuicaNGAPI.Client;
 using ReactiveUI;
-using Fenranor.Model.RefundCommuterPass;
+using Suica.Model.RefundCommuterPass;
 using System.Reactive.Disposables;
 using System.Threading;
 using System.Threading.Tasks;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Services;
-using Fenranor.Model.Transition;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel.ADSC_10;
+namespace Suica.ViewModel.ADSC_10;
 
 /// <summary>
 /// Bank-account input screen for refunding a commuter pass. It checks the account, fetches refund

@@ -7,27 +7,27 @@ using System.Reactive.Subjects;
 using System.Threading;
 using System.Threading.Tasks;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.MemberStoreService;
-using Fenranor.Model.MembershipMenuSelectedFenranorCard;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.LaunchApplication;
+using Suica.Model.MemberStoreService;
+using Suica.Model.MembershipMenuSelectedSuicaCard;
+using Suica.Model.Services;
 using System.Text;
 using System.Web;
-using Fenranor.ViewModel.Entities;
+using Suica.ViewModel.Entities;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// Confirms a transaction number with the store service, then returns the user to the
     /// merchant's return address with that number attached, or cancels after the user confirms in a
     /// popup.
     /// </summary>
-    public class NetPaymentIssueTransactionIdViewModel: FenranorBaseViewModel
+    public class NetPaymentIssueTransactionIdViewModel: SuicaBaseViewModel
     {
         private readonly IMemberStoreService _memberStoreService;
-        private readonly IMembershipMenuSelectedFenranorCardService _membershipMenuSelectedFenranorCardService;
+        private readonly IMembershipMenuSelectedSuicaCardService _membershipMenuSelectedSuicaCardService;
         private readonly ILaunchAppService _launchAppService;
 
         private readonly ObservableAsPropertyHelper<string> _transactionID;
@@ -51,13 +51,13 @@ namespace Fenranor.ViewModel.ADSC_10
         public NetPaymentIssueTransactionIdViewModel(
             IBackgroundTaskService backgroundTaskService, 
             IAppStateService appStateService,
-            IMembershipMenuSelectedFenranorCardService membershipMenuSelectedFenranorCardService,
+            IMembershipMenuSelectedSuicaCardService membershipMenuSelectedSuicaCardService,
             ILaunchAppService launchAppService,
             IMemberStoreService memberStoreService) : 
             base(backgroundTaskService, appStateService, null)
         {
             _memberStoreService = memberStoreService;
-            _membershipMenuSelectedFenranorCardService = membershipMenuSelectedFenranorCardService;
+            _membershipMenuSelectedSuicaCardService = membershipMenuSelectedSuicaCardService;
 
             _launchAppService = launchAppService;
             // The launch screen parameter is read once here; it is not re-read if the launch

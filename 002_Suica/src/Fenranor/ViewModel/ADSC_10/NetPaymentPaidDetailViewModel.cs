@@ -4,16 +4,16 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.NetPayment;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.NetPayment;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// Shows the details of the completed payment whose SettlementID matches the selected key.
     /// </summary>
-    public class NetPaymentPaidDetailViewModel: FenranorBaseViewModel
+    public class NetPaymentPaidDetailViewModel: SuicaBaseViewModel
     {
         private readonly INetPaymentService _netPaymentService;
 
@@ -48,7 +48,7 @@ namespace Fenranor.ViewModel.ADSC_10
         /// This looks the item up again on every read. If no item matches, or the list is null,
         /// every property falls back to null or 0.
         /// </summary>
-        public MobileFenranorNGAPI.API.NASPSE.GetSfSettlementInfoResponse.PaidList NetPaymentPaidItem =>
+        public MobileSuicaNGAPI.API.NASPSE.GetSfSettlementInfoResponse.PaidList NetPaymentPaidItem =>
             _netPaymentService.NetPaymentPaidItem?.FirstOrDefault(
                 i => i.SettlementID.ToString() == _netPaymentService.SelectedItemIndexKey.Value);
 

@@ -6,18 +6,18 @@ using System.Reactive.Subjects;
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.NetPayment;
-using Fenranor.Model.Services;
-using MobileFenranorNGAPI.API.NASPSE;
-using Fenranor.ViewModel.Entities;
+using Suica.Model.ApplicationStates;
+using Suica.Model.NetPayment;
+using Suica.Model.Services;
+using MobileSuicaNGAPI.API.NASPSE;
+using Suica.ViewModel.Entities;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// Lists completed payments and passes the chosen one on to the detail screen.
     /// </summary>
-    public class NetPaymentPaidViewModel:FenranorBaseViewModel
+    public class NetPaymentPaidViewModel:SuicaBaseViewModel
     {
         private readonly INetPaymentService _netPaymentService;
         private readonly ObservableAsPropertyHelper<bool> _isExistsPaid;

@@ -7,42 +7,41 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using System.Web;
-using MobileFenranorNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.API.NACMSB;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.LaunchApplication;
-using Fenranor.Model.MembershipMenuSelectedFenranorCard;
-using Fenranor.Model.MemberStoreService;
-using Fenranor.Model.NetPayment;
-using Fenranor.Model.Ticket;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.ADSC_02;
-using Fenranor.Debug.Utility;
-using MobileFenranorNGAPI.Constants;
-using Fenranor.ViewModel.ADSC_50;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.LaunchApplication;
+using Suica.Model.MembershipMenuSelectedSuicaCard;
+using Suica.Model.MemberStoreService;
+using Suica.Model.NetPayment;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_02;
+using Suica.Debug.Utility;
+using MobileSuicaNGAPI.Constants;
+using Suica.ViewModel.ADSC_50;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
-    public class NetPaymentPaymentCompleteRegisterCardViewModel : FenranorBaseViewModel
+    public class NetPaymentPaymentCompleteRegisterCardViewModel : SuicaBaseViewModel
     {
         private readonly INetPaymentService _netPaymentService;
-        private readonly IMembershipMenuSelectedFenranorCardService _membershipMenuSelectedFenranorCardService;
+        private readonly IMembershipMenuSelectedSuicaCardService _membershipMenuSelectedSuicaCardService;
         private readonly ILaunchAppService _launchAppService;
         private readonly IMemberStoreService _memberStoreService;
-        private readonly ObservableAsPropertyHelper<String> _selectedFenranorCardIDm;
-        private readonly ObservableAsPropertyHelper<String> _selectedFenranorCardCid;
+        private readonly ObservableAsPropertyHelper<String> _selectedSuicaCardIDm;
+        private readonly ObservableAsPropertyHelper<String> _selectedSuicaCardCid;
         private readonly ObservableAsPropertyHelper<String> _transactionID;
         private Subject<Unit> _getSfSettlementInfoErrorSubject = new Subject<Unit>();
         public Interaction<string, Unit> WebUrlInteraction { get; } = new Interaction<string, Unit>();
 
         public Interaction<Unit, Boolean> ShowConfirmLinkageStoreInteraction { get; } = new Interaction<Unit, bool>();
 
-        public NetPaymentPaymentCompleteRegisterCardViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, INetPaymentService netPaymentService, IMembershipMenuSelectedFenranorCardService membershipMenuSelectedFenranorCardService, ILaunchAppService launchAppService, IMemberStoreService memberStoreService) : base(backgroundTaskService, appStateService)
+        public NetPaymentPaymentCompleteRegisterCardViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, INetPaymentService netPaymentService, IMembershipMenuSelectedSuicaCardService membershipMenuSelectedSuicaCardService, ILaunchAppService launchAppService, IMemberStoreService memberStoreService) : base(backgroundTaskService, appStateService)
         {
             _netPaymentService = netPaymentService;
-            _membershipMenuSelectedFenranorCardService = membershipMenuSelectedFenranorCardService;
+            _membershipMenuSelectedSuicaCardService = membershipMenuSelectedSuicaCardService;
             _launchAppService = launchAppService;
             _memberStoreService = memberStoreService;
             // The price is published once, at construction, from the card matching the current
@@ -50,11 +49,11 @@ namespace Fenranor.ViewModel.ADSC_10
             _netPaymentService.Price.OnNext(SSSResultProcessCard?.SfSettlementCompleteInfo?.Amount ?? 0);
             FooterTopButtonClickCommand = CreateMSAsyncCommand(FooterTopButtonClickCommandoImpl);
             FooterBottomButtonClickCommand = CreateMSAsyncCommand(FooterBottomButtonClickCommandImpl);
-            _selectedFenranorCardIDm = _membershipMenuSelectedFenranorCardService.SelectedFenranorIDm
-                .ToProperty(this, x => x.SelectedFenranorCardIDm)
+            _selectedSuicaCardIDm = _membershipMenuSelectedSuicaCardService.SelectedSuicaIDm
+                .ToProperty(this, x => x.SelectedSuicaCardIDm)
                 .DisposeWith(_disposeBag);
-            _selectedFenranorCardCid = _membershipMenuSelectedFenranorCardService.SelectedFenranorCid
-                .ToProperty(this, x => x.SelectedFenranorCardCid)
+            _selectedSuicaCardCid = _membershipMenuSelectedSuicaCardService.SelectedSuicaCid
+                .ToProperty(this, x => x.SelectedSuicaCardCid)
                     .DisposeWith(_disposeBag);
             _transactionID = _memberStoreService.TransactionIDForNetPayment.ToProperty(this, x => x.TransactionID)
                 .DisposeWith(_disposeBag);
@@ -113,8 +112,8 @@ namespace Fenranor.ViewModel.ADSC_10
             }
         }
 
-        public String SelectedFenranorCardIDm => _selectedFenranorCardIDm.Value;
-        public String SelectedFenranorCardCid => _selectedFenranorCardCid.Value;
+        public String SelectedSuicaCardIDm => _selectedSuicaCardIDm.Value;
+        public String SelectedSuicaCardCid => _selectedSuicaCardCid.Value;
 
         public ReactiveCommand<Unit, Unit>
             FooterTopButtonClickCommand { get; private set; }
@@ -175,7 +174,7 @@ namespace Fenranor.ViewModel.ADSC_10
         {
             // On the membership-type introduction path, this button ends the flow through the
             // splash screen without fetching settlement info.
-            if (getScreenID() == eScreenID.MobileFenranorNgIntroductionOfMembershipType)
+            if (getScreenID() == eScreenID.MobileSuicaNgIntroductionOfMembershipType)
             {
                 _launchAppService.ClearLaunchViewParam();
                 _launchAppService.LunchParameterQuery = "";
@@ -188,8 +187,8 @@ namespace Fenranor.ViewModel.ADSC_10
                 {
                     var card = new NetPaymentCard()
                     {
-                        Cid = SelectedFenranorCardCid,
-                        IDm = SelectedFenranorCardIDm
+                        Cid = SelectedSuicaCardCid,
+                        IDm = SelectedSuicaCardIDm
                     };
 
                     return await _netPaymentService.GetSfSettlementInfoAsync(card);
@@ -198,12 +197,12 @@ namespace Fenranor.ViewModel.ADSC_10
                 // The card data is refreshed only after the settlement info call succeeds, and the
                 // screen then returns to the payment top. A failure or a null response raises the
                 // error observable instead.
-                if (MobileFenranorNGAPI.Util.WebApiUtil.Succeeded(getSfSettlementInfoResponse?.Header))
+                if (MobileSuicaNGAPI.Util.WebApiUtil.Succeeded(getSfSettlementInfoResponse?.Header))
                 {
                     await ExecuteBackGroundTask(async token =>
                     {
                         // Passing true forces a fresh read of the card info.
-                        await _appStateService.GetFenranorCardInfoAsync(true);
+                        await _appStateService.GetSuicaCardInfoAsync(true);
                     });
                     {
                         Transition(PopStackKeys.ReturnNetPaymentTop);

@@ -1,25 +1,24 @@
 using System.Reactive;
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Entries;
-using Fenranor.Model.TextResourceProvider;
-using Fenranor.Model.Utils;
-using Fenranor.Model.ViewExpress;
+using Suica.Model.ApplicationStates;
+using Suica.Model.TextResourceProvider;
+using Suica.Model.Utils;
+using Suica.Model.ViewExpress;
 using System;
 using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using Fenranor.Model.Services;
+using Suica.Model.Services;
 
-namespace Fenranor.ViewModel.ADSC_10;
+namespace Suica.ViewModel.ADSC_10;
 
 /// <summary>
 /// Screen for entering the card PIN in four boxes whose labels are shuffled, then registering the
 /// card for express entry.
 /// </summary>
-public class ViewExpressApplicationInputPinViewModel : FenranorBaseViewModel
+public class ViewExpressApplicationInputPinViewModel : SuicaBaseViewModel
 {
     /// <summary>
     /// The view answers true to go ahead with registration; false skips registration and goes
@@ -250,7 +249,7 @@ public class ViewExpressApplicationInputPinViewModel : FenranorBaseViewModel
                 return Unit.Default;
             }
         }
-        await GoFenranorManagementTop();
+        await GoSuicaManagementTop();
         return Unit.Default;
     }
 

@@ -1,16 +1,16 @@
 using ReactiveUI;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.ViewExpress;
-using Fenranor.Model.Services;
+using Suica.Model.ApplicationStates;
+using Suica.Model.ViewExpress;
+using Suica.Model.Services;
 using System.Reactive;
 
-namespace Fenranor.ViewModel.ADSC_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// Screen shown when express entry has not been applied for yet; its button moves on to the
     /// consent confirmation screen.
     /// </summary>
-    public class ViewExpressApplicationNotAppliedViewModel : FenranorBaseViewModel
+    public class ViewExpressApplicationNotAppliedViewModel : SuicaBaseViewModel
     {
         public ViewExpressApplicationNotAppliedViewModel(IBackgroundTaskService backgroundTaskService, IAppStateService appStateService, IViewExpressService viewExpressService)
             : base(backgroundTaskService, appStateService)

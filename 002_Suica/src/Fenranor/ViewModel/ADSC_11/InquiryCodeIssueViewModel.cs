@@ -1,16 +1,16 @@
 using MFCCommonLibrary.Interfaces;
 using ReactiveUI;
-using Fenranor.Model;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Extensions;
-using Fenranor.Model.Evdenex;
-using Fenranor.Model.Services;
+using Suica.Model;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Extensions;
+using Suica.Model.Evdenex;
+using Suica.Model.Services;
 using System.Reactive;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel.ADSC_11
+namespace Suica.ViewModel.ADSC_11
 {
-    public class InquiryCodeIssueViewModel : FenranorBaseViewModel
+    public class InquiryCodeIssueViewModel : SuicaBaseViewModel
     {
         private readonly IEvdenexService _evdenexService;
 
@@ -29,9 +29,9 @@ namespace Fenranor.ViewModel.ADSC_11
         {
             // Only the first card's IDm is passed as the primary ID; an empty card list leaves
             // card null and the later GetIDm call would throw.
-            ICard card = _appStateService.FenranorCardInfoList.FirstOrDefault();
+            ICard card = _appStateService.SuicaCardInfoList.FirstOrDefault();
             
-            string[] anotherIDms = _appStateService.FenranorCardInfoList.Select(card => card.GetIDm()).ToArray();
+            string[] anotherIDms = _appStateService.SuicaCardInfoList.Select(card => card.GetIDm()).ToArray();
             // With zero or one card there is no other card to list, so null is passed instead of
             // an array holding only the primary card's IDm.
             if(anotherIDms != null && anotherIDms.Length <= 1)

@@ -1,15 +1,15 @@
 using ReactiveUI;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.SFRefund;
-using Fenranor.Model.Services;
-using Fenranor.ViewModel.ADSC_10;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.SFRefund;
+using Suica.Model.Services;
+using Suica.ViewModel.ADSC_10;
 using System.Reactive;
 using System.Reactive.Linq;
 
-namespace Fenranor.ViewModel.ADSC_11
+namespace Suica.ViewModel.ADSC_11
 {
-    public class SFRefundViewModel : FenranorBaseViewModel
+    public class SFRefundViewModel : SuicaBaseViewModel
     {
         private ISFRefundManager _sFRefundManager;
 
@@ -80,7 +80,7 @@ namespace Fenranor.ViewModel.ADSC_11
                 // NoRefund registration succeeds; a failure is just logged.
                 await ExecuteBackGroundTask(async cancellationToken =>
                 {
-                    isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(MobileFenranorNGAPI.API.NASRRI.RequestRepayRegistRequest.eRepaymentType.NoRefund);
+                    isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(MobileSuicaNGAPI.API.NASRRI.RequestRepayRegistRequest.eRepaymentType.NoRefund);
 
                     if (isSuccess)
                     {

@@ -1,9 +1,9 @@
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// Suicaポケットの残高一覧に表示するアイテム
     /// </summary>
-    public class FenranorPocketItem
+    public class SuicaPocketItem
     {
         /// <summary>
         /// Balance row with every value already formatted as text, so no number or date parsing is
@@ -17,7 +17,7 @@ namespace Fenranor.ViewModel.Entities
 
         public string Due { get; }
 
-        public FenranorPocketItem(string serviceName, string price, string vendorName, string due)
+        public SuicaPocketItem(string serviceName, string price, string vendorName, string due)
         {
             ServiceName = serviceName;
             Price = price;

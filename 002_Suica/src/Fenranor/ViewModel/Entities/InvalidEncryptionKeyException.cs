@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// Carries no message or inner exception; callers tell it apart by type alone.

@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// 通勤・通学定期券の買えない日付指定で返す

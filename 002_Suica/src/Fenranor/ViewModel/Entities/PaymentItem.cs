@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
   /// <summary>
   /// 支払い情報のリストの各項目

@@ -1,7 +1,7 @@
-using MobileFenranorNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.API.NAKHTK;
 using System.Collections.Generic;
 
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// Route shown to the user, with its ordered list of transfer stations and an optional pass

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Fenranor.Model.CommuterPassPurchase;
+using Suica.Model.CommuterPassPurchase;
 
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
   /// <summary>
   /// 経路情報リストを保持する

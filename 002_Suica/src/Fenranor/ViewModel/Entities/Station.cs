@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// Station on a route, with the operator and line text from the response and the line record

@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenranor.ViewModel.Entities
+namespace Suica.ViewModel.Entities
 {
     /// <summary>
     /// Top-up amount shown in a picker; IsSelectable lets an amount be listed but not chosen.

@@ -1,10 +1,10 @@
-using Fenranor.ViewModel.Utility;
+using Suica.ViewModel.Utility;
 
 using System.Collections.Generic;
 using System;
 using System.Linq;
 
-namespace Fenranor.ViewModel.Extensions;
+namespace Suica.ViewModel.Extensions;
 
 /// <summary>
 /// pickerのデータソース生成用メソッドの集合を使うクラス

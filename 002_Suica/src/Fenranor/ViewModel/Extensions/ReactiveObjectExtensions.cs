@@ -4,7 +4,7 @@ using System.Linq.Expressions;
 using System.Reflection;
 using ReactiveUI;
 
-namespace Fenranor.ViewModel.Extensions;
+namespace Suica.ViewModel.Extensions;
 
 public static class ReactiveObjectExtensions
 {

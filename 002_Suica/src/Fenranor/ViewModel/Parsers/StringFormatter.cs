@@ -1,12 +1,12 @@
-using Fenranor.Debug.Utility;
-using Fenranor.Model.Constants;
+using Suica.Debug.Utility;
+using Suica.Model.Constants;
 
 
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Fenranor.ViewModel.Parsers
+namespace Suica.ViewModel.Parsers
 {
 
 

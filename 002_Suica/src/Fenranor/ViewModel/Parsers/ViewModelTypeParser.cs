@@ -1,11 +1,11 @@
 using System;
-using Fenranor.ViewModel.ADSC_Main;
+using Suica.ViewModel.ADSC_Main;
 
-namespace Fenranor.ViewModel.Parsers
+namespace Suica.ViewModel.Parsers
 {
     public static class ViewModelTypeParser
     {
-        public static Type ScreenIDtoViewModel(MobileFenranorNGAPI.Constants.eScreenID? screenID)
+        public static Type ScreenIDtoViewModel(MobileSuicaNGAPI.Constants.eScreenID? screenID)
         {
             if (screenID == null)
             {
@@ -17,14 +17,14 @@ namespace Fenranor.ViewModel.Parsers
                 switch (screenID)
                 {
                     // These screen IDs, like any other unlisted ID, fall through to the exception.
-                    case MobileFenranorNGAPI.Constants.eScreenID.KIPSMENU:
-                    case MobileFenranorNGAPI.Constants.eScreenID.EVENTMENU:
+                    case MobileSuicaNGAPI.Constants.eScreenID.KIPSMENU:
+                    case MobileSuicaNGAPI.Constants.eScreenID.EVENTMENU:
                         break;
 
-                    case MobileFenranorNGAPI.Constants.eScreenID.TRANSITMENU:
+                    case MobileSuicaNGAPI.Constants.eScreenID.TRANSITMENU:
                         return typeof(MainViewModel);
                         
-                    case MobileFenranorNGAPI.Constants.eScreenID.WELCOME:
+                    case MobileSuicaNGAPI.Constants.eScreenID.WELCOME:
                         return typeof(WelcomeViewModel);
                 }
             }

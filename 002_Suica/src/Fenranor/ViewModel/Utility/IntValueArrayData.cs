@@ -1,4 +1,4 @@
-namespace Fenranor.ViewModel.Utility
+namespace Suica.ViewModel.Utility
 {
     /// <summary>
     /// Pairs a display label with a nullable integer, so an entry can carry no value.

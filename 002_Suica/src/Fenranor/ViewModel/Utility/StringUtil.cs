@@ -1,10 +1,10 @@
-using MobileFenranorNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 
-namespace Fenranor.ViewModel.Utility
+namespace Suica.ViewModel.Utility
 {
     /// <summary>
     /// 文字列チェッククラス

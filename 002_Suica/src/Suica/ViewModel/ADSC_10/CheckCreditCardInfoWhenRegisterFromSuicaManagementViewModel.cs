@@ -3,7 +3,7 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using Suica.Model.RegisterCreditCard;
 using Suica.Model.Services;
-using MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse;
+using static MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;

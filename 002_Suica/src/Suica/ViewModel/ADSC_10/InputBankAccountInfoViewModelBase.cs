@@ -9,9 +9,6 @@ using Suica.Model.Constants;
 using Suica.Model.Extensions;
 using Suica.Model.SearchBank;
 using Suica.Model.Services;
-using Suica.Model.Suica;
-using Suica.Model.Suica.BrokenStationGates;
-using Suica.Model.Suica.Passbook;
 
 namespace Suica.ViewModel.ADSC_10;
 

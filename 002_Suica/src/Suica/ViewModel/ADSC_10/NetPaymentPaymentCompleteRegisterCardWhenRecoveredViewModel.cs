@@ -3,7 +3,6 @@ using MobileSuicaNGAPI.API.NACMSB;
 using Newtonsoft.Json.Linq;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
-using Suica.Model.Extension;
 using Suica.Model.NetPayment;
 using Suica.Model.Services;
 using Suica.ViewModel.ADSC_Main;
@@ -18,7 +17,6 @@ using System.Reactive.Disposables;
 using Suica.Model.MemberStoreService;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using System.Web;
-using Suica.Model.Extension;
 using System.Collections.Concurrent;
 using System.Reactive.Disposables;
 

@@ -9,7 +9,6 @@ using Suica.Model.MemberStoreService;
 using Suica.Model.NetPayment;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using Suica.Model.Services;
-using Suica.Model.UseCase;
 using Suica.ViewModel.ADSC_Main;
 using System;
 using System.Linq;

@@ -5,7 +5,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using Suica.Model.NetPayment;
 using Suica.Model.Services;
-using Suica.Model.UseCase;
 using System;
 using System.Reactive;
 using System.Threading.Tasks;

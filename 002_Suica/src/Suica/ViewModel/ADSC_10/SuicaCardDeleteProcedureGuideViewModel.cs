@@ -18,7 +18,6 @@ namespace Suica.ViewModel.ADSC_10
     using Suica.Model.EventTicket;
     using Suica.Model.Services;
     using Suica.Model.SuicaDelete;
-    using Suica.Model.SuicaTicket;
 
     /// <summary>
     /// Guide screen of the refund flow: reads the card chip, requests refund info for the card

@@ -11,17 +11,13 @@ using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Constants;
-using Suica.Model.Events;
 using Suica.Model.Extensions;
 using Suica.Model.RegisterCreditCard;
-using Suica.Model.RegisterSuicaInfo;
 using Suica.Model.Services;
-using Suica.Model.UpdateCardNickname;
 using Suica.Debug.Utility;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.Constants;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
-using Suica.Model.GetResidualAmount;
 using Suica.ViewModel.Parsers;
 
 namespace Suica.ViewModel.ADSC_10;

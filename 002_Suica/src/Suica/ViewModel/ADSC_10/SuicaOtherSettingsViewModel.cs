@@ -1,7 +1,6 @@
 using ReactiveUI;
 using Suica.Model.SuicaOtherSettings;
 using Suica.Model.ApplicationStates;
-using Suica.Model.CloudIntegration;
 using Suica.Model.Services;
 using System.Reactive;
 using Suica.Model.Utils;

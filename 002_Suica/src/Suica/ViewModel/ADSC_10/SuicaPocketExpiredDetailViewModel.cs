@@ -4,7 +4,6 @@ using Suica.Model.Services;
 using Suica.Model.ReceiveSuicaPocket;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using Suica.Model.Providers;
 using Suica.Model.Extensions;
 using System.Linq;
 

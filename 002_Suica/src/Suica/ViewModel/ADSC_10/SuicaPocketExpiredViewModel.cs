@@ -18,7 +18,6 @@ using Suica.Model.ReceiveSuicaPocket;
 using Suica.ViewModel.Entities;
 using static MobileSuicaNGAPI.API.NASPPR.GetSuicaPocketInfoResponse;
 using Suica.ViewModel.Extensions;
-using Suica.Model.OperationLog;
 
 namespace Suica.ViewModel.ADSC_10
 {

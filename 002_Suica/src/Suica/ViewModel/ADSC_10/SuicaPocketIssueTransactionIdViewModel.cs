@@ -13,7 +13,6 @@ using Suica.Model.LaunchApplication;
 using System.Reactive.Linq;
 using Suica.Model.MemberStoreService;
 using static Suica.Model.Enum.BusinessResultCodeConstants;
-using Suica.Model.Common;
 using System.Reactive;
 using System.Linq.Expressions;
 using System.Web;

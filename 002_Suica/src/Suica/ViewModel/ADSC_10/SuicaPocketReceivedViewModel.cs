@@ -16,7 +16,6 @@ using MobileSuicaNGAPI.API.NASPPR;
 using Suica.ViewModel.Entities;
 using Suica.ViewModel.Extensions;
 using static MobileSuicaNGAPI.API.NASPPR.GetSuicaPocketInfoResponse;
-using Suica.Model.OperationLog;
 
 namespace Suica.ViewModel.ADSC_10
 {

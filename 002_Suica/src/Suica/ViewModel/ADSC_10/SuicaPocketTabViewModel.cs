@@ -3,7 +3,6 @@ using MobileSuicaNGAPI.Interfaces;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.LaunchApplication;
-using Suica.Model.LogginRegistration;
 using Suica.Model.Services;
 using System;
 using System.Reactive;

@@ -2,7 +2,6 @@ using MobileSuicaNGAPI.Interfaces;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
-using Suica.Model.LogginRegistration;
 using Suica.Model.ReceiveSuicaPocket;
 using Suica.Model.Services;
 using System.Reactive;

@@ -1,11 +1,9 @@
-using MobileSuicaNGAPI.API.NAWRSTGS2;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Interfaces;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.LaunchApplication;
-using Suica.Model.LogginRegistration;
 using Suica.Model.ReceiveSuicaPocket;
 using Suica.Model.Services;
 using System.Reactive;

@@ -4,7 +4,6 @@ using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.LaunchApplication;
-using Suica.Model.LogginRegistration;
 using Suica.Model.ReceiveSuicaPocket;
 using Suica.Model.Services;
 using System;

@@ -1,5 +1,4 @@
 using MFCommonLibrary.Models.ExtensionClasses.Reactive;
-using MobileSuicaNGAPI.API.MKMSW2;
 using Suica.Model.ApplicationStates;
 using Suica.Model.NetPayment;
 using Suica.Model.Services;

@@ -10,7 +10,6 @@ using Suica.Model.TextResourceProvider;
 using Suica.ViewModel.Entities;
 using MFCommonLibrary.Models.ExtensionClasses.Reactive;
 using Suica.Model.NetPayment;
-using MobileSuicaNGAPI.API.MKMSW2;
 using ReactiveUI;
 using DynamicData;
 using DynamicData.Binding;

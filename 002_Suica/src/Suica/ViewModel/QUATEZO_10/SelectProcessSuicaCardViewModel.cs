@@ -24,7 +24,7 @@ using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 
-namespace Suica.ViewModel.QUATEZO_10
+namespace Suica.ViewModel.ADSC_10
 {
     /// <summary>
     /// This screen lists the stored cards along with the reason each one cannot be used, then

@@ -10,11 +10,11 @@ using Suica.Model.LaunchApplication;
 using Suica.Model.Services;
 using System.Reactive;
 using System.Resources;
-using Suica.ViewModel.QUATEZO_04;
-using Suica.ViewModel.QUATEZO_10;
-using Suica.ViewModel.QUATEZO_12;
+using Suica.ViewModel.ADSC_04;
+using Suica.ViewModel.ADSC_10;
+using Suica.ViewModel.ADSC_12;
 
-namespace Suica.ViewModel.QUATEZO_12
+namespace Suica.ViewModel.ADSC_12
 {
     /// <summary>
     /// AgreementDetailViewModel

@@ -11,9 +11,9 @@ using Suica.Model.LaunchApplication;
 using Suica.Model.Services;
 using System.Reactive;
 using MobileSuicaNGAPI.Constants;
-using Suica.ViewModel.QUATEZO_10;
+using Suica.ViewModel.ADSC_10;
 
-namespace Suica.ViewModel.QUATEZO_12
+namespace Suica.ViewModel.ADSC_12
 {
     /// <summary>
     /// AgreementListViewModel

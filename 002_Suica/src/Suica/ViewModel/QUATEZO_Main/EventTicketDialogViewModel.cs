@@ -1,5 +1,4 @@
 using MFCCommonLibrary.Utilities;
-using MobileSuicaNGAPI.Constants.API.NAIQCI;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
@@ -8,9 +7,9 @@ using Suica.Model.Services;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using Suica.ViewModel.QUATEZO_04;
+using Suica.ViewModel.ADSC_04;
 
-namespace Suica.ViewModel.QUATEZO_Main
+namespace Suica.ViewModel.ADSC_Main
 {
     /// <summary>
     /// Dialog that shows the current card's event ticket and, from its menu button, loads the

@@ -1,7 +1,6 @@
 using MobileSuicaNGAPI.API.NAIQCI;
-using MobileSuicaNGAPI.Constants.API.NAIQCI;
 
-namespace Suica.ViewModel.QUATEZO_Main
+namespace Suica.ViewModel.ADSC_Main
 {
     /// <summary>
     /// Parameters handed to the main screen, describing where it was opened from and what to show

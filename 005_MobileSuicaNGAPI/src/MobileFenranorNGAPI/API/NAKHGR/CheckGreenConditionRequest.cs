@@ -1,8 +1,8 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
-namespace MobileFenranorNGAPI.API.NAKHGR
+namespace MobileSuicaNGAPI.API.NAKHGR
 {
     /// <summary>
     /// グリーン券購入条件判定API

@@ -1,9 +1,9 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 
-namespace MobileFenranorNGAPI.API.NAKHGR
+namespace MobileSuicaNGAPI.API.NAKHGR
 {
     /// <summary>
     /// グリーン券購入条件判定API

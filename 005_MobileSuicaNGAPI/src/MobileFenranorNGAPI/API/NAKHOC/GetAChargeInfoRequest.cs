@@ -1,8 +1,8 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
-namespace MobileFenranorNGAPI.API.NAKHOC
+namespace MobileSuicaNGAPI.API.NAKHOC
 {
     /// <summary>
     /// 自動チャージ判定情報照会API

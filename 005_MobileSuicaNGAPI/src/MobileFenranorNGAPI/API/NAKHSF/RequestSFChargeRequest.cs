@@ -1,12 +1,12 @@
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Constants;
-using MobileFenranorNGAPI.Converters;
-using MobileFenranorNGAPI.Extensions;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Converters;
+using MobileSuicaNGAPI.Extensions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using static MobileFenranorNGAPI.API.NAKHSF.RequestSFChargeRequest;
+using static MobileSuicaNGAPI.API.NAKHSF.RequestSFChargeRequest;
 
-namespace MobileFenranorNGAPI.API.NAKHSF
+namespace MobileSuicaNGAPI.API.NAKHSF
 {
     /// <summary>
     /// SF charge request. Cards are added through AddCard or AddCard_OneShot, and ToJson fills in

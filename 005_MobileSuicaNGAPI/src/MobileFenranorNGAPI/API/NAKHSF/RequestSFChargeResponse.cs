@@ -1,7 +1,7 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json.Linq;
 
-namespace MobileFenranorNGAPI.API.NAKHSF
+namespace MobileSuicaNGAPI.API.NAKHSF
 {
     /* SFチャージAPI */
     public class RequestSFChargeResponse

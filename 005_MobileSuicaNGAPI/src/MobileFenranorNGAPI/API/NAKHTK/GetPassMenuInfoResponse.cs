@@ -1,10 +1,10 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 
-namespace MobileFenranorNGAPI.API.NAKHTK
+namespace MobileSuicaNGAPI.API.NAKHTK
 {
     /// <summary>
     /// APIID: NAKHTK04 (APIバージョン: 0200, 0300, 0400, 0500) の レスポンスを表すクラス

@@ -1,11 +1,11 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace MobileFenranorNGAPI.API.NAKHTK
+namespace MobileSuicaNGAPI.API.NAKHTK
 {
     /// <summary>
     /// APIID: NAKHTK05 (APIバージョン: 0100, 0200, 0300) のリクエストを表すクラス

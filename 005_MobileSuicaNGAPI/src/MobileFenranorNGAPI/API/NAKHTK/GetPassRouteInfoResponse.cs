@@ -1,9 +1,9 @@
-using MobileFenranorNGAPI.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace MobileFenranorNGAPI.API.NAKHTK
+namespace MobileSuicaNGAPI.API.NAKHTK
 {
     /// <summary>
     /// APIID: NAKHTK05 (APIバージョン: 0100, 0200, 0300) の レスポンスを表すクラス

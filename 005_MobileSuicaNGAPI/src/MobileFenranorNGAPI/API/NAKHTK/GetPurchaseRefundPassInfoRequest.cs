@@ -1,12 +1,12 @@
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Converters;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Converters;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace MobileFenranorNGAPI.API.NAKHTK
+namespace MobileSuicaNGAPI.API.NAKHTK
 {
     /// <summary>
     /// APIID: NAKHTK02 (APIバージョン: 0400 / 0500 / 0600) のリクエストを表すクラス

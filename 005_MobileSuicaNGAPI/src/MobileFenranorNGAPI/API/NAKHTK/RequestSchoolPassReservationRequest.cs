@@ -1,10 +1,10 @@
-using MobileFenranorNGAPI.API.Common;
-using MobileFenranorNGAPI.Converters;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Converters;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using static MobileFenranorNGAPI.API.NAKHTK.RequestSchoolPassReservationRequest;
+using static MobileSuicaNGAPI.API.NAKHTK.RequestSchoolPassReservationRequest;
 
-namespace MobileFenranorNGAPI.API.NAKHTK
+namespace MobileSuicaNGAPI.API.NAKHTK
 {
     /* 通学定期券予約API */
     public class RequestSchoolPassReservationRequest

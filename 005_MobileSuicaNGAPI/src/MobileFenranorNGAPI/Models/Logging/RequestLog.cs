@@ -1,5 +1,5 @@
 using System;
-namespace MobileFenranorNGAPI.Models.Logging
+namespace MobileSuicaNGAPI.Models.Logging
 {
     /// <summary>
     /// リクエストログ

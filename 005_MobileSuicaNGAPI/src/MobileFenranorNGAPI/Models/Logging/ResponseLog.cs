@@ -1,4 +1,4 @@
-namespace MobileFenranorNGAPI.Models.Logging
+namespace MobileSuicaNGAPI.Models.Logging
 {
     /// <summary>
     /// レスポンスログ

@@ -1,4 +1,4 @@
-namespace MobileFenranorNGAPI.Models.User
+namespace MobileSuicaNGAPI.Models.User
 {
     /// <summary>
     /// Plain holder for the user's name fields, in both ordinary and kana form.

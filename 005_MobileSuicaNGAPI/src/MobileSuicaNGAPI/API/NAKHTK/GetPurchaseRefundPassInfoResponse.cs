@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API.Common;
 using MobileSuicaNGAPI.Constants;
-using MobileSuicaNGAPI.UI;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API.Common;
-using MobileSuicaNGAPI.UI;
 using Newtonsoft.Json.Linq;
 
 namespace MobileSuicaNGAPI.API.NAKHTK

@@ -1,8 +1,8 @@
-using PriraZo.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace PriraZo.API.NAKHEV
+namespace MobileSuicaNGAPI.API.NAKHEV
 {
     /// <summary>
     /// 取得完了-イベントICチップ情報 Response

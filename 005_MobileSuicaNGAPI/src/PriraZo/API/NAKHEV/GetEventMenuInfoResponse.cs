@@ -1,9 +1,9 @@
-using PriraZo.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 
-namespace PriraZo.API.NAKHEV
+namespace MobileSuicaNGAPI.API.NAKHEV
 {
     /// <summary>
     /// 取得-イベントメニュー情報 Response

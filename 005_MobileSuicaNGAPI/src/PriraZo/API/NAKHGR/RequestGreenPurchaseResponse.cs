@@ -1,9 +1,9 @@
-using PriraZo.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace PriraZo.API.NAKHGR
+namespace MobileSuicaNGAPI.API.NAKHGR
 {
     /// <summary>
     /// 購入-グリーン券発売 Response

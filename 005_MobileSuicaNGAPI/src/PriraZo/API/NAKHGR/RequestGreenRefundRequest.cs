@@ -1,11 +1,11 @@
-using PriraZo.API.Common;
-using PriraZo.Constants;
+using MobileSuicaNGAPI.API.Common;
+using MobileSuicaNGAPI.Constants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using System.Collections.Generic;
 
-namespace PriraZo.API.NAKHGR
+namespace MobileSuicaNGAPI.API.NAKHGR
 {
     /// <summary>
     /// 取消-グリーン券取消 Request

@@ -1,9 +1,9 @@
-using PriraZo.API.Common;
+using MobileSuicaNGAPI.API.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace PriraZo.API.NAKHGR
+namespace MobileSuicaNGAPI.API.NAKHGR
 {
     /// <summary>
     /// 申込-グリーン券引換申込 Response

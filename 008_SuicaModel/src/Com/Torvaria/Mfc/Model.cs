@@ -4,24 +4,24 @@ using System.Net.NetworkInformation;
 using System.Reactive.Concurrency;
 namespace Com.Torvaria.Mfc
 {
-	public class FenranorFelicaNotFormattingException : Exception
+	public class SuicaFelicaNotFormattingException : Exception
 	{
 
 		/// <summary>
 		/// The only constructor, so every throw supplies a cause argument.
 		/// </summary>
-		public FenranorFelicaNotFormattingException(string message, Exception innerException) : base(message, innerException)
+		public SuicaFelicaNotFormattingException(string message, Exception innerException) : base(message, innerException)
 		{
 
 		}
 	}
-	public class FenranorFelicaNonRecoverableException : Exception
+	public class SuicaFelicaNonRecoverableException : Exception
 	{
-		public FenranorFelicaNonRecoverableException(string message) : base(message)
+		public SuicaFelicaNonRecoverableException(string message) : base(message)
 		{
 		}
 
-		public FenranorFelicaNonRecoverableException(string message, Exception innerException) : base(message, innerException)
+		public SuicaFelicaNonRecoverableException(string message, Exception innerException) : base(message, innerException)
 		{
 
 		}
@@ -31,9 +31,9 @@ namespace Com.Torvaria.Mfc
 /// Derives directly from Exception, so a catch for this type misses the not-formatted and
 /// non-recoverable chip errors.
 /// </summary>
-public class FenranorFelicaException : Exception
+public class SuicaFelicaException : Exception
     {
-        public FenranorFelicaException(string message, Exception innerException) : base(message, innerException)
+        public SuicaFelicaException(string message, Exception innerException) : base(message, innerException)
         {
         }
     }

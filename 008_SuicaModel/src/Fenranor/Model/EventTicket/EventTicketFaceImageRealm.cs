@@ -1,7 +1,7 @@
 using PropertyChanged;
 using Realms;
 
-namespace Fenranor.Model.EventTicket;
+namespace Suica.Model.EventTicket;
 
 [Preserve(AllMembers = true)]
 public class EventTicketFaceImageRealm : RealmObject

@@ -1,11 +1,11 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Realms;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationPreferences;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Interfaces;
-using MobileFenranorNGAPI.Client;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Interfaces;
+using MobileSuicaNGAPI.Client;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,12 +18,12 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 
-namespace Fenranor.Model.Infomations
+namespace Suica.Model.Infomations
 {
     /// <summary>
     /// おしらせ情報を取得するクラス
     /// </summary>
-    public class FenranorInfomationProvider : IFenranorInfomationProvider
+    public class SuicaInfomationProvider : ISuicaInfomationProvider
     {
         private readonly IAppProperties _appProperties;
 
@@ -46,7 +46,7 @@ namespace Fenranor.Model.Infomations
         /// </summary>
         private const string JSON_DATETIME_FORMAT = "yyyy-MM-dd HH:mm:ss";
 
-        public FenranorInfomationProvider(
+        public SuicaInfomationProvider(
             IAppProperties appProperties,
             IPreferencesManager preferences,
             IRealmAccessService realmAccessService,

@@ -6,20 +6,18 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using Fenranor.Debug.Utility;
-using MobileFenranorNGAPI.API.NASPSE;
-using MobileFenranorNGAPI.Client;
-using Fenranor.Model.ApplicationStates;
+using Suica.Debug.Utility;
+using MobileSuicaNGAPI.API.NASPSE;
+using MobileSuicaNGAPI.Client;
+using Suica.Model.ApplicationStates;
 using MFCCommonLibrary.Interfaces;
-using Fenranor.Model.MembershipMenuSelectedFenranorCard;
-using Fenranor.Model.Constants;
+using Suica.Model.MembershipMenuSelectedSuicaCard;
+using Suica.Model.Constants;
 using System.Collections.ObjectModel;
-using MobileFenranorNGAPI.API.NACMSB;
-using Fenranor.Model.EstablishmentOperate;
+using MobileSuicaNGAPI.API.NACMSB;
 using MFCCommonLibrary.Models;
-using Fenranor.Model.LocationSituationSender;
 
-namespace Fenranor.Model.NetPayment
+namespace Suica.Model.NetPayment
 {
     #region Model Classes
 
@@ -67,7 +65,7 @@ namespace Fenranor.Model.NetPayment
         private readonly IWebAPI _webAPI;
         private readonly IAppStateService _appStateService;
         private readonly IFelicaProvider _felicaProvider;
-        private readonly IMembershipMenuSelectedFenranorCardService _membershipMenuSelectedFenranorCardService;
+        private readonly IMembershipMenuSelectedSuicaCardService _membershipMenuSelectedSuicaCardService;
         /// <summary>
         /// Replays only the latest settlement info to each new subscriber.
         /// </summary>
@@ -82,23 +80,23 @@ namespace Fenranor.Model.NetPayment
         public BehaviorSubject<int> NetPaymentBusinessID { get; } = new BehaviorSubject<int>(0);
 
         public NetPaymentService(IWebAPI webAPI, IAppStateService appStateService,
-            IFelicaProvider felicaProvider, IMembershipMenuSelectedFenranorCardService membershipMenuSelectedFenranorCardService)
+            IFelicaProvider felicaProvider, IMembershipMenuSelectedSuicaCardService membershipMenuSelectedSuicaCardService)
         {
             _webAPI = webAPI;
             _appStateService = appStateService;
             _felicaProvider = felicaProvider;
-            _membershipMenuSelectedFenranorCardService = membershipMenuSelectedFenranorCardService;
+            _membershipMenuSelectedSuicaCardService = membershipMenuSelectedSuicaCardService;
         }
         /// <summary>
         /// Get the NetPayment's selected IDm directly from the service.
-        /// The MembershipMenu centralizes the NetPayment's selected Fenranor
+        /// The MembershipMenu centralizes the NetPayment's selected Suica
         /// </summary>
-        public ReplaySubject<string> CurrentNetPaymentIDm => _membershipMenuSelectedFenranorCardService.SelectedFenranorIDm;
+        public ReplaySubject<string> CurrentNetPaymentIDm => _membershipMenuSelectedSuicaCardService.SelectedSuicaIDm;
         /// <summary>
         /// Get the NetPayment's selected Cid directly from the service.
-        /// The MembershipMenu centralizes the NetPayment's selected Fenranor
+        /// The MembershipMenu centralizes the NetPayment's selected Suica
         /// </summary>
-        public ReplaySubject<string> CurrentNetPaymentCid => _membershipMenuSelectedFenranorCardService.SelectedFenranorCid; 
+        public ReplaySubject<string> CurrentNetPaymentCid => _membershipMenuSelectedSuicaCardService.SelectedSuicaCid; 
         public CheckSSSResultProcessResponse.SfSettlementCompleteInfo SfSettlementCompleteInfoWhenRecovered { get; set; }
         public DisplayTabMode DisplayTabMode { get; set; }
 

@@ -1,16 +1,16 @@
 using MFCCommonLibrary.Interfaces;
-using MobileFenranorNGAPI.API.NACMSB;
-using MobileFenranorNGAPI.API.NAKHTK;
-using MobileFenranorNGAPI.Client;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.Enum;
-using Fenranor.Model.Utils;
+using MobileSuicaNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.Client;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.Enum;
+using Suica.Model.Utils;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 
-namespace Fenranor.Model.Redelivery
+namespace Suica.Model.Redelivery
 {
     public class RedeliveryCommuterPassService : IRedeliveryCommuterPassService
     {
@@ -39,8 +39,8 @@ namespace Fenranor.Model.Redelivery
         {
             var request = new GetPurchaseRefundPassInfoRequest();
             request.Header.BusinessType = "06";
-            var idm = await _appStateService.CurrentFenranorCardIdmSubject.GetValueOrDefault();
-            var cid = await _appStateService.CurrentFenranorCardCidSubject.GetValueOrDefault();
+            var idm = await _appStateService.CurrentSuicaCardIdmSubject.GetValueOrDefault();
+            var cid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault();
             request.AddCard(idm, cid);
             var response = await _webAPI.GetPurchaseRefundPassInfoAsync(request);
             var businessResultCode = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
@@ -63,8 +63,8 @@ namespace Fenranor.Model.Redelivery
         {
             var request = new RequestPassPurchaseRequest();
             request.Header.BusinessType = "06";
-            var idm = await _appStateService.CurrentFenranorCardIdmSubject.GetValueOrDefault();
-            var cid = await _appStateService.CurrentFenranorCardCidSubject.GetValueOrDefault();
+            var idm = await _appStateService.CurrentSuicaCardIdmSubject.GetValueOrDefault();
+            var cid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault();
             var ticketFace = new RequestPassPurchaseRequest.TicketFace();
             // Relies on GetRedeliveryTicketInfoAsync having published pass info first; only pass
             // type and fare are carried over to the new request.

@@ -4,17 +4,17 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using MobileFenranorNGAPI.API.NAKAEN;
-using MobileFenranorNGAPI.API.NACMSB;
-using MobileFenranorNGAPI.Client;
-using MobileFenranorNGAPI.Constants;
-using MobileFenranorNGAPI.API.NAKAMD;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Constants;
-using Fenranor.Model.Utils;
+using MobileSuicaNGAPI.API.NAKAEN;
+using MobileSuicaNGAPI.API.NACMSB;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.API.NAKAMD;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Constants;
+using Suica.Model.Utils;
 
-namespace Fenranor.Model.RegisterMembership
+namespace Suica.Model.RegisterMembership
 {
     /// <summary>
     /// Holds signup card data in single-value replay subjects, so each field can be read once by
@@ -59,12 +59,12 @@ namespace Fenranor.Model.RegisterMembership
 
         public IObservable<string> IdmValueObservable
         {
-            get { return _appStateService.CurrentFenranorCardIdmSubject.Take(1); }
+            get { return _appStateService.CurrentSuicaCardIdmSubject.Take(1); }
         }
 
         public IObservable<string> CidValueObservable
         {
-            get { return _appStateService.CurrentFenranorCardCidSubject.Take(1); }
+            get { return _appStateService.CurrentSuicaCardCidSubject.Take(1); }
         }
 
         public IObservable<string> TdsrTransIDObservable

@@ -1,26 +1,25 @@
-using MobileFenranorNGAPI.API.NAIQCI;
-using MobileFenranorNGAPI.API.NAKAQT;
-using MobileFenranorNGAPI.API.NASRRI;
-using MobileFenranorNGAPI.API.NSQURQ;
-using MobileFenranorNGAPI.Client;
-using Fenranor.Debug.Utility;
-using Fenranor.Model.ApplicationStates;
-using Fenranor.Model.Enum;
-using Fenranor.Model.SearchBank;
-using Fenranor.Model.Utils;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NASRRI;
+using MobileSuicaNGAPI.Client;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.SearchBank;
+using Suica.Model.Utils;
 using System;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
-using static MobileFenranorNGAPI.API.NAKAQT.CheckAccountInputResponse;
-using static MobileFenranorNGAPI.API.NASRRI.GetRepayInfoResponse;
+using static MobileSuicaNGAPI.API.NAKAQT.CheckAccountInputResponse;
+using static MobileSuicaNGAPI.API.NASRRI.GetRepayInfoResponse;
 
-namespace Fenranor.Model.SFRefund
+namespace Suica.Model.SFRefund
 {
   public class SFRefundManager : ISFRefundManager, IBankSearchable
   {
-    MobileFenranorNGAPI.Client.IWebAPI _webApi;
+    MobileSuicaNGAPI.Client.IWebAPI _webApi;
     IAppStateService _appStateService;
     /// <summary>
     /// Each subject has a buffer of one, so late subscribers and one-off reads get only the latest
@@ -48,8 +47,8 @@ namespace Fenranor.Model.SFRefund
       Initialize();
     }
 
-    private IObservable<string> _currentFenranorCardIdm => _appStateService.CurrentFenranorCardIdmSubject.AsObservable();
-    private IObservable<string> _currentFenranorCardCid => _appStateService.CurrentFenranorCardCidSubject.AsObservable();
+    private IObservable<string> _currentSuicaCardIdm => _appStateService.CurrentSuicaCardIdmSubject.AsObservable();
+    private IObservable<string> _currentSuicaCardCid => _appStateService.CurrentSuicaCardCidSubject.AsObservable();
     public IObservable<SfRepayInfo> SfRepayInfo => _sFRepayInfo.AsObservable().Publish().RefCount();
     public IObservable<BankAccount> BankAccount => _bankAccount.AsObservable().Publish().RefCount();
     private IObservable<string> _bankCode =>
@@ -108,11 +107,11 @@ namespace Fenranor.Model.SFRefund
 
       // The card is matched by Cid alone, while the request itself was built from both IDm and
       // Cid.
-      var currentCid = await _currentFenranorCardCid.GetValueOrDefault();
+      var currentCid = await _currentSuicaCardCid.GetValueOrDefault();
       var item = resp?.CardList.FirstOrDefault(c => c.Cid == currentCid);
       if (item == null)
       {
-        Logger.Debug("Can't find card which has current Fenranor Cid from NASRRI01 response.");
+        Logger.Debug("Can't find card which has current Suica Cid from NASRRI01 response.");
         return false;
       }
       if (item.SfRepayInfo == null)
@@ -131,8 +130,8 @@ namespace Fenranor.Model.SFRefund
     /// <returns>GetRepayInfoResponse</returns>
     private async Task<GetRepayInfoResponse> GetSFRepayImpl()
     {
-      var currentIdm = await _currentFenranorCardIdm.GetValueOrDefault();
-      var currentCid = await _currentFenranorCardCid.GetValueOrDefault();
+      var currentIdm = await _currentSuicaCardIdm.GetValueOrDefault();
+      var currentCid = await _currentSuicaCardCid.GetValueOrDefault();
       var request = new GetRepayInfoRequest();
       request.Header.ApiID = "NASRRI01";
       request.Header.BusinessType = "00"; // 携帯アプリ
@@ -142,7 +141,7 @@ namespace Fenranor.Model.SFRefund
       var requestKey = _appStateService.CardList?.FirstOrDefault(
         ts => ts.IDm == currentIdm && ts.Cid == currentCid
         )?.BannerList?.FirstOrDefault(
-          b => b.NoticeContents == GetFenranorCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
+          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
       if (string.IsNullOrEmpty(requestKey))
       {
         Logger.Debug("need setting in NAIQCI01:{requestKey}");
@@ -161,14 +160,14 @@ namespace Fenranor.Model.SFRefund
     /// <param name="repaymentType">払戻方法</param>
     public async Task<bool> RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType repaymentType)
     {
-      var currentIdm = await _currentFenranorCardIdm.GetValueOrDefault();
-      var currentCid = await _currentFenranorCardCid.GetValueOrDefault();
+      var currentIdm = await _currentSuicaCardIdm.GetValueOrDefault();
+      var currentCid = await _currentSuicaCardCid.GetValueOrDefault();
       var request = new RequestRepayRegistRequest();
 
       var requestKey = _appStateService.CardList?.FirstOrDefault(
         ts => ts.IDm == currentIdm && ts.Cid == currentCid
         )?.BannerList?.FirstOrDefault(
-          b => b.NoticeContents == GetFenranorCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
+          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
       if (string.IsNullOrEmpty(requestKey))
       {
         Logger.Debug("need setting in NAIQCI01:{requestKey}");
@@ -199,8 +198,8 @@ namespace Fenranor.Model.SFRefund
       var request = new CheckAccountInputRequest();
       request.Header.BusinessType = "01";
 
-      var idm = await _appStateService.CurrentFenranorCardIdmSubject.GetValueOrDefault();
-      var cid = await _appStateService.CurrentFenranorCardCidSubject.GetValueOrDefault();
+      var idm = await _appStateService.CurrentSuicaCardIdmSubject.GetValueOrDefault();
+      var cid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault();
 
       var b = new CheckAccountInputRequest.BankAccount()
       {

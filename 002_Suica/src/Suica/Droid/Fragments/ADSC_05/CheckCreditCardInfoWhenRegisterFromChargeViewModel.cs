@@ -4,8 +4,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterCreditCard;
 using Suica.Model.Services;
 using Suica.Model.Utils;
-using Suica.Resources;
-using Suica.Resources.Enum;
 using Suica.ViewModel;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;

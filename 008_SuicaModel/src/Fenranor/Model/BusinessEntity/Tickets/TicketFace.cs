@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 
-namespace Fenranor.Model.BusinessEntity.Tickets
+namespace Suica.Model.BusinessEntity.Tickets
 {
 	/// <summary>
 	/// 券面情報。
@@ -83,7 +83,7 @@ namespace Fenranor.Model.BusinessEntity.Tickets
 				case TicketType.Unknown:
 					return "";
 				case TicketType.Green:
-					return "Fenranor\nグリーン券";
+					return "Suica\nグリーン券";
 				case TicketType.Teiki:
 					return "定期券";
 				case TicketType.EventTicket:
