@@ -4,7 +4,7 @@ using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Linq;
 
-using static MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 
 namespace MobileSuicaNGAPI.API.NAKAMD
 {

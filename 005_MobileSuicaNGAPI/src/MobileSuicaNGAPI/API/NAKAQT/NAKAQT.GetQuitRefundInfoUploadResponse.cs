@@ -5,7 +5,7 @@ using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Linq;
 
 using System.Collections.Generic;
-using static MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Constants;
 
 namespace MobileSuicaNGAPI.API.NAKAQT
 {

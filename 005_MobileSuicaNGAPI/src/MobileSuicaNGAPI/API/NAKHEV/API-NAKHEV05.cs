@@ -55,7 +55,7 @@ namespace MobileSuicaNGAPI.API.NAKHEV
             // The bank account is dropped only when the refund type is not bankAccount and the
             // refund amount is non-zero; a null or zero amount keeps it. Example: refundType other
             // than bankAccount with refundAmount 500 sends no bankAccount key.
-            if (contents?.RefundType != Constants.eRefundType.bankAccount && (contents?.RefundAmount ?? 0) != 0)
+            if (contents?.RefundType != Constants.eRefundType.BankAccount && (contents?.RefundAmount ?? 0) != 0)
             {
                 // This only clears the local parameter; the caller's BankAccount object is
                 // unchanged.

@@ -70,7 +70,7 @@ namespace MobileSuicaNGAPI.API.NAKHTK
             // The bank account is kept only when the refund type is bankAccount. With no contents
             // or any other type it is dropped here and never reaches the request.
             if (contents == null ||
-                contents.RefundType != eRefundType.bankAccount)
+                contents.RefundType != eRefundType.BankAccount)
             {
                 bankAccount = null;
             }

@@ -34,7 +34,7 @@ namespace MobileSuicaNGAPI.API.NAKHTK
             // example, null contents treats the amount as 0 and keeps bankAccount, while a
             // creditCard-type refund of 500 drops it.
             if (contents == null ||
-                contents.RefundType != eRefundType.bankAccount)
+                contents.RefundType != eRefundType.BankAccount)
             {
                 if ((contents?.RefundAmount ?? 0) != 0)
                 {

@@ -43,8 +43,8 @@ namespace MobileSuicaNGAPI.API.NAKHGR
         public void AddCard(string idm, string cid, RefundInfo refundInfo, BankAccount bankAccount, GreenCarTicket greenCarTicket)
         {
             // A null refundInfo also counts as "not bank", so the bank account is dropped unless
-            // the refund type is explicitly RefundType_1.
-            if (refundInfo?.RefundType != eRefundType.RefundType_1)
+            // the refund type is explicitly BankAccount.
+            if (refundInfo?.RefundType != eRefundType.BankAccount)
             {
                 // 「払戻方法」が「1:銀行」以外の場合は、指定不可
                 bankAccount = null;

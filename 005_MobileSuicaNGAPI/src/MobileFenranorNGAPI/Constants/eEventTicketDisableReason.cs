@@ -1,0 +1,12 @@
+namespace MobileSuicaNGAPI.Constants
+{
+    /// <summary>
+    /// イベント券購入不可理由
+    /// </summary>
+    public enum eEventTicketDisableReason
+    {
+        SaleEnd,
+        NotTargetDay,
+        ValidPassPurchaseAndNotPackage,
+    }
+}
