@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using Android.Content;
 using Android.Media.Audiofx;
 namespace Android.Media.Audiofx {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Reactive.Linq;
-using Android.Content;
 using Android.Media.Effect;
 namespace Android.Media.Effect {
 	public static class EventExtensions

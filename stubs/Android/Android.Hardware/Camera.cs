@@ -1,0 +1,20 @@
+// Stand-in for android.hardware.Camera of the phone's platform (Mono.Android): only the events the Rx wrappers of part 006 attach to. The platform raises them from its Java listeners;
+// here the host raises them with Android.Runtime.HostEvents.Raise.
+#pragma warning disable CS0067 // raised by the host through HostEvents.Raise
+
+namespace Android.Hardware
+{
+	public class Camera
+	{
+		public event EventHandler<Camera.FaceDetectionEventArgs>? FaceDetection;
+		public event EventHandler<Camera.ZoomChangeEventArgs>? ZoomChange;
+
+		public class FaceDetectionEventArgs : EventArgs
+		{
+		}
+
+		public class ZoomChangeEventArgs : EventArgs
+		{
+		}
+	}
+}
