@@ -137,7 +137,7 @@ namespace MFCBindingLibrary.Services
         {
             // The false argument is passed to GetCardListCache unchanged, and the same list is
             // logged before it is returned.
-            var cardList = await GetCardListCache(false);
+            var cardList = await GetCardListCacheAsync(false);
             OutputCardListLog(cardList);
 
             return cardList;
@@ -149,7 +149,7 @@ namespace MFCBindingLibrary.Services
         /// <returns>カードリスト</returns>
         public async Task<List<ICard>> SelectCardList()
         {
-            var cardList    = await GetCardListCache(false);
+            var cardList    = await GetCardListCacheAsync(false);
             // Only cards whose CardStatus is 0 or 1 are kept. For example, statuses [0, 2, 1] keep
             // the first and the third card.
             var cancelCards = cardList?.FindAll(card => card.CardInfo.CardStatus == 1 || card.CardInfo.CardStatus == 0);
@@ -193,19 +193,6 @@ namespace MFCBindingLibrary.Services
 
                 throw ex;
             }
-        }
-
-        /// <summary>
-        ///     Felica(Mfi)SE情報取得
-        /// </summary>
-        /// <returns>SE情報</returns>
-        public async Task<ISeInfo> GetSeInfo()
-        {
-            var seInfo = await MfiUtil.GetSeInformation();
-            // The SE information is kept in SeInfo so that later calls can reuse it without
-            // reading the chip again.
-            SeInfo = seInfo;
-            return await Task.FromResult(SeInfo);
         }
 
         /// <summary>

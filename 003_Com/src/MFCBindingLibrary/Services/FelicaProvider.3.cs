@@ -33,7 +33,7 @@ namespace MFCBindingLibrary.Services
         }
 
         /// <inheritdoc />
-        public async Task<eIdentifyServiceResult> IdentifyService()
+        public IObservable<eIdentifyServiceResult> IdentifyService() => Activate(Observable.FromAsync(async () =>
         {
             int result = await MfiUtil.IdentifyService();
 
@@ -54,10 +54,10 @@ namespace MFCBindingLibrary.Services
                     break;
             }
             return resultEnum;
-        }
+        }), METHOD_CMN_IDENTIFYSERVICE);
 
         /// <inheritdoc />
-        public async Task<Unit> ProvisionServerOperation()
+        public IObservable<Unit> ProvisionServerOperation() => Activate(Observable.FromAsync(async () =>
         {
             // Only FelicaException and MfiException are caught and logged; any other exception
             // still reaches the caller.
@@ -74,10 +74,10 @@ namespace MFCBindingLibrary.Services
                 OutputLog("ProvisionServerOperation - Failed. (error:" + e.Message + ")");
             }
             return Unit.Default;
-        }
+        }), METHOD_MFI_PROVISIONSERVEROPERATION);
 
         /// <inheritdoc />
-        public async Task<Unit> Close()
+        public async Task<Unit> SafeClose()
         {
             // Every exception is logged and swallowed, so the caller always gets Unit.Default and
             // cannot tell whether closing worked.
@@ -93,7 +93,7 @@ namespace MFCBindingLibrary.Services
         }
 
         /// <inheritdoc />
-        public async Task<Unit> Inactivate()
+        public async Task<Unit> SafeInactivate()
         {
             // As with Close, every failure is logged rather than thrown, so the caller never
             // learns that deactivation failed.

@@ -79,9 +79,9 @@ namespace MFCBindingLibrary.Services
                     {
                         try
                         {
-                            await SilentStart(
-                                timeout: 0,
-                                launchDeter: MfiDelegate.StartActivity);
+                            await MfiUtil.SilentStart(
+                                code: 0,
+                                startActivity: MfiDelegate.StartActivity);
 
                             // Awaiting the observable subscribes to it each time, so every retry
                             // runs the operation again and yields its last value.
@@ -120,7 +120,7 @@ namespace MFCBindingLibrary.Services
                                 }
 
                                 // マイナポータル連携タスクの停止
-                                await MfiUtil.Stop();
+                                await MfiUtil.Stop(false);
                             }
                             else
                             {
@@ -201,62 +201,6 @@ namespace MFCBindingLibrary.Services
         // Public宣言
         // --------------------------------------------------
 
-        /// <summary>
-        /// FelicaのMFIバージョンチェック（必須アップデートの必要性チェック）
-        /// </summary>
-        public IObservable<FelicaVersionCheckResult> MfiVersionCheck(string mfiLowestVersion)
-         => Observable.Create<FelicaVersionCheckResult>(async (observer) =>
-         {
-             try
-             {
-                 // サービス開始処理
-                 // 引数は、trueでBlAppProc存命チェック、falseでスキップ
-                 await CheckServiceStartup(true);
-
-                 // プラグインモジュールのバージョン取得
-                 var pluginModuleVersion = PluginModule.GetPluginModuleVersion();
-
-                 // 想定外のエラー
-                 string? errorMessage = null;
-
-                 // 必須アップデートチェック
-                 var eFelicaVersionCheckResult = IsCurrentVersionAllowed(mfiLowestVersion, pluginModuleVersion, out errorMessage);
-
-                 // チェック結果のモデル
-                 var felicaVersionCheckResult = new FelicaVersionCheckResult
-                 {
-                     requireMfiBlaiseUpdate = eFelicaVersionCheckResult switch
-                     {
-                         eFelicaVersionCheckResult.Require   => true,
-                         eFelicaVersionCheckResult.NotRequire=> false,
-                         _ => throw new Exception(errorMessage)
-                     },
-
-                     mfiBlaiseVersion = (int)eFelicaVersionCheckResult switch
-                     {
-                         1 or -1 => $"{mfiLowestVersion} Or higher",
-                         0 => $"{mfiLowestVersion} Or lower",
-                         _ => throw new Exception(errorMessage)
-                     }
-                 };
-
-                 // This is reached only for Require or NotRequire. Any other check result throws
-                 // with errorMessage and is reported through OnError.
-                 observer.OnNext(felicaVersionCheckResult);
-                 observer.OnCompleted();
-             }
-             catch (Exception ex)
-             {
-                 OutputLog($"MfiVersionCheck - Failed. (error:{ex.Message})");
-
-                 // The error is tagged PM01 so version check failures can be told apart from other
-                 // operations.
-                 observer.OnError(WrapMfiFelicaException(ex, PM01));
-             }
-
-             // The check runs to completion even if the subscriber disposes early.
-             return Disposable.Empty;
-         });
         #endregion
     }
 }

@@ -1,7 +1,4 @@
 using Android.Content;
-using Android.Nfc;
-using Android.Nfc.Cardemulation;
-using Android.Util;
 using Com.Torvaria.Mfc;
 using MFCBindingLibrary;
 using MFCCommonLibrary.Exceptions;
@@ -11,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using MFCBindingLibrary.Util;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 
@@ -23,7 +19,7 @@ namespace MFCBindingLibrary.Services
         /// Emits exactly one FelicaVersionCheckResult and then completes. Only exceptions the
         /// handlers below do not map to a result code end the sequence with an error.
         /// </summary>
-        public IObservable<FelicaVersionCheckResult> GetVersionCheckResult(string mfiLowestVersion)
+        public IObservable<FelicaVersionCheckResult> GetFelicaVersionCheckResult(string mfiLowestVersion)
         {
             return Observable.Create<FelicaVersionCheckResult>(async observer =>
             {
@@ -181,7 +177,7 @@ namespace MFCBindingLibrary.Services
         {
             // Every read below works on the card chosen here, so the Select has to finish before
             // the first read.
-            await Select(cid);
+            await SelectCard(cid);
 
             var serviceCod008b = await MfiUtil.ReadRandomData(SERVICE_CODE_R_008B, 0);
             SFAccessCheckInfo accessCheckInfo = SFAccessCheckInfo.Parse(serviceCod008b);
@@ -256,7 +252,7 @@ namespace MFCBindingLibrary.Services
         {
             // The cyclic reads below use whichever card was selected last, so this call has to run
             // first.
-            await Select(cid);
+            await SelectCard(cid);
 
             //0x090F
             List<String> functionCods = new List<String>();
@@ -299,7 +295,7 @@ namespace MFCBindingLibrary.Services
         public async Task<AccessCheckInfo> GetAccessCheckInfoAsync(string cid)
         {
             //0x008b
-            await Select(cid);
+            await SelectCard(cid);
 
             // Only the 0x008B record is read here, so no gate or trip state is returned.
             var mfiUtilResult008b = await MfiUtil.ReadRandomData(SERVICE_CODE_R_008B, 0);

@@ -117,7 +117,7 @@ namespace MFCBindingLibrary.Services
                                     // to the caller.
                                     try
                                     {
-                                        var localCardProperty = await this.GetCardProperty(noCacheCid);
+                                        var localCardProperty = await this.GetCardPropertyAsync(noCacheCid);
                                         localCardPropertiesList.Add(localCardProperty);
                                         // The cache is written only after a successful read, so a
                                         // failed cid stays uncached and is read again next time; a
@@ -188,7 +188,7 @@ namespace MFCBindingLibrary.Services
                                     {
                                         // This overload takes a single cid and reads one card; the
                                         // list overload wraps it and fills the cache.
-                                        var localAccessCheckInfo = await this.GetAccessCheckInfo(noCacheCid);
+                                        var localAccessCheckInfo = await this.GetAccessCheckInfoAsync(noCacheCid);
                                         localAccessCheckInfoList.Add(localAccessCheckInfo);
                                         this.AccessCheckInfoCache[noCacheCid] = localAccessCheckInfo;
                                     }
@@ -252,7 +252,7 @@ namespace MFCBindingLibrary.Services
                             {
                                 try
                                 {
-                                    var localCardHistory = await this.GetCardHistory(noCacheCid);
+                                    var localCardHistory = await this.GetCardHistoryAsync(noCacheCid);
                                     localCardHistoriesList.Add(localCardHistory);
                                     // Only successful reads are cached, so a cid whose history
                                     // read threw is retried on the next call.

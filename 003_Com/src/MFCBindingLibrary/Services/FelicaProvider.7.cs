@@ -17,34 +17,6 @@ namespace MFCBindingLibrary.Services
     public partial class FelicaProvider : IFelicaProvider
     {
         /// <summary>
-        /// 交通系ICカードの定期券部分のカード履歴を取得する
-        /// </summary>
-        /// <param name="noCacheCidList">カード履歴取得対象のカードのCIDリスト</param>
-        /// <returns>取得できたカード履歴情報のうち交通系ICカードの定期券部分のもの</returns>
-        public async Task<List<CardHistory>> GetCardHistories(List<string> noCacheCidList)
-        {
-            var resultList = new List<CardHistory>();
-            foreach (var cid in noCacheCidList)
-            {
-                try
-                {
-                    // A failure for one CID is logged and skipped, so the result can be shorter
-                    // than the input and never holds entries for failed CIDs.
-                    var cardHistory = await CardHistoryRepository.GetCardHistory(cid);
-                    resultList.Add(cardHistory);
-                    // Only successful fetches update the cache; a failed CID keeps whatever cache
-                    // entry it had before.
-                    CardHistoryRepository.CardHistoriesCache[cid] = cardHistory;
-                }
-                catch (Exception e)
-                {
-                    CardHistoryRepository.OutputLog($"GetCardHistories - Failed. (cid:{cid}, error:{e.Message})");
-                }
-            }
-            return resultList;
-        }
-
-        /// <summary>
         /// 指定したCIDのカードに対する最終利用情報を取得する
         /// </summary>
         /// <param name="cid">CID</param>
@@ -54,7 +26,7 @@ namespace MFCBindingLibrary.Services
             var lastUseInfo = new LastUseInfo(eLastUseKind.Empty); ;
 
             // カードへのアクセス
-            await Select(cid);
+            await SelectCard(cid);
 
             // 交通機関利用情報付加情報の読み取り・解析
             SFLogInfo sfLogInfo;
@@ -121,17 +93,17 @@ namespace MFCBindingLibrary.Services
         /// <param name="cid">操作対象カードのCID</param>
         /// <param name="linkageData">連結データ</param>
         /// <returns></returns>
-        public async Task<Unit> CardAccess(string cid, string linkageData)
+        public IObservable<Unit> CardAccess(string cid, string linkageData) => OnlineOperation(Observable.FromAsync(async () =>
         {
             // カード操作最新化のために、オフラインで再取得
-            var cardList = await GetCardListCache(true);
+            var cardList = await GetCardListCacheAsync(true);
             // First lookup uses the offline-refreshed list so the card reflects the latest local
             // operations; the second lookup with false is a fallback only when the CID is absent
             // there.
             var card = cardList.FirstOrDefault(c => string.Compare(c.CardInfo.Cid, cid) == 0);
             if (card == null)
             {
-                cardList = await GetCardListCache(false);
+                cardList = await GetCardListCacheAsync(false);
                 card = cardList.FirstOrDefault(c => string.Compare(c.CardInfo.Cid, cid) == 0);
             }
 
@@ -146,26 +118,7 @@ namespace MFCBindingLibrary.Services
 
             await card.Access(linkageData);
             return Unit.Default;
-        }
+        }), METHOD_MFI_CARDACCESS);
 
-        /// <summary>
-        /// カードのオンライン操作&SP情報取得をする。
-        /// </summary>
-        /// <param name="cid">操作対象カードのCID</param>
-        /// <param name="linkageData">連結データ</param>
-        /// <returns></returns>
-        public async Task<Unit> CardDeleteAndRefreshSp(string cid, string linkageData)
-        {
-            // オンラインのカード操作
-            await OnlineOperation(Observable.FromAsync(() => CardDelete(cid, linkageData)), METHOD_MFI_CARDDELETE);
-
-            // Runs only after the online delete completes, so the SP status fetched next reflects
-            // the deletion.
-            var maybeServiceId = await GetServiceId();
-
-            // SPステータス取得まで実施
-            await GetSpStatus(maybeServiceId);
-            return Unit.Default;
-        }
     }
 }

@@ -40,14 +40,14 @@ namespace MFCBindingLibrary.Services
 				ICard card = null;
 				// The cache read with true is searched first; the false read is tried only when no
 				// card matches there.
-				var cards = await GetCardListCache(true);
+				var cards = await GetCardListCacheAsync(true);
 				// Ordinal match on the card ID; a null cid matches only a card whose Cid is also
 				// null.
 				card = cards.FirstOrDefault(c => string.Compare(c.CardInfo.Cid, cid) == 0);
 
 				if (card == null)
 				{
-					cards = await GetCardListCache(false);
+					cards = await GetCardListCacheAsync(false);
 					card = cards.FirstOrDefault(c => string.Compare(c.CardInfo.Cid, cid) == 0);
 				}
 
@@ -97,14 +97,14 @@ namespace MFCBindingLibrary.Services
 		/// <returns>Local card list</returns>
 		public IObservable<List<ILocalPartialCardInfo>> GetLocalPartialCardInfoList(string serviceId)
 		{
-			return Observable.FromAsync(async () =>
+			return OnlineOperation(Observable.FromAsync(async () =>
 			{
 	            var partialCards = await MfiUtil.GetLocalPartialCardInfoList(serviceId);
 				// The list is logged before it is returned, so the log shows exactly what the
 				// caller receives.
 				OutputLocalPartialCardInfoListLog(partialCards);
 				return partialCards;
-			});
+			}), METHOD_MFI_GETLOCALPARTIALCARDINFOLIST);
 		}
 
 		#endregion GetLocalPartialCardInfoList method
@@ -120,7 +120,7 @@ namespace MFCBindingLibrary.Services
 		/// <returns>An ICard object for a card to be issued.</returns>
 		public IObservable<ICard> IssueNewCard(string idm, string cid, int amount)
 		{
-			return Observable.FromAsync(async () =>
+			return OnlineOperation(Observable.FromAsync(async () =>
 			{
 				// Issuing is available only when MfiUtil is a WalletJsonMFIUtil; any other MfiUtil
 				// logs the call and fails with NotSupportedException.
@@ -134,7 +134,7 @@ namespace MFCBindingLibrary.Services
 					OutputLog(message);
 					throw new NotSupportedException(message);
 				}
-			});
+			}), METHOD_DMYMFI_ISSUENEWCARD);
 		}
 
 		#endregion  IssueNewCard method
@@ -148,7 +148,7 @@ namespace MFCBindingLibrary.Services
 		/// <param name="amount">new balance</param>
 		public IObservable<Unit> UpdateBalance(string cid, int amount)
 		{
-			return Observable.FromAsync(async () =>
+			return OnlineOperation(Observable.FromAsync(async () =>
 			{
 				// Same WalletJsonMFIUtil-only rule as IssueNewCard; amount is passed on as the new
 				// balance without range checks here.
@@ -163,7 +163,7 @@ namespace MFCBindingLibrary.Services
 	                throw new NotSupportedException(message);
 
 				}
-			});
+			}), METHOD_DMYMFI_UPDATEBALANCE);
 		}
 
 		#endregion  UpdateBalance method
@@ -177,7 +177,7 @@ namespace MFCBindingLibrary.Services
 		/// <param name="greenSaleInfo">green sale information</param>
 		public IObservable<Unit> UpdateGreenSaleInfo(string cid, string greenSaleInfo)
 		{
-			return Observable.FromAsync(async () =>
+			return OnlineOperation(Observable.FromAsync(async () =>
 			{
 				// Same WalletJsonMFIUtil-only rule; greenSaleInfo is passed on unchanged.
 				if (MfiUtil is WalletJsonMFIUtil walletJsonMfiUtil)
@@ -190,7 +190,7 @@ namespace MFCBindingLibrary.Services
 	                OutputLog(message);
 	                throw new NotSupportedException(message);
 				}
-			});
+			}), METHOD_DMYMFI_UPDATEGREENSALEINFO);
 		}
 
 		#endregion  UpdateGreenSaleInfo method

@@ -17,7 +17,7 @@ namespace MFCBindingLibrary.Utilities
         /// its own output first. Anything else falls back to a generic line holding only the
         /// message.
         /// </summary>
-        public static string ErrorMessage(Exception ex)
+        public static string ErrorMessage(this Exception ex)
         {
 			if (ex is MfiClientException)
 				return MfiClientExceptionMessage((MfiClientException)ex);

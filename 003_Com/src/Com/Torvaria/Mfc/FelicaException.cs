@@ -75,11 +75,17 @@ namespace Com.Torvaria.Mfc
     public const int IdGetBlockCountInformationError = 57;
 
     /// <summary>
-    /// This is the only constructor, so every field starts at its default: null flags and zero Type
-    /// and ID. Zero matches no constant above.
+    /// Every field starts at its default: null flags and zero Type and ID. Zero matches no
+    /// constant above.
     /// </summary>
     public FelicaException()
     {
+    }
+
+    public FelicaException(int id, int type)
+    {
+      ID = id;
+      Type = type;
     }
 
     public string StatusFlag1 { get; set; }
@@ -94,13 +100,6 @@ namespace Com.Torvaria.Mfc
         public class BlockList {
             public void Add(Block block)
             {
-
-            }
-        }
-
-        public class Block
-        {
-            public Block(int code, int num) {
 
             }
         }
@@ -133,14 +132,6 @@ namespace Com.Torvaria.Mfc
         public byte[] GetBytes()
         {
             return new byte[2];
-        }
-    }
-    public class AppInfo
-    {
-        public string Pid
-        {
-            get;
-            set;
         }
     }
 
