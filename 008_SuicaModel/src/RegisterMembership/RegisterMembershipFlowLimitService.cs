@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Extensions;
 using MobileSuicaNGAPI.Client;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.Debug.Utility;

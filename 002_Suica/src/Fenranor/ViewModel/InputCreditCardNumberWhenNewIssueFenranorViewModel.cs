@@ -1,7 +1,6 @@
 #nullable enable
 #pragma warning disable CA2007 // ConfigureAwaitが出ているが発生元が特定できないため
 
-using MFCCommonLibrary.Extensions;
 using MobileSuicaNGAPI.API.Common;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;

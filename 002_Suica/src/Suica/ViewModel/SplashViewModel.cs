@@ -1,5 +1,4 @@
 global using MFCCommonLibrary.Exceptions;
-global using MFCCommonLibrary.Extensions;
 global using MobileSuicaNGAPI.API.NACMSB;
 global using MobileSuicaNGAPI.API.NAVASP;
 global using MobileSuicaNGAPI.Util;

@@ -10,7 +10,6 @@ using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using DynamicData;
 using MFCCommonLibrary.Constants;
-using MFCCommonLibrary.Extensions;
 using MFCCommonLibrary.Common.Interfaces;
 using MFCCommonLibrary.Services;
 using MFCCommonLibrary.Enums;

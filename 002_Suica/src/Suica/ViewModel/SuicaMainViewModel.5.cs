@@ -1,6 +1,5 @@
 using DynamicData;
 using DynamicData.Binding;
-using MFCCommonLibrary.Extensions;
 using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.API.NACMSB;
 using MobileSuicaNGAPI.API.NAIQCI;

@@ -1,0 +1,7 @@
+namespace MFCCommonLibrary.Interfaces
+{
+    public interface ICardInfoWithSpStatus : ICardInfo
+    {
+        int SpStatus { get; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MFCCommonLibrary.Interfaces
+{
+    /// <summary>
+    /// Identifiers of the secure element.
+    /// </summary>
+    public interface ISeInfo
+    {
+        string PlatformType { get; }
+        string SeId { get; }
+        string SepId { get; }
+        string SeType { get; }
+    }
+}
