@@ -25,7 +25,7 @@ namespace MFCBindingLibrary.Services
             {
                 // These defaults are what the result carries when the device is unsupported, so in
                 // that case both version strings are empty.
-                var result = eFelicaVersionCheckResult.OK;
+                var result = eFelicaVersionCheckResult.Ok;
                 var isFelicaSupported = true;
                 var mfcVersion = "";
                 var mfiClientVersion = "";

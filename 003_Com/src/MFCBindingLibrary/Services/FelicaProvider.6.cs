@@ -2,9 +2,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using Newtonsoft.Json;
-using MFCBindingLibrary.Common;
-using MFCCommonLibrary.Common;
-using MFCCommonLibrary.Services;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
 
@@ -12,35 +9,6 @@ namespace MFCBindingLibrary.Services
 {
     public partial class FelicaProvider : IFelicaProvider
     {
-        /// <summary>
-        /// Builds ICard values from whatever access check info is cached, with no card read, so a
-        /// cid that was never fetched through GetAccessCheckInfo, or whose read failed, is absent
-        /// from the result.
-        /// </summary>
-        public async Task<List<ICard>> ConvertCardProperties()
-        {
-            return await Task.Run(() =>
-            {
-                var cardPropertiesList = new List<ICard>();
-                // Order follows the cache's enumeration order, not the order in which cids were
-                // requested.
-                foreach (var acic in this.AccessCheckInfoCache.Values)
-                {
-                    ICard cp = new MFCCommonLibrary.Models.CardProperty
-                    {
-                        Cid = acic.Cid,
-                        TransitBalance = acic.TransitBalance,
-                        IsBalanceAllowedForCommute = acic.IsBalanceAllowedForCommute,
-                        IsLowBalanceGateNotificationEnabled = acic.IsLowBalanceGateNotificationEnabled,
-                        IsTouchDeGoShinkansenEnabled = acic.IsTouchDeGoShinkansenEnabled,
-                        NegaState = acic.NegaState
-                    };
-                    cardPropertiesList.Add(cp);
-                }                
-                return cardPropertiesList;
-            });
-        }
-
         /// <summary>
         /// Uses "FFFF" as the lowest accepted chip version when the caller gives none.
         /// </summary>

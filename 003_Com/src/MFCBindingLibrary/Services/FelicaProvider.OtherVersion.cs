@@ -1222,5 +1222,36 @@ namespace MFCBindingLibrary.Services
             return resultList;
         }
 
+
+        // from FelicaProvider.6.cs: it builds ICard values from CardProperty, which no file makes an ICard
+        /// <summary>
+        /// Builds ICard values from whatever access check info is cached, with no card read, so a
+        /// cid that was never fetched through GetAccessCheckInfo, or whose read failed, is absent
+        /// from the result.
+        /// </summary>
+        public async Task<List<ICard>> ConvertCardProperties()
+        {
+            return await Task.Run(() =>
+            {
+                var cardPropertiesList = new List<ICard>();
+                // Order follows the cache's enumeration order, not the order in which cids were
+                // requested.
+                foreach (var acic in this.AccessCheckInfoCache.Values)
+                {
+                    ICard cp = new MFCCommonLibrary.Models.CardProperty
+                    {
+                        Cid = acic.Cid,
+                        TransitBalance = acic.TransitBalance,
+                        IsBalanceAllowedForCommute = acic.IsBalanceAllowedForCommute,
+                        IsLowBalanceGateNotificationEnabled = acic.IsLowBalanceGateNotificationEnabled,
+                        IsTouchDeGoShinkansenEnabled = acic.IsTouchDeGoShinkansenEnabled,
+                        NegaState = acic.NegaState
+                    };
+                    cardPropertiesList.Add(cp);
+                }                
+                return cardPropertiesList;
+            });
+        }
+
     }
 }

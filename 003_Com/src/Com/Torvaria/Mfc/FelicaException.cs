@@ -112,19 +112,53 @@ namespace Com.Torvaria.Mfc
             }
         }
 
+        /// <summary>
+        /// The access-check record (service 0x008B, 16 bytes): byte 0 holds the flags (bit 0 in
+        /// station, bit 1 balance allowed for commute, bit 2 low-balance gate notification, bit 3
+        /// TouchDeGo shinkansen, bit 4 blacklisted), bytes 11-14 the balance, little-endian.
+        /// </summary>
         public class SFAccessCheckInfo {
 
             /// <summary>
             /// Stays 0 until something assigns it.
             /// </summary>
             public int Amount = 0;
+            public bool IsInStation { get; set; }
+            public bool IsBalanceAllowedForCommute { get; set; }
+            public bool IsLowBalanceGateNotificationEnabled { get; set; }
+            public bool IsTouchDeGoShinkansenEnabled { get; set; }
+            public bool IsBlacklisted { get; set; }
+
             public static SFAccessCheckInfo Parse(byte[] bytes) 
             {
-                return new SFAccessCheckInfo();
+                if (bytes == null || bytes.Length != 16)
+                {
+                    throw new ArgumentException($"A block is 16 bytes. (length:{bytes?.Length})", nameof(bytes));
+                }
+
+                return new SFAccessCheckInfo
+                {
+                    IsInStation = (bytes[0] & 0x01) != 0,
+                    IsBalanceAllowedForCommute = (bytes[0] & 0x02) != 0,
+                    IsLowBalanceGateNotificationEnabled = (bytes[0] & 0x04) != 0,
+                    IsTouchDeGoShinkansenEnabled = (bytes[0] & 0x08) != 0,
+                    IsBlacklisted = (bytes[0] & 0x10) != 0,
+                    Amount = bytes[11] | (bytes[12] << 8) | (bytes[13] << 16) | (bytes[14] << 24),
+                };
             }
 
-
-
+            public byte[] Store()
+            {
+                var bytes = new byte[16];
+                bytes[0] = (byte)((IsInStation ? 0x01 : 0) | (IsBalanceAllowedForCommute ? 0x02 : 0) |
+                                  (IsLowBalanceGateNotificationEnabled ? 0x04 : 0) |
+                                  (IsTouchDeGoShinkansenEnabled ? 0x08 : 0) | (IsBlacklisted ? 0x10 : 0));
+                for (var i = 0; i < 4; i++)
+                {
+                    bytes[11 + i] = (byte)(Amount >> (8 * i));
+                }
+                return bytes;
+            }
         }
 
     public class CyclicData : Data
