@@ -1,8 +1,14 @@
 namespace MFCCommonLibrary.Models
 {
+    /// <summary>
+    /// Require and NotRequire are the sign of the installed version against the lowest allowed
+    /// one (older: -1, else 1), which the version check reads as a number.
+    /// </summary>
     public enum eFelicaVersionCheckResult
     {
-        Ok,
+        Require = -1,
+        Ok = 0,
+        NotRequire = 1,
         NotSupported,
         MfiOutOfDate,
         MfcOlderFastUpdateDate,
@@ -13,7 +19,5 @@ namespace MFCCommonLibrary.Models
         VersionCheckError2,
         VersionCheckError3,
         VersionCheckError4,
-        Require,
-        NotRequire,
     }
 }

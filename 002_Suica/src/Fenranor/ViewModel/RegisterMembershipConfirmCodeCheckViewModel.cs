@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Utils;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;

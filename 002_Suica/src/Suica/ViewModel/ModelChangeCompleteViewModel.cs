@@ -9,7 +9,6 @@ using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 using Splat;
 using Suica.Model.Services;
-using MFCCommonLibrary.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Utils;
 using System.Net.NetworkInformation;

@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Common.Constants;
 using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 using Suica.Debug.Utility;

@@ -46,8 +46,6 @@ using static Suica.ViewModel.FreeChargeRestartAction;
 using Xamarin.Essentials;
 using Suica.Model.SFRefund;
 using Suica.ViewModel.BannerComposition;
-using MFCCommonLibrary.GooglePay;
-using MFCCommonLibrary.GooglePay.Enum;
 
 namespace Suica.ViewModel
 {

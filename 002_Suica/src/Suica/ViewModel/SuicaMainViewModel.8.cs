@@ -1,9 +1,5 @@
-using MFCCommonLibrary.API.Requests;
-using MFCCommonLibrary.Constants;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
-using MFCCommonLibrary.Repositories;
-using MFCCommonLibrary.Util;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.API.NAKHSF;
 using MobileSuicaNGAPI.Constants;
