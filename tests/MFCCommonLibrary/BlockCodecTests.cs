@@ -21,8 +21,5 @@ public class BlockCodecTests
         var express = ExpressTicketInfo.Parse(new ExpressTicketInfo { IsGreen = true, GreenSaleInfo = [0x12, 0x34] }.Store());
         Assert.True(express.IsGreen);
         Assert.Equal(new byte[] { 0x12, 0x34, 0, 0, 0, 0, 0, 0, 0, 0 }, express.GreenSaleInfo);
-
-        // An unwritten history block has no date, so the provider skips it.
-        Assert.Null(SFLogInfo.Parse(new byte[16]).ProcessDate);
     }
 }

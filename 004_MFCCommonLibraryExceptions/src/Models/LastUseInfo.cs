@@ -2,6 +2,10 @@ using System;
 
 namespace MFCCommonLibrary.Models
 {
+    /// <summary>
+    /// Where the card's last use was read from: nothing, the ticket-gate record or the
+    /// stored-fare history.
+    /// </summary>
     public enum eLastUseKind
     {
         Empty,
@@ -10,14 +14,17 @@ namespace MFCCommonLibrary.Models
     }
 
     /// <summary>
-    /// The card's last use, taken from whichever of the gate record and the fare history is newer.
+    /// The card's last use, built from whichever of the gate record and the history is newer.
     /// </summary>
     public class LastUseInfo
     {
         public eLastUseKind Kind { get; }
-        public bool IsEnter { get; }
-        public bool IsBulletTrain { get; }
+
         public DateTime? Datetime { get; }
+
+        public bool IsEnter { get; }
+
+        public bool IsBulletTrain { get; }
 
         public LastUseInfo(eLastUseKind kind)
         {
@@ -27,9 +34,9 @@ namespace MFCCommonLibrary.Models
         public LastUseInfo(TicketGateLogInfo ticketGateLogInfo)
         {
             Kind = eLastUseKind.TicketGate;
+            Datetime = ticketGateLogInfo.DateTime;
             IsEnter = ticketGateLogInfo.IsEnter;
             IsBulletTrain = ticketGateLogInfo.IsBulletTrain;
-            Datetime = ticketGateLogInfo.DateTime;
         }
 
         public LastUseInfo(SFLogInfo sfLogInfo)

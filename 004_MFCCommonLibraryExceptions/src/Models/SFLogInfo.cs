@@ -3,16 +3,19 @@ using System;
 namespace MFCCommonLibrary.Models
 {
     /// <summary>
-    /// One stored fare history block (service 0x090F, 16 bytes). The process date is in bytes 4
-    /// and 5; a block that was never written has no date.
+    /// One record of the stored-fare history (service 0x090F, 16 bytes). Only the process date is
+    /// read; an empty record has none.
     /// </summary>
     public class SFLogInfo
     {
+        private const int DATE_OFFSET = 4;
+
         public DateTime? ProcessDate { get; set; }
 
-        public static SFLogInfo Parse(byte[] block)
+        public static SFLogInfo Parse(byte[] bytes)
         {
-            return new SFLogInfo { ProcessDate = BlockDate.Read(block, 4) };
+            var block = FelicaBlockDate.CheckBlock(bytes);
+            return new SFLogInfo { ProcessDate = FelicaBlockDate.Read(block, DATE_OFFSET) };
         }
     }
 }

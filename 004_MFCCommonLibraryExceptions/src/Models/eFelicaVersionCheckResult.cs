@@ -1,14 +1,8 @@
 namespace MFCCommonLibrary.Models
 {
-    /// <summary>
-    /// Require and NotRequire are the sign of the installed version against the lowest allowed
-    /// one (older: -1, else 1), which the version check reads as a number.
-    /// </summary>
     public enum eFelicaVersionCheckResult
     {
-        Require = -1,
-        Ok = 0,
-        NotRequire = 1,
+        Ok,
         NotSupported,
         MfiOutOfDate,
         MfcOlderFastUpdateDate,

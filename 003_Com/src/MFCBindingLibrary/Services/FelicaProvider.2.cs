@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 using Android.Content;
 using Com.Torvaria.Mfc;
 using MFCBindingLibrary.Utilities;
+using MFCBindingLibrary.Wrappers;
+using MFCCommonLibrary.Constants;
 using MFCCommonLibrary.Exceptions;
 using MFCCommonLibrary.Interfaces;
 

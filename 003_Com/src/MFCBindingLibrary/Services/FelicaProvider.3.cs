@@ -1,6 +1,8 @@
 using Android.Content;
 using Com.Torvaria.Mfc;
 using Com.Torvaria.Mfc.Mfi;
+using MFCBindingLibrary.Listeners;
+using MFCBindingLibrary.Util;
 using MFCCommonLibrary.Exceptions;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;

@@ -7,11 +7,17 @@ using MFCCommonLibrary.Exceptions;
 using MFCCommonLibrary.Helpers;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
+using MFCCommonLibrary.Models.MfiJsonRequest;
+using MFCCommonLibrary.Models.MfiJsonResponse;
 using MFCCommonLibrary.StaticValues;
 using System.Text.Json;
 using System.Reactive.Disposables;
 using static MFCCommonLibrary.StaticValues.Constant;
+using static MFCCommonLibrary.StaticValues.FelicaMessages;
+using static MFCCommonLibrary.StaticValues.FelicaParams;
+using static MFCCommonLibrary.Helpers.PrintoutHelper;
 using static MFCCommonLibrary.Helpers.FelicaUtility;
+using static MFCCommonLibrary.Helpers.AsyncLock;
 
 namespace MFCBindingLibrary.Services
 {

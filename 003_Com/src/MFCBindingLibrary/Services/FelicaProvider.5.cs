@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using MFCBindingLibrary.Util;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 

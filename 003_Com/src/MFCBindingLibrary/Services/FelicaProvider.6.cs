@@ -2,6 +2,9 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using Newtonsoft.Json;
+using MFCBindingLibrary.Common;
+using MFCCommonLibrary.Common;
+using MFCCommonLibrary.Services;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
 

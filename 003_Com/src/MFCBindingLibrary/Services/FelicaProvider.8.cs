@@ -6,9 +6,12 @@ using System.Reactive.Linq;
 using System.Reactive.Concurrency;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using MFCCommonLibrary.Constants;
 using MFCCommonLibrary.Exceptions;
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Logging;
 using MFCBindingLibrary.Services.Mock;
+using MFCBindingLibrary.Library.Constants;
 
 namespace MFCBindingLibrary.Services
 {
