@@ -1,4 +1,5 @@
 using System;
+using MFCCommonLibrary.Models;
 
 namespace MFCCommonLibrary.Exceptions
 {
@@ -9,11 +10,14 @@ namespace MFCCommonLibrary.Exceptions
         /// </summary>
         public string ErrorMethodNum { get; set;}
 
+        public MfiError MfiError { get; }
+
         #region constructor
 
         public MfiException() : base() { }
         public MfiException(string message) : base(message) { }
         public MfiException(string message, Exception innerException) : base(message, innerException) { }
+        public MfiException(string message, MfiError mfiError) : base(message) { MfiError = mfiError; }
 
         #endregion
     }
