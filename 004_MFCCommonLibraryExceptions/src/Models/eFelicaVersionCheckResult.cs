@@ -13,7 +13,5 @@ namespace MFCCommonLibrary.Models
         VersionCheckError2,
         VersionCheckError3,
         VersionCheckError4,
-        Require,
-        NotRequire,
     }
 }
