@@ -1,4 +1,5 @@
 using Suica.Model.Charge;
+using static Suica.Model.EventTicket.EventTicketService;
 using Suica.Model.Notifications;
 using System.Threading.Tasks;
 

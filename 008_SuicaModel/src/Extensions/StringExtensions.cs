@@ -28,7 +28,7 @@ namespace Suica.Model.Extensions
         /// Swaps characters the card encoding cannot map for full-width or alternative forms it
         /// can. A null value throws.
         /// </summary>
-        public static String ReplaceUnmappingChar(String value)
+        public static String ReplaceUnmappingChar(this String value)
         {
             var convertList = new[]
             {

@@ -167,12 +167,12 @@ public static class TextUtil
         return result;
     }
 
-    public static string? ReplaceYenToBackSlash(string? src)
+    public static string? ReplaceYenToBackSlash(this string? src)
     {
         return src?.Replace("¥", "\\");
     }
 
-    public static string? ReplaceBackSlashToYen(string? src)
+    public static string? ReplaceBackSlashToYen(this string? src)
     {
         return src?.Replace("\\", "¥");
     }
