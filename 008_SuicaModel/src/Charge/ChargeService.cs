@@ -40,7 +40,7 @@ namespace Suica.Model.Charge
         /// Publish().RefCount() shares one subscription to the subject among concurrent subscribers
         /// and drops it when the last one leaves.
         /// </summary>
-        public IObservable<(eCreditCardType? CardType, string? MaskedCreditCardNumber)> MaskedCreditCard => _maskedCardNumber.AsObservable().Publish().RefCount();
+        public IObservable<(eCreditCardType? creditCardType, string creditCardNumber)> MaskedCreditCard => _maskedCardNumber.AsObservable().Publish().RefCount();
         public ChargeService(IWebAPI webAPI, IAppStateService appStateService, IFelicaProvider felicaProvider, IPreferencesManager preferences, IAppProperties appProperties)
         {
             _webAPI = webAPI;

@@ -228,7 +228,7 @@ namespace Suica.Model.CommuterPassPurchase
         /// Nullable定期券種別情報をPassTypeにつめかえ
         /// 予定外の値が入っている場合はnull
         /// </summary>
-        public static PassType? ConvertCommuterPassType(int? commuterPassTypeValue)
+        public static PassType? ConvertCommuterPassType(this int? commuterPassTypeValue)
         {
             // A null input and an unknown code both return null, so callers cannot tell a missing
             // value from an unsupported one.

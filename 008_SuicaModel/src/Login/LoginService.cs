@@ -131,7 +131,7 @@ namespace Suica.Model.Login
             if (UseScratchPad.Value)
             {
                 // スクラッチパッドがONは入力されたパスワードのHash値をオーガナイザのWEBAPIに渡す（logのパスワードはマスク）
-                request.SetSuicaPassword(MobileSuicaPasswordHash.Value, hash: true);
+                request.SetSuicaPassword(MobileSuicaPasswordHash.Value, useScratchpad: true);
             }
             else
             {
@@ -140,11 +140,11 @@ namespace Suica.Model.Login
                 // and null produce the same request.
                 if (!string.IsNullOrEmpty(password))
                 {
-                    request.SetSuicaPassword(password, hash: false);
+                    request.SetSuicaPassword(password, useScratchpad: false);
                 }
                 else
                 {
-                    request.SetSuicaPassword(null, hash: false);
+                    request.SetSuicaPassword(null, useScratchpad: false);
                 }
             }
 

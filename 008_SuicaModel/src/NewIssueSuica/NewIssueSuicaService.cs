@@ -346,7 +346,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
     private async Task<RequestMEChangeResponse> RequestMEChangeAsync(string suicaNumber, DateTime expiredDate, int userNumberTemp)
     {
         var _request = new RequestMEChangeRequest();
-        _request.SetPayload(suicaNumber, expiredDate, userNumberTemp);
+        _request.SetPayload(suicaNumber, expiredDate, userNumberTemp, null);
         _request.Header.BusinessType = "02";
         return await _webApi.RequestMEChangeAsync(_request);
     }
@@ -379,7 +379,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
     {
         var _request = new RequestMEChangeRequest();
         // No temporary member exists at check time, so 0 is sent as the user number.
-        _request.SetPayload(suicaNumber, expiredDate, 0);
+        _request.SetPayload(suicaNumber, expiredDate, 0, null);
         _request.Header.BusinessType = "03";
         return await _webApi.RequestMEChangeAsync(_request);
     }

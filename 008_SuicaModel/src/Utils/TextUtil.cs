@@ -145,7 +145,7 @@ public static class TextUtil
         {
             try
             {
-                result = (TEnum)Enum.ToObject(typeof(TEnum), number);
+                result = (TEnum)System.Enum.ToObject(typeof(TEnum), number);
             }
             catch (Exception e)
             {

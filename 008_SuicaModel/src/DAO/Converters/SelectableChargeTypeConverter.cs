@@ -19,8 +19,8 @@ namespace Suica.Model.DAO.Converters
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             if (reader.TokenType == JsonToken.String
-                && Enum.TryParse<SelectableChargeType>((string)reader.Value, out var chargeType)
-                && Enum.IsDefined(chargeType))
+                && System.Enum.TryParse<SelectableChargeType>((string)reader.Value, out var chargeType)
+                && System.Enum.IsDefined(chargeType))
             {
                 return chargeType;
             }
@@ -30,7 +30,7 @@ namespace Suica.Model.DAO.Converters
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            if (value is SelectableChargeType chargeType && Enum.IsDefined(chargeType))
+            if (value is SelectableChargeType chargeType && System.Enum.IsDefined(chargeType))
             {
                 writer.WriteValue(chargeType.ToString());
             }
