@@ -7,6 +7,11 @@ using System;
 /// </summary>
 public class InvalidRequestException : Exception
 {
+    /// <summary>
+    /// ErrorType when no FeliCa card is registered on the phone.
+    /// </summary>
+    public const int eTypeIsFeliCaCardNotRegistrated = 1;
+
     public int ErrorType { get; }
 
     public InvalidRequestException(int errorType)

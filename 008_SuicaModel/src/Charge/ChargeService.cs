@@ -207,7 +207,7 @@ namespace Suica.Model.Charge
                 null,
                 chargeModel.ChargeCardFaceInfo.ChargedBalance,
                 null,
-                isOneShot: isOneShot
+                oneshotKessaiFlag: isOneShot
             );
 
             callBack.SetCheckMode();

@@ -108,7 +108,7 @@ namespace Suica.Model.GreenTicket
 
         public async Task<GetGreenTicketInfoResponse> GetGreenTicketInfoAsync()
         {
-            return await GetGreenTicketInfoAsync(new MobileSuicaNGAPI.API.NAKHGR.GetGreenTicketInfoRequest.eTarget[] { GetGreenTicketInfoRequest.eTarget.情報すべて });
+            return await GetGreenTicketInfoAsync(new MobileSuicaNGAPI.API.NAKHGR.GetGreenTicketInfoRequest.eTarget[] { GetGreenTicketInfoRequest.eTarget.all });
         }
 
         public async Task<GetGreenTicketInfoResponse> GetGreenTicketInfoAsync(IEnumerable<GetGreenTicketInfoRequest.eTarget> eTargets)
@@ -121,13 +121,13 @@ namespace Suica.Model.GreenTicket
             request.AddCard(idm, currentCid);
             var response = await _webApi.GetGreenTicketInfoAsync(request);
 
-            // Only lists covered by the requested targets are cleared and refilled; 情報すべて covers
+            // Only lists covered by the requested targets are cleared and refilled; all covers
             // all three. Lists outside the targets keep their previous contents.
-            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.favoriteSectionList || t == GetGreenTicketInfoRequest.eTarget.情報すべて))
+            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.favoriteSection || t == GetGreenTicketInfoRequest.eTarget.all))
                 _favoriteSectionLists.Clear();
-            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.pointExchangeList || t == GetGreenTicketInfoRequest.eTarget.情報すべて))
+            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.pointExchange || t == GetGreenTicketInfoRequest.eTarget.all))
                 _exchangeLists.Clear();
-            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.presentList || t == GetGreenTicketInfoRequest.eTarget.情報すべて))
+            if (eTargets.Any(t => t == GetGreenTicketInfoRequest.eTarget.present || t == GetGreenTicketInfoRequest.eTarget.all))
                 _presentLists.Clear();
 
             // Throws when the response, its card list or the first card is null, or the list is

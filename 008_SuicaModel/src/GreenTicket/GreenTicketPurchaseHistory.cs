@@ -46,7 +46,7 @@ namespace Suica.Model.GreenTicket
             var currentCid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault(1500);
 
             request.AddCard(currentIdm, currentCid);
-            request.SetTarget(NAKHGR.GetGreenTicketInfoRequest.eTarget.唄チケ購入特典の取得);
+            request.AddTarget(NAKHGR.GetGreenTicketInfoRequest.eTarget.history);
             var response = await _webApi.GetGreenTicketInfoAsync(request);
             // Only the card entry matching both the current IDm and Cid is used; no match leaves
             // the list empty.

@@ -190,10 +190,10 @@ namespace Suica.Model.LaunchApplication
             LaunchViewParam.ScreenWhenUpdateCancelled = response.Result.ScreenWhenUpdateCancelled;
             LaunchViewParam.ScreenParam = response.Result.ScreenParam;
             LaunchViewParam.ArticlesInformation = response.Result.ArticlesInformation;
-            // A missing flag from the server is treated as 0.
-            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? 0;
+            // A missing flag from the server is treated as false (0).
+            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? false;
             LaunchViewParam.EvdeNexLinkState = response.Result.EvdeNexLinkState ?? 0;
-            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? 0;
+            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? false;
 
             // A new collection is created instead of clearing the old one. Anyone holding the
             // previous instance keeps the old terms. AgreementList is not touched here.
@@ -244,8 +244,8 @@ namespace Suica.Model.LaunchApplication
             LaunchViewParam.ScreenWhenUpdateCancelled = response.Result.ScreenWhenUpdateCancelled;
             LaunchViewParam.ScreenParam = response.Result.ScreenParam;
             LaunchViewParam.ArticlesInformation = response.Result.ArticlesInformation;
-            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? 0;
-            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? 0;
+            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? false;
+            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? false;
             LaunchViewParam.EvdeNexLinkState = response.Result.EvdeNexLinkState ?? 0;
 
             AgreementListMst = new ObservableCollection<AgreementInfo.AgreementInfo>();
@@ -299,8 +299,8 @@ namespace Suica.Model.LaunchApplication
             LaunchViewParam.ScreenWhenUpdateCancelled = response.Result.ScreenWhenUpdateCancelled;
             LaunchViewParam.ScreenParam = response.Result.ScreenParam;
             LaunchViewParam.ArticlesInformation = response.Result.ArticlesInformation;
-            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? 0;
-            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? 0;
+            LaunchViewParam.ArticlesDisplayFlag = response.Result.ArticlesDisplayFlag ?? false;
+            LaunchViewParam.CardAddDeterFlag = response.Result.CardAddDeterFlag ?? false;
             LaunchViewParam.EvdeNexLinkState = response.Result.EvdeNexLinkState ?? 0;
 
             AgreementListMst = new ObservableCollection<AgreementInfo.AgreementInfo>();
@@ -462,7 +462,7 @@ namespace Suica.Model.LaunchApplication
                             // matching Cid, and Closed cards are skipped.
                             if (pass.CardInfo.CardStatus == 1) //1:認証済み
                             {
-                                var idm = _appStateService.CardList.FirstOrDefault(c => c.Cid == pass.CardInfo.Cid && c.CardCondition != GetSuicaCardInfoResponse.eCardCondition.Closed)?.IDm;
+                                var idm = _appStateService.CardList.FirstOrDefault(c => c.Cid == pass.CardInfo.Cid && c.CardCondition != GetSuicaCardInfoResponse.eCardCondition.quit)?.IDm;
                                 if (idm != null)
                                 {
                                     request.AddCard(idm);

@@ -74,7 +74,7 @@ namespace Suica.Model.MembershipMenuSelectedSuicaCard
             // which re-evaluates whenever GetSuicaCardInfoCompletedObservable fires. SuicaCardInfo
             // emits nothing until both a CID and a completion have arrived, and it emits null if
             // the CID is not in CardList.
-            await _appStateService.GetSuicaCardInfoAsync(forceUpdate: true);
+            await _appStateService.GetSuicaCardInfoAsync(isReadChip: true);
         }
 
         /// <summary>

@@ -329,9 +329,9 @@ namespace Suica.Model.ModelChange
             }
 
             // Cleared only after a "0000" result, so a failed call keeps the previous list. Cards
-            // whose wallet link status is 未対象 are left out.
+            // whose wallet link status is notDisplayed (表示しない) are left out.
             _importableCardList.Clear();
-            foreach (var importableCard in response.CardList!.Where(c => c.ModelChangeInfo.WalletLinkStatus != GetBeforeChgCardInfoResponse.eWalletLinkStatus.未対象))
+            foreach (var importableCard in response.CardList!.Where(c => c.ModelChangeInfo.WalletLinkStatus != GetBeforeChgCardInfoResponse.eWalletLinkStatus.notDisplayed))
             {
                 _importableCardList.Add(importableCard);
             }
@@ -374,7 +374,7 @@ namespace Suica.Model.ModelChange
 
                 if (_appStateService.SuicaCardInfoList == null || !_appStateService.SuicaCardInfoList.Any())
                 {
-                    throw new InvalidRequestException(ResultCode.ValidationError);
+                    throw new InvalidRequestException(0);
                 }
                 await _appStateService.GetSuicaCardInfoAsync(true);
 

@@ -159,7 +159,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
         string? token = null;
         // A token is sent only in GooglePay mode. When UsePaymentToken is set, the configured
         // PaymentToken takes precedence over the token from GooglePayTokenSubject.
-        if (settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.GooglePay)
+        if (settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.googlePay)
         {
             if(_appProperties.UsePaymentToken)
             {
@@ -176,7 +176,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
         // Settlement info carries a card only in CreditCard mode. It takes the 3-D Secure
         // transaction ID and cardholder name from the settlement service, so 3-D Secure must have
         // run first.
-        if (settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.CreditCard)
+        if (settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.creditCard)
         {
             card = new RegistUserInfoTempProcessRequest.CreditCard
             {
@@ -270,7 +270,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
         // instead of returning false.
         if (_appStateService.SuicaCardInfoList == null || !_appStateService.SuicaCardInfoList.Any())
         {
-            throw new InvalidRequestException();
+            throw new InvalidRequestException(0);
         }
 
         // ICard取得

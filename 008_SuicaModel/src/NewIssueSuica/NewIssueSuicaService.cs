@@ -184,7 +184,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
         // mode CreditCard stays null.
         switch (_settlementMode)
         {
-            case RegistUserInfoTempProcessRequest.eSettlementMode.CreditCard:
+            case RegistUserInfoTempProcessRequest.eSettlementMode.creditCard:
                 _creditCard = new RegistUserInfoTempProcessRequest.CreditCard
                 {
                     BrandType = creditCard.BrandType,
@@ -200,7 +200,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
         var _settlementInfo = new RegistUserInfoTempProcessRequest.SettlementInfo
         {
             Mode = _settlementMode,
-            Token = (_settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.Token) ? _token : null,
+            Token = (_settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.googlePay) ? _token : null,
             CreditCard = _creditCard,
         };
 

@@ -329,7 +329,7 @@ namespace Suica.Model.OneShotCreditCard
                 case null:
                     break;
                 case OneShotUseCase.SfCharge:
-                case OneShotUseCase.SfChargeLongOperation:
+                case OneShotUseCase.ChoudoCharge:
                     // For a stored-value charge, the fare goes in the argument right after the
                     // transaction type.
                     request.AddCard_SettlementTds(
@@ -408,7 +408,7 @@ namespace Suica.Model.OneShotCreditCard
                 case null:
                     break;
                 case OneShotUseCase.SfCharge:
-                case OneShotUseCase.SfChargeLongOperation:
+                case OneShotUseCase.ChoudoCharge:
                     // The charge case puts the fare right after the transaction type.
                     request.AddCard_SettlementTds(suicaCardIdm, suicaCardCid, creditCard, (int)RequestTransactionType.SfCharge, purchaseGoodsFare);
                     break;
@@ -466,7 +466,7 @@ namespace Suica.Model.OneShotCreditCard
                 case null:
                     break;
                 case OneShotUseCase.SfCharge:
-                case OneShotUseCase.SfChargeLongOperation:
+                case OneShotUseCase.ChoudoCharge:
                     request.AddCard_SettlementTds(
                         suicaCardIdm, 
                         suicaCardCid, 

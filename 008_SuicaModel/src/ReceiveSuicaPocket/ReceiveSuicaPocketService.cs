@@ -382,7 +382,7 @@ public class ReceiveSuicaPocketService : IReceiveSuicaPocketService
             $"idm:{idm}, cid:{cid})");
         var request = new GetSuicaPocketInfoRequest();
         request.AddCard(idm, cid);
-        request.AddTarget(GetSuicaPocketInfoRequest.eTarget.NotReceiveAndTemporaryPurchased);
+        request.AddTarget(GetSuicaPocketInfoRequest.eTarget.all);
 
         return await _webAPI.GetSuicaPocketInfoAsync(request);
     }

@@ -213,14 +213,14 @@ namespace Suica.Model.RegisterMembership
 				request.Header.BusinessType = "02";
 				request.AddCard(
 					idm: idm,
-					passBinary: null,
+					cid: null,
 					group: null,
 					personal: personal,
 					creditCard: creditCard,
 					ticketFace: null,
-					inConnerHistoryList: null,
+					passRouteInfoList: null,
 					settlementInfo: null,
-					cardType: null);
+					chargedAmount: null);
 				request.SetOneTimeCode(_oneTimeCode.Value, EvdenexSession);
 			}
 			else
@@ -357,7 +357,7 @@ namespace Suica.Model.RegisterMembership
 				List<GetSuicaCardInfoRequest.eTarget> targetList =
 					new List<GetSuicaCardInfoRequest.eTarget>()
 					{
-						GetSuicaCardInfoRequest.eTarget.eTarget_suica,
+						GetSuicaCardInfoRequest.eTarget.all,
 					};
 				await _appStateService.GetSuicaCardInfoAsync(targetList);
 				await _launchAppService.UpdateFirebaseToken();

@@ -249,7 +249,7 @@ namespace Suica.Model.ResetPassword
             }
             else
             {
-                throw new InvalidRequestException();
+                throw new InvalidRequestException(0);
             }
             var onetimekey = await _oneTimeKey.GetValueOrDefault(1500);
             request.SetOneTimeKey(onetimekey);

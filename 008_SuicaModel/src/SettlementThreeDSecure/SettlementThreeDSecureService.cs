@@ -20,7 +20,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
     {
         var request = new CheckCreditCardInfoDataRequest();
 
-        if (businessTypePattern == BusinessTypePattern.BeforeMySuica2)
+        if (businessTypePattern == BusinessTypePattern.AddCard)
         {
             // 払戻後新ご利用区分以前の場合はMy Suica2・ビューモバイルとビューネット(PC)を「37」に設定する
             request.Header.BusinessType = "37";
@@ -56,7 +56,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     creditCard,
                     usecaseValue,
-                    purchaseCommuterPass: fare);
+                    commuterPassFare: fare);
                 break;
             case SettlementTdsUseCase.GreenTicket:
                 // エキねっとのチケット購入
@@ -68,7 +68,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     creditCard,
                     usecaseValue,
-                    purchaseNetTicket: fare);
+                    greenTicketFare: fare);
                 break;
             case SettlementTdsUseCase.EventTicket:
                 // イベントチケット購入
@@ -80,7 +80,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     creditCard,
                     usecaseValue,
-                    purchaseEventTicket: fare);
+                    amount: fare);
                     break;
         }
 
@@ -92,7 +92,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
     {
         var request = new GetMethodUrlRequest();
 
-        if (businessTypePattern == BusinessTypePattern.BeforeMySuica2)
+        if (businessTypePattern == BusinessTypePattern.AddCard)
         {
             // 払戻後新ご利用区分以前の場合はMy Suica2・ビューモバイルとビューネット(PC)を「03」に設定する
             request.Header.BusinessType = "03";
@@ -124,7 +124,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     cid,
                     creditCard,
                     usecaseValue,
-                    purchaseCommuterPass: fare);
+                    commuterPassFare: fare);
                 break;
             case SettlementTdsUseCase.GreenTicket:
                 // エキねっとのチケット購入
@@ -134,7 +134,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     cid,
                     creditCard,
                     usecaseValue,
-                    purchaseNetTicket: fare);
+                    greenTicketFare: fare);
                 break;
             case SettlementTdsUseCase.EventTicket:
                 // イベントチケット購入
@@ -144,7 +144,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     cid,
                     creditCard,
                     usecaseValue,
-                    purchaseEventTicket: fare);
+                    amount: fare);
                break;
         }
 
@@ -158,7 +158,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
         var request = new CheckCreditCardInfoDataRequest();
         CheckCreditCardInfoDataRequest.CreditCard card = null;
 
-        if (businessTypePattern == BusinessTypePattern.BeforeMySuica2)
+        if (businessTypePattern == BusinessTypePattern.AddCard)
         {
             // 払戻後新ご利用区分以前の場合はMy Suica2・ビューモバイルとビューネット(PC)を「44」に設定する
             request.Header.BusinessType = "44";
@@ -208,7 +208,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     card,
                     usecaseValue,
-                    purchaseCommuterPass: fare);
+                    commuterPassFare: fare);
                 break;
             case SettlementTdsUseCase.GreenTicket:
                 // エキねっとのチケット購入
@@ -220,7 +220,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     card,
                     usecaseValue,
-                    purchaseNetTicket: fare);
+                    greenTicketFare: fare);
                 break;
             case SettlementTdsUseCase.EventTicket:
                 // イベントチケット購入
@@ -232,7 +232,7 @@ public class SettlementThreeDSecureService : ISettlementThreeDSecureService
                     true,
                     card,
                     usecaseValue,
-                    purchaseEventTicket: fare);
+                    amount: fare);
                 break;
         }
 

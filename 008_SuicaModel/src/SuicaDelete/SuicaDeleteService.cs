@@ -154,7 +154,7 @@ namespace Suica.Model.SuicaDelete
             var request = new MobileSuicaNGAPI.API.NAKAQT.GetQuitRefundInfoRequest();
             // Chip data is sent along with the ids when fetching refund details, not only when
             // submitting.
-            request.AddCard(idm: card.IDm, cid: card.Cid, icChipInfo: card.IcChipInfo);
+            request.AddCard(idm: card.IDm, cid: card.Cid, transitionTreatFlag: null, chipInfo: card.IcChipInfo);
 
             return await _webAPI.GetQuitRefundInfoAsync(request);
         }
@@ -170,9 +170,9 @@ namespace Suica.Model.SuicaDelete
 
             var request = new MobileSuicaNGAPI.API.NAKAQT.RequestQuitRefundInfoRequest();
             request.Header.BusinessType = "01";
-            // isCardCancel is always sent as null and mobSuicaCounter is always the fixed 109.
+            // transitionTreatFlag is always sent as null and businessID is always the fixed 109.
             // Only idm, cid, refund, bank and chip data come from the caller's card.
-            request.AddCard(idm: card.IDm, cid: card.Cid, isCardCancel: null, refundInfo: card.RefundInfo, bankAccount: card.BankAccount, icChipInfo: card.IcChipInfo, mobSuicaCounter: 109);
+            request.AddCard(idm: card.IDm, cid: card.Cid, transitionTreatFlag: null, refundInfo: card.RefundInfo, bankAccount: card.BankAccount, icChipInfo: card.IcChipInfo, businessID: 109);
 
             return await _webAPI.RequestQuitRefundInfoAsync(request);
         }

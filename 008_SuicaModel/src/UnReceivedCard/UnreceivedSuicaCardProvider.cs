@@ -49,7 +49,7 @@ namespace Suica.Model.UnReceivedCard
                     .ForEach(card =>
                     {
                         // Cancelled cards are left out of the request.
-                        if (card.CardCondition != MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.CANSELED_CARD)
+                        if (card.CardCondition != MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.quit)
                         {
                             request.AddCard(card.IDm, card.Cid, _appStateService.GroupUserNumber);
                         }

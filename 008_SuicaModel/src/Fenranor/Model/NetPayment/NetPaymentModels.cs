@@ -107,7 +107,7 @@ namespace Suica.Model.NetPayment
         {
             var request = new GetSfSettlementInfoRequest();
             request.AddCard(cards.IDm, cards.Cid);
-            request.AddTarget(GetSfSettlementInfoRequest.eTarget.願客轍銭箋);
+            request.AddTarget(GetSfSettlementInfoRequest.eTarget.all);
             var result = await _webAPI.GetSfSettlementInfoAsync(request);
             // The card must match both Cid and IDm. A null response, a missing CardList or no
             // match all lead to the same exception.

@@ -41,7 +41,7 @@ namespace Suica.Model.Redelivery
             request.Header.BusinessType = "06";
             var idm = await _appStateService.CurrentSuicaCardIdmSubject.GetValueOrDefault();
             var cid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault();
-            request.AddCard(idm, cid);
+            request.AddCard(idm, cid, null, null, null);
             var response = await _webAPI.GetPurchaseRefundPassInfoAsync(request);
             var businessResultCode = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
             if (!BusinessResultCodeConstants.IsSuccessCode(businessResultCode))
@@ -71,7 +71,7 @@ namespace Suica.Model.Redelivery
             var commuterPassInfo = await _redeliveryCardInfoSubject.GetValueOrDefault();
             ticketFace.PassType = commuterPassInfo.TicketFace.PassType;
             ticketFace.Fare = commuterPassInfo.TicketFace.Fare;
-            request.AddCard(idm, cid, ticketFace: ticketFace);
+            request.AddCard(idm, cid, null, ticketFace, null, null, null, null);
 
             var response = await _webAPI.RequestPassPurchaseAsync(request);
             var businessResultCode = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);

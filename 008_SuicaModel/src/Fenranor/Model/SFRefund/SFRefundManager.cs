@@ -141,7 +141,7 @@ namespace Suica.Model.SFRefund
       var requestKey = _appStateService.CardList?.FirstOrDefault(
         ts => ts.IDm == currentIdm && ts.Cid == currentCid
         )?.BannerList?.FirstOrDefault(
-          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
+          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfRepayment)?.RequestKey;
       if (string.IsNullOrEmpty(requestKey))
       {
         Logger.Debug("need setting in NAIQCI01:{requestKey}");
@@ -167,7 +167,7 @@ namespace Suica.Model.SFRefund
       var requestKey = _appStateService.CardList?.FirstOrDefault(
         ts => ts.IDm == currentIdm && ts.Cid == currentCid
         )?.BannerList?.FirstOrDefault(
-          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfrepay)?.RequestKey;
+          b => b.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.sfRepayment)?.RequestKey;
       if (string.IsNullOrEmpty(requestKey))
       {
         Logger.Debug("need setting in NAIQCI01:{requestKey}");
@@ -175,7 +175,7 @@ namespace Suica.Model.SFRefund
       }
 
       // Bank details are attached only for bank repayment. Other methods send a null account.
-      var bankAccount = repaymentType == RequestRepayRegistRequest.eRepaymentType.bank
+      var bankAccount = repaymentType == RequestRepayRegistRequest.eRepaymentType.bankAccount
         ? await GetBankAccount()
         : null;
       request.AddCard(currentIdm, currentCid, requestKey, repaymentType, bankAccount);
