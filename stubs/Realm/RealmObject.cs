@@ -65,12 +65,7 @@ namespace Realms
 
         protected void RaisePropertyChanged([CallerMemberName] string? propertyName = null)
         {
-            OnPropertyChanged(propertyName);
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
-
-        protected virtual void OnPropertyChanged(string? propertyName)
-        {
         }
 
         /// <summary>Takes this object (and the objects its relations hold) into a store.</summary>
