@@ -1,0 +1,358 @@
+// Stand-in for the app's web API server: answers each request by its JSON header.apiID from the
+// state it keeps, in the request and response shapes of part 005 (MobileSuicaNGAPI).
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+/// <summary>One answer: the HTTP status and, for 200, the JSON body.</summary>
+public record ApiReply(int StatusCode, JObject? Body);
+
+public class ApiHandlers
+{
+    public const string Succeeded = "0000";
+    /// <summary>業務共通: 警告. The request was refused for a reason the member can fix (wrong password).</summary>
+    public const string ServiceWarning = "2300";
+    /// <summary>業務共通: エラー. The request cannot be served (unknown card, spent token).</summary>
+    public const string ServiceError = "3300";
+    /// <summary>業務共通: パラメータエラー. The request is malformed or asks for what this server does not do.</summary>
+    public const string ServiceParameterError = "3301";
+
+    private readonly ServerState _state;
+    private readonly Dictionary<string, Func<JObject, string?, ApiReply>> _apis;
+
+    public ApiHandlers(ServerState state)
+    {
+        _state = state;
+        _apis = new()
+        {
+            ["NAVASP01"] = GetAppStartUpInfo,
+            ["NAVASP04"] = JudgeCard,
+            ["NAVASP05"] = MigrateCard,
+            ["NACMSB19"] = GetDerFile,
+            ["NAKALG01"] = Login,
+            ["NAKALG02"] = GetAccessToken,
+            ["NAIQCI01"] = GetSuicaCardInfo,
+            ["NACMSB18"] = UpdatePnsId,
+            ["NACMSB20"] = UpdateAgreement,
+        };
+    }
+
+    public IEnumerable<string> ApiIds => _apis.Keys;
+
+    /// <summary>
+    /// Answers one request body. accessToken is the token the client sent (null when none).
+    /// An unknown apiID answers 404; a call that needs a session and has none answers 401.
+    /// </summary>
+    public ApiReply Handle(JObject request, string? accessToken)
+    {
+        var apiId = (string?)request.SelectToken("header.apiID");
+        if (apiId == null || !_apis.TryGetValue(apiId, out var api))
+        {
+            return new ApiReply(404, null);
+        }
+        return _state.Locked(() => api(request, accessToken));
+    }
+
+    #region NAVASP 起動・移行
+
+    /// <summary>NAVASP01: which screen the app starts on, for the cards on the chip.</summary>
+    private ApiReply GetAppStartUpInfo(JObject request, string? accessToken)
+    {
+        var cards = Cards(request);
+        var others = cards.Where(c => _state.IsOtherIssuerCard(c.IDm, c.Cid)).ToList();
+        var owner = cards.Select(c => _state.FindCardByIDm(c.IDm)).FirstOrDefault(found => found != null);
+
+        var startupInfo = new JObject
+        {
+            // A card a member holds starts at login; a phone with no member card starts at the
+            // first-login screen (sign up, log in or move cards).
+            ["screenID"] = owner != null ? "Login" : "StartApp",
+            ["evdeNexLinkState"] = 0,
+            ["cardAddDeterFlag"] = false,
+        };
+        if (owner is { } o)
+        {
+            var pending = _state.PendingArticles(o.member);
+            startupInfo["articlesDisplayFlag"] = pending.Count > 0;
+            startupInfo["articlesInformation"] = JArray.FromObject(pending);
+        }
+        else
+        {
+            startupInfo["articlesDisplayFlag"] = false;
+        }
+
+        return Reply(Succeeded, new JObject
+        {
+            ["startupInfo"] = startupInfo,
+            ["cardList"] = new JArray(others.Select(c => new JObject { ["idm"] = c.IDm, ["cid"] = c.Cid })),
+        });
+    }
+
+    /// <summary>NAVASP04: whether a card left on the phone by an older app can be moved.</summary>
+    private ApiReply JudgeCard(JObject request, string? accessToken)
+    {
+        var idm = (string?)request.SelectToken("payload.issueData.idm");
+        var found = _state.FindCardByIDm(idm);
+        string result;
+        if (found == null)
+        {
+            // Nobody holds this card: it can only be deleted from the chip.
+            result = "deleteLegacyCard";
+        }
+        else if (found.Value.card.MigrationPending)
+        {
+            result = "unfinishedCard";
+        }
+        else
+        {
+            result = "migrateCard";
+        }
+        return Reply(Succeeded, new JObject
+        {
+            ["issueData"] = new JObject { ["judgeCardResult"] = result, ["linkageData"] = LinkageData(idm, found?.card) },
+        });
+    }
+
+    /// <summary>NAVASP05: starts moving a member's card onto this phone's chip.</summary>
+    private ApiReply MigrateCard(JObject request, string? accessToken)
+    {
+        var idm = (string?)request.SelectToken("payload.issueData.idm");
+        if (_state.FindCardByIDm(idm) is not { } found)
+        {
+            return Reply(ServiceError, null, "MNAVASPE0001", "移行対象のカードが見つかりません。");
+        }
+        found.card.MigrationPending = true;
+        found.card.Optimist++;
+        return Reply(Succeeded, new JObject
+        {
+            ["issueData"] = new JObject
+            {
+                ["linkageData"] = LinkageData(idm, found.card),
+                ["otp"] = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8)),
+                ["cardNumber"] = found.card.SuicaCardID,
+            },
+        }, optimist: found.card.Optimist);
+    }
+
+    /// <summary>The data the chip needs to write the card: which card, and the balance the server holds.</summary>
+    private static string LinkageData(string? idm, MemberCard? card) =>
+        new JObject { ["idm"] = idm, ["cid"] = card?.Cid, ["balance"] = card?.Balance ?? 0 }.ToString(Newtonsoft.Json.Formatting.None);
+
+    #endregion
+
+    #region NACMSB 共通
+
+    /// <summary>NACMSB19: the app's signing certificate as the server knows it.</summary>
+    private ApiReply GetDerFile(JObject request, string? accessToken)
+    {
+        var der = _state.Data.DerFile;
+        return Reply(Succeeded, new JObject
+        {
+            ["derFile"] = der.Content,
+            ["fingerprint"] = der.Fingerprint,
+            ["serialNumber"] = der.SerialNumber,
+        });
+    }
+
+    /// <summary>NACMSB18: keeps the phone's push-notification handle for the member.</summary>
+    private ApiReply UpdatePnsId(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+        member.PnsId = (string?)request.SelectToken("payload.deviceInformation.pnsid");
+        return Reply(Succeeded, null);
+    }
+
+    /// <summary>NACMSB20: records that the card's member agreed to an article's version.</summary>
+    private ApiReply UpdateAgreement(JObject request, string? accessToken)
+    {
+        // Agreement comes before login, so the member is found by the card, not by a session.
+        var found = Cards(request).Select(c => _state.FindCardByIDm(c.IDm)).FirstOrDefault(f => f != null);
+        var articlesId = (int?)request.SelectToken("payload.articlesInformation.articlesId");
+        var article = _state.Data.Articles.FirstOrDefault(a => a.ArticlesId == articlesId);
+        if (found == null || article == null)
+        {
+            return Reply(ServiceParameterError, null, "MNACMSBE0020", "同意する規約が見つかりません。");
+        }
+        found.Value.member.AgreedArticles[article.ArticlesId] = article.UpdateDate;
+        return Reply(Succeeded, null);
+    }
+
+    #endregion
+
+    #region NAKALG ログイン
+
+    /// <summary>
+    /// NAKALG01: logs a member in by the card's password (business type 10) or by mail address
+    /// and password (40). A wrong password answers ServiceWarning with the message to show.
+    /// </summary>
+    private ApiReply Login(JObject request, string? accessToken)
+    {
+        var businessType = (string?)request.SelectToken("header.businessType");
+        var auth = request.SelectToken("payload.authentication");
+        Member? member;
+        string? password;
+        switch (businessType)
+        {
+            case "10":
+                member = Cards(request).Select(c => _state.FindCardByIDm(c.IDm)?.member).FirstOrDefault(m => m != null);
+                password = (string?)auth?.SelectToken("suicaOwnerAuthParam.suicaKeyPassword");
+                break;
+            case "40":
+                member = _state.FindMemberByMail((string?)auth?.SelectToken("suicaKeyOwnerAuthMode1.mailAddress"));
+                password = (string?)auth?.SelectToken("suicaKeyOwnerAuthMode2.suicaKeyPassword");
+                break;
+            default:
+                return Reply(ServiceParameterError, null, "MNAKALGE0002", "このログイン方法には対応していません。");
+        }
+
+        if (member == null)
+        {
+            return Reply(ServiceError, null, "MNAKALGE0001", "このカードは会員登録されていません。");
+        }
+        if (!string.Equals(member.Password, password, StringComparison.Ordinal))
+        {
+            return Reply(ServiceWarning, null, "MNAKALGW0001", "パスワードが正しくありません。");
+        }
+
+        foreach (var card in member.Cards)
+        {
+            card.MigrationPending = false;
+        }
+        var (access, refresh) = _state.StartSession(member);
+        return Reply(Succeeded, new JObject
+        {
+            ["authentication"] = new JObject
+            {
+                ["login"] = new JObject
+                {
+                    ["resultCheckPolicy"] = 0,
+                    ["groupUserNumber"] = member.GroupUserNumber,
+                    ["nonPasswordFlg"] = member.NonPasswordFlg,
+                    ["accessToken"] = access,
+                    ["refreshToken"] = refresh,
+                },
+            },
+        });
+    }
+
+    /// <summary>NAKALG02: swaps a refresh token (for one of the member's cards) for a new session.</summary>
+    private ApiReply GetAccessToken(JObject request, string? accessToken)
+    {
+        var refreshToken = (string?)request.SelectToken("payload.authentication.login.refreshToken");
+        var refreshed = _state.Refresh(refreshToken);
+        if (refreshed == null)
+        {
+            return Reply(ServiceError, null, "MNAKALGE0003", "ログインの有効期限が切れました。再度ログインしてください。");
+        }
+        var (member, access, refresh) = refreshed.Value;
+        var idms = Cards(request).Select(c => c.IDm).ToList();
+        if (idms.Count > 0 && !idms.Any(idm => member.Cards.Any(c => string.Equals(c.IDm, idm, StringComparison.OrdinalIgnoreCase))))
+        {
+            return Reply(ServiceError, null, "MNAKALGE0004", "このカードは会員登録されていません。");
+        }
+        return Reply(Succeeded, new JObject
+        {
+            ["authentication"] = new JObject
+            {
+                ["login"] = new JObject { ["accessToken"] = access, ["refreshToken"] = refresh },
+            },
+        });
+    }
+
+    #endregion
+
+    #region NAIQCI 照会
+
+    /// <summary>
+    /// NAIQCI01: the logged-in member's cards (those asked for, or all when none is named), with
+    /// the parts the target list asks for ("*" for all).
+    /// </summary>
+    private ApiReply GetSuicaCardInfo(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var targets = (request.SelectToken("payload.target") as JArray)?.Select(t => (string?)t).ToHashSet() ?? new HashSet<string?>();
+        bool Wants(string target) => targets.Count == 0 || targets.Contains("*") || targets.Contains(target);
+
+        var asked = Cards(request);
+        var cards = member.Cards.Where(c => asked.Count == 0 || asked.Any(a => string.Equals(a.IDm, c.IDm, StringComparison.OrdinalIgnoreCase) || a.Cid == c.Cid));
+
+        var list = new JArray();
+        foreach (var card in cards)
+        {
+            var item = new JObject
+            {
+                ["idm"] = card.IDm,
+                ["cid"] = card.Cid,
+                ["cardCondition"] = card.CardCondition,
+                ["unfinishedState"] = card.MigrationPending ? "unfinished" : "normal",
+                ["concurrencyControlInfo"] = new JObject { ["optimist"] = card.Optimist.ToString() },
+            };
+            if (Wants("user"))
+            {
+                item["userInfo"] = new JObject
+                {
+                    ["userNumber"] = card.UserNumber,
+                    ["suicaCardID"] = card.SuicaCardID,
+                    ["group"] = new JObject
+                    {
+                        ["groupUserNumber"] = member.GroupUserNumber,
+                        ["suicaCardName"] = card.SuicaCardName,
+                        ["suicaType"] = card.SuicaType,
+                    },
+                    ["personal"] = new JObject
+                    {
+                        ["lastNameKana"] = member.LastNameKana,
+                        ["firstNameKana"] = member.FirstNameKana,
+                        ["birthday"] = member.Birthday,
+                        ["sex"] = member.Sex,
+                        ["zipCode"] = member.ZipCode,
+                        ["phoneNumber"] = member.PhoneNumber,
+                        ["mailAddress"] = member.MailAddress,
+                    },
+                    ["status"] = new JObject
+                    {
+                        ["generalInfoPermit"] = true,
+                        ["creditCardRegistered"] = card.CreditCardRegistered,
+                        ["viewExpressStatus"] = false,
+                        ["autoChargeStatus"] = card.AutoChargeStatus,
+                    },
+                };
+            }
+            if (Wants("bannerList"))
+            {
+                item["bannerList"] = new JArray();
+            }
+            list.Add(item);
+        }
+        return Reply(Succeeded, new JObject { ["cardList"] = list });
+    }
+
+    #endregion
+
+    private static List<CardKey> Cards(JObject request) =>
+        (request.SelectToken("payload.cardList") as JArray)?
+            .Select(c => new CardKey { IDm = (string?)c["idm"] ?? "", Cid = (string?)c["cid"] ?? "" })
+            .ToList() ?? new List<CardKey>();
+
+    private static ApiReply Reply(string resultCode, JObject? payload, string messageId = "", string message = "", int optimist = 0)
+    {
+        var body = new JObject
+        {
+            ["header"] = new JObject
+            {
+                ["resultCode"] = resultCode,
+                ["messageID"] = messageId,
+                ["message"] = message,
+                ["optimist"] = optimist.ToString(),
+            },
+        };
+        if (payload != null)
+        {
+            body["payload"] = payload;
+        }
+        return new ApiReply(200, body);
+    }
+}
