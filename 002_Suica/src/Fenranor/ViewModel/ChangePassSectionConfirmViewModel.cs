@@ -19,7 +19,6 @@ using MobileSuicaNGAPI.API.NAKHTK;
 using Suica.Model.Utils;
 using Suica.Model.ChangeCommuterPass;
 using MobileSuicaNGAPI.Constants;
-using Suica.ViewModel.Utils;
 using Suica.Model.SearchBank;
 using System.Threading.Tasks;
 using Suica.Model.TextResourceProvider;

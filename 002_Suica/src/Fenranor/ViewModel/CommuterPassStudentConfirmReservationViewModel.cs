@@ -4,7 +4,6 @@ using Suica.Model.CommuterPassStudent;
 using Suica.Model.Enum;
 using Suica.Model.Services;
 using Suica.Model.Utils;
-using Suica.ViewModel.CommuterPass.Student;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;

@@ -2,7 +2,6 @@ using Suica.ViewModel.Utility;
 using System;
 using Suica.Model.CommuterPassPurchase;
 using Suica.ViewModel.Extensions;
-using Suica.ViewModel.Models;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;

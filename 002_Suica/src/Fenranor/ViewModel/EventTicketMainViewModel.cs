@@ -4,7 +4,6 @@ using MobileSuicaNGAPI.Constants;
 using Suica.Model.Enum;
 using Suica.Model.EventTicket;
 using Suica.Model.Services;
-using Suica.ViewModel.Services;
 using System;
 using System.Linq;
 using System.Net.Http;
@@ -16,8 +15,6 @@ using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using MFCCommonLibrary.Models;
 using ReactiveUI;
-using Suica.ViewModel.Rut;
-using Suica.ViewModel.Services.BusinessCommon;
 
 namespace Suica.ViewModel
 {

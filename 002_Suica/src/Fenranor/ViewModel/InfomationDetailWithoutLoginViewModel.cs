@@ -8,7 +8,6 @@ using ReactiveUI;
 using System.Threading.Tasks;
 using Suica.Model.ApplicationStates;
 using System.Reactive.Linq;
-using Suica.ViewModel.ADSC_03;
 
 namespace Suica.ViewModel;
 /// <summary>

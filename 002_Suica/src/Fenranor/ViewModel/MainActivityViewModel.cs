@@ -2,7 +2,6 @@ using System;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using Suica.ViewModel.Services;
 using Suica.Model.LaunchApplication;
 using Suica.Model.Services;
 using Suica.Model.ApplicationStates;

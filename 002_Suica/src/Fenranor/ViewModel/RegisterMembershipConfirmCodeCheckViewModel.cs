@@ -1,11 +1,9 @@
-using MFCCommonLibrary.Utils;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterMembership;
 using Suica.Model.Services;
 using Suica.Model.TextResourceProvider;
-using Suica.ViewModel.Handler;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;

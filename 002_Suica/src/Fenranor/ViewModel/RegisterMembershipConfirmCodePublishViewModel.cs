@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Utils;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterMembership;

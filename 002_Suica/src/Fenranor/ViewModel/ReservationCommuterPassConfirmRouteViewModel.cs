@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.ChangeCommuterPass;
 using Suica.Model.CommuterPassPurchase;

@@ -1,7 +1,6 @@
 using DynamicData;
 using DynamicData.Binding;
 using MFCCommonLibrary.Interfaces;
-using MFCCommonLibrary.Libraries;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API;
 using MobileSuicaNGAPI.API.NAKAQT;

@@ -1,4 +1,3 @@
-using MFCommonLib;
 using Suica.Model;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;

@@ -10,7 +10,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.ChangeMembership;
 using Suica.Model.Services;
 using Suica.ViewModel;
-using Suica.ViewModel.Dialogs.Demo;
 
 namespace Suica.ViewModel {
     /// <summary>

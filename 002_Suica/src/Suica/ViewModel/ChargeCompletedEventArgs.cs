@@ -1,7 +1,5 @@
 using Suica.Model;
 using Suica.Model.Charge;
-using Suica.ViewModel.Mapper;
-using Suica.ViewModel.Util;
 
 namespace Suica.ViewModel
 {

@@ -1,4 +1,3 @@
-using MFCCommonLibrary.ExternalComponents.MSUIWrapper.Annotations;
 using MobileSuicaNGAPI.API.NAKAMD;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;
@@ -16,9 +15,7 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Sources;
 using Suica.Model.Constants;
-using Suica.ViewModel.Constants;
 using Suica.ViewModel.Parsers;
-using static Suica.Model.Services.ISingleAuthFelicaReservableCommand;
 using MobileSuicaNGAPI;
 using MFCCommonLibrary;
 

@@ -17,7 +17,6 @@ using Suica.Model.OneShotCreditCard;
 using Suica.Model.Services;
 using Suica.Model.TextResourceProvider;
 using Suica.Model.UseCaseSessionProviders;
-using MFCCommonLibrary.ViewModels;
 using MobileSuicaNGAPI.Interfaces;
 
 namespace Suica.ViewModel;

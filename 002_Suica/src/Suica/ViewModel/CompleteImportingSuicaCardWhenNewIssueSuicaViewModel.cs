@@ -16,7 +16,6 @@ using Suica.Model.LaunchApplication;
 using Suica.Model.Utils;
 using Suica.Model.NewIssueSuica;
 using MobileSuicaNGAPI.API.NAIQCI;
-using ReactiveUI.Fody.Helpers;
 using ReactiveUI;
 
 

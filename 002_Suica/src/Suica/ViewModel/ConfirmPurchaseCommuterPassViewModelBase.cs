@@ -14,7 +14,6 @@ using Suica.Model.Utils;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using Suica.Model.Constants;
-using Suica.ViewModel.Presenters.ContentsChildren.AddCommuterPassConfirmation;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.OneShotCreditCard;
 using MFCCommonLibrary.Models;

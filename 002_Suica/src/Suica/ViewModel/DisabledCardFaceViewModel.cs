@@ -7,7 +7,6 @@ using Suica.Model.BusinessEntity.Tickets;
 using Suica.Model.Services;
 using Suica.Model.TextResourceProvider;
 using System.Reactive.Linq;
-using MFCCommonLibrary.ViewModels;
 using MobileSuicaNGAPI.Interfaces;
 
 namespace Suica.ViewModel;

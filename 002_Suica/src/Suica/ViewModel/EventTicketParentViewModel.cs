@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Threading;
 using MFCCommonLibrary.Models;
-using Suica.ViewModels;
 
 namespace Suica.ViewModel;
 

@@ -10,7 +10,6 @@ using System.Reactive.Subjects;
 using Suica.Model.Services;
 using Suica.Model.ResetPassword;
 using Suica.Model.ApplicationStates;
-using static TransitionExtensions;
 using Suica.Model.Enum;
 
 namespace Suica.ViewModel

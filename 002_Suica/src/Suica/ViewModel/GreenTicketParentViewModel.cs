@@ -16,7 +16,6 @@ using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using MobileSuicaNGAPI.API.NAKHGR;
 using MobileSuicaNGAPI.Exceptions;
-using Suica.ViewModel.Mappers;
 
 namespace Suica.ViewModel;
 

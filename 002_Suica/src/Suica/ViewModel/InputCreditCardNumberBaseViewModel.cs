@@ -6,7 +6,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.MemberShips;
 using Suica.Model.RegisterCreditCard;
 using Suica.Model.Services;
-using Suica.ViewModel.Enums;
 using Suica.ViewModel.Extensions;
 using Suica.ViewModel.Utility;
 using System;

@@ -22,7 +22,6 @@ using Suica.Model.Enum;
 using Suica.Model.Utils;
 using System.Collections.Generic;
 using DynamicData;
-using MFCCommonLibrary.IO;
 
 /// <summary>
 /// Settings list of cards with their linked partner shops; unlinking a shop asks for confirmation,

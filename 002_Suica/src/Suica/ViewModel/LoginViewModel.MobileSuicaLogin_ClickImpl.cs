@@ -10,7 +10,6 @@ using Suica.Model.ResetPassword;
 using Suica.Model.Services;
 using Suica.Model.UseCaseSessionProviders;
 using MobileSuicaNGAPI.Client;
-using Suica.ViewModel.ADSC_FW;
 using MobileSuicaNGAPI.Constants;
 using Suica.Debug.Utility;
 using Suica.Model.AgreementInfo;

@@ -13,7 +13,6 @@ using Suica.Model.Services;
 using Suica.Model.UseCaseSessionProviders;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Exceptions;
-using Suica.ViewModel.ADSC_FW;
 using Suica.ViewModel.ADSC_12;
 using Suica.ViewModel.ADSC_Main;
 using System;

@@ -25,7 +25,6 @@ using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.Utils;
 using Suica.ViewModel.ADSC_10;
 using Suica.ViewModel.ADSC_12;
-using Suica.ViewModel.ADSC_FW;
 using Suica.ViewModel.ADSC_Main;
 
 

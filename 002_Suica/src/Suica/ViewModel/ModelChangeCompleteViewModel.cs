@@ -9,13 +9,11 @@ using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 using Splat;
 using Suica.Model.Services;
-using MFCCommonLibrary.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Utils;
 using System.Net.NetworkInformation;
 using Suica.Model;
 using System.Reactive.Disposables;
-using Suica.ViewModel.ReactivePropertySlim;
 using Suica.Model.ModelChange;
 
 namespace Suica.ViewModel

@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Util;
 using ReactiveUI;
 using Suica.Model;
 using Suica.Model.ApplicationStates;

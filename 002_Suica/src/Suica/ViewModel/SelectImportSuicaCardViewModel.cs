@@ -1,4 +1,3 @@
-using MFCommonLib;
 using MobileSuicaNGAPI.API.NAKAEN;
 using Suica.Debug.Utility;
 using Suica.Model;

@@ -1,4 +1,3 @@
-using MFCommonLib;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;

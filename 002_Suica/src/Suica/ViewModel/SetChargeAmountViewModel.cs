@@ -1,5 +1,3 @@
-using MFCCommonLibrary.CommentOut;
-using MFCCommonLibrary.Delegates;
 using MobileSuicaNGAPI.API.NACMSB;
 using MobileSuicaNGAPI.API.NAKAEN;
 using MobileSuicaNGAPI.Constants;

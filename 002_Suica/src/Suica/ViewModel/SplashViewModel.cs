@@ -3,6 +3,7 @@ global using MFCCommonLibrary.Extensions;
 global using MobileSuicaNGAPI.API.NACMSB;
 global using MobileSuicaNGAPI.API.NAVASP;
 global using MobileSuicaNGAPI.Util;
+global using TextUtil = Suica.Model.Utils.TextUtil;
 global using ReactiveUI;
 global using Suica.Debug.Utility;
 global using Suica.Model.ApplicationStates;

@@ -5,8 +5,6 @@ using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;
 using Suica.ViewModel.ADSC_10;
-using Suica.ViewModel.ADSC_70;
-using Suica.ViewModel.ADSC_100;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

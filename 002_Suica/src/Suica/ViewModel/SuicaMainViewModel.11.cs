@@ -1,11 +1,8 @@
-using MFCCommonLibrary.Common.Constants;
 using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model;
 using Suica.Model.Charge;
-using Suica.ViewModel.Mapper;
-using Suica.ViewModel.Util;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -13,7 +10,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Disposables.Fluent;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using static Suica.Model.SuicaCardInfoInteractor;
 
 namespace Suica.ViewModel
 {

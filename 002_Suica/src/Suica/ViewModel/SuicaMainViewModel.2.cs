@@ -15,7 +15,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.Infomations;
 using Suica.Model.Services;
 using Suica.Model.UseCaseSessionProviders;
-using Suica.ViewModel.Listings;
 
 using System;
 using System.Linq;

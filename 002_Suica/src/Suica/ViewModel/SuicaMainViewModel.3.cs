@@ -9,15 +9,8 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using DynamicData;
-using MFCCommonLibrary.Constants;
 using MFCCommonLibrary.Extensions;
-using MFCCommonLibrary.Common.Interfaces;
-using MFCCommonLibrary.Services;
-using MFCCommonLibrary.Enums;
-using MFCCommonLibrary.Common.Helpers;
 using MFCCommonLibrary.Models;
-using MFCCommonLibrary.ViewModel;
-using MFCCommonLibrary.ViewModel.Notifications;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.Constants;
@@ -30,10 +23,6 @@ using Suica.Model.CommuterTicketInfo;
 using Suica.Model.Notifications;
 using Suica.Model.Utils;
 using Suica.ViewModel.ADSC_Main;
-using Suica.ViewModel.CommuterPassTopUp2024.ReturnBoardingContainerViewModel;
-using Suica.ViewModel.ViewModels;
-using Suica.ViewModel.ViewModels.CellLocal;
-using Suica.ViewModel.ViewModels.ChargeSetting.ShowMurmur;
 
 namespace Suica.ViewModel{
     public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel

@@ -19,35 +19,12 @@ using Suica.Model.OneShotCreditCard;
 using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.Utils;
 using Suica.ViewModel.ADSC_11;
-using Suica.ViewModel.ADSC_7;
-using Suica.ViewModel.ADSC_8;
-using Suica.ViewModel.ADSC_9;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
-using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;
-using static Suica.Model.Constants.Constants;
-using static Suica.Model.Constants.ServiceConst;
-using static Suica.Model.Constants.StyleName;
-using static Suica.Model.Constants.View;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition;
-using static Suica.Model.Error.DialogMessage;
-using static Suica.Model.Error.ErrorMessage;
-using static Suica.Model.LogEvent.ScreenId;
-using static Suica.Model.Statistics.StatisticsId;
-using static Suica.Model.Util.StringUtility;
-using static Suica.Model.Util.TransitioNavigateUtility;
-using static Suica.ViewModel.BannerComposition.BannerButtonType;
-using static Suica.ViewModel.BannerComposition.BannerExtensions;
-using static Suica.ViewModel.BannerComposition.BannerMessagePairList;
-using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater;
-using static Suica.ViewModel.BannerComposition.BannerNavigationParamCreater.BannerType;
-using static Suica.ViewModel.FreeChargeRestartAction;
 using Xamarin.Essentials;
 using Suica.Model.SFRefund;
-using Suica.ViewModel.BannerComposition;
-using MFCCommonLibrary.GooglePay;
-using MFCCommonLibrary.GooglePay.Enum;
 
 namespace Suica.ViewModel
 {

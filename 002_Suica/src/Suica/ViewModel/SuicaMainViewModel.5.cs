@@ -16,10 +16,6 @@ using Suica.Model.Notifications;
 using Suica.Model.Recovery;
 using Suica.Model.Utils;
 using Suica.ViewModel.Entities;
-using Suica.ViewModel.Job;
-using Suica.ViewModel.Layouts;
-using Suica.ViewModel.TapGestures;
-using Suica.ViewModel.Termination;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +28,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Transactions;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
-using static Suica.Model.Device;
 
 namespace Suica.ViewModel
 {

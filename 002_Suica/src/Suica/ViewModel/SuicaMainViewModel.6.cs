@@ -3,18 +3,10 @@ using System.Reactive.Linq;
 using MobileSuicaNGAPI.API;
 using MobileSuicaNGAPI.Util;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
 using Suica.Model;
 using Suica.Model.NetPayment;
 using Suica.Model.Recovery;
 using Suica.Model.ReceiveSuicaPocket;
-using Suica.ViewModel.Purchase;
-using Suica.ViewModel.Purchase.BySuicaInAppMode;
-using Suica.ViewModel.Purchase.ByWebPayment;
-using Suica.ViewModel.Recovery;
-using Suica.ViewModel.Splash;
-using Suica.ViewModel.TopMenu;
-using Suica.ViewModel.TopMenu.Entry;
 
 namespace Suica.ViewModel;
 

@@ -1,9 +1,5 @@
-using MFCCommonLibrary.API.Requests;
-using MFCCommonLibrary.Constants;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
-using MFCCommonLibrary.Repositories;
-using MFCCommonLibrary.Util;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.API.NAKHSF;
 using MobileSuicaNGAPI.Constants;
@@ -16,7 +12,6 @@ using Suica.Model;
 using Suica.Model.Charge;
 using Suica.Model.Services;
 using Suica.Model.Utils;
-using Suica.ViewModel.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -20,10 +20,6 @@ using Suica.Model.Infomations;
 using Suica.Model.MembershipMenuSelectedSuicaCard;
 using Suica.Model.NetPayment;
 using Suica.Model.Utils;
-using Suica.ViewModel._013SF.Settlement.PaySFInstructions;
-using Suica.ViewModel._013SF.Settlement.SelectSFMerchandise;
-using Suica.ViewModel._013SF.Settlement.UseHistory;
-using Suica.ViewModel.TopMenuSelectIDm;
 using Xamarin.Essentials;
 
 namespace Suica.ViewModel

@@ -1,11 +1,8 @@
 using Suica.Model;
-using Suica.ViewModel.Mapper;
-using Suica.ViewModel.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
-using static Suica.Model.SuicaCardInfoInteractor;
 
 namespace Suica.ViewModel
 {

@@ -11,7 +11,6 @@ using ReactiveUI;
 using Suica.Model.NetPayment;
 using Suica.Model.Recovery;
 using Suica.Model.ReceiveSuicaPocket;
-using Suica.ViewModel.Splash;
 
 namespace Suica.ViewModel;
 

@@ -11,7 +11,6 @@ using System;
 using System.Threading.Tasks;
 using static Suica.ViewModel.CommuterPassMainParentViewModel;
 using static Suica.ViewModel.GreenTicketParentViewModel;
-using static Suica.ViewModel.SJSRequest_GreenTicketParentViewModel;
 using System.Reactive;
 using System.Reactive.Subjects;
 using ReactiveUI;

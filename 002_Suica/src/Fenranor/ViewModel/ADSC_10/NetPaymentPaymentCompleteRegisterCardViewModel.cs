@@ -19,7 +19,6 @@ using Suica.Model.Services;
 using Suica.ViewModel.ADSC_02;
 using Suica.Debug.Utility;
 using MobileSuicaNGAPI.Constants;
-using Suica.ViewModel.ADSC_50;
 using System.Reactive.Linq;
 
 namespace Suica.ViewModel.ADSC_10

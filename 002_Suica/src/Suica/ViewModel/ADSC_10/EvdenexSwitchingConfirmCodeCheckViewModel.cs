@@ -1,6 +1,4 @@
 using Xamarin.Essentials;
-using MFCommonLibrary.Models.ExtensionClasses;
-using MFCommonLibrary.Models.ExtensionClasses.Reactive;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.API.NAKAMD;
 using Suica.Model.Services;

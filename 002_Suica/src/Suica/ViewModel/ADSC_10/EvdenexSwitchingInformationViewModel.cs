@@ -10,7 +10,6 @@ using Suica.Model.Evdenex;
 using Suica.Model.TextResourceProvider;
 using Suica.ViewModel.Entities;
 using ReactiveUI;
-using MFCommonLibrary.Models.ExtensionClasses.Reactive;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using MobileSuicaNGAPI.API.NAIQCI;

@@ -8,7 +8,6 @@ namespace Suica.ViewModel.ADSC_10
     using System.Reactive.Disposables;
     using System.Reactive.Linq;
     using System.Threading.Tasks;
-    using MFCCommonLibrary.FelicaLibrarys;
     using MFCCommonLibrary.Interfaces;
     using MFCCommonLibrary.Models;
     using MobileSuicaNGAPI.API.NAKAQT;

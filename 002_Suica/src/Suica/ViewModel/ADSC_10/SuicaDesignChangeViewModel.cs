@@ -9,7 +9,6 @@ using Suica.Model.Services;
 using Suica.Model.SuicaCardFace;
 using Suica.Model.Utils;
 using Suica.ViewModel.ADSC_Main;
-using Suica.ViewModel.Common.Relay;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using MFCommonLibrary.Models.ExtensionClasses.Reactive;
 using Suica.Model.ApplicationStates;
 using Suica.Model.NetPayment;
 using Suica.Model.Services;

@@ -8,7 +8,6 @@ using Suica.Model.Services;
 using Suica.Model.ApplicationStates;
 using Suica.Model.TextResourceProvider;
 using Suica.ViewModel.Entities;
-using MFCommonLibrary.Models.ExtensionClasses.Reactive;
 using Suica.Model.NetPayment;
 using ReactiveUI;
 using DynamicData;

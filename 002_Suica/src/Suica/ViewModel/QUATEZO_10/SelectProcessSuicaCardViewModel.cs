@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Wrapper;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;

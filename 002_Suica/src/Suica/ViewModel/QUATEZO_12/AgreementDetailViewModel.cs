@@ -1,5 +1,4 @@
 using DynamicData;
-using MFCCommonLibrary.Utilities;
 using MobileSuicaNGAPI.Constants;
 using ReactiveUI;
 using Suica.Debug.Utility;

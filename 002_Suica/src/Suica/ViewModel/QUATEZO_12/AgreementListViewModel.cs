@@ -1,6 +1,5 @@
 using DynamicData;
 using DynamicData.Binding;
-using MFCCommonLibrary.Utilities;
 using MobileSuicaNGAPI.Interfaces;
 using ReactiveUI;
 using Suica.Debug.Utility;

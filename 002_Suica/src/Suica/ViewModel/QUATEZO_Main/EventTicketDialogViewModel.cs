@@ -1,4 +1,3 @@
-using MFCCommonLibrary.Utilities;
 using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
