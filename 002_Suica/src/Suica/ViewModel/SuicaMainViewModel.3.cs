@@ -9,7 +9,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using DynamicData;
-using MFCCommonLibrary.Extensions;
 using MFCCommonLibrary.Models;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API.NAIQCI;
