@@ -1,0 +1,240 @@
+using System.Reflection;
+using MFCBindingLibrary.Services;
+using MFCBindingLibrary.Services.Mock;
+using MFCCommonLibrary.Interfaces;
+using MobileSuicaNGAPI.Client;
+using SimpleInjector;
+using Suica.Debug.Utility;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.ApplicationStates;
+using Suica.Model.AutoLoginSettings;
+using Suica.Model.DAO;
+using Suica.Model.Interfaces;
+using Suica.Model.Services;
+using Suica.Model.UseCaseSessionProviders;
+using Suica.ViewModel;
+
+namespace Suica.App
+{
+    /// <summary>
+    /// Where the app finds its bundled assets (Property.json, common.json, EkiKensakuMst.json, the
+    /// wallet files, its signing certificate) and where it keeps its own data between starts.
+    /// </summary>
+    public sealed record SuicaAppOptions(string AssetDirectory, string DataDirectory);
+
+    /// <summary>
+    /// The app's start (composition root): builds the container with every real service and view
+    /// model, the session providers, the chip over the JSON wallet, the JSON preferences and the
+    /// web API client; then opens the main activity and the splash screen.
+    /// </summary>
+    public sealed class SuicaApp : IDisposable
+    {
+        /// <summary>The app's signing certificate among the assets; its fingerprint is what NACMSB19 checks.</summary>
+        public const string SigningCertificateAsset = "signing-certificate.der";
+
+        private const string WalletPropertyAsset = "MfiProperty.json";
+        private const string WalletAsset = "Wallet.json";
+
+        /// <summary>Parts 002, 008, 005 and 003: where the services and view models live.</summary>
+        private static readonly Assembly[] AppAssemblies =
+        {
+            typeof(SuicaApp).Assembly,
+            typeof(IAppStateService).Assembly,
+            typeof(IWebAPI).Assembly,
+            typeof(FelicaProvider).Assembly,
+        };
+
+        private static readonly Type[] SessionProviderInterfaces =
+        {
+            typeof(ITopMenuSessionProvider),
+            typeof(ISuicaManageTopSessionProvider),
+            typeof(IChargeSessionProvider),
+        };
+
+        public Container Container { get; } = new();
+
+        /// <summary>The host view model, open for the life of the app.</summary>
+        public MainActivityViewModel MainActivity { get; private set; }
+
+        public SuicaApp(SuicaAppOptions options)
+        {
+            Directory.CreateDirectory(options.DataDirectory);
+            Logger.Initialize("Suica", options.DataDirectory);
+
+            // Screens are made when they are shown; nothing is built or checked up front.
+            Container.Options.EnableAutoVerification = false;
+
+            RegisterPlatform(options);
+            RegisterSessionProviders();
+            RegisterByConvention();
+            RegisterViewModels(SigningCertificateFingerprint(options.AssetDirectory));
+
+            IocUtil.Container = Container;
+        }
+
+        /// <summary>Opens the main activity, then the splash screen, which the caller shows.</summary>
+        public SplashViewModel Start()
+        {
+            MainActivity = Container.GetInstance<MainActivityViewModel>();
+            return Container.GetInstance<SplashViewModel>();
+        }
+
+        public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
+
+        /// <summary>A registered type from the container; any other class built with its parameters resolved from it.</summary>
+        public object Resolve(Type type) =>
+            Container.GetRegistration(type) != null ? Container.GetInstance(type) : Construct(type, new Dictionary<string, object>());
+
+        public void Dispose()
+        {
+            MainActivity?.SaveAppState.Execute().Subscribe();
+            Container.Dispose();
+        }
+
+        /// <summary>The services whose classes need their files, folders or devices.</summary>
+        private void RegisterPlatform(SuicaAppOptions options)
+        {
+            string Data(string name) => Path.Combine(options.DataDirectory, name);
+
+            var jsonDao = new JsonDao();
+            var streamProvider = new StreamProvider(options.AssetDirectory);
+            var versionInfo = new VersionInfoService();
+            var logger = new AppLogger();
+            Container.RegisterInstance<IJsonDao>(jsonDao);
+            Container.RegisterInstance<IStreamProvider>(streamProvider);
+            Container.RegisterInstance<IVersionInfoService>(versionInfo);
+            Container.RegisterInstance<MobileSuicaNGAPI.Interfaces.ILogger>(logger);
+            Container.RegisterInstance<IMFILogger>(logger);
+            Container.RegisterInstance<IDeviceIDProvider>(new DeviceIDProvider(Data("device-id")));
+            Container.RegisterInstance<IRefleshTokenProvider>(new RefleshTokenProvider(Data("refresh-token")));
+            Container.RegisterInstance<IAutoLoginSettingsManager>(new AutoLoginSettingsManager(jsonDao, Data("auto-login.json")));
+            Container.RegisterInstance<IPreferencesManager>(new JsonPreferenceManager(jsonDao, Data("preferences.json")));
+            Container.RegisterInstance<IAppProperties>(new AppProperties(jsonDao, versionInfo, streamProvider, Data("Property.json")));
+            Container.RegisterInstance<IRealmAccessService>(new RealmAccessService(Data("suica.realm")));
+
+            // The chip: FelicaProvider over the JSON wallet, whose files start as the shipped ones
+            // and then keep what the app writes to the card.
+            var walletProperty = CopyOnce(Path.Combine(options.AssetDirectory, WalletPropertyAsset), Data(WalletPropertyAsset));
+            var wallet = CopyOnce(Path.Combine(options.AssetDirectory, WalletAsset), Data(WalletAsset));
+            Container.RegisterInstance<IFelicaProvider>(new FelicaProvider(
+                new WalletJsonMFIUtil(new WalletFilePaths(walletProperty, wallet), logger), new HostMfiDelegate(), logger));
+
+            Container.RegisterSingleton<IWebAPI, WebAPI>();
+            Container.RegisterSingleton<IAppStateService, AppStateService>();
+            Container.RegisterSingleton<IBackgroundTaskService, BackgroundTaskService>();
+        }
+
+        private void RegisterSessionProviders()
+        {
+            var container = new WeakReference<Container>(Container);
+            Container.RegisterInstance<ITopMenuSessionProvider>(new TopMenuSessionProvider(container));
+            Container.RegisterInstance<ISuicaManageTopSessionProvider>(new SuicaManageTopSessionProvider(container));
+            Container.RegisterInstance<IChargeSessionProvider>(new ChargeSessionProvider(container));
+        }
+
+        /// <summary>
+        /// Every other interface of the app with exactly one real class gets that class: one shared
+        /// instance, except the use-case services the session providers hand out, which are made
+        /// anew for each session.
+        /// </summary>
+        private void RegisterByConvention()
+        {
+            var registered = Container.GetCurrentRegistrations().Select(r => r.ServiceType).ToHashSet();
+            var perSession = SessionProviderInterfaces
+                .SelectMany(i => i.GetMethods().Select(m => m.ReturnType).Concat(i.GetProperties().Select(p => p.PropertyType)))
+                .ToHashSet();
+            var classes = AppAssemblies.SelectMany(LoadableTypes)
+                .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && (t.IsPublic || t.IsNestedPublic)
+                            && !t.Name.StartsWith("Mock", StringComparison.Ordinal) && !typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t))
+                .ToList();
+
+            foreach (var service in AppAssemblies.SelectMany(LoadableTypes).Where(t => t.IsInterface && t.IsPublic && !t.IsGenericTypeDefinition))
+            {
+                if (registered.Contains(service))
+                {
+                    continue;
+                }
+                var candidates = classes.Where(service.IsAssignableFrom).ToList();
+                if (candidates.Count != 1 || !IsInjectable(candidates[0]))
+                {
+                    continue;
+                }
+                Container.Register(service, candidates[0], perSession.Contains(service) ? Lifestyle.Transient : Lifestyle.Singleton);
+            }
+        }
+
+        /// <summary>Every screen's view model, made anew each time it is shown.</summary>
+        private void RegisterViewModels(string signatureFingerprint)
+        {
+            Container.Register(() => (SplashViewModel)Construct(typeof(SplashViewModel),
+                new Dictionary<string, object> { ["signatureFingerprint"] = signatureFingerprint }));
+            // No stored password hash: the login screen keeps whatever the login service holds.
+            Container.Register(() => (LoginViewModel)Construct(typeof(LoginViewModel), new Dictionary<string, object>()));
+
+            var registered = Container.GetCurrentRegistrations().Select(r => r.ServiceType).ToHashSet();
+            foreach (var viewModel in typeof(SuicaApp).Assembly.GetTypes()
+                         .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic
+                                     && !t.IsGenericTypeDefinition && !registered.Contains(t) && IsInjectable(t)))
+            {
+                Container.Register(viewModel, viewModel, Lifestyle.Transient);
+            }
+        }
+
+        /// <summary>One public constructor, whose parameters are all services (no text or numbers to give).</summary>
+        private static bool IsInjectable(Type type)
+        {
+            var constructors = type.GetConstructors();
+            return constructors.Length == 1 && constructors[0].GetParameters().All(p =>
+                !p.ParameterType.IsValueType && p.ParameterType != typeof(string) && !p.ParameterType.IsArray
+                && !p.ParameterType.IsGenericType && !p.HasDefaultValue);
+        }
+
+        /// <summary>Builds a class through its longest public constructor: given values by name, services from the container, defaults for the rest.</summary>
+        private object Construct(Type type, IDictionary<string, object> values)
+        {
+            var constructor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First();
+            var arguments = constructor.GetParameters().Select(p =>
+            {
+                if (values.TryGetValue(p.Name!, out var value)) return value;
+                if (p.HasDefaultValue) return p.DefaultValue;
+                if (p.ParameterType.IsValueType) return Activator.CreateInstance(p.ParameterType);
+                if (p.ParameterType == typeof(string)) return null;
+                return Container.GetRegistration(p.ParameterType) != null || p.ParameterType.IsClass ? Resolve(p.ParameterType) : null;
+            }).ToArray();
+            return constructor.Invoke(arguments);
+        }
+
+        /// <summary>The SHA-256 fingerprint of the signing certificate, as colon-separated hex.</summary>
+        private static string SigningCertificateFingerprint(string assetDirectory)
+        {
+            var path = Path.Combine(assetDirectory, SigningCertificateAsset);
+            if (!File.Exists(path))
+            {
+                return "";
+            }
+            var hash = System.Security.Cryptography.SHA256.HashData(File.ReadAllBytes(path));
+            return string.Join(":", hash.Select(b => b.ToString("X2")));
+        }
+
+        private static string CopyOnce(string source, string target)
+        {
+            if (!File.Exists(target) && File.Exists(source))
+            {
+                File.Copy(source, target);
+            }
+            return target;
+        }
+
+        private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null)!;
+            }
+        }
+    }
+}
