@@ -11,7 +11,6 @@ using MobileSuicaNGAPI.API.NAIQIR;
 using Suica.Model.ApplicationPreferences;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
 using System.Collections.ObjectModel;
-using static MFCCommonLibrary.Interfaces.IMfcCommonLibrary;
 using System.Net.Mail;
 using MFCCommonLibrary.Exceptions;
 using static MobileSuicaNGAPI.API.NAIQIR.GetSuicaSfHistoryResponse;
