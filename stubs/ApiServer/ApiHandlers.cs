@@ -10,7 +10,10 @@ public record ApiReply(int StatusCode, JObject? Body);
 public class ApiHandlers
 {
     public const string Succeeded = "0000";
-    /// <summary>業務共通: 警告. The request was refused for a reason the member can fix (wrong password).</summary>
+    /// <summary>
+    /// 業務共通: 警告. The request was refused for a reason the member can fix (wrong password); the
+    /// client raises 2xxx as WebApiWarningException, whose message the screen shows.
+    /// </summary>
     public const string ServiceWarning = "2300";
     /// <summary>業務共通: エラー. The request cannot be served (unknown card, spent token).</summary>
     public const string ServiceError = "3300";

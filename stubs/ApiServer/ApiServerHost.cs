@@ -1,5 +1,5 @@
-// Stand-in for the app's web API server: the HTTP side. POSTs carry the API requests (answered by
-// header.apiID), GETs fetch the files the app downloads (notices, station master, text resources),
+// Stand-in for the app's web API server: the HTTP side. POSTs to <base>/<apiID> carry the API
+// requests (answered by header.apiID; the access token comes as "Authorization: Bearer"), GETs fetch the files the app downloads (notices, station master, text resources),
 // with Last-Modified and If-Modified-Since.
 using System.Net;
 using System.Text;
@@ -98,7 +98,16 @@ public sealed class ApiServerHost : IDisposable
             return;
         }
 
-        var reply = _handlers.Handle(request, AccessToken(context.Request, request));
+        // The client posts each API to <base>/<apiID>: the path's last segment must name the API the body is for.
+        var apiId = (string?)request.SelectToken("header.apiID");
+        var lastSegment = context.Request.Url!.AbsolutePath.TrimEnd('/').Split('/').Last();
+        if (apiId == null || lastSegment != apiId)
+        {
+            context.Response.StatusCode = 404;
+            return;
+        }
+
+        var reply = _handlers.Handle(request, AccessToken(context.Request));
         Console.WriteLine($"[ApiServer] {request.SelectToken("header.apiID")} -> {reply.StatusCode} {reply.Body?.SelectToken("header.resultCode")}");
         context.Response.StatusCode = reply.StatusCode;
         if (reply.Body != null)
@@ -110,15 +119,13 @@ public sealed class ApiServerHost : IDisposable
         }
     }
 
-    /// <summary>The session the client sent: "Authorization: Bearer token", else header.session.</summary>
-    private static string? AccessToken(HttpListenerRequest http, JObject request)
+    /// <summary>The session the client sent, as "Authorization: Bearer token".</summary>
+    private static string? AccessToken(HttpListenerRequest http)
     {
         var authorization = http.Headers["Authorization"];
-        if (authorization != null && authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
-        {
-            return authorization.Substring("Bearer ".Length).Trim();
-        }
-        return (string?)request.SelectToken("header.session");
+        return authorization != null && authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase)
+            ? authorization.Substring("Bearer ".Length).Trim()
+            : null;
     }
 
     private async Task AnswerFile(HttpListenerContext context)

@@ -119,7 +119,7 @@ namespace Suica.App
             Container.RegisterInstance<IFelicaProvider>(new FelicaProvider(
                 new WalletJsonMFIUtil(new WalletFilePaths(walletProperty, wallet), logger), new HostMfiDelegate(), logger));
 
-            Container.RegisterSingleton<IWebAPI, WebAPI>();
+            Container.RegisterSingleton<IWebAPI>(() => new WebAPIClient(logger));
             Container.RegisterSingleton<IAppStateService, AppStateService>();
             Container.RegisterSingleton<IBackgroundTaskService, BackgroundTaskService>();
         }
