@@ -4,6 +4,7 @@ global using MobileSuicaNGAPI.API.NAVASP;
 global using MobileSuicaNGAPI.Util;
 global using TextUtil = Suica.Model.Utils.TextUtil;
 global using ReactiveUI;
+global using System.Reactive.Linq;
 global using Suica.Debug.Utility;
 global using Suica.Model.ApplicationStates;
 global using Suica.Model.Extensions;
@@ -281,7 +282,7 @@ namespace Suica.ViewModel
                     });
 
                     // 他事業者の対象カードがあるか
-                    if (this._modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.NotApplicable) == 0)
+                    if (this._modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.notDisplayed) == 0)
                     {
                         // ない場合
                         RegisterCallBack(() => ToModelChangeSelectImportSuicaCard());
@@ -755,12 +756,12 @@ namespace Suica.ViewModel
                     var judgeCardResponse = await this._launchAppService.MigrationJudgeCardAsync(targetCard);
                     switch (judgeCardResponse?.IssueData?.JudgeCardResult)
                     {
-                        case eJudgeCardResult.MigrationUnfinished:
+                        case eJudgeCardResult.unfinishedCard:
                             // 移行未完了
                             await this.awaitResume();
                             await MigrationUnfinishedConfirm.Handle(Unit.Default);
                             break;
-                        case eJudgeCardResult.DeleteRequired:
+                        case eJudgeCardResult.deleteLegacyCard:
                             // 削除してから再度移行処理を行う
                             await this.awaitResume();
                             await MigrationDeleteConfirm.Handle(Unit.Default);

@@ -4,6 +4,7 @@ using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Services;
+using Suica.Model.Services.BackgroundTask;
 using Suica.ViewModel.ADSC_10;
 using System;
 using System.Threading;

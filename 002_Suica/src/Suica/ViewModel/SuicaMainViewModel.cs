@@ -11,7 +11,6 @@ using MobileSuicaNGAPI.API.NAIQIR;
 using Suica.Model.ApplicationPreferences;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
 using System.Collections.ObjectModel;
-using static MFCCommonLibrary.Interfaces.IMfcCommonLibrary;
 using System.Net.Mail;
 using MFCCommonLibrary.Exceptions;
 using static MobileSuicaNGAPI.API.NAIQIR.GetSuicaSfHistoryResponse;
@@ -24,17 +23,11 @@ using DynamicData;
 using Suica.Model.BusinessEntity.Tickets;
 using Suica.Model.UseCaseSessionProviders;
 using Newtonsoft.Json;
-using static MFCCommonLibrary.Interfaces.IApplicationPreferences;
 using MFCCommonLibrary;
-using static MFCCommonLibrary.Interfaces.IPreferencesManager;
 using static System.Net.WebRequestMethods;
-using Suica.Model.BusinessEntity.Suica;
 using System.Text.Json.Serialization;
 using Newtonsoft.Json.Serialization;
 using Newtonsoft.Json.Converters;
-using StringResource = Suica.Model.Resources.StringResource;
-using InputCardInfoGreenTicket = Suica.Model.InformationDetail.GreenTicket.InputCardInfoGreenTicket;
-using eLoginState = Suica.Model.UseCaseSessions.ActivationAndSuicaManage.IActivationRegSession.eLoginState;
 using Suica.Model.OneShotCreditCard;
 using Suica.Debug.Utility;
 using Suica.Model.Extensions;
@@ -178,24 +171,18 @@ public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
     }
     private eUnfinishedState _currentCardPosition_UnfinishedState;
     private GetSuicaSfHistoryResponse _response;
-    private bool _modelChangeProcedureContainer_Visibility;
     /// <summary>
     /// Public mutable flag set from outside to mark that the screen was opened from a message.
     /// </summary>
     public bool callingFromMessage;
     public ReactiveCommand<Unit, Unit> Cmd_FooterButton_Click { get; }
     private ObservableCollection<BannerInfo> _displayBannerInfo;
-    private PersonalNoticeDetailEntity _selectedPersonalNotice;
-    private int _bannerNoMsg_Visibility;
-    private bool _isBannerNeedFlip;
-    private int _selectedBannerItemIndex;
     /// <summary>
     /// Refund flag and refund reservation type come from output property helpers; the type is
     /// nullable, so null means no reservation state is known.
     /// </summary>
     private ObservableAsPropertyHelper<bool> _isRefund;
     private ObservableAsPropertyHelper<GetSuicaCardInfoResponse.eRefundReservationState?> _refundType;
-    private bool _transferAccountFlg;
 
 
     /// <summary>
@@ -206,9 +193,4 @@ public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
     private const int ViewInvisible = 1;
     private const int ViewVisible = 2;
 
-    /// <summary>
-    /// Emits Unit after the card face list has been updated, so views can refresh once the whole
-    /// update has finished.
-    /// </summary>
-    private ReplaySubject<Unit> _suicaCardFaceInfoUpdatedObservable;
 }
