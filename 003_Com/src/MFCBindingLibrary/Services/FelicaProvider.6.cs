@@ -2,9 +2,6 @@ using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Reactive.Threading.Tasks;
 using Newtonsoft.Json;
-using MFCBindingLibrary.Common;
-using MFCCommonLibrary.Common;
-using MFCCommonLibrary.Services;
 using MFCCommonLibrary.Interfaces;
 using MFCCommonLibrary.Models;
 
@@ -12,35 +9,6 @@ namespace MFCBindingLibrary.Services
 {
     public partial class FelicaProvider : IFelicaProvider
     {
-        /// <summary>
-        /// Builds ICard values from whatever access check info is cached, with no card read, so a
-        /// cid that was never fetched through GetAccessCheckInfo, or whose read failed, is absent
-        /// from the result.
-        /// </summary>
-        public async Task<List<ICard>> ConvertCardProperties()
-        {
-            return await Task.Run(() =>
-            {
-                var cardPropertiesList = new List<ICard>();
-                // Order follows the cache's enumeration order, not the order in which cids were
-                // requested.
-                foreach (var acic in this.AccessCheckInfoCache.Values)
-                {
-                    ICard cp = new MFCCommonLibrary.Models.CardProperty
-                    {
-                        Cid = acic.Cid,
-                        TransitBalance = acic.TransitBalance,
-                        IsBalanceAllowedForCommute = acic.IsBalanceAllowedForCommute,
-                        IsLowBalanceGateNotificationEnabled = acic.IsLowBalanceGateNotificationEnabled,
-                        IsTouchDeGoShinkansenEnabled = acic.IsTouchDeGoShinkansenEnabled,
-                        NegaState = acic.NegaState
-                    };
-                    cardPropertiesList.Add(cp);
-                }                
-                return cardPropertiesList;
-            });
-        }
-
         /// <summary>
         /// Uses "FFFF" as the lowest accepted chip version when the caller gives none.
         /// </summary>
@@ -117,7 +85,7 @@ namespace MFCBindingLibrary.Services
                                     // to the caller.
                                     try
                                     {
-                                        var localCardProperty = await this.GetCardProperty(noCacheCid);
+                                        var localCardProperty = await this.GetCardPropertyAsync(noCacheCid);
                                         localCardPropertiesList.Add(localCardProperty);
                                         // The cache is written only after a successful read, so a
                                         // failed cid stays uncached and is read again next time; a
@@ -188,7 +156,7 @@ namespace MFCBindingLibrary.Services
                                     {
                                         // This overload takes a single cid and reads one card; the
                                         // list overload wraps it and fills the cache.
-                                        var localAccessCheckInfo = await this.GetAccessCheckInfo(noCacheCid);
+                                        var localAccessCheckInfo = await this.GetAccessCheckInfoAsync(noCacheCid);
                                         localAccessCheckInfoList.Add(localAccessCheckInfo);
                                         this.AccessCheckInfoCache[noCacheCid] = localAccessCheckInfo;
                                     }
@@ -252,7 +220,7 @@ namespace MFCBindingLibrary.Services
                             {
                                 try
                                 {
-                                    var localCardHistory = await this.GetCardHistory(noCacheCid);
+                                    var localCardHistory = await this.GetCardHistoryAsync(noCacheCid);
                                     localCardHistoriesList.Add(localCardHistory);
                                     // Only successful reads are cached, so a cid whose history
                                     // read threw is retried on the next call.
