@@ -184,7 +184,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
         // mode CreditCard stays null.
         switch (_settlementMode)
         {
-            case RegistUserInfoTempProcessRequest.eSettlementMode.CreditCard:
+            case RegistUserInfoTempProcessRequest.eSettlementMode.creditCard:
                 _creditCard = new RegistUserInfoTempProcessRequest.CreditCard
                 {
                     BrandType = creditCard.BrandType,
@@ -200,7 +200,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
         var _settlementInfo = new RegistUserInfoTempProcessRequest.SettlementInfo
         {
             Mode = _settlementMode,
-            Token = (_settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.Token) ? _token : null,
+            Token = (_settlementMode == RegistUserInfoTempProcessRequest.eSettlementMode.googlePay) ? _token : null,
             CreditCard = _creditCard,
         };
 
@@ -346,7 +346,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
     private async Task<RequestMEChangeResponse> RequestMEChangeAsync(string suicaNumber, DateTime expiredDate, int userNumberTemp)
     {
         var _request = new RequestMEChangeRequest();
-        _request.SetPayload(suicaNumber, expiredDate, userNumberTemp);
+        _request.SetPayload(suicaNumber, expiredDate, userNumberTemp, null);
         _request.Header.BusinessType = "02";
         return await _webApi.RequestMEChangeAsync(_request);
     }
@@ -379,7 +379,7 @@ public class NewIssueSuicaService : INewIssueSuicaService
     {
         var _request = new RequestMEChangeRequest();
         // No temporary member exists at check time, so 0 is sent as the user number.
-        _request.SetPayload(suicaNumber, expiredDate, 0);
+        _request.SetPayload(suicaNumber, expiredDate, 0, null);
         _request.Header.BusinessType = "03";
         return await _webApi.RequestMEChangeAsync(_request);
     }
