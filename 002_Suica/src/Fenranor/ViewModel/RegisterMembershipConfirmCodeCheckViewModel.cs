@@ -4,7 +4,6 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterMembership;
 using Suica.Model.Services;
 using Suica.Model.TextResourceProvider;
-using Suica.ViewModel.Handler;
 using System;
 using System.Reactive;
 using System.Reactive.Disposables;

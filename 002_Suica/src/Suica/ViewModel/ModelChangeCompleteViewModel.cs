@@ -14,7 +14,6 @@ using Suica.Model.Utils;
 using System.Net.NetworkInformation;
 using Suica.Model;
 using System.Reactive.Disposables;
-using Suica.ViewModel.ReactivePropertySlim;
 using Suica.Model.ModelChange;
 
 namespace Suica.ViewModel

@@ -3,8 +3,6 @@ using ReactiveUI;
 using Suica.Debug.Utility;
 using Suica.Model;
 using Suica.Model.Charge;
-using Suica.ViewModel.Mapper;
-using Suica.ViewModel.Util;
 using System;
 using System.Reactive;
 using System.Reactive.Concurrency;
@@ -12,7 +10,6 @@ using System.Reactive.Disposables;
 using System.Reactive.Disposables.Fluent;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using static Suica.Model.SuicaCardInfoInteractor;
 
 namespace Suica.ViewModel
 {

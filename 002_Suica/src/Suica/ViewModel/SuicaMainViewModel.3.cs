@@ -22,10 +22,6 @@ using Suica.Model.CommuterTicketInfo;
 using Suica.Model.Notifications;
 using Suica.Model.Utils;
 using Suica.ViewModel.ADSC_Main;
-using Suica.ViewModel.CommuterPassTopUp2024.ReturnBoardingContainerViewModel;
-using Suica.ViewModel.ViewModels;
-using Suica.ViewModel.ViewModels.CellLocal;
-using Suica.ViewModel.ViewModels.ChargeSetting.ShowMurmur;
 
 namespace Suica.ViewModel{
     public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel

@@ -12,7 +12,6 @@ using Suica.Model;
 using Suica.Model.Charge;
 using Suica.Model.Services;
 using Suica.Model.Utils;
-using Suica.ViewModel.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
