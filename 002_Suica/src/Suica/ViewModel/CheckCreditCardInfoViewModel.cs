@@ -1,3 +1,4 @@
+using MFCCommonLibrary.ExternalComponents.MSUIWrapper.Annotations;
 using MobileSuicaNGAPI.API.NAKAMD;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;

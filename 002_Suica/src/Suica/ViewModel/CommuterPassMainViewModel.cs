@@ -519,15 +519,4 @@ namespace Suica.ViewModel
         }
     }
 
-    /// <summary>
-    /// This is file-local, with no access modifier. The declaration order sets the underlying
-    /// values 0 to 3, and outside, at 0, is the default.
-    /// </summary>
-    enum TicketGateStatus
-    {
-        outside,
-        insideLocal,
-        insideBullet,
-        insideBoth
-    }
 }

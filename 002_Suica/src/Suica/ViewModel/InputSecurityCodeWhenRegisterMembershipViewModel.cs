@@ -12,6 +12,7 @@ using Suica.Model.ApplicationStates;
 using MobileSuicaNGAPI;
 using MobileSuicaNGAPI.API.NACMSB;
 using Suica.Model;
+using Constants = MobileSuicaNGAPI.Constants;
 
 namespace Suica.ViewModel
 {

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Reactive.Linq;
 using ReactiveUI;
 using Suica.Model.Infomations;
-using Interfaces = Suica.Interface;
 using SuicaModel = MobileSuicaNGAPI.API.NAIQCI;
 using System.Web;
 using Newtonsoft.Json;
@@ -23,9 +22,6 @@ using System.Reactive;
 using DynamicData.Kernel;
 using Suica.Model.Notifications;
 using Suica.Model.ApplicationPreferences;
-using ADSD46 = Suica.ViewModel.ADSD_46;
-using ADSD47 = Suica.ViewModel.ADSD_47;
-using ADSD50 = Suica.ViewModel.ADSD_50;
 
 #pragma warning disable AvoidAsyncVoidMethod
 

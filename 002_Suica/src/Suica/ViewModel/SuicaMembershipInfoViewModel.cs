@@ -23,8 +23,6 @@ using Suica.Model.UnReceivedCard;
 using Suica.Model.Utils;
 using Suica.Model.MemberStoreService;
 
-using MembershipLogoutMethod = Suica.Model.Constants.MembershipLogoutMethod;
-using SuicaMobileAppId = Suica.Model.Constants.SuicaMobileAppId;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
 using Suica.Model.RegisterCreditCard;
@@ -33,7 +31,6 @@ using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.Evdenex;
 using MobileSuicaNGAPI.Client;
 using MFCCommonLibrary.Interfaces;
-using LogLevel = Suica.DebugUtility.LogLevel;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
 
 namespace Suica.ViewModel

@@ -15,7 +15,6 @@ using System.Reactive;
 using System.Reactive.Subjects;
 using ReactiveUI;
 using Suica.Model.ApplicationStates;
-using EventTicketViewModel = Suica.ViewModel.EventTicketParentViewModel.EventTicketViewModel;
 using Suica.Model.CommuterTicketInfo;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
