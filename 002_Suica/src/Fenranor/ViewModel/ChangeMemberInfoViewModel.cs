@@ -431,8 +431,8 @@ namespace Suica.ViewModel
                             }
                             // The popup's action returns to the splash screen rather than
                             // retrying, so after a connection error the user restarts from launch.
-                            fenranorMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
-                            fenranorMessageExecute = CreateMSCommand(async () =>
+                            suicaMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
+                            suicaMessageExecute = CreateMSCommand(async () =>
                             {
                                 await GoSplash();
                             });
@@ -479,8 +479,8 @@ namespace Suica.ViewModel
                         {
                             throw;
                         }
-                        fenranorMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
-                        fenranorMessageExecute = CreateMSCommand(async () =>
+                        suicaMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
+                        suicaMessageExecute = CreateMSCommand(async () =>
                         {
                             await GoSplash();
                         });

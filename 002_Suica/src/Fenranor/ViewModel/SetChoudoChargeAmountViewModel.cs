@@ -104,9 +104,9 @@ namespace Suica.ViewModel
                     e is MFCCommonLibrary.Exceptions.MfiBaseMfiEventException ||
                     e is MFCCommonLibrary.Exceptions.MfiException)
                 {
-                    fenranorMessageString = "エラーが発生しました。再度操作をお試しいただいてもエラーが解消しない場合は、サポートセンターまでご連絡ください。（G014）";
+                    suicaMessageString = "エラーが発生しました。再度操作をお試しいただいてもエラーが解消しない場合は、サポートセンターまでご連絡ください。（G014）";
                     // Closing the popup returns to the splash screen.
-                    fenranorMessageExecute =
+                    suicaMessageExecute =
                         CreateMSCommand(async () =>
                         {
                             await GoSplash();

@@ -20,7 +20,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Disposables;
 using MobileSuicaNGAPI.Interfaces;
-using InvalidRequestException = global::InvalidRequestException;
 
 namespace Suica.ViewModel
 {

@@ -94,10 +94,10 @@ namespace Suica.ViewModel.ADSC_10
                 // or an unfinished state other than NORMAL shows the T001 popup.
                 RegisterCallBack(() =>
                 {
-                    if (SuicaCardInfo.CardCondition != GetSuicaCardInfoResponse.eCardCondition.NORMAL
-                        || SuicaCardInfo.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.NORMAL)
+                    if (SuicaCardInfo.CardCondition != GetSuicaCardInfoResponse.eCardCondition.available
+                        || SuicaCardInfo.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.normal)
                     {
-                            fenranorMessageString = "このSuicaはご利用になれません。（T001）";
+                            suicaMessageString = "このSuicaはご利用になれません。（T001）";
                             ShowCmnPopupToTop.OnNext(Unit.Default);
                     }
                 }, nameof(Cmd_GetSuicaCardInfoImpl));
@@ -114,7 +114,7 @@ namespace Suica.ViewModel.ADSC_10
         }
         private void GetSuicaCardInfoExceptionCallback()
         {
-            fenranorMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
+            suicaMessageString = "通信エラーが発生しました。通信環境をご確認のうえ、再度実行してください。アプリが最新のバージョンではない場合、アプリのアップデートをお試しください。（H014）";
             ShowCmnPopupTimeout.OnNext(Unit.Default);
         }
         
@@ -201,10 +201,10 @@ namespace Suica.ViewModel.ADSC_10
             if (WebApiUtil.Succeeded(response?.Header)) {
 
                 // Set only on success, just before the transition is registered.
-                _appStateService.SetScreenTranslationSource();
+                _appStateService.SetScreenTranslationSource(false);
 
                 // Set on the shared service before the transition is registered.
-                netPaymentService.DisplayTabMode = DisplayTabMode.NetPayment;
+                netPaymentService.DisplayTabMode = DisplayTabMode.Unpaid;
 
                 RegisterCallBack(GetSfSettlementInfoCompletedCallback, nameof(GetSfSettlementInfoImpl));
 
@@ -256,7 +256,7 @@ namespace Suica.ViewModel.ADSC_10
             await this.ExecuteBackGroundTask(async cancellationToken =>
             {
                 await receiveSuicaPocketService.InitializeAsync(idm, cid);
-                _appStateService.SetScreenTranslationSource();
+                _appStateService.SetScreenTranslationSource(false);
 
                 // Without agreement the pocket info request is skipped and the terms screen opens.
                 // Initialization and the translation source run in both cases.
@@ -542,7 +542,7 @@ namespace Suica.ViewModel.ADSC_10
             // This check must stay ahead of the plain status check. Otherwise an applied
             // membership that is not appliable would reach the cancel screen.
             if (viewExpressInfo?.ViewExpressStatus == true &&
-                viewExpressInfo?.AppliableReason == CheckViewExStateResponse.eAppliableReason.NOT_APPLIABLE) {
+                viewExpressInfo?.AppliableReason == CheckViewExStateResponse.eAppliableReason.appliedByOtherCard) {
                     Transition<ViewExpressApplicationAppliedOtherSuicaViewModel>();
                     return;
             }
