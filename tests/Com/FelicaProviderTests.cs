@@ -65,6 +65,22 @@ public sealed class FelicaProviderTests : IDisposable
     }
 
     [Fact]
+    public async Task TheStartSequenceRunsEveryCallOverTheMock()
+    {
+        var provider = CreateProvider();
+        var cids = new List<string> { Cid };
+
+        Assert.Equal(eFelicaVersionCheckResult.Ok, (await provider.CheckFelicaVersion("3.5.0")).Result);
+        Assert.NotNull(await provider.GetSeInfo());
+        Assert.Contains(await provider.GetCardList(true), card => card.CardInfo.Cid == Cid);
+        Assert.Equal(1000M, (await provider.GetCardProperties(cids)).Single().TransitBalance);
+        Assert.Single(await provider.GetAccessCheckInfo(cids));
+        Assert.Single(await provider.GetCardHistories(cids));
+        Assert.Equal(eIdentifyServiceResult.Ok, await provider.IdentifyService());
+        Assert.Equal(eFelicaVersionCheckResult.Ok, (await provider.CheckFelicaVersion("3.5.0")).Result);
+    }
+
+    [Fact]
     public async Task CardAccessToAnUnknownCardEndsInAViewErrorNumberedForCardAccess()
     {
         var provider = CreateProvider();

@@ -242,14 +242,16 @@ namespace MFCBindingLibrary.Services
         #region private method
         /// <summary>
         /// Wraps one SDK operation in a Connect/Disconnect pair. Disconnect runs in the finally
-        /// block, so the connection is closed whether the operation succeeds or throws. An error is
-        /// logged with the method code and then passed on to the subscriber through OnError instead
-        /// of being swallowed.
+        /// block, so the connection is closed whether the operation succeeds or throws, and before
+        /// the subscriber sees the result. An error is logged with the method code and then passed
+        /// on to the subscriber through OnError instead of being swallowed.
         /// </summary>
         private IObservable<TResult> Connect<TResult>(IObservable<TResult> funcObservable, string errorMethodNum)
         {
             return Observable.Create<TResult>(async observer =>
             {
+                TResult result = default;
+                Exception error = null;
                 try
                 {
                     OutputLog("Connect - Start (1)");
@@ -257,21 +259,28 @@ namespace MFCBindingLibrary.Services
                     OutputLog("Connect - Start (2)");
 
                     OutputLog(FormatLogMessage(errorMethodNum, $"Start", string.Empty));
-                    TResult result = await funcObservable.FirstAsync();
+                    result = await funcObservable.FirstAsync();
                     OutputLog(FormatLogMessage(errorMethodNum, $"End", string.Empty));
-
-                    observer.OnNext(result);
-                    observer.OnCompleted();
                 }
                 catch (Exception ex)
                 {
                     OutputLog(FormatLogMessage(errorMethodNum, "Error", $"Error - {ex.GetType().Name} - {ex.Message}"));
-                    observer.OnError(ex);
+                    error = ex;
                 }
                 finally
                 {
                     await Disconnect();
                     OutputLog("Connect - End");
+                }
+
+                if (error != null)
+                {
+                    observer.OnError(error);
+                }
+                else
+                {
+                    observer.OnNext(result);
+                    observer.OnCompleted();
                 }
                 return Disposable.Empty;
             });
@@ -280,9 +289,9 @@ namespace MFCBindingLibrary.Services
 
         /// <summary>
         /// Connects (a no-op when already connected), activates the SDK and then runs the
-        /// operation. Nothing is disconnected afterwards, so
-        /// the callers (GetSeInfo, IdentifyService, ProvisionServerOperation) leave the SDK in the
-        /// activated state.
+        /// operation. The chip is inactivated again before the result or error is delivered, so
+        /// the callers (GetSeInfo, IdentifyService, ProvisionServerOperation) leave it free for the
+        /// next Activate; nothing is disconnected afterwards.
         /// </summary>
         private IObservable<TResult> Activate<TResult>(IObservable<TResult> funcObservable, string errorMethodNum)
         {
@@ -294,6 +303,7 @@ namespace MFCBindingLibrary.Services
                     await Connect();
                     await Activate();
                     TResult result = await funcObservable.FirstAsync();
+                    await SafeInactivate();
                     OutputLog(FormatLogMessage(errorMethodNum, $"End", string.Empty));
 
                     observer.OnNext(result);
@@ -301,6 +311,7 @@ namespace MFCBindingLibrary.Services
                 }
                 catch (Exception ex)
                 {
+                    await SafeInactivate();
                     OutputLog(FormatLogMessage(errorMethodNum, "Error", $"Error - {ex.GetType().Name} - {ex.Message}"));
                     observer.OnError(ex);
                 }
