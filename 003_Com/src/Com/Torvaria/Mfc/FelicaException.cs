@@ -97,7 +97,7 @@ namespace Com.Torvaria.Mfc
     public int Type { get; set; }
   }
 
-        public class BlockList {
+        public class BlockList : Java.Lang.Object {
             public void Add(Block block)
             {
 

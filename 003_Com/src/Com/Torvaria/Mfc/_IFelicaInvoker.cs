@@ -10,12 +10,12 @@ namespace Com.Torvaria.Mfc {
 	/// implement the interface.
 	/// </summary>
 	[global::Android.Runtime.Register ("com/torvaria/mfc/IFelica", DoNotGenerateAcw=true)]
-	internal class _IFelicaInvoker : global::Java.Lang.Object, global::Com.Torvaria.Mfc._IFelica {
+	internal class IFelicaInvoker : global::Java.Lang.Object, global::Com.Torvaria.Mfc.IFelica {
 		/// <summary>
 		/// Shared by all instances and keyed by the Java interface name. It supplies both
 		/// JniPeerMembers and the interface class used by Validate.
 		/// </summary>
-		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/torvaria/mfc/IFelica", typeof (_IFelicaInvoker));
+		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("com/torvaria/mfc/IFelica", typeof (IFelicaInvoker));
 
 		/// <summary>
 		/// The interface class, not the object's runtime class. It is used only for the instance
@@ -58,9 +58,9 @@ namespace Com.Torvaria.Mfc {
 		/// Wraps an existing handle. The transfer value decides whether the wrapper takes over the
 		/// reference or leaves it with the caller.
 		/// </summary>
-		public static new global::Com.Torvaria.Mfc._IFelica? GetObject (IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer)
+		public static new global::Com.Torvaria.Mfc.IFelica? GetObject (IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer)
 		{
-			return global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica>(handle, transfer);
+			return global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica>(handle, transfer);
 		}
 
 		/// <summary>
@@ -97,7 +97,7 @@ namespace Com.Torvaria.Mfc {
 		/// any peer is created for it. The body then caches the object's own runtime class, which
 		/// can be any class that implements the interface.
 		/// </summary>
-		public _IFelicaInvoker (IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer) : base (Validate (handle), transfer)
+		public IFelicaInvoker (IntPtr handle, global::Android.Runtime.JniHandleOwnership transfer) : base (Validate (handle), transfer)
 		{
 			// GetObjectClass returns a local reference, which is valid only on this thread until
 			// the current JNI frame ends. It is promoted to a global reference so that later calls
@@ -129,7 +129,7 @@ namespace Com.Torvaria.Mfc {
 		/// </summary>
 		static IntPtr n_GetICCode (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.ICCode);
 		}
 #pragma warning restore 0169
@@ -167,7 +167,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetIDm (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.IDm);
 		}
 #pragma warning restore 0169
@@ -192,7 +192,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetInterface (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.Interface);
 		}
 #pragma warning restore 0169
@@ -220,7 +220,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetRFSState (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.RFSState);
 		}
 #pragma warning restore 0169
@@ -249,7 +249,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetSelectTimeout (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.SelectTimeout);
 		}
 #pragma warning restore 0169
@@ -278,7 +278,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetSystemCode (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.SystemCode);
 		}
 #pragma warning restore 0169
@@ -310,7 +310,7 @@ namespace Com.Torvaria.Mfc {
 		/// </summary>
 		static IntPtr n_ActivateFelica_arrayLjava_lang_String_Lcom_torvaria_mfc_IFelicaEventListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// Unlike the other array callbacks, the cast here is to a non-nullable string[]. The
 			// null check before the copy back still applies.
 			string[] p0 = (string[]) JNIEnv.GetArray (native_p0, JniHandleOwnership.DoNotTransfer, typeof (string));
@@ -365,7 +365,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_CancelOffline (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.CancelOffline ());
 		}
 #pragma warning restore 0169
@@ -389,7 +389,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_CheckOnlineAccess (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.CheckOnlineAccess ());
 		}
 #pragma warning restore 0169
@@ -413,7 +413,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Close (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.Close ());
 		}
 #pragma warning restore 0169
@@ -437,7 +437,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_ExecuteFelicaCommand_arrayBII (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			byte[]? p0 = (byte[]?) JNIEnv.GetArray (native_p0, JniHandleOwnership.DoNotTransfer, typeof (byte));
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.ExecuteFelicaCommand (p0, p1, p2));
 			if (p0 != null)
@@ -482,7 +482,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetBlockCountInformation_arrayIII (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			int[]? p0 = (int[]?) JNIEnv.GetArray (native_p0, JniHandleOwnership.DoNotTransfer, typeof (int));
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetBlockCountInformation (p0, p1, p2));
 			if (p0 != null)
@@ -524,7 +524,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetContainerId_II (IntPtr jnienv, IntPtr native__this, int p0, int p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetContainerId (p0, p1));
 		}
 #pragma warning restore 0169
@@ -555,7 +555,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetContainerIssueInformation_II (IntPtr jnienv, IntPtr native__this, int p0, int p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetContainerIssueInformation (p0, p1));
 		}
 #pragma warning restore 0169
@@ -582,7 +582,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetKeyVersion_III (IntPtr jnienv, IntPtr native__this, int p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetKeyVersion (p0, p1, p2));
 		}
 #pragma warning restore 0169
@@ -613,7 +613,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetKeyVersionV2_arrayIII (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			int[]? p0 = (int[]?) JNIEnv.GetArray (native_p0, JniHandleOwnership.DoNotTransfer, typeof (int));
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.GetKeyVersionV2 (p0, p1, p2));
 			if (p0 != null)
@@ -655,7 +655,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetNodeInformation_III (IntPtr jnienv, IntPtr native__this, int p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetNodeInformation (p0, p1, p2));
 		}
 #pragma warning restore 0169
@@ -683,7 +683,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetPrivacyNodeInformation_III (IntPtr jnienv, IntPtr native__this, int p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetPrivacyNodeInformation (p0, p1, p2));
 		}
 #pragma warning restore 0169
@@ -711,7 +711,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_GetSystemCodeList_II (IntPtr jnienv, IntPtr native__this, int p0, int p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.GetSystemCodeList (p0, p1));
 		}
 #pragma warning restore 0169
@@ -738,7 +738,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_InactivateFelica (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.InactivateFelica ());
 		}
 #pragma warning restore 0169
@@ -762,7 +762,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Open (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.Open ());
 		}
 #pragma warning restore 0169
@@ -790,7 +790,7 @@ namespace Com.Torvaria.Mfc {
 		/// </summary>
 		static IntPtr n_Push_Lcom_torvaria_mfc_PushSegmentParcelableWrapper_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			global::Com.Torvaria.Mfc.PushSegmentParcelableWrapper p0 = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.PushSegmentParcelableWrapper> (native_p0, JniHandleOwnership.DoNotTransfer)!;
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Push (p0));
 			return __ret;
@@ -823,7 +823,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Read_Lcom_torvaria_mfc_BlockList_II (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The BlockList stays the Java caller's object. DoNotTransfer means this wrapper never
 			// deletes the caller's reference.
 			global::Com.Torvaria.Mfc.BlockList p0 = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.BlockList> (native_p0, JniHandleOwnership.DoNotTransfer)!;
@@ -860,7 +860,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Reset (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.Reset ());
 		}
 #pragma warning restore 0169
@@ -884,7 +884,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Select_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.Select (p0));
 		}
 #pragma warning restore 0169
@@ -913,7 +913,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SelectWithCid_ILjava_lang_String_ (IntPtr jnienv, IntPtr native__this, int p0, IntPtr native_p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The Java string is copied into a managed string. DoNotTransfer leaves the reference
 			// with the JNI caller. The ! only silences the nullable warning.
 			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer)!;
@@ -955,7 +955,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SelectWithTarget_II (IntPtr jnienv, IntPtr native__this, int p0, int p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.SelectWithTarget (p0, p1));
 		}
 #pragma warning restore 0169
@@ -986,7 +986,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SetNodeCodeSize_III (IntPtr jnienv, IntPtr native__this, int p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.SetNodeCodeSize (p0, p1, p2));
 		}
 #pragma warning restore 0169
@@ -1018,7 +1018,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SetPrivacy_arrayLcom_torvaria_mfc_PrivacySettingData_II (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			// The Java array of PrivacySettingData is copied into a managed array of wrappers
 			// before the implementation runs. It is written back afterwards when not null.
 			global::Com.Torvaria.Mfc.PrivacySettingData[]? p0 = (global::Com.Torvaria.Mfc.PrivacySettingData[]?) JNIEnv.GetArray (native_p0, JniHandleOwnership.DoNotTransfer, typeof (global::Com.Torvaria.Mfc.PrivacySettingData));
@@ -1062,7 +1062,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SetPushNotificationListener_Lcom_torvaria_mfc_IFelicaPushAppNotificationListener_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			global::Com.Torvaria.Mfc.IFelicaPushAppNotificationListener p0 = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelicaPushAppNotificationListener> (native_p0, JniHandleOwnership.DoNotTransfer)!;
 			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer)!;
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.SetPushNotificationListener (p0, p1));
@@ -1102,7 +1102,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_SetSelectTimeout_I (IntPtr jnienv, IntPtr native__this, int p0)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.SetSelectTimeout (p0));
 		}
 #pragma warning restore 0169
@@ -1132,7 +1132,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_Write_Lcom_torvaria_mfc_BlockDataList_II (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, int p2)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			global::Com.Torvaria.Mfc.BlockDataList p0 = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.BlockDataList> (native_p0, JniHandleOwnership.DoNotTransfer)!;
 			IntPtr __ret = JNIEnv.ToLocalJniHandle (__this.Write (p0, p1, p2));
 			return __ret;
@@ -1167,7 +1167,7 @@ namespace Com.Torvaria.Mfc {
 
 		static IntPtr n_AsBinder (IntPtr jnienv, IntPtr native__this)
 		{
-			global::Com.Torvaria.Mfc._IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc._IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
+			global::Com.Torvaria.Mfc.IFelica __this = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.IFelica> (jnienv, native__this, JniHandleOwnership.DoNotTransfer)!;
 			return JNIEnv.ToLocalJniHandle (__this.AsBinder ());
 		}
 #pragma warning restore 0169

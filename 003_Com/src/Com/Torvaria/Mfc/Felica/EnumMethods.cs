@@ -1,7 +1,7 @@
 using Java.Interop;
 using Android.Runtime;
 
-namespace Com.Torvaria.Mfc.Felica {
+namespace Com.Torvaria.Mfc.FelicaPackage {
 
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.torvaria.mfc.felica']/class[@name='ErrorInfo.MessageType']"
 	[global::Android.Runtime.Register ("com/torvaria/mfc/felica/ErrorInfo$MessageType", DoNotGenerateAcw=true)]

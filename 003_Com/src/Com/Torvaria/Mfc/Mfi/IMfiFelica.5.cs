@@ -5,14 +5,12 @@ using System;
 using System.Text;
 namespace Com.Torvaria.Mfc.Mfi
 {
-	[global::Android.Runtime.Register ("com/torvaria/mfc/mfi/IMfiFelica", "", "Com.Torvaria.Mfc.Mfi.IMfiFelicaInvoker")]
 	public partial interface IMfiFelica : global::Android.OS.IInterface {
 
 		/// <summary>
 		/// Binds the existing Java class IMfiFelica$Default rather than generating a Java wrapper
 		/// for it. Each call below is forwarded into that Java class.
 		/// </summary>
-		[global::Android.Runtime.Register ("com/torvaria/mfc/mfi/IMfiFelica$Default", DoNotGenerateAcw=true)]
 		#pragma warning disable CA1416
 		public partial class Default : global::Java.Lang.Object, global::Com.Torvaria.Mfc.Mfi.IMfiFelica {
 

@@ -6,10 +6,8 @@ namespace Com.Torvaria.Mfc.Mfi {
 	/// <summary>
 	/// <para>Remote IF of Mfi module. </para>
 	/// </summary>
-	[global::Android.Runtime.Register ("com/torvaria/mfc/mfi/IMfiFelica", "", "Com.Torvaria.Mfc.Mfi.IMfiFelicaInvoker")]
 	public partial interface IMfiFelica : IJavaObject, global::Android.OS.IInterface {
 
-		[global::Android.Runtime.Register ("com/torvaria/mfc/mfi/IMfiFelica$Stub", DoNotGenerateAcw=true)]
 		public abstract partial class Stub : global::Android.OS.Binder, global::Com.Torvaria.Mfc.Mfi.IMfiFelica {
 			/// <summary>
 			/// Returns the same Java class handle as ThresholdClass. Other generated members in

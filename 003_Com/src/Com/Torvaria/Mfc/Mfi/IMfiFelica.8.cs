@@ -3,10 +3,8 @@ using Android.Runtime;
 
 namespace Com.Torvaria.Mfc.Mfi;
 
-[global::Android.Runtime.Register("com/torvaria/mfc/mfi/IMfiFelica", "", "Com.Torvaria.Mfc.Mfi.IMfiFelicaInvoker")]
 public partial interface IMfiFelica : global::Android.OS.IInterface {
 
-	[global::Android.Runtime.Register("com/torvaria/mfc/mfi/IMfiFelica$Stub", DoNotGenerateAcw=true)]
 	public abstract partial class Stub : global::Android.OS.Binder, global::Com.Torvaria.Mfc.Mfi.IMfiFelica {
 
 #pragma warning disable 0169

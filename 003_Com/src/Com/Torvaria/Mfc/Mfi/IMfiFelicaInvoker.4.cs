@@ -49,7 +49,7 @@ namespace Com.Torvaria.Mfc.Mfi
 		/// Calls Java getGoogleTos with an int and a callback. The returned result object is
 		/// wrapped and owned by the managed side.
 		/// </summary>
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo GetGoogleTos (int p0, global::Com.Torvaria.Mfc.Mfi.IGoogleTosGetEventCallback p1)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfo GetGoogleTos (int p0, global::Com.Torvaria.Mfc.Mfi.IGoogleTosGetEventCallback p1)
 		{
 			// The method ID is looked up once per instance and then reused. The signature string
 			// must match the Java declaration exactly, including argument and return types, or the
@@ -64,7 +64,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
 			// TransferLocalRef gives the returned local reference to the wrapper, which releases
 			// it. The result handle must not be deleted again here.
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getGoogleTos_ILcom_torvaria_mfc_mfi_IGoogleTosGetEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getGoogleTos_ILcom_torvaria_mfc_mfi_IGoogleTosGetEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -90,7 +90,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getKeyVersion_III;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt GetKeyVersion (int p0, int p1, int p2)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfoInt GetKeyVersion (int p0, int p1, int p2)
 		{
 			if (id_getKeyVersion_III == IntPtr.Zero)
 				id_getKeyVersion_III = JNIEnv.GetMethodID (class_ref, "getKeyVersion", "(III)Lcom/torvaria/mfc/FelicaResultInfoInt;");
@@ -100,7 +100,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getKeyVersion_III, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoInt __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoInt> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getKeyVersion_III, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -134,7 +134,7 @@ namespace Com.Torvaria.Mfc.Mfi
 		/// p0 serves as both input and output: whatever Java stores in the array is copied back
 		/// into it before returning.
 		/// </summary>
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoKeyInformationArray GetKeyVersionV2 (int[] p0, int p1, int p2)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfoKeyInformationArray GetKeyVersionV2 (int[] p0, int p1, int p2)
 		{
 			if (id_getKeyVersionV2_arrayIII == IntPtr.Zero)
 				id_getKeyVersionV2_arrayIII = JNIEnv.GetMethodID (class_ref, "getKeyVersionV2", "([III)Lcom/torvaria/mfc/FelicaResultInfoKeyInformationArray;");
@@ -145,7 +145,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [0] = new JValue (native_p0);
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoKeyInformationArray __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoKeyInformationArray> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getKeyVersionV2_arrayIII, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoKeyInformationArray __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoKeyInformationArray> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getKeyVersionV2_arrayIII, __args), JniHandleOwnership.TransferLocalRef);
 			// Copy the Java array back into p0 so elements written on the Java side reach the
 			// managed caller. This must happen before DeleteLocalRef, because the handle cannot be
 			// used once deleted. It only runs when p0 is non-null.
@@ -186,7 +186,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getLinkageDataList_IarrayLjava_lang_String_Lcom_torvaria_mfc_mfi_ILinkageDataListEventCallback_;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo GetLinkageDataList (int p0, string[] p1, global::Com.Torvaria.Mfc.Mfi.ILinkageDataListEventCallback p2)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfo GetLinkageDataList (int p0, string[] p1, global::Com.Torvaria.Mfc.Mfi.ILinkageDataListEventCallback p2)
 		{
 			if (id_getLinkageDataList_IarrayLjava_lang_String_Lcom_torvaria_mfc_mfi_ILinkageDataListEventCallback_ == IntPtr.Zero)
 				id_getLinkageDataList_IarrayLjava_lang_String_Lcom_torvaria_mfc_mfi_ILinkageDataListEventCallback_ = JNIEnv.GetMethodID (class_ref, "getLinkageDataList", "(I[Ljava/lang/String;Lcom/torvaria/mfc/mfi/ILinkageDataListEventCallback;)Lcom/torvaria/mfc/FelicaResultInfo;");
@@ -198,7 +198,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [1] = new JValue (native_p1);
 			// A null callback is sent as a null Java reference.
 			__args [2] = new JValue (p2 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p2).Handle);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getLinkageDataList_IarrayLjava_lang_String_Lcom_torvaria_mfc_mfi_ILinkageDataListEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getLinkageDataList_IarrayLjava_lang_String_Lcom_torvaria_mfc_mfi_ILinkageDataListEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
 			// Copy back first, then release the local array reference. Reversing the two would
 			// read through a deleted handle.
 			if (p1 != null) {
@@ -314,7 +314,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getMfiTosData_ILcom_torvaria_mfc_mfi_IMfiTosDataGetEventCallback_;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo GetMfiTosData (int p0, global::Com.Torvaria.Mfc.Mfi.IMfiTosDataGetEventCallback p1)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfo GetMfiTosData (int p0, global::Com.Torvaria.Mfc.Mfi.IMfiTosDataGetEventCallback p1)
 		{
 			if (id_getMfiTosData_ILcom_torvaria_mfc_mfi_IMfiTosDataGetEventCallback_ == IntPtr.Zero)
 				id_getMfiTosData_ILcom_torvaria_mfc_mfi_IMfiTosDataGetEventCallback_ = JNIEnv.GetMethodID (class_ref, "getMfiTosData", "(ILcom/torvaria/mfc/mfi/IMfiTosDataGetEventCallback;)Lcom/torvaria/mfc/FelicaResultInfo;");
@@ -322,7 +322,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getMfiTosData_ILcom_torvaria_mfc_mfi_IMfiTosDataGetEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getMfiTosData_ILcom_torvaria_mfc_mfi_IMfiTosDataGetEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -344,7 +344,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getNodeInformation_III;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation GetNodeInformation (int p0, int p1, int p2)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation GetNodeInformation (int p0, int p1, int p2)
 		{
 			if (id_getNodeInformation_III == IntPtr.Zero)
 				id_getNodeInformation_III = JNIEnv.GetMethodID (class_ref, "getNodeInformation", "(III)Lcom/torvaria/mfc/FelicaResultInfoNodeInformation;");
@@ -352,7 +352,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getNodeInformation_III, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getNodeInformation_III, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -374,7 +374,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getPrivacyNodeInformation_III;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation GetPrivacyNodeInformation (int p0, int p1, int p2)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation GetPrivacyNodeInformation (int p0, int p1, int p2)
 		{
 			if (id_getPrivacyNodeInformation_III == IntPtr.Zero)
 				id_getPrivacyNodeInformation_III = JNIEnv.GetMethodID (class_ref, "getPrivacyNodeInformation", "(III)Lcom/torvaria/mfc/FelicaResultInfoNodeInformation;");
@@ -382,7 +382,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoNodeInformation> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getPrivacyNodeInformation_III, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoNodeInformation> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getPrivacyNodeInformation_III, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -409,7 +409,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getRemainedCards_Lcom_torvaria_mfc_mfi_IRemainedCardsEventCallback_;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo GetRemainedCards (global::Com.Torvaria.Mfc.Mfi.IRemainedCardsEventCallback p0)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfo GetRemainedCards (global::Com.Torvaria.Mfc.Mfi.IRemainedCardsEventCallback p0)
 		{
 			if (id_getRemainedCards_Lcom_torvaria_mfc_mfi_IRemainedCardsEventCallback_ == IntPtr.Zero)
 				id_getRemainedCards_Lcom_torvaria_mfc_mfi_IRemainedCardsEventCallback_ = JNIEnv.GetMethodID (class_ref, "getRemainedCards", "(Lcom/torvaria/mfc/mfi/IRemainedCardsEventCallback;)Lcom/torvaria/mfc/FelicaResultInfo;");
@@ -417,7 +417,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			// A null callback becomes a null Java reference. Otherwise the existing handle is
 			// passed through.
 			__args [0] = new JValue (p0 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p0).Handle);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getRemainedCards_Lcom_torvaria_mfc_mfi_IRemainedCardsEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getRemainedCards_Lcom_torvaria_mfc_mfi_IRemainedCardsEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -443,14 +443,14 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_getSystemCodeList_II;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoIntArray GetSystemCodeList (int p0, int p1)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfoIntArray GetSystemCodeList (int p0, int p1)
 		{
 			if (id_getSystemCodeList_II == IntPtr.Zero)
 				id_getSystemCodeList_II = JNIEnv.GetMethodID (class_ref, "getSystemCodeList", "(II)Lcom/torvaria/mfc/FelicaResultInfoIntArray;");
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoIntArray __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoIntArray> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getSystemCodeList_II, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoIntArray __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoIntArray> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_getSystemCodeList_II, __args), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -476,11 +476,11 @@ namespace Com.Torvaria.Mfc.Mfi
 		/// With no arguments, no argument buffer and no unsafe context are needed. The overload
 		/// without an argument array is used.
 		/// </summary>
-		public global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt IdentifyService ()
+		public global::Com.Torvaria.Mfc.FelicaResultInfoInt IdentifyService ()
 		{
 			if (id_identifyService == IntPtr.Zero)
 				id_identifyService = JNIEnv.GetMethodID (class_ref, "identifyService", "()Lcom/torvaria/mfc/FelicaResultInfoInt;");
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfoInt> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_identifyService), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfoInt __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfoInt> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_identifyService), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -506,11 +506,11 @@ namespace Com.Torvaria.Mfc.Mfi
 		/// A call with no arguments. The result object is wrapped, and the managed side takes over
 		/// its local reference.
 		/// </summary>
-		public global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo InactivateFelica ()
+		public global::Com.Torvaria.Mfc.FelicaResultInfo InactivateFelica ()
 		{
 			if (id_inactivateFelica == IntPtr.Zero)
 				id_inactivateFelica = JNIEnv.GetMethodID (class_ref, "inactivateFelica", "()Lcom/torvaria/mfc/FelicaResultInfo;");
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_inactivateFelica), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_inactivateFelica), JniHandleOwnership.TransferLocalRef);
 			return __ret;
 		}
 
@@ -538,7 +538,7 @@ namespace Com.Torvaria.Mfc.Mfi
 #pragma warning restore 0169
 
 		IntPtr id_initialize_Ljava_lang_String_Lcom_torvaria_mfc_mfi_IInitializedEventCallback_;
-		public unsafe global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo Initialize (string p0, global::Com.Torvaria.Mfc.Mfi.IInitializedEventCallback p1)
+		public unsafe global::Com.Torvaria.Mfc.FelicaResultInfo Initialize (string p0, global::Com.Torvaria.Mfc.Mfi.IInitializedEventCallback p1)
 		{
 			if (id_initialize_Ljava_lang_String_Lcom_torvaria_mfc_mfi_IInitializedEventCallback_ == IntPtr.Zero)
 				id_initialize_Ljava_lang_String_Lcom_torvaria_mfc_mfi_IInitializedEventCallback_ = JNIEnv.GetMethodID (class_ref, "initialize", "(Ljava/lang/String;Lcom/torvaria/mfc/mfi/IInitializedEventCallback;)Lcom/torvaria/mfc/FelicaResultInfo;");
@@ -548,7 +548,7 @@ namespace Com.Torvaria.Mfc.Mfi
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (native_p0);
 			__args [1] = new JValue (p1 == null ? IntPtr.Zero : ((global::Java.Lang.Object) p1).Handle);
-			global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.Mfi.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_initialize_Ljava_lang_String_Lcom_torvaria_mfc_mfi_IInitializedEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
+			global::Com.Torvaria.Mfc.FelicaResultInfo __ret = global::Java.Lang.Object.GetObject<global::Com.Torvaria.Mfc.FelicaResultInfo> (JNIEnv.CallObjectMethod  (((global::Java.Lang.Object) this).Handle, id_initialize_Ljava_lang_String_Lcom_torvaria_mfc_mfi_IInitializedEventCallback_, __args), JniHandleOwnership.TransferLocalRef);
 			// Deleted unconditionally, since NewString created this reference here regardless of
 			// the callback.
 			JNIEnv.DeleteLocalRef (native_p0);

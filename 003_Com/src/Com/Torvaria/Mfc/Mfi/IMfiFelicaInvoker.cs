@@ -668,17 +668,5 @@ namespace Com.Torvaria.Mfc.Mfi
             JNIEnv.DeleteLocalRef (native_p0);
             return __result;
         }
-
-        /// <summary>
-        /// JNI ベースのネイティブ呼び出しについて、「GetDeleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_Handler()」メソッドを処理します。
-        /// </summary>
-        /// <returns>新しい deleteV2 ネイティブ メソッド ハンドラー。</returns>
-        private static Delegate GetDeleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_Handler() {
-            // _JniMarshal_PPLLL_L means env, receiver, two strings and a callback, with an object
-            // return. The delegate is created once and cached.
-            if (cb_deleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_ == null)
-                cb_deleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_ = JNINativeWrapper.CreateDelegate((_JniMarshal_PPLLL_L) n_DeleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_);
-            return cb_deleteV2_Ljava_lang_String_Ljava_lang_String_Lcom_torvaria_mfc_mfi_ICardDeleteV2EventCallback_;
-        }
     }
 }
