@@ -16,6 +16,9 @@ using MobileSuicaNGAPI.Util;
 using Suica.Debug.Utility;
 using Suica.Model.AutoLoginSettings;
 using Suica.Model.Extensions;
+using Suica.Model.Infomations;
+using Suica.Model.SearchStation;
+using Suica.Model.TextResourceProvider;
 
 namespace Suica.Model.ApplicationStates
 {
@@ -35,6 +38,9 @@ namespace Suica.Model.ApplicationStates
         private readonly IFelicaProvider _felicaProvider;
         private readonly IRefleshTokenProvider _refleshTokenProvider;
         private readonly IAutoLoginSettingsManager _autoLoginSettingsManager;
+        private readonly ISearchStationInfoDownloader _searchStationInfoDownloader;
+        private readonly ITextResourceProvider _textResourceProvider;
+        private readonly ISuicaInfomationProvider _suicaInfomationProvider;
 
         private readonly ObservableCollection<ICard> _suicaCardInfoList = new();
         private readonly ObservableCollection<CardProperty> _suicaPassProperties = new();
@@ -51,12 +57,18 @@ namespace Suica.Model.ApplicationStates
         public AppStateService(IWebAPI webAPI,
                                IFelicaProvider felicaProvider,
                                IRefleshTokenProvider refleshTokenProvider,
-                               IAutoLoginSettingsManager autoLoginSettingsManager)
+                               IAutoLoginSettingsManager autoLoginSettingsManager,
+                               ISearchStationInfoDownloader searchStationInfoDownloader,
+                               ITextResourceProvider textResourceProvider,
+                               ISuicaInfomationProvider suicaInfomationProvider)
         {
             _webAPI = webAPI;
             _felicaProvider = felicaProvider;
             _refleshTokenProvider = refleshTokenProvider;
             _autoLoginSettingsManager = autoLoginSettingsManager;
+            _searchStationInfoDownloader = searchStationInfoDownloader;
+            _textResourceProvider = textResourceProvider;
+            _suicaInfomationProvider = suicaInfomationProvider;
 
             SuicaCardInfoList = new ReadOnlyObservableCollection<ICard>(_suicaCardInfoList);
             SuicaPassProperties = new ReadOnlyObservableCollection<CardProperty>(_suicaPassProperties);
@@ -318,6 +330,18 @@ namespace Suica.Model.ApplicationStates
                 Logger.Error(ex, "Card face image download failed");
             }
             DownloadErrorCardFaceImg = true;
+        }
+
+        /// <summary>
+        /// The contents the server renews between starts: the station master, the text resources,
+        /// the notice list, then the current card's face image (which sets the download flags).
+        /// </summary>
+        public async Task DownloadNewContents()
+        {
+            await _searchStationInfoDownloader.GetStationListAsync();
+            await _textResourceProvider.UpdateTextResourceAsync();
+            await _suicaInfomationProvider.GetNoticeListAsync();
+            await GetSuicaCardFaceInfoImpl();
         }
 
         /// <summary>NAVASP01 for the cards on the chip.</summary>

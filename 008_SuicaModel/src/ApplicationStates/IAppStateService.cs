@@ -292,6 +292,11 @@ namespace Suica.Model.ApplicationStates
         Task GetSuicaCardFaceInfoImpl();
         //-----MODELCHG-1469
 
+        /// <summary>
+        /// サーバーで更新された配信コンテンツ（駅マスタ・表示文言・おしらせ・カード面画像）をダウンロードする
+        /// </summary>
+        Task DownloadNewContents();
+
 
         /// <summary>
         ///  非通知要求分のカード情報を取得します

@@ -119,14 +119,14 @@ namespace Suica.ViewModel
             // Mail address is checked before the password, so only one input error is shown per
             // press.
             MSValidationCheckResult resultMailAddress = MSValidationCheck.IsRfc5322ExpandedMailAddress(MailAddress);
-            if (resultMailAddress != MSValidationCheckResult.Normal)
+            if (resultMailAddress != MSValidationCheckResult.Success)
             {
                 await MailAddressInputErrorInteraction.Handle(resultMailAddress);
                 return;    //入力エラーが発生したので、これ以上の処理はしない
             }
 
             MSValidationCheckResult resultPassword = MSValidationCheck.JudgeRule4(Password);
-            if (resultPassword != MSValidationCheckResult.Normal)
+            if (resultPassword != MSValidationCheckResult.Success)
             {
                 await PasswordInputErrorInteraction.Handle(resultPassword);
                 return;    //入力エラーが発生したので、これ以上の処理はしない
@@ -142,9 +142,9 @@ namespace Suica.ViewModel
             // The card list must be loaded before the count below, which reads ImportableCardList.
             await ExecuteBackGroundTask(async cancellationToken => await _modelChangeService.GetImportableSuicaObservable());
 
-            // Any card already linked to a wallet (status Other) sends the user to the same-OS
+            // Any card already linked to a wallet (status walletLinkage) sends the user to the same-OS
             // migration error screen instead of the import flow.
-            if (_modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.Other) > 0)   //ImportableCardListにWalletカードがあれば
+            if (_modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.walletLinkage) > 0)   //ImportableCardListにWalletカードがあれば
             {
                 // Transitions are registered as callbacks rather than made directly, keyed by this
                 // method name.

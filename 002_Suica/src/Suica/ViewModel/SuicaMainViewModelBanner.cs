@@ -84,24 +84,24 @@ namespace Suica.ViewModel
             }
             else if (Banner?.NoticeContents!=null &&
                 (
-                    Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_orgrk_mitp    //0：お客さまへのお知らせ
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw    //1：未完了の処理
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw_bs5    //2：SF受取待ち
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.ddd_cautionABC    //3：ロック解除
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_do_ma_fu_mo_he1_ft5_tl7    //4：定期券払戻予約完了）
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_Suica_mo_ji_ShirMP_ft5_tl7   //5：Suicaグリーン券払戻予約完了
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_o_to_ku_kitp_tl7   //6：おトクなきっぷ払戻予約完了
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_krk_bs7    //7：SF返金
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aaa_mo_su_wo_fu_ft5    //8：無手数料払いもどし設定完了
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aca_mc_ardm_ft5    //9：定期券予約完了
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.acb_mc_gakusei_ft5    //10：通学定期券予約完了
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.b_jissai_MS_sainkoufu   //11：定期券再交付
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.f_jissai_sm_mtl   //12：サブメールアドレスの登録
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.g_jissai_RM_no_gensoku   //13：登録メールアドレスの確認
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.h_jissai_NT_bs5   //14：ネット決済
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i1_jissai_SFjpps_bs5    //15：Suicaポケット
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i2_jissai_MCpps_bs5   //16：グリーン券プレゼント
-                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i3_jissai_Tstg_bs5   //17：ポイント交換グリーン券
+                    Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.personalNotice    //0：お客さまへのお知らせ
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.unfinished    //1：未完了の処理
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfDownload    //2：SF受取待ち
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.useDateRenew    //3：ロック解除
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation    //4：定期券払戻予約完了）
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation   //5：Suicaグリーン券払戻予約完了
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation   //6：おトクなきっぷ払戻予約完了
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment    //7：SF返金
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting    //8：無手数料払いもどし設定完了
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReservation    //9：定期券予約完了
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation    //10：通学定期券予約完了
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReissue   //11：定期券再交付
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist   //12：サブメールアドレスの登録
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm   //13：登録メールアドレスの確認
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfSettlement   //14：ネット決済
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.suicaPocket    //15：Suicaポケット
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenPresent   //16：グリーン券プレゼント
+                    || Banner.NoticeContents == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.pointExchange   //17：ポイント交換グリーン券
                 ))
             {
                 // Every notice kind listed above is drawn in the important colour. Only a null
@@ -122,30 +122,30 @@ namespace Suica.ViewModel
                 switch (Banner.NoticeContents)
                 {
                     case 
-                        MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_orgrk_mitp://0：お客さまへのお知らせがあります
+                        MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.personalNotice://0：お客さまへのお知らせがあります
                         return BannerGroup.Group0;
-                    // Only a_jissai_as_mk5 goes to Group1. a_jissai_de_mu_krk_bs7 is listed under
-                    // Group4 here and in ContentsGroup4.
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_as_mk5://7：SF返金のご案内
+                    // sfRepayment goes to Group1; it also stands in ContentsGroup4, which no filter
+                    // reads.
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment://7：SF返金のご案内
                         return BannerGroup.Group1;
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw://1：定期券取引未完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw_bs5://2：SF受取待ち
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.unfinished://1：定期券取引未完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfDownload://2：SF受取待ち
                         return BannerGroup.Group2;
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.ddd_cautionABC://3：ユーザーのロック解除が必要
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.useDateRenew://3：ユーザーのロック解除が必要
                         return BannerGroup.Group3;
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_do_ma_fu_mo_he1_ft5_tl7://4：定期券払戻予約完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_Suica_mo_ji_ShirMP_ft5_tl7://5：Suicaグリーン券払戻予約完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_o_to_ku_kitp_tl7://6：おトクなきっぷ払戻予約完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aaa_mo_su_wo_fu_ft5://8：無手数料払いもどし設定完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aca_mc_ardm_ft5://9：定期券予約完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.acb_mc_gakusei_ft5://10：通学定期券予約完了
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.b_jissai_MS_sainkoufu://11：定期券再交付
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.f_jissai_sm_mtl://12：サブメールアドレスの登録
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.g_jissai_RM_no_gensoku://13：登録メールアドレスの確認
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.h_jissai_NT_bs5://14：ネット決済
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i1_jissai_SFjpps_bs5://15：Suicaポケット
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i2_jissai_MCpps_bs5://16：グリーン券プレゼント
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i3_jissai_Tstg_bs5://17：ポイント交換グリーン券
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation://4：定期券払戻予約完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation://5：Suicaグリーン券払戻予約完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation://6：おトクなきっぷ払戻予約完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting://8：無手数料払いもどし設定完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReservation://9：定期券予約完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation://10：通学定期券予約完了
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReissue://11：定期券再交付
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist://12：サブメールアドレスの登録
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm://13：登録メールアドレスの確認
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfSettlement://14：ネット決済
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.suicaPocket://15：Suicaポケット
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenPresent://16：グリーン券プレゼント
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.pointExchange://17：ポイント交換グリーン券
                         return BannerGroup.Group4;
                 }
             }
@@ -164,12 +164,12 @@ namespace Suica.ViewModel
         /// </summary>
         static readonly MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents[] ContentsGroup0
            = {
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_orgrk_mitp, //0
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.personalNotice, //0
            };
 
         static readonly MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents[] ContentsGroup1
             = {
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_as_mk5, //7
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment, //7
             };
 
         /// <summary>
@@ -177,8 +177,8 @@ namespace Suica.ViewModel
         /// </summary>
         static readonly MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents[] ContentsGroup2
              = {
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw, //1
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw_bs5, //2
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.unfinished, //1
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfDownload, //2
              };
 
         /// <summary>
@@ -186,24 +186,24 @@ namespace Suica.ViewModel
         /// </summary>
         static readonly MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents[] ContentsGroup3
             = {
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.ddd_cautionABC, //3
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.useDateRenew, //3
             };
         static readonly MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents[] ContentsGroup4
             = {
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_do_ma_fu_mo_he1_ft5_tl7, //4
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_Suica_mo_ji_ShirMP_ft5_tl7, //5
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_o_to_ku_kitp_tl7, //6
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_krk_bs7, //7
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aaa_mo_su_wo_fu_ft5, //8
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aca_mc_ardm_ft5, //9
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.acb_mc_gakusei_ft5, //10
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.b_jissai_MS_sainkoufu, //11
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.f_jissai_sm_mtl, //12
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.g_jissai_RM_no_gensoku, //13
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.h_jissai_NT_bs5, //14
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i1_jissai_SFjpps_bs5, //15
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i2_jissai_MCpps_bs5, //16
-                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i3_jissai_Tstg_bs5, //17
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation, //4
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation, //5
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation, //6
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment, //7
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting, //8
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReservation, //9
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation, //10
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReissue, //11
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist, //12
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm, //13
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfSettlement, //14
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.suicaPocket, //15
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenPresent, //16
+                MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.pointExchange, //17
             };
         /// <summary>
         /// Suica情報参照で取得したバナー情報のグループ制限
@@ -244,43 +244,43 @@ namespace Suica.ViewModel
             {
                 switch (contents)
                 {
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_orgrk_mitp:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.personalNotice:
                         return "お客さまへの大切なお知らせがあります";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.unfinished:
                         return "未完了の処理を継続してください";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_trfu_mtw_bs5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfDownload:
                         return "未受取のSF（電子マネー）があります";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.ddd_cautionABC:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.useDateRenew:
                         return "ロック解除のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_do_ma_fu_mo_he1_ft5_tl7:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation:
                         return "定期券払戻予約完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_Suica_mo_ji_ShirMP_ft5_tl7:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation:
                         return "Suicaグリーン券払戻予約完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_o_to_ku_kitp_tl7:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation:
                         return "おトクなきっぷ払戻予約完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.a_jissai_de_mu_krk_bs7:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment:
                         return "SF返金のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aaa_mo_su_wo_fu_ft5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting:
                         return "無手数料払いもどし設定完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.aca_mc_ardm_ft5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReservation:
                         return "定期券予約完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.acb_mc_gakusei_ft5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation:
                         return "通学定期券予約完了のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.b_jissai_MS_sainkoufu:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.passReissue:
                         return "定期券再交付のご案内";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.f_jissai_sm_mtl:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist:
                         return "サブメールアドレスの登録をお願いします";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.g_jissai_RM_no_gensoku:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm:
                         return "登録メールアドレスの確認をお願いします";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.h_jissai_NT_bs5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfSettlement:
                         // The {0} placeholder stays in the string, so the caller fills in the
                         // count with string.Format. The same applies to the three titles below.
                         return "ネット決済が{0}件あります";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i1_jissai_SFjpps_bs5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.suicaPocket:
                         return "Suicaポケットが{0}件あります";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i2_jissai_MCpps_bs5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.greenPresent:
                         return "グリーン券プレゼントが{0}件あります";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.i3_jissai_Tstg_bs5:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.pointExchange:
                         return "ポイント交換グリーン券が{0}件あります";
                 }
 

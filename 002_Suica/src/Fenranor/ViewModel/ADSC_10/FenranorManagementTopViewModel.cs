@@ -80,6 +80,77 @@ namespace Suica.ViewModel.ADSC_10
         public ReactiveCommand<Unit, Unit> Cmd_GetSuicaCardInfo { get; }
         public ReactiveCommand<Unit, Unit> Cmd_InitSuicaManagementSession { get; }
         public Interaction<Unit, Unit> DownloadErrorNewSuicaImgInteraction { get; }
+
+        public SuicaManagementTopViewModel(
+            IBackgroundTaskService backgroundTaskService,
+            IAppStateService appStateService,
+            ViewModel.ADSC_Main.IMainViewModelParam mainViewModelParam,
+            ITopMenuSessionProvider topMenuSessionProvider,
+            ISuicaManageTopSessionProvider suicaManageTopSessionProvider,
+            IRealmAccessService realmAccessService
+        ) : base(backgroundTaskService, appStateService)
+        {
+            _mainViewModelParam = mainViewModelParam;
+            _topMenuSessionProvider = topMenuSessionProvider;
+            _fenranorManageTopSessionProvider = suicaManageTopSessionProvider;
+            _realmAccessService = realmAccessService;
+
+            // The selected card follows the app-state subjects; every card-scoped value below is
+            // recomputed when the current Cid changes.
+            _selectedSuicaCardIDm = _appStateService.CurrentSuicaCardIdmSubject
+                .ToProperty(this, x => x.SelectedSuicaCardIDm)
+                .DisposeWith(_disposeBag);
+            _selectedSuicaCardCid = _appStateService.CurrentSuicaCardCidSubject
+                .ToProperty(this, x => x.SelectedSuicaCardCid)
+                .DisposeWith(_disposeBag);
+            _campaignCode = _appStateService.CurrentSuicaCardCidSubject
+                .Select(GetCardFaceDisplayCampaignCode)
+                .ToProperty(this, x => x.CampaignCode)
+                .DisposeWith(_disposeBag);
+            _Balance = _appStateService.CurrentSuicaCardCidSubject
+                .Select(GetCardProperty)
+                .ToProperty(this, x => x.Balance)
+                .DisposeWith(_disposeBag);
+            _creditCardAlreadyRegistered = _appStateService.CurrentSuicaCardCidSubject
+                .Select(GetUserInfoCreditCardStatus)
+                .ToProperty(this, x => x.CreditCardAlreadyRegistered)
+                .DisposeWith(_disposeBag);
+
+            var selectedCard = _appStateService.CurrentSuicaCardCidSubject
+                .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid));
+            _SuicaCardInfo = selectedCard.ToProperty(this, x => x.SuicaCardInfo).DisposeWith(_disposeBag);
+            _SuicaName = selectedCard.Select(getSuicaNameText).ToProperty(this, x => x.SuicaName).DisposeWith(_disposeBag);
+            _SuicaDesignTitle = selectedCard.Select(getDisplayCampaignName).ToProperty(this, x => x.SuicaDesignTitle).DisposeWith(_disposeBag);
+            _SuicaID = selectedCard.Select(getIdentificationId).ToProperty(this, x => x.SuicaID).DisposeWith(_disposeBag);
+            _SuicaNumber = selectedCard.Select(getSuicaCardID).ToProperty(this, x => x.SuicaNumber).DisposeWith(_disposeBag);
+            _CreditCardNumber = selectedCard.Select(getCardNumber).ToProperty(this, x => x.CreditCardNumber).DisposeWith(_disposeBag);
+            _ViewExpressStatus = selectedCard.Select(getViewExpressStatus).ToProperty(this, x => x.ViewExpressStatus).DisposeWith(_disposeBag);
+            _AutoChargeStatus = selectedCard.Select(getAutoChargeStatus).ToProperty(this, x => x.AutoChargeStatus).DisposeWith(_disposeBag);
+
+            DownloadErrorNewSuicaImgInteraction = new Interaction<Unit, Unit>();
+            SuicaIdentification = new Interaction<Unit, Unit>();
+            SfSettilementInfoError = new Interaction<Unit, Unit>();
+            SFUseHistoryError = new Interaction<GetSuicaSfHistoryResponse, Unit>();
+            SuicaIdCopySuccess = new Interaction<Unit, Unit>();
+            SuicaIdentificationIDCopySuccess = new Interaction<Unit, Unit>();
+
+            Cmd_OverridedOnBackPressed = CreateMSAsyncCommand(GoSuicaMain);
+            Cmd_GetSuicaCardInfo = CreateMSAsyncCommand(Cmd_GetSuicaCardInfoImpl);
+            Cmd_InitSuicaManagementSession = CreateMSCommand(_fenranorManageTopSessionProvider.Initialize);
+            SuicaIdButton_Click = CreateMSAsyncCommand(ShowSuicaIdentificationIdDialog);
+            NetPaymentButton_Click = CreateMSAsyncCommand(GetSfSettlementInfoImpl);
+            SuicaPocketArea_Click = CreateMSAsyncCommand(GoSuicaPocketImpl);
+            SfUseHistoryButton_Click = CreateMSAsyncCommand(StoredFareHistoryImpl);
+            SuicaNameChangeButton_Click = CreateMSAsyncCommand(GetUserInfoDataCommandImpl);
+            SuicaDesignChangeButton_Click = CreateMSAsyncCommand(CradFaceDesignImpl);
+            CreditCardSettingButton_Click = CreateMSAsyncCommand(GetRegisteredCreditCardsImpl);
+            ViewExpressMembershipButton_Click = CreateMSAsyncCommand(CheckViewExStateCommandImpl);
+            AutoChargeButton_Click = CreateMSAsyncCommand(GetAChargeInfoCommandImpl);
+            OtherSettingButton_Click = CreateMSAsyncCommand(GetOtherSettingsInfoCommandImpl);
+            RefundSuicaButton_Click = CreateMSAsyncCommand(GoQuitSuicaCardImpl);
+            SuicaText_Click = CreateMSAsyncCommand(SuicaIdCopyImpl);
+            SuicaIdentificationIDText_Click = CreateMSAsyncCommand(SuicaIdentificationIDCopyImpl);
+        }
         
         private async Task Cmd_GetSuicaCardInfoImpl()
         {

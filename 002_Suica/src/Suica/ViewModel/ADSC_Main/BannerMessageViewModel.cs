@@ -259,10 +259,10 @@ namespace Suica.ViewModel.ADSC_Main
               .ToProperty(this, _ => _.CurrentIDm)
               .DisposeWith(_disposeBag);
             // A null state means no card is selected or the card has no green ticket condition,
-            // and it counts as not refunding. Only a non-null value other than notRefund sets
+            // and it counts as not refunding. Only a non-null value other than none sets
             // IsRefund.
             _isRefund = _refundReservationState.Select
-            (state => state.HasValue && state != GetSuicaCardInfoResponse.eRefundReservationState.notRefund) /*払戻手続中の状態かどうかの判定*/
+            (state => state.HasValue && state != GetSuicaCardInfoResponse.eRefundReservationState.none) /*払戻手続中の状態かどうかの判定*/
               .ToProperty(this, _ => _.IsRefund)
               .DisposeWith(_disposeBag);
 
@@ -322,11 +322,11 @@ namespace Suica.ViewModel.ADSC_Main
 
         private async Task ExecuteSelectedSuicaTaskImpl()
         {
-            await ExecuteBannerTaskImpl(GetSuicaCardInfoResponse.eNoticeUnit.selected);
+            await ExecuteBannerTaskImpl(GetSuicaCardInfoResponse.eNoticeUnit.suica);
         }
         private async Task ExecuteAllSuicaTaskImpl()
         {
-            await ExecuteBannerTaskImpl(GetSuicaCardInfoResponse.eNoticeUnit.all);
+            await ExecuteBannerTaskImpl(GetSuicaCardInfoResponse.eNoticeUnit.member);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Suica.ViewModel.ADSC_Main
             // list, the indexer throws.
             lock(_bannerInfoListLock)
             {
-                if (enu == GetSuicaCardInfoResponse.eNoticeUnit.selected)
+                if (enu == GetSuicaCardInfoResponse.eNoticeUnit.suica)
                     selectedBanner = _selectedSuicaDisplayBannerInfo[SelectedSelectedSuicaIndex];
                 else
                     selectedBanner = _allSuicaDisplayBannerInfo[SelectedAllBannerItemIndex];
@@ -354,7 +354,7 @@ namespace Suica.ViewModel.ADSC_Main
                 switch (selectedBanner.Banner?.NoticeContents)
                 {
                     //お知らせ内容.アプリからのお知らせ
-                    case GetSuicaCardInfoResponse.eNoticeContents.appNotice:
+                    case GetSuicaCardInfoResponse.eNoticeContents.personalNotice:
                         /* パーソナルメッセージと同様の制御 */
                         if (_preferencesManager.WillShowingPersonalNotice != null &&
                             /* 表示中以下にユーザーIDが存在しない場合 */
@@ -376,69 +376,69 @@ namespace Suica.ViewModel.ADSC_Main
                         break;
 
                     //お知らせ内容.未完了の復元処理
-                    case GetSuicaCardInfoResponse.eNoticeContents.unFinishedRecoveryProcess:
+                    case GetSuicaCardInfoResponse.eNoticeContents.unfinished:
                         await UnfinishedRecoveryImpl();
                         break;
                     //お知らせ内容.次の日のSFチャージ伝票の受取処理
-                    case GetSuicaCardInfoResponse.eNoticeContents.nextDaySFCharge:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfDownload:
                         await RequestNextDaySFChargeImpl();
                         break;
                     //お知らせ内容.定期代支払済の有効期間変更予約案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.useDateAvailableSoon:
+                    case GetSuicaCardInfoResponse.eNoticeContents.useDateRenew:
                         await UseDateRenewImpl();
                         break;
                     //お知らせ内容.払戻処理中～払戻手続実施中（グリーン券、定期払戻、イベント券払戻、Suicaポケット払戻、ネット決済払戻）
-                    case GetSuicaCardInfoResponse.eNoticeContents.refundReservedCommuterPass:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation:
                         await RefundReservedCommuterPassAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.refundGreenTicket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation:
                         await GoGreenTicketRefundAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.refundEventTicket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation:
                         await GoEventTicketRefundAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.refundSFCharge:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfRepayment:
                         await GoSFRefundAsync();
                         break;
                     //お知らせ内容.解約手数料設定手続着手前
                     // Revise to API-6B
-                    case GetSuicaCardInfoResponse.eNoticeContents.completeQuitWarnMail:
+                    case GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting:
                         await StartQuitFeeSettingAsync();
                         break;
                     //お知らせ内容.申込中通勤通学定期の案内
                     //お知らせ内容.変更区間申込中通勤定期の案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.purchaseReservationCommuterPass:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passReservation:
                     // Both notice kinds go through the same flow. That flow decides for itself
                     // between a change-section reservation and a new reservation.
-                    case GetSuicaCardInfoResponse.eNoticeContents.purchaseReservationCommuterPassAfterChangeSectionNotice:
+                    case GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation:
                         await GoPurchaseReservationCommuterPassAsync();
                         break;
                     //お知らせ内容.再配達パス案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.expireRediveryCommuterPass:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passReissue:
                         await GoReissueCommuterPassAsync();
                         break;
                     //お知らせ内容.サブメールアドレス登録案内
                     // Revise to API-6B
-                    case GetSuicaCardInfoResponse.eNoticeContents.emailAddressNotRegistered:
+                    case GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist:
                         await SubMailAddressRegisterAsync();
                         break;
                     //お知らせ内容.登録メールアドレス確認実施案内
                     // Revise to API-6B
-                    case GetSuicaCardInfoResponse.eNoticeContents.emailAddressNotConfirmed:
+                    case GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm:
                         await GoConfirmMailaddressAsync();
                         break;
                     //お知らせ内容.払戻完了Suica支払実施案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.refundedSfSettlement:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfSettlement:
                         await GoSfSettlementAsync();
                         break;
                     //お知らせ内容.未受取Suicaポケット案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.receiveSuicaPocket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.suicaPocket:
                         await GoSuicaPocketAsync();
                         break;
                     //お知らせ内容.未受取グリーン券案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.receiveGreenTicket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.greenPresent:
                     //お知らせ内容.未受取普通グリーン券案内
-                    case GetSuicaCardInfoResponse.eNoticeContents.receiveOrdinaryGreenTicket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.pointExchange:
                         await GoGreenTicketReceiveAsync();
                         break;
                 }
@@ -792,9 +792,9 @@ namespace Suica.ViewModel.ADSC_Main
         /// </summary>
         private void GreenRefundInfoCompletedCallback()
         {
-            // Only the receivingPayment state goes to bank account entry. Every other state,
+            // Only the bankAccount state goes to bank account entry. Every other state,
             // including null, goes to the confirmation screen.
-            if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.receivingPayment)
+            if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
             {
                 // （グリーン）支払入力案内
                 Transition<RefundGreenTicketByBankAccountViewModel>();
@@ -945,7 +945,7 @@ namespace Suica.ViewModel.ADSC_Main
                     var reservationNewPass = await commuterPassStateProvider.ReservationNewPass.GetValueOrDefault(1500);
 
                     // metroSpare＝'3'は利用できないユーザーの為ダイアログ
-                    if (reservationNewPass == eReservationNewPass.metroSpareCannotBeUsed)
+                    if (reservationNewPass == eReservationNewPass.Unavailable)
                     {
                         await ShowUnavailableReservationNewPassDialogInterction.Handle(Unit.Default);
                         await GoMainImpl();
@@ -981,7 +981,7 @@ namespace Suica.ViewModel.ADSC_Main
             // 再配達機能利用不可判定（▼共通2-37）
             // metroSpare（3 利用できないユーザー）だった場合はエラー
             //
-            if (redelivery == eRedelivery.metroSpareCannotBeUsed)
+            if (redelivery == eRedelivery.invisible)
             {
                 await ShowUnavailableRedeliveryDialogInterction.Handle(Unit.Default);
                 await GoMainImpl();
@@ -1063,8 +1063,8 @@ namespace Suica.ViewModel.ADSC_Main
                 RegisterCallBack(() =>
                 {
                     // The tab mode is set before the transition so that the payment screen opens
-                    // on the unprocessed tab.
-                    netPaymentService.DisplayTabMode = DisplayTabMode.unprocessed;
+                    // on the unpaid tab.
+                    netPaymentService.DisplayTabMode = DisplayTabMode.Unpaid;
                     Transition<NetPaymentTabViewModel>();
                 }, nameof(GoSfSettlementAsync));
             }
@@ -1191,13 +1191,13 @@ namespace Suica.ViewModel.ADSC_Main
                     /* SUICA選択エリアにバナーを表示 */
                     _selectedSuicaDisplayBannerInfo.AddOrInsertRange(
                             displayBannerWithLimited
-                            .Where(banner => banner.NoticeUnit == GetSuicaCardInfoResponse.eNoticeUnit.selected)
+                            .Where(banner => banner.NoticeUnit == GetSuicaCardInfoResponse.eNoticeUnit.suica)
                             .Select(banner => new BannerInfo(banner,BannerButtonType.BannerButton)), 0);
 
                     /* SUICA全件エリアにバナーを表示 */
                     _allSuicaDisplayBannerInfo.AddOrInsertRange(
                             displayBannerWithLimited
-                            .Where(banner => banner.NoticeUnit == GetSuicaCardInfoResponse.eNoticeUnit.all)
+                            .Where(banner => banner.NoticeUnit == GetSuicaCardInfoResponse.eNoticeUnit.member)
                             .Select(banner => new BannerInfo(banner, BannerButtonType.BannerButton)), 0);
 
                     // Each area is shown only when it holds at least one banner. An empty list

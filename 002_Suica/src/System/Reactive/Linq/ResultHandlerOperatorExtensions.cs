@@ -28,72 +28,72 @@ public static class ResultHandlerOperatorExtensions
             case 0:
                 //成功
                 break;
-            case BusinessResultCode.BUSINESS_0002:
+            case BusinessResultCode.Unknown:
                 break;
-            case BusinessResultCode.BUSINESS_1100:
+            case BusinessResultCode.InfrastructureNotice:
                 //WEB会員登録受付中
                 break;
-            case BusinessResultCode.BUSINESS_2100:
+            case BusinessResultCode.InfrastructureWarning:
                 //サーバが最新状態の場合
                 break;
-            case BusinessResultCode.BUSINESS_3100:
+            case BusinessResultCode.InfrastructureError:
                 //券種切替未決済エラー
                 break;
-            case BusinessResultCode.BUSINESS_3200:
+            case BusinessResultCode.NativeCommonError:
                 //クレジットオーソリ引当てエラー
                 break;
-            case BusinessResultCode.BUSINESS_3300:
+            case BusinessResultCode.ServiceError:
                 //券種切替日額超過エラー
                 break;
-            case BusinessResultCode.BUSINESS_4101:
+            case BusinessResultCode.InfrastructureCriticalError:
                 //定期券有効エラー
                 break;
-            case BusinessResultCode.BUSINESS_9202:
+            case BusinessResultCode.NativeCommonCustomUnfinishedProcessError:
                 //クレジットデータ再作成あり
                 break;
-            case BusinessResultCode.BUSINESS_9303:
+            case BusinessResultCode.NegaError:
                 //バージョンが最新でない場合
                 break;
-            case BusinessResultCode.BUSINESS_9305:
+            case BusinessResultCode.CheckSSSError:
                 //セキュリティキー再発行完了
                 break;
-            case BusinessResultCode.BUSINESS_1200:
+            case BusinessResultCode.NativeCommonNotice:
                 //WEB会員登録待ち
                 break;
-            case BusinessResultCode.BUSINESS_2200:
+            case BusinessResultCode.NativeCommonWarning:
                 //サーバの方がバージョンが新しい場合
                 break;
-            case BusinessResultCode.BUSINESS_3101:
+            case BusinessResultCode.InfrastructureParameterError:
                 //ユーザID引当てエラー
                 break;
-            case BusinessResultCode.BUSINESS_3201:
+            case BusinessResultCode.NativeCommonParameterError:
                 //同機能二重実行エラー
                 break;
-            case BusinessResultCode.BUSINESS_4200:
+            case BusinessResultCode.NativeCommonCriticalError:
                 //支払回数エラー
                 break;
-            case BusinessResultCode.BUSINESS_9203:
+            case BusinessResultCode.NativeCommonCustomNegaError:
                 //IDm不一致
                 break;
-            case BusinessResultCode.BUSINESS_9304:
+            case (BusinessResultCode)9304:
                 //Windows Phone検証済みメールアドレスではない場合
                 break;
-            case BusinessResultCode.BUSINESS_1300:
+            case BusinessResultCode.ServiceNotice:
                 //WEB会員登録済み
                 break;
-            case BusinessResultCode.BUSINESS_2300:
+            case BusinessResultCode.ServiceWarning:
                 //サーバの方がバージョンが古い場合
                 break;
-            case BusinessResultCode.BUSINESS_3301:
+            case BusinessResultCode.ServiceParameterError:
                 //クレジットセッションIDエラー
                 break;
-            case BusinessResultCode.BUSINESS_4300:
+            case BusinessResultCode.ServiceCriticalError:
                 //クレジットカード未登録エラー
                 break;
-            case BusinessResultCode.BUSINESS_9204:
+            case BusinessResultCode.NativeCommonCustomOutOfServiceError:
                 //クレジットカード会社処理エラー
                 break;
-            case BusinessResultCode.BUSINESS_9302:
+            case BusinessResultCode.UnfinishedProcessError:
                 //10ヶ月シーケンス番号異常
                 break;
         }
