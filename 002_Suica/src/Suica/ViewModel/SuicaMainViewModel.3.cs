@@ -63,18 +63,18 @@ namespace Suica.ViewModel{
                     // SuicaCardInfoList falls back to status 1 and is shown.
                     if (cancelStatus != 3 && cancelStatus != 2) 
                     {
-                        _suicaCardFaceInfoList.Add(new SuicaCardFaceInfo(name: card.UserInfo?.Group?.SuicaCardName?.ReplaceBackSlashToYen() ?? "名称未設定のSuica",
-                            point: suicaPoint,
-                            iDm: card.IDm,
-                            cardId: card.Cid,
+                        _suicaCardFaceInfoList.Add(new SuicaCardFaceInfo(cardName: card.UserInfo?.Group?.SuicaCardName?.ReplaceBackSlashToYen() ?? "名称未設定のSuica",
+                            chargedBalance: suicaPoint,
+                            idm: card.IDm,
+                            cid: card.Cid,
                             tickets: card.GetTicketFaces(iccCartUnsetGreenSale),
-                            unfinishedState: unfinishedState,
+                            unfinished: unfinishedState,
                             cardCondition: cardCondition,
                             creditCardType: creditCardType,
                             cardStatus: cancelStatus,
                             isNegaState: isNegaState,
-                            cardNumber: cardNumber,
-                            isDefaultSuica:isDefault,
+                            maskedCardNumber: cardNumber,
+                            isMainCard:isDefault,
                             displayCampaignCode: displayCampaignCode));
                     }
                     
@@ -153,14 +153,14 @@ namespace Suica.ViewModel{
             {
                 return;
             }
-            // Only an active, normal, non-negative card in Normal, RefundReservation or
-            // PassReservation state switches to the bought/no-ticket panels; every other case
+            // Only an active, normal, non-negative card in normal, sfDownload or
+            // useDateRenew state switches to the bought/no-ticket panels; every other case
             // hides both.
-            if (selectedCardInfoShow.CardStatus == 1 && selectedCardInfoShow.CardCondition == GetSuicaCardInfoResponse.eCardCondition.Normal 
+            if (selectedCardInfoShow.CardStatus == 1 && selectedCardInfoShow.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available 
                 && !selectedCardInfoShow.IsNegaState)
             {
-                if ((selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.Normal || selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.RefundReservation ||
-                    selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.PassReservation))
+                if ((selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.normal || selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.sfDownload ||
+                    selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.useDateRenew))
                 {
                     alwaysShowing = false;
                 }
@@ -193,8 +193,8 @@ namespace Suica.ViewModel{
                 return;
             }
 
-            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.Normal
-            && !selectedCardInfo.IsNegaState && selectedCardInfo.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.Normal)
+            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
+            && !selectedCardInfo.IsNegaState && selectedCardInfo.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.normal)
             {
                 BtCardStatus_Visibility = true;
             }
@@ -217,7 +217,7 @@ namespace Suica.ViewModel{
                 return;
             }
 
-            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.Normal
+            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
             && !selectedCardInfo.IsNegaState)
             {
                 BannerCardStatus_Visibility = true;
@@ -294,7 +294,7 @@ namespace Suica.ViewModel{
                 // A banner with no Banner or with an unlisted NoticeContents value does nothing.
                 switch (selectedBanner.Banner?.NoticeContents)
                 {
-                    case GetSuicaCardInfoResponse.eNoticeContents.PersonalNotice:
+                    case GetSuicaCardInfoResponse.eNoticeContents.personalNotice:
                         // 各端末ごとに個人宛お知らせの既読処理を行います。
                         if (_preferencesManager.WillShowingPersonalNotice != null
                             && _preferencesManager.WillShowingPersonalNotice.Find(x =>
@@ -310,52 +310,52 @@ namespace Suica.ViewModel{
                         SelectedPersonalNotice = new PersonalNoticeDetailEntity(selectedBanner.Banner.PersonalNotice);
                         Transition<PersonalNoticeDetailViewModel>();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.UnfinishedRecovery:
+                    case GetSuicaCardInfoResponse.eNoticeContents.unfinished:
                         await UnfinishedRecoveryImpl();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.RequestNextDaySFCharge:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfDownload:
                         await RequestNextDaySFChargeImpl();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.UseDateRenew:
+                    case GetSuicaCardInfoResponse.eNoticeContents.useDateRenew:
                         await UseDateRenewImpl();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.CommuterPassRefundReservation:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation:
                         await RefundReservedCommuterPassAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.GreenTicketRefund:
+                    case GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation:
                         await GoGreenTicketRefundAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.EventTicketRefund:
+                    case GetSuicaCardInfoResponse.eNoticeContents.eventRefundReservation:
                         await GoEventTicketRefundAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.SFRefund:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfRepayment:
                         await GoSFRefundAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.StartQuitFeeSetting:
+                    case GetSuicaCardInfoResponse.eNoticeContents.quitFeeSetting:
                         await StartQuitFeeSettingAsync();
                         break;
                     // Both purchase kinds lead to the same reservation flow.
-                    case GetSuicaCardInfoResponse.eNoticeContents.PurchaseCommuterPassAsync:
-                    case GetSuicaCardInfoResponse.eNoticeContents.PurchaseCommuterPassReservation:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passReservation:
+                    case GetSuicaCardInfoResponse.eNoticeContents.studentPassReservation:
                         await GoPurchaseReservationCommuterPassAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.ReissueCommuterPass:
+                    case GetSuicaCardInfoResponse.eNoticeContents.passReissue:
                         await GoReissueCommuterPassAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.SubMailAddressRegister:
+                    case GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist:
                         await SubMailAddressRegisterAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.ConfirmMailaddress:
+                    case GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm:
                         await GoConfirmMailaddressAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.SFSettlement:
+                    case GetSuicaCardInfoResponse.eNoticeContents.sfSettlement:
                         await GoSfSettlementAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.SuicaPocket:
+                    case GetSuicaCardInfoResponse.eNoticeContents.suicaPocket:
                         await GoSuicaPocketAsync();
                         break;
-                    case GetSuicaCardInfoResponse.eNoticeContents.GreenTicketFirstOfMonth:
-                    case GetSuicaCardInfoResponse.eNoticeContents.GreenTicketFirstOfYear:
+                    case GetSuicaCardInfoResponse.eNoticeContents.greenPresent:
+                    case GetSuicaCardInfoResponse.eNoticeContents.pointExchange:
                         await GoGreenTicketReceiveAsync();
                         break;
                 }
@@ -412,7 +412,7 @@ namespace Suica.ViewModel{
         {
             // 遷移先に応じて変更になるのでここでtrueを代入
             _appStateService.IsFromSingleBanner = true;
-            if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.Converted)
+            if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
             {
                 Transition<RefundGreenTicketByBankAccountViewModel>();
                 return;

@@ -100,7 +100,7 @@ namespace Suica.ViewModel
                             await InitCommuterPassConditionImpl();
                             await this._topMenuSessionProvider
                                       .GetReservationCommuterPassService(true)
-                                      .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid, isNextYear: false);
+                                      .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid);
                         }, "");
                         // The transition is registered even when the background task fails,
                         // because ExecuteBackGroundTask's result is not checked here.
@@ -129,7 +129,7 @@ namespace Suica.ViewModel
                         //「次年度定期券購入区分」取得のため、ボタン表示判定APL取得
                         await this._topMenuSessionProvider
                                   .GetReservationCommuterPassService(true)
-                                  .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid, isNextYear: false);
+                                  .GetReservationTicketFareInfo(this.CurrentIDm, this.CurrentCid);
                     }, "");
                     // Checked again outside the background task, because the return inside that
                     // task only ends the task itself and would still let the transition be
@@ -250,7 +250,7 @@ namespace Suica.ViewModel
                     // Banners are shown only when card status is 1, the condition is Normal and
                     // the nega state is exactly false. A null from any of the three lookups also
                     // hides them.
-                    if (!(cardStatus == 1 && cardCondition == eCardCondition.Normal && negaState == false))
+                    if (!(cardStatus == 1 && cardCondition == eCardCondition.available && negaState == false))
                     {
                         SetBannerViewState(hasAnyBanner ? 1 : 0, false);
                         return;
