@@ -79,7 +79,7 @@ namespace Suica.ViewModel
                 bool hasNoticeList = _preferencesManager.WillShowingPersonalNotice != null;
                 // A message ID already stored in preferences is never shown again.
                 if (hasNoticeList &&
-                    _preferencesManager.WillShowingPersonalNotice.Find(p => p.MessageID == banner.PersonalNotice.MessageID) != null)
+                    _preferencesManager.WillShowingPersonalNotice.Find(p => p.Id == banner.PersonalNotice.MessageID) != null)
                 {
                     continue;
                 }
@@ -160,25 +160,23 @@ namespace Suica.ViewModel
             {
                 switch (ticketType)
                 {
-                    case TicketType.None:
+                    case TicketType.Unknown:
                         Logger.Debug("invalid ticketType!");
                         break;
-                    case TicketType.GreenTicket:
-                        await ShowGreenTicketDialogImpl();
+                    case TicketType.Green:
+                        await ShowGreenTicketDialog.Handle(Unit.Default);
                         break;
-                    case TicketType.BasicCommuterPass:
-                        // The commuter pass dialog is not shown while the card's unfinished state
-                        // is a standalone refund or a bus value check. The call simply returns
-                        // with no message.
-                        if (CurrentCardPosition_UnfinishedState == SuicaModel.GetSuicaCardInfoResponse.eUnfinishedState.単体払戻中 ||
-                            CurrentCardPosition_UnfinishedState == SuicaModel.GetSuicaCardInfoResponse.eUnfinishedState.バス評価額確認中)
+                    case TicketType.Teiki:
+                        // The commuter pass dialog is not shown while the card has an unfinished
+                        // process. The call simply returns with no message.
+                        if (CurrentCardPosition_UnfinishedState == SuicaModel.GetSuicaCardInfoResponse.eUnfinishedState.unfinished)
                         {
                             break;
                         }
                         await ShowCommuterPassDialog.Handle(Unit.Default);
                         break;
                     case TicketType.EventTicket:
-                        await ShowEventTicketDialogImpl();
+                        await ShowEventTicketDialog.Handle(Unit.Default);
                         break;
                     default:
                         Logger.Debug("invalid ticketType!");
@@ -192,84 +190,6 @@ namespace Suica.ViewModel
             return Unit.Default;
         }
 
-        internal async Task StartQuitFeeSettingAsync()
-        {
-            var confirmResult = await ConfirmQuitFeeSettingDialogInteraction.Handle(Unit.Default);
-            if (confirmResult == true)
-            {
-                // トップメニューで退会手数料設定が選択された際に表示されたカードが選択する初期値
-                var memberShipMenuSelectedSuicaProvider = _topMenuSessionProvider.GetMembershipMenuSelectedSuicaCardService(true);
-                ((SubjectBase<string>)memberShipMenuSelectedSuicaProvider.SelectedSuicaIDm).OnNext(CurrentIDm);
-                ((SubjectBase<string>)memberShipMenuSelectedSuicaProvider.SelectedSuicaCid).OnNext(CurrentCid);
-                // 退会手数料設定で共通的に利用する値を初期化しておく
-                var suicaDeleteService = _suicaManageTopSessionProvider.GetSuicaDeleteService(true);
-                // The task returns false on cancellation, on a card info error or on a failed
-                // station query. Any false result sends the user back to this main screen.
-                var result = await ExecuteBackGroundTask<bool>(token =>
-                {
-                    return Task.Run(() =>
-                    {
-                        // MFC08_SuicaGetが呼び出された場合は処理を中断する
-                        if (token.IsCancellationRequested == true) return false;
-                        // エラー時は情報ダイアログを表示しTOPメニュー画面に戻る
-                        var suicaInfo = Getting_SuicaInfo(out bool errorOccurd);
-                        if (suicaInfo == null || errorOccurd == true) return false;
-                        // 現在地の手数料駅に関する情報を取得
-                        var queryForQuitFeeStation = _suicaManageTopSessionProvider.PopQuitFeeDisplayUseStationQuery();
-                        /*
-                         * 退会手数料だと手数料駅から申し込みなので、連続運賃は利用できず
-                         * ３種から登録範囲を探す場合p32の条件でのチェックが不要のため事前に使用機が限定できる３種をリクエストしている
-                         */
-                        queryForQuitFeeStation.StationUseLimitType = PI07_GetQuitFeeStationInfoList.eStationUseLimitType.利用制限駅３種;
-                        // The limit type must be set before Select, because the query reads it.
-                        var stationResult = queryForQuitFeeStation.Select();
-                        if (stationResult.Code != RestRequestResult.ResultCode.Success)
-                        {
-                            // エラー時は情報ダイアログを表示しTOPメニュー画面に戻る
-                            // DBの検索に失敗しました。
-                            OpenInformationMessageDialog(
-                                "DBの検索に失敗しました。",
-                                stationResult,
-                                isPrintLog: true
-                            );
-                            return false;
-                        }
-                        // ログイン日時履歴の編集
-                        var historyOfLoginDateAndTimeProvider = _suicaManageTopSessionProvider.PopHistoryOfLoginDateAndTimeProvider();
-                        // Login history is updated only when the session provider holds one.
-                        if (historyOfLoginDateAndTimeProvider != null)
-                        {
-                            historyOfLoginDateAndTimeProvider.UpdateAndSaveHistory();
-                        }
-                        
-                        // SuicaInfo and the query are stored before the start signal below, so
-                        // subscribers to that signal see a fully populated service.
-                        suicaDeleteService.SuicaInfo = suicaInfo;
-                        suicaDeleteService.QueryForQuitFeeStation = queryForQuitFeeStation;
-                        ((Subject<bool>)suicaDeleteService.ResultOfStartingDeleteProcess).OnNext(true);
-                        return true;
-                    });
-                }, "");
-                
-                if (result == true)
-                {
-                    // The transition is registered as a callback instead of being run here, so it
-                    // happens after the background task has finished.
-                    RegisterCallBack(() =>
-                    {
-                        Transition<Suica.ViewModel.ADSD_50.AdsdFirstPageViewModel>();
-                    }, "StartQuitFeeSettingAsync");
-                }
-                else
-                {
-                    RegisterCallBack(() =>
-                    {
-                        Suica.Debug.Utility.Logger.Debug("StartQuitFeeSettingAsync handle register");
-                        Transition<SuicaMainViewModel>();
-                    }, "StartQuitFeeSettingAsync");
-                }
-            }
-        }
     }
 }
 #pragma warning restore AvoidAsyncVoidMethod

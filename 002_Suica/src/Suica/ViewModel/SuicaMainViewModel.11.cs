@@ -31,7 +31,7 @@ namespace Suica.ViewModel
                 // lookup in this file passes.
                 var service = _topMenuSessionProvider.GetChangeMembershipService(true);
                 if (await ExecuteBackGroundTask(
-                    async (ct) => await service.ExecuteMembershipRegisterAsync(CurrentCid, SettlementTransitionModel.WithHttpClientBehaviorDefinition(), ct)))
+                    async (ct) => await IsMembershipInfoObtainedAsync()))
                 {
                     // Tells the service that registration started from the banner. This is emitted
                     // before the transition is registered, so it is already set when the member
@@ -54,48 +54,6 @@ namespace Suica.ViewModel
         #region privateメソッド
 
         /// <summary>
-        /// 未完了可否の問い合わせ
-        /// </summary>
-        private async Task ShowRecoveryAlertsAndProcess()
-        {
-            // Recovery only starts if the user confirms this dialog.
-            if (await RecoveryExecutionShow.Handle(new RecoveryShowDialogModel("前回の処理が完了していません。\n前回の処理を継続します。", "OK")))
-            {
-                var service = _topMenuSessionProvider.GetRecoveryService(true);
-                // The card selection is published before recovery starts, so the service sees the
-                // card currently shown.
-                var selection = _topMenuSessionProvider.GetMembershipMenuSelectedSuicaCardService(true);
-                selection.SelectedSuicaIDm.OnNext(CurrentIDm);
-                selection.SelectedSuicaCid.OnNext(CurrentCid);
-                // The callbacks set these flags. They stay false for any recovery kind that the
-                // service does not report as recovered.
-                bool wasNetPayRecovered = false;
-                bool netPayOrSuicaPocketWasRecovered = false;
-                bool deletedCardWasRecoverd = false;
-                if (await ExecuteBackGroundTask(async (ct) =>
-                {
-                    await service.ExecuteAutoRecoveryNoConfirmAsync(RequestInfo.WithHttpClientBehaviorDefinition(),
-                        (recovered, infos) => wasNetPayRecovered = recovered,
-                        (recovered,ng, _, _) => netPayOrSuicaPocketWasRecovered = recovered, (recovered, _) => deletedCardWasRecoverd = recovered, ct);
-                    // The background task succeeds when at least one of the three recovery kinds
-                    // succeeded. Only then is UnfinishedRecoveryImpl registered as a callback.
-                    return wasNetPayRecovered || netPayOrSuicaPocketWasRecovered || deletedCardWasRecoverd;
-                }))
-                {
-
-                    await RegisterCallBack(async () =>
-                    {
-                    await UnfinishedRecoveryImpl();
-                        }, nameof(UnfinishedRecoveryImpl));
-                }
-                else
-                {
-                    Logger.Debug("Failed to RequestRecoveryProcess.");
-                }
-            }
-        }
-
-        /// <summary>
         /// ロック解除確認処理
         /// </summary>
         private async Task ExecuteRequestUnlock()
@@ -104,12 +62,12 @@ namespace Suica.ViewModel
             await ExecutionCompletedConfirm.Handle("サポートセンターで設定した\nロック解除を行います。");
             {
                 var service = _topMenuSessionProvider.GetRecoveryService(true);
-                // The unlock runs in two steps: the recovery request first, and the recovery
-                // itself only if the request succeeded.
+                // The unlock runs in two steps: the use-date renewal request first, and the
+                // completion of the unlock only if the request succeeded.
                 if (await ExecuteBackGroundTask(
-                    async (ct) => await service.ExecuteRecoveryRequestAsync(RecoveryType.LockExceed, false, true, RequestInfo.WithHttpClientBehaviorDefinition(), ct)))
+                    SendUseDateRenewRequestAsync))
                 {
-                    await ExecuteBackGroundTask(async (ct) => await service.ExecuteRecoveryAsync(RecoveryType.LockExceed, false, RequestInfo.WithHttpClientBehaviorDefinition(), ct));
+                    await ExecuteBackGroundTask(CompleteUnlockAsync);
                 }
                 else
                 {

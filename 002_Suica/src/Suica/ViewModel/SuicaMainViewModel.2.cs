@@ -250,10 +250,10 @@ namespace Suica.ViewModel
 
             Cmd_HistoryButton_Click = CreateMSAsyncCommand(() => StoredFareHistoryImpl());
 
-            Cmd_TicketListAdapter_ItemClick = CreateMSAsyncCommand(() => ShowTicketFaceDialogImpl());
+            Cmd_TicketListAdapter_ItemClick = CreateMSAsyncCommand(() => StartRedemptionProcess());
 
 
-            Cmd_ExecuteCharge = CreateMSAsyncCommand(() => ExecuteChargeImpl());
+            Cmd_ExecuteCharge = CreateMSAsyncCommand(() => ExecuteChargeConfirmAndExecuteChargeAsync());
 
 
             Cmd_ShowNotificationPopUp = CreateMSAsyncCommand(() => ShowNotificationPop());

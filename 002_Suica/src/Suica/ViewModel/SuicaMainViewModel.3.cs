@@ -317,7 +317,7 @@ namespace Suica.ViewModel{
                         await RequestNextDaySFChargeImpl();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.useDateRenew:
-                        await UseDateRenewImpl();
+                        await ExecuteRequestUnlock();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation:
                         await RefundReservedCommuterPassAsync();
@@ -343,16 +343,16 @@ namespace Suica.ViewModel{
                         await GoReissueCommuterPassAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist:
-                        await SubMailAddressRegisterAsync();
+                        await ShowRequestAllBannerDialog();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm:
-                        await GoConfirmMailaddressAsync();
+                        await RecoveryRenewMethodAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.sfSettlement:
                         await GoSfSettlementAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.suicaPocket:
-                        await GoSuicaPocketAsync();
+                        await ExecuteBackGroundTask(_ => OpenSuicaPocketAsync());
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.greenPresent:
                     case GetSuicaCardInfoResponse.eNoticeContents.pointExchange:
@@ -434,7 +434,7 @@ namespace Suica.ViewModel{
             {
                 // 定新変更画面のみ対象
                 await RegisterCallBack(async () => {
-                    await InitRefundCommuterPassAsync();
+                    await ChangeSectionReservationCommuterPassAsync();
                 }, nameof(RefundReservedCommuterPassAsync));
             }
             else
@@ -469,16 +469,6 @@ namespace Suica.ViewModel{
         {
             get => _transferAccountFlg;
             set => this.RaiseAndSetIfChanged(ref _transferAccountFlg, value);
-        }
-        
-        async Task GetTicketGateStatusWhenRefundCallback()
-        {
-            //　改札状態取得API通信
-            await ExecuteBackGroundTask(async token => {
-                await _topMenuSessionProvider.GetTicketGateService(false).GetEventTicketRefund();
-            },"");
-            // The refund screen choice is made once the ticket gate status request completes.
-            RegisterCallBack(GetPassRefundInfoCompletedCallback, nameof(GetTicketGateStatusWhenRefundCallback));
         }
         
         void GetPassRefundInfoCompletedCallback()

@@ -152,6 +152,7 @@ namespace Suica.ViewModel
         /// </summary>
         private async Task GoReissueCommuterPassAsync()
         {
+            await ExecuteBackGroundTask(_ => ReceiveFirstRedeliveryAsync());
             this.RegisterCallBack(() =>
             {
                 this.Transition<ConfirmRedeliveryCommuterPassViewModel>();
@@ -163,34 +164,11 @@ namespace Suica.ViewModel
         /// </summary>
         private async Task GoSfSettlementAsync()
         {
+            await ExecuteBackGroundTask(_ => GetAmountBalanceInfoAsync());
             this.RegisterCallBack(() =>
             {
-                this.Transition<ChangeMemberInfoViewModel>();
+                PresentNetPaymentTab();
             }, nameof(GoSfSettlementAsync));
-        }
-
-        /// <summary>
-        /// SFポケット残高返金画面に遷移する
-        /// </summary>
-        private async Task GoSuicaPocketAsync()
-        {
-            this.Transition<SuicaPocketBalanceRefundWeGoInputResultViewModel>();
-        }
-
-        /// <summary>
-        /// メールアドレス確認処理
-        /// </summary>
-        private async Task GoConfirmMailaddressAsync()
-        {
-            this.Transition<MailAddressConfirmViewModel>();
-        }
-
-        /// <summary>
-        /// メールアドレス登録処理
-        /// </summary>
-        private async Task SubMailAddressRegisterAsync()
-        {
-            this.Transition<MailAddressRegisterViewModel>();
         }
 
         /// <summary>
@@ -356,82 +334,6 @@ namespace Suica.ViewModel
 
         #region Private Methods
 
-        /// <summary>
-        /// Starts a top-up. The finally block always signals success and hides the indicator, even
-        /// on failure, a null result or an exception, so the indicator never stays on screen.
-        /// </summary>
-        private async Task ExecuteChargeImpl()
-        {
-            try
-            {
-                IChargeSessionProvider chargeSessionProvider = this._chargeSessionProvider;
-
-                // チャージオブジェクトを初期化する(7.2.1.4. チャージ画面の初期表示)
-                var chargeService = chargeSessionProvider.GetChargeService();
-                var chargeDepositInfoManager = chargeSessionProvider.GetChargeDepositInfoManager();
-                var chargePayDepositManager = chargeSessionProvider.GetChargePayDepositManager();
-                var chargeCardFaceInfoManager = chargeSessionProvider.GetChargeCardFaceInfoManager();
-                await this.ShowIndicator();
-                var result = await this.ExecuteBackGroundTask<bool?>(async cancellationToken =>
-                {
-                    // After card emission, the current card is removed from the face info list. If
-                    // 1 to 3 other cards remain, the flow jumps to the unauthenticated charge
-                    // start. For example, 2 others remain gives a jump and returns true, while 0
-                    // or 4 and more fall through to NotifyScreenTransition.
-                    if (IsCardEmisson == true)
-                    {
-                        chargeCardFaceInfoManager.CardFaceInfo.RemoveAll(c => c.Cid == CurrentCid);
-                        if (chargeCardFaceInfoManager.CardFaceInfo.Count > 0 &&
-                            chargeCardFaceInfoManager.CardFaceInfo.Count < 4)
-                        {
-                            await this._topMenuSessionProvider.JumpUnauthenticatedToStarts(JumpTo.Charge);
-                            // The face info list is always cleared on the emission path, whether
-                            // or not the jump is taken.
-                            chargeCardFaceInfoManager.CardFaceInfo.Clear();
-                            return true;
-                        }
-
-                        chargeCardFaceInfoManager.CardFaceInfo.Clear();
-                    }
-
-                    return await chargeService.NotifyScreenTransition(cancellationToken);
-                }, _ =>
-                {
-                    // do nothing
-                }, err =>
-                {
-                    // Failure is broadcast on the message bus as both a charge-completed and a
-                    // recharge event, so both kinds of subscriber are told.
-                    SendChargeResult(ChargeResultEntity.Fail);
-                    Logger.Debug($"{nameof(ExecuteChargeImpl)} failed with error: {err}");
-                }, new CancellationToken(), true);
-
-                // A null result means the background task produced no value, so deposit state is
-                // left as it was and check mode is skipped.
-                if (result == null)
-                {
-                    Logger.Debug($"{nameof(ExecuteChargeImpl)} result is null");
-                    return;
-                }
-
-                // The emission flag alone is enough to go on to check mode, even when result is
-                // false. The cast is reached only when the flag is not true, and result is already
-                // known to be non-null there.
-                if (IsCardEmisson == true || (bool)result)
-                {
-                    chargeDepositInfoManager.Clear();
-                    chargePayDepositManager.Clear();
-                    await ExecuteCheckMode();
-                }
-            }
-            finally
-            {
-                // Fired on every exit path, including errors, so subscribers see this as the
-                // charge flow ending rather than as proof of a successful charge.
-                _chargeSuccededSubject.OnNext(Unit.Default);
-                await this.HideIndicator();
-            }
-        }
         private async Task ExecuteCheckMode()
         {
             var chargeService = this._chargeSessionProvider.GetChargeService();
@@ -464,61 +366,6 @@ namespace Suica.ViewModel
         #endregion Public Command
 
         #region Public Method
-
-        /// <summary>
-        /// The dialog opens only after the latest card emission. Otherwise error E1002011 is shown
-        /// and nothing is emitted.
-        /// </summary>
-        private async Task ShowGreenTicketDialogImpl()
-        {
-            if (!FlagManager.IsLatestCardEmission())
-            {
-                await this.ShowMessageDialog(E1002011);
-                return;
-            }
-
-            this._showGreenTicketDialogSubject.OnNext(Unit.Default);
-        }
-
-        private async Task ShowEventTicketDialogImpl()
-        {
-            await ShowMessageDialog(E1002009);
-        }
-
-        /// <summary>
-        /// Checks run in this order: not yet up to date shows an error; a pending IC pass
-        /// confirmation shows the pre-check dialog; a failed pass lookup does nothing more here;
-        /// otherwise the pass face screen is opened.
-        /// </summary>
-        private async Task<Unit> ShowTicketFaceDialogImpl()
-        {
-            if (!FlagManager.IsLatestCardEmission())
-            {
-                //●最新化未済
-                await ShowMessageDialog(E1002021);
-            }
-            else if (ShowCommuterInfoConfirmMessage())
-            {
-                //※IC定期情報確認前ダイアログ
-                this._showCommuterTicketObservable.OnNext(Unit.Default);
-            }
-            else if (!await new CommuterTicketHandler(this._topMenuSessionProvider).ShowCommuterTicketProc())
-            {
-                // IC定期券面一覧取得世代管理DB更新処理
-                // ＩＣ定期券面一覧取得
-                // 定期券状態取得
-                // ※反則金状態はTransion時に確認する
-                // 反則金精算待ち
-                //10002
-            }
-            else
-            {
-                // IC定期券面表示画面へ遷移
-                this.Transition<SuicaCommutePasseViewModel>();
-            }
-
-            return Unit.Default;
-        }
 
         #endregion Public Method
     }

@@ -79,6 +79,46 @@ namespace Suica.ViewModel
         }
 
         /// <summary>
+        /// 翌日SFチャージの受取 (sfDownload banner): the pending charge is written to the card in the
+        /// background, then the completion message is shown.
+        /// </summary>
+        private async Task RequestNextDaySFChargeImpl()
+        {
+            if (!await RecoveryExecutionShow.Handle(new RecoveryShowDialogModel("SF（電子マネー）の受け取り手続きを開始します。", "OK")))
+            {
+                return;
+            }
+
+            if (await ExecuteBackGroundTask(_ => IsCompletedCardProcess()))
+            {
+                await RegisterCallBack(OnAfterRecovery, nameof(RequestNextDaySFChargeImpl));
+            }
+            else
+            {
+                Logger.Debug("Failed to RequestNextDaySFCharge.");
+            }
+        }
+
+        /// <summary>
+        /// 退会手数料設定 (quitFeeSetting banner): for the current card, pending items lead to the
+        /// unprocessed procedure screen, otherwise to the delete procedure guide.
+        /// </summary>
+        private async Task StartQuitFeeSettingAsync()
+        {
+            if (!await ConfirmQuitFeeSettingDialogInteraction.Handle(Unit.Default))
+            {
+                return;
+            }
+
+            var selectedSuicaService = _topMenuSessionProvider.GetMembershipMenuSelectedSuicaCardService(true);
+            selectedSuicaService.SelectedSuicaIDm.OnNext(CurrentIDm);
+            selectedSuicaService.SelectedSuicaCid.OnNext(CurrentCid);
+
+            var hasUnprocessedItem = await ExecuteBackGroundTask(_ => IsCompletedSuicaDeleteAsync());
+            RegisterCallBack(hasUnprocessedItem ? PresentUnprocessedProcedureConfirm : PresentDeleteProcedureGuide, nameof(StartQuitFeeSettingAsync));
+        }
+
+        /// <summary>
         /// 退会手续判定
         /// </summary>
         private async Task<bool> IsCompletedSuicaDeleteAsync()
@@ -211,9 +251,9 @@ namespace Suica.ViewModel
                 CurrentIDm,
                 CurrentCid,
                 null,
-                SettlementTdsUseCase.Normal,
+                SettlementTdsUseCase.SF,
                 amountAndType.Amount,
-                BusinessTypePattern.BalanceAddCharge,
+                BusinessTypePattern.PurchaseGoods,
                 ExecuteCheckMode,
                 null);
         }

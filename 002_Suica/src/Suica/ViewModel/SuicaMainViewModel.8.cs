@@ -48,9 +48,9 @@ namespace Suica.ViewModel
 
             // Card payment without a completed one-shot charge needs card authentication first; if
             // it fails, nothing is charged and no progress dialog is shown.
-            if (await chargeService.SelectSettlementSubject.GetValueOrDefault(1500) == eSettlementInfoMode.CreditCard && !isCompletedOneShotSfCharge)
+            if (await chargeService.SelectSettlementSubject.GetValueOrDefault(1500) == eSettlementInfoMode.creditCard && !isCompletedOneShotSfCharge)
             {
-                if (!await ExecuteBackGroundTask<bool>(token => ExecuteThreeDSecureAuthenticationAsync(chargeService, token), ""))
+                if (!await ExecuteBackGroundTask<bool>(token => ExecuteChargeSettlementAsync(), ""))
                 {
                     return;
                 }
@@ -62,7 +62,7 @@ namespace Suica.ViewModel
 
             // With a completed one-shot charge, card details come from the one-shot service
             // instead; for other settlement modes creditCard stays null.
-            if (await chargeService.SelectSettlementSubject.GetValueOrDefault(1500) == eSettlementInfoMode.CreditCard && isCompletedOneShotSfCharge)
+            if (await chargeService.SelectSettlementSubject.GetValueOrDefault(1500) == eSettlementInfoMode.creditCard && isCompletedOneShotSfCharge)
             {
                 var oneShotCard = new RequestSFChargeRequest.CreditCard();
                 oneShotCard.BrandType = await _oneShotCreditCardService.CardBrandTypeObservable;
@@ -131,11 +131,21 @@ namespace Suica.ViewModel
 
             // Completion handling and the result report run only after a successful charge, since
             // exceptions above leave the method.
-            await RegisterCallBack(() => OnChargeCompletedAsync(chargeService), "ExecuteChargeImpl");
+            await RegisterCallBack(() => HandleChargeCompleteAsync(), "ExecuteChargeImpl");
             SendChargeResult(chargeResult);
         }
 
-        
+        /// <summary>
+        /// Whether the card is the one the charge went to: the card face selected in the charge
+        /// service (its replay subject hands the face over at once on subscription).
+        /// </summary>
+        private static bool IsChargedCard(IChargeService chargeService, GetSuicaCardInfoResponse.Card card)
+        {
+            string chargedCid = null;
+            chargeService.SelectedCardFaceInfoSubject.Take(1).Subscribe(face => chargedCid = face?.Cid).Dispose();
+            return chargedCid != null && chargedCid == card.Cid;
+        }
+
         private async Task RecoveryRenewMethodAsync()
         {
             if (!await RecoveryExecutionConfirm.Handle(new RecoveryConfirmDialogModel("登録メールアドレスの確認を\r\n実施しますか？", "キャンセル", "実施する")))
@@ -144,7 +154,7 @@ namespace Suica.ViewModel
             }
 
             var changeMembershipService = _topMenuSessionProvider.GetChangeMembershipService(true);
-            await ExecuteBackGroundTask(token => ExecuteRecoveryRenewAsync(changeMembershipService, token), "");
+            await ExecuteBackGroundTask(token => GetMenbershipInfoAsync(), "");
         }
 
 

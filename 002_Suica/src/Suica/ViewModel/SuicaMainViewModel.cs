@@ -32,6 +32,13 @@ using Suica.Model.OneShotCreditCard;
 using Suica.Debug.Utility;
 using Suica.Model.Extensions;
 using Suica.Model.AutoLoginSettings;
+using Suica.Model.Charge;
+using Suica.Model.ChangeMembership;
+using Suica.Model.NetPayment;
+using Suica.Model.ReceiveSuicaPocket;
+using Suica.Model.Recovery;
+using Suica.Model.Redelivery;
+using Suica.Model.SuicaDelete;
 
 namespace Suica.ViewModel;
 
@@ -71,6 +78,25 @@ public partial class SuicaMainViewModel : SettlementThreeDSecureBaseViewModel
     private readonly IAppProperties _appProperties;
     private readonly IOneShotCreditCardService _oneShotCreditCardService;
     private readonly IAutoLoginSettingsManager _autoLoginSettingsManager;
+    /// <summary>
+    /// The use-case services of the current session, taken from the session providers on each use
+    /// (as the rest of this class takes them), so that they are the instances the next screens of
+    /// the flow share.
+    /// </summary>
+    private IRecoveryService _recoveryService => _topMenuSessionProvider.GetRecoveryService();
+    private IChargeService _chargeService => _chargeSessionProvider.GetChargeService();
+    private INetPaymentService _netPaymentService => _suicaManageTopSessionProvider.GetNetPaymentService();
+    private ISuicaDeleteService _suicaDeleteService => _suicaManageTopSessionProvider.GetSuicaDeleteService();
+    private IRedeliveryCommuterPassService _redeliveryCommuterPassService => _topMenuSessionProvider.GetRedeliveryCommuterPassService();
+    private IChangeMembershipService _changeMembershipService => _topMenuSessionProvider.GetChangeMembershipService();
+    private IReceiveSuicaPocketService _receiveSuicaPocketService => _topMenuSessionProvider.GetReceiveSuicaPocketService();
+    /// <summary>
+    /// What the last recovery of an unfinished process settled; set by CheckSSSResultProcessAsync
+    /// and read when the recovery's result is shown.
+    /// </summary>
+    private bool deletedCardWasRecoverd;
+    private bool wasNetPayRecovered;
+    private bool netPayOrSuicaPocketWasRecovered;
     /// <summary>
     /// Backed by an output property helper; the value stays at its default until the helper is
     /// created and its source observable emits.

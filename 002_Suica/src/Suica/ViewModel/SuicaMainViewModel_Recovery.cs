@@ -36,7 +36,7 @@ public partial class SuicaMainViewModel
         // the end of the success path.
         _isProgressingWithLinkageData = true;
 
-        var junwatuResponse = await recoveryService.RequestRecoveryProcessAsync(CurrentIDm, CurrentCid);
+        var junwatuResponse = await _recoveryService.RequestRecoveryProcessAsync(CurrentIDm, CurrentCid);
         if (!WebApiUtil.Succeeded(junwatuResponse?.Header))
         {
             // Returns false without touching the card when the recovery request fails.
@@ -63,7 +63,7 @@ public partial class SuicaMainViewModel
         // that access settled.
         await _felicaProvider.CardAccess(CurrentCid, linkageData);
 
-        var checkSssResultResponse = await recoveryService.CheckSSSResultProcessAsync(CurrentIDm, CurrentCid, businessId);
+        var checkSssResultResponse = await _recoveryService.CheckSSSResultProcessAsync(CurrentIDm, CurrentCid, businessId);
 
         var resultCard =
             checkSssResultResponse.CardList?.FirstOrDefault(c => c.Cid == CurrentCid && c.IDm == CurrentIDm);
@@ -75,7 +75,7 @@ public partial class SuicaMainViewModel
             resultCard.SuicaPocketCompleteInfo is null)
         {
             // 決済が無かった場合カードIDを削除する
-            await recoveryService.DeleteCard(card.IDm, card.Cid);
+            await _recoveryService.DeleteCard(card.IDm, card.Cid);
             deletedCardWasRecoverd = true;
         }
 
