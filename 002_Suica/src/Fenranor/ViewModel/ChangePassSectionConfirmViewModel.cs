@@ -297,7 +297,7 @@ namespace Suica.ViewModel
             // track later emissions.
             if (RefundInfo?.Pass?.LastDate != null)
             {
-                BeforePassLastUsageDateDisplay = RefundInfo.Pass.LastDate.Value.GetLastUsageDateDisplay(textResourceProvider);//定期利用終了日
+                BeforePassLastUsageDateDisplay = PassTypeExtensions.GetLastUsageDateDisplay(RefundInfo.Pass.LastDate.Value, textResourceProvider);//定期利用終了日
             }
 
             // A negative or null refund fare leaves the display empty. Zero is shown.
@@ -327,7 +327,7 @@ namespace Suica.ViewModel
             {
                 // Bank account details appear only for a cash refund with an amount above zero. A
                 // zero refund hides both refund targets.
-                if (f?.Pass?.Contents?.RefundType == eRefundType.Cash && f?.Pass?.Contents?.RefundAmount > 0)
+                if (f?.Pass?.Contents?.RefundType == eRefundType.BankAccount && f?.Pass?.Contents?.RefundAmount > 0)
                 {
                     return true;
                 }
@@ -378,7 +378,7 @@ namespace Suica.ViewModel
                 // For a refund to the current card, only the stored digits are shown after a
                 // masked prefix. Any other refund target shows its display name, or "" when there
                 // is none.
-                if (rcc?.Pass?.CreditCard?.RefundName == eRefundName.Current)
+                if (rcc?.Pass?.CreditCard?.RefundName == eRefundName.CreditCard)
                 {
                     return $" ************ {rcc?.Pass?.CreditCard?.CardNumber}";
                 }
@@ -394,7 +394,7 @@ namespace Suica.ViewModel
 
             _creditCardType_Visibility = changePassSectionService.RefundInfo.Select(f =>
             {
-                return f?.Pass?.CreditCard?.RefundName == eRefundName.Current;
+                return f?.Pass?.CreditCard?.RefundName == eRefundName.CreditCard;
             })
             .ToProperty(this, vm => vm.CreditCardType_Visibility)
             .DisposeWith(_disposeBag);
@@ -444,7 +444,7 @@ namespace Suica.ViewModel
             _isVisibleOffpeak = changePassSectionService.PurchaseTicketFace.Select(face => face?.PassType.ConvertCommuterPassType())
                 .Select(passType =>
                 {
-                    if (passType == PassType.NormalPass || passType == PassType.OuttypePass || passType == PassType.Meigihenkououtypepass || passType == PassType.KoutsuuKenkouSho)
+                    if (passType == PassType.CommuterPass || passType == PassType.OffpeakCommuterPass || passType == PassType.CommuterPassDoubleSection || passType == PassType.OffpeakCommuterPassDoubleSection)
                     {
                         return true;
                     }
@@ -462,11 +462,11 @@ namespace Suica.ViewModel
                     {
                         switch (passType)
                         {
-                            case PassType.NormalPass:
-                            case PassType.Meigihenkououtypepass:
+                            case PassType.CommuterPass:
+                            case PassType.CommuterPassDoubleSection:
                                 return "しない";
-                            case PassType.OuttypePass:
-                            case PassType.KoutsuuKenkouSho:
+                            case PassType.OffpeakCommuterPass:
+                            case PassType.OffpeakCommuterPassDoubleSection:
                                 return "する";
                         }
                     }
@@ -563,7 +563,7 @@ namespace Suica.ViewModel
 
         private async Task PayByCreditButton_ClickImpl()
         {
-            await PaymentImpl(eSettlementInfoMode.Credit);
+            await PaymentImpl(eSettlementInfoMode.creditCard);
         }
 
         private async Task GetTicketGateStatusInsideLocalCallback()
@@ -653,12 +653,12 @@ namespace Suica.ViewModel
                         // Cleared each run so that Google Pay, or a 3-D Secure result with no
                         // transaction ID, sends no card data.
                         credit = null;
-                        if (eSettlementInfoMode == eSettlementInfoMode.Credit)
+                        if (eSettlementInfoMode == eSettlementInfoMode.creditCard)
                         {
                             // The 3-D Secure amount is Fare (the service fare), not
                             // TicketFaceAfter.Fare, which the dialog shows. A false result ends
                             // the flow before any purchase request.
-                            if (await ExecuteBackGroundTask(cancellationToken => ExecuteSettlementThrreDSecure(CurrentCardIdm, CurrentCardCid, null, SettlementTdsUseCase.ChangePassSection, Fare.Value, BusinessTypePattern.CommuterPass, null, null), ""))
+                            if (await ExecuteBackGroundTask(cancellationToken => ExecuteSettlementThrreDSecure(CurrentCardIdm, CurrentCardCid, null, SettlementTdsUseCase.CommuterPass, Fare.Value, BusinessTypePattern.PurchaseGoods, null, null), ""))
                             {
                                 // The purchase still proceeds when the transaction ID is null. In
                                 // that case credit stays null.
@@ -711,7 +711,7 @@ namespace Suica.ViewModel
                         bankAccount = null;
                         // Bank details are sent only for cash refunds. For other refund types
                         // bankAccount stays null.
-                        if (refundContents.RefundType == eRefundType.Cash)
+                        if (refundContents.RefundType == eRefundType.BankAccount)
                         {
                             bankAccount = new MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.BankAccount
                             {
@@ -736,7 +736,7 @@ namespace Suica.ViewModel
                                     RefundType = refundContents.RefundType,
                                     RefundAmount = refundContents.RefundAmount,
                                     RefundFee = refundContents.RefundFee
-                                }, bankAccount, credit: credit);
+                                }, bankAccount, creditCard: credit);
                             // The response must contain the current card. Without its linkage data
                             // the card cannot be written, so a missing card aborts the flow
                             // instead of treating it as bought.

@@ -79,8 +79,8 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
     {
         _commuterPassPurchaseService = commuterPassPurchaseService;
 
-        ViaStations = _commuterPassPurchaseService.SearchingViaStationEntities
-            .CreateInstance(x => x.DisplayName);
+        ViaStations = ObservableListExtensions.CreateInstance(_commuterPassPurchaseService.SearchingViaStationEntities,
+            x => x.DisplayName);
 
         _selectedPassType = _commuterPassPurchaseService.CommuterPassType.ToProperty(this, x => x.SelectedPassType).DisposeWith(_disposeBag);
 
@@ -145,7 +145,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
     {
         // The search side is set before the transition so the auto-complete screen knows which
         // station the user is choosing.
-        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.searchDeparture);
+        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.DepartureStation);
 
         Transition<CommuterPassAutoCompleteDepartureStationViewModel>();
 
@@ -163,7 +163,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
 
     Task Cmd_BtAddTransition_ClickImpl()
     {
-        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.searchViaStation);
+        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ViaStation);
 
         Transition<CommuterPassAutoCompleteViaStationViewModel>();
 
@@ -181,7 +181,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
 
     Task Cmd_ArrivalStation_EditText_ClickImpl()
     {
-        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.searchArrival);
+        _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ArrivalStation);
 
         Transition<CommuterPassAutoCompleteArrivalStationViewModel>();
 
@@ -225,9 +225,9 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
         }
         else
         {
-            // The business type is set to general before either lookup path, so route selection
+            // The business type is set to New before either lookup path, so route selection
             // sees it whichever way is taken.
-            _commuterPassPurchaseService.PurchaseBusinessType.OnNext(CommuterPassPurchaseBusinessType.general);
+            _commuterPassPurchaseService.PurchaseBusinessType.OnNext(CommuterPassPurchaseBusinessType.New);
 
             // 振替があったなら、振替情報取得せずに経路選択に遷移する 
             if (isOtherCompanySingleLine == true && ViaStations.Count > 0)
@@ -240,7 +240,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
 
                 Logger.Debug("start GetPassRouteInfo");
 
-                // With canCancel the user can abort; any result that is not a success code falls
+                // Any result that is not a success code falls
                 // through with no dialog and no transition, leaving the user on this screen.
                 var result = await _backgroundTaskService.ExecuteBackGroundTask(async token =>
                 {
@@ -250,7 +250,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
 
                     return await _commuterPassPurchaseService.GetPassRouteInfo();
                 }
-                , canCancel: true);
+                );
 
                 if (BusinessResultCodeConstants.IsSuccessCode(result))
                 {

@@ -73,14 +73,14 @@ public class CommuterPassInputStation_WhenIssueNewSuicaViewModel : SuicaBaseView
             .Select(x => x?.DisplayName)
             .ToProperty(this, vm => vm.ArrivalStation)
             .DisposeWith(_disposeBag);
-        // This allows adding a via station only for NORMAL passes, with a limit of five. The count
+        // This allows adding a via station only for CommuterPass passes, with a limit of five. The count
         // is read when the pass type emits.
         _canAddViaStation = _commuterPassPurchaseService.CommuterPassType
-            .Select((type) => (type == PassType.NORMAL && _commuterPassPurchaseService.SearchingViaStationEntities.Count < 5))
+            .Select((type) => (type == PassType.CommuterPass && _commuterPassPurchaseService.SearchingViaStationEntities.Count < 5))
             .ToProperty(this, vm => vm.CanAddViaStation)
             .DisposeWith(_disposeBag);
         _isNormalCommuterPass = _commuterPassPurchaseService.CommuterPassType
-            .Select((type) => (type == PassType.NORMAL))
+            .Select((type) => (type == PassType.CommuterPass))
             .ToProperty(this, vm => vm.IsNormalCommuterPass)
             .DisposeWith(_disposeBag);
         // Inputs are valid only when both the departure and arrival display names are non-empty.
@@ -91,24 +91,24 @@ public class CommuterPassInputStation_WhenIssueNewSuicaViewModel : SuicaBaseView
 
         // This is a display-name projection of the service's via station list, used for counts and
         // visibility.
-        ViaStations = _commuterPassPurchaseService.SearchingViaStationEntities
-            .CreateInstance(x => x.DisplayName);
+        ViaStations = ObservableListExtensions.CreateInstance(_commuterPassPurchaseService.SearchingViaStationEntities,
+            x => x.DisplayName);
 
         GoDepartureStationSearch = CreateMSCommand(() =>
         {
             // The side is published before the transition, so the search screen knows which field
             // it fills.
-            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.DEPARTURE);
+            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.DepartureStation);
             Transition<CommuterPassAutoCompleteDepartureStationWhenIssueNewSuicaViewModel>();
         });
         GoArrivalStationSearch = CreateMSCommand(() =>
         {
-            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ARRIVAL);
+            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ArrivalStation);
             Transition<CommuterPassAutoCompleteArrivalStationWhenIssueNewSuicaViewModel>();
         });
         AddViaStationCommand = CreateMSCommand(() =>
         {
-            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.VIA);
+            _commuterPassPurchaseService.SearchStationSide.OnNext(SearchStationSide.ViaStation);
             Transition<CommuterPassAutoCompleteViaStationWhenIssueNewSuicaViewModel>();
         });
         RemoveDepartureStation = CreateMSCommand(() =>

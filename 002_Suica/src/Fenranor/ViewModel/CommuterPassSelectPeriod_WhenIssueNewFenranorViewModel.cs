@@ -286,10 +286,10 @@ namespace Suica.ViewModel
                 {
                     switch (passType)
                     {
-                        case PassType.Commuter:
-                        case PassType.CommuterFlex:
-                        case PassType.CommuterShinkansen:
-                        case PassType.CommuterShinkansenFlex:
+                        case PassType.CommuterPass:
+                        case PassType.OffpeakCommuterPass:
+                        case PassType.CommuterPassDoubleSection:
+                        case PassType.OffpeakCommuterPassDoubleSection:
                             return true;
                         default:
                             return false;
@@ -625,7 +625,7 @@ namespace Suica.ViewModel
             // The pass type has to map to a numeric code before the request can be built. If it
             // does not, the method throws here and nothing is sent, so every new PassType needs a
             // mapping in PassTypeExtensions.TryParse.
-            if (!PassTypeExtensions.TryParse(CommuterPassType, ref typeNumber))
+            if (!PassTypeExtensions.TryParse(CommuterPassType, out typeNumber))
             {
                 Logger.Debug($"Invalid value PurchaseCommuterPassType :{CommuterPassType}");
                 throw new InvalidOperationException($"Invalid value PurchaseCommuterPassType :{CommuterPassType}");

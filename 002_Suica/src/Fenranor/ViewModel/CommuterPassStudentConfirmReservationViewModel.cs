@@ -163,12 +163,12 @@ namespace Suica.ViewModel
                 .ToProperty(this, vm => vm.BackCardData)
                 .DisposeWith(_disposeBag);
 
-            // School details are shown for every business type except StuNoAssign and StuAssign;
+            // School details are shown for every business type except History and Continue;
             // this value also decides which checkbox set IsAllCheck requires.
             _isVisibilitySchoolInfo = _commuterPassStudentService.ReservationStudentPassBusinessType
                 .Select(businessType =>
-                    businessType != CommuterPassStudentBusinessType.StuNoAssign &&
-                    businessType != CommuterPassStudentBusinessType.StuAssign
+                    businessType != CommuterPassStudentBusinessType.History &&
+                    businessType != CommuterPassStudentBusinessType.Continue
                 )
                 .ToProperty(this, vm => vm.IsVisibilitySchoolInfo)
                 .DisposeWith(_disposeBag);

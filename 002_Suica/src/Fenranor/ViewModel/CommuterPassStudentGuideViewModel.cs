@@ -57,11 +57,11 @@ namespace Suica.ViewModel
         {
             _commuterPassStudentService = commuterPassStudentService;
 
-            // None and Change count as the renewal flow; every other business type counts as a new
+            // History and Continue count as the renewal flow; every other business type counts as a new
             // reservation and needs no graduation year.
             _isNewReservationFlow = commuterPassStudentService
                 .ReservationStudentPassBusinessType
-                .Select(businessType => businessType != CommuterPassStudentBusinessType.None && businessType != CommuterPassStudentBusinessType.Change)
+                .Select(businessType => businessType != CommuterPassStudentBusinessType.History && businessType != CommuterPassStudentBusinessType.Continue)
                 .ToProperty(this, vm=>vm.IsNewReservationFlow)
                 .DisposeWith(_disposeBag);
 

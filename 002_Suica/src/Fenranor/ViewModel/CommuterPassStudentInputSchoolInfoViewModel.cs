@@ -399,8 +399,7 @@ namespace Suica.ViewModel
             // never reaches the lookup in the handler.
             FooterButton_Click = CreateMSAsyncCommand(FooterButton_ClickImpl,
                                              this.IsAllInput,
-                                             isExecuteAsync: true,
-                                             isBlockUI: true);
+                                             isBusyTask: true);
         }
         #endregion
 

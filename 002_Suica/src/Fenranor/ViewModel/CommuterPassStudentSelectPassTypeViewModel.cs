@@ -130,17 +130,17 @@ namespace Suica.ViewModel
             if (DaigakuseiChecked)
             {
                 //学割大学生期間回数券
-                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.DaigakuseiPass);
+                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.StudentPass);
             }
             else if (KoukouseiChecked)
             {
                 //学割高校生期間回数券
-                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.KoukouseiPass);
+                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.HighSchoolStudentPass);
             }
             else if (TyuugakuseiChecked)
             {
                 //学割中学生期間回数券
-                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.TyuugakuseiPass);
+                _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.JuniorHighSchoolStudentPass);
             }
 
             // reset selected material

@@ -119,8 +119,8 @@ namespace Suica.ViewModel
                             await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(PayByCreditButton_Click));
                             return;
 
-                        case TicketGateStatus.insideBullet_new:
-                        case TicketGateStatus.insideBullet_old:
+                        case TicketGateStatus.insideBullet:
+                        case TicketGateStatus.insideBoth:
                             await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(PayByCreditButton_Click));
                             return;
                     }
@@ -128,7 +128,7 @@ namespace Suica.ViewModel
 
                 var isThreeDSecureSucceeded = await ExecuteBackGroundTask(async (cancellationToken) =>
                 {
-                    return await ExecuteSettlementThrreDSecure(IDm, Cid, null, SettlementTdsUseCase.PassPurchase, Fare.Value, BusinessTypePattern.CommuterPass, null, null);
+                    return await ExecuteSettlementThrreDSecure(IDm, Cid, null, SettlementTdsUseCase.CommuterPass, Fare.Value, BusinessTypePattern.PurchaseGoods, null, null);
                 }, nameof(PayByCreditButton_Click));
 
                 // If 3-D Secure did not succeed, no purchase request is sent. Any message to the
@@ -155,7 +155,7 @@ namespace Suica.ViewModel
                     // once it returns.
                     _isProgressingWithLinkageData = true;
 
-                    var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.Normal, null, IsAgreementOffpeak, null, creditcard);
+                    var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.creditCard, null, IsAgreementOffpeak, null, creditcard);
 
                     _isProgressingWithLinkageData = false;
 
@@ -226,8 +226,8 @@ namespace Suica.ViewModel
                             await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(PayByGPayButton_Click));
                             return;
 
-                        case TicketGateStatus.insideBullet_new:
-                        case TicketGateStatus.insideBullet_old:
+                        case TicketGateStatus.insideBullet:
+                        case TicketGateStatus.insideBoth:
                             await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(PayByGPayButton_Click));
                             return;
                     }
@@ -267,7 +267,7 @@ namespace Suica.ViewModel
                     {
                         _isProgressingWithLinkageData = true;
 
-                        var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.GPay, Token, IsAgreementOffpeak);
+                        var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.GooglePay, Token, IsAgreementOffpeak);
 
                         _isProgressingWithLinkageData = false;
 
@@ -305,8 +305,8 @@ namespace Suica.ViewModel
                     await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(OneShotSettlementButton_Click));
                     break;
 
-                case TicketGateStatus.insideBullet_new:
-                case TicketGateStatus.insideBullet_old:
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
                     await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(OneShotSettlementButton_Click));
                     break;
 
@@ -336,7 +336,7 @@ namespace Suica.ViewModel
                             // The eighth argument is true only on this one-time card path. The
                             // registered card path passes null, and the Google Pay path leaves it
                             // out.
-                            var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.Normal, null, IsAgreementOffpeak, true, creditcard);
+                            var retGps = await _commuterPassPurchaseService.PurchaseNew(PurchaseBusinessType, IDm, Cid, PassRouteInfo, eSettlementInfoMode.creditCard, null, IsAgreementOffpeak, true, creditcard);
 
                             _isProgressingWithLinkageData = false;
 
@@ -374,8 +374,8 @@ namespace Suica.ViewModel
                     await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(SelectSettlementButton_Click));
                     break;
 
-                case TicketGateStatus.insideBullet_new:
-                case TicketGateStatus.insideBullet_old:
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
                     await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(SelectSettlementButton_Click));
                     break;
 
@@ -384,7 +384,7 @@ namespace Suica.ViewModel
 
                     switch (result)
                     {
-                        case StudentPassSettlement.Credit:
+                        case StudentPassSettlement.RegisteredCredit:
                             await PayByCreditButton_Click(false);
                             break;
                         case StudentPassSettlement.GPay:
@@ -396,7 +396,7 @@ namespace Suica.ViewModel
                             _oneShotCreditCardService.InitCreditCardInfo();
 
                             //カード入力画面を遷移する時、ワンタイムカード決済を表示したい
-                            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.PassPurchase);
+                            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.HistoryPass);
 
                             var oneShotUseCasePurchaseGoodsFareSubject = _oneShotCreditCardService.PurchaseGoodsFare;
                             // The fare passed on to the card entry flow is the service's Fare

@@ -292,9 +292,9 @@ namespace Suica.ViewModel
                             return await ExecuteSettlementThrreDSecure(IDm,
                                                                        Cid,
                                                                        null,
-                                                                       SettlementTdsUseCase.EventPurchase,
+                                                                       SettlementTdsUseCase.EventTicket,
                                                                        Amount.Value,
-                                                                       businessTypePattern: BusinessTypePattern.BTP_06);
+                                                                       businessTypePattern: BusinessTypePattern.PurchaseGoods, checkModeApi: null);
                         }, "");
                         if (tds3Result)
                         {
@@ -307,7 +307,7 @@ namespace Suica.ViewModel
                                                                                 var result = await _eventTicketService.EventPurchase(
                                                                                     this.EventCode.GetValueOrDefault(),
                                                                                     this.Amount.Value,
-                                                                                    eSettlementInfoMode.RegisteredCreditCard,
+                                                                                    eSettlementInfoMode.creditCard,
                                                                                     null,
                                                                                     _settlementThreeDSecureService.TdsrTransID.Value);
                                                                                 _isProgressingWithLinkageData = false;

@@ -201,7 +201,7 @@ namespace Suica.ViewModel
             var condition = await this.ExecuteBackGroundTask( async token => 
             {
                 await _eventTicketService.GetEventIcChipInfo();
-                return await _eventTicketService.GetEventPurchaseInfo(PurchaseEventTicketInfoBusinessType.Normal, EventCode);
+                return await _eventTicketService.GetEventPurchaseInfo(PurchaseEventTicketInfoBusinessType.New, EventCode, null);
             });
 
             // A null condition means purchase is allowed. The event code is published first so the
@@ -219,24 +219,10 @@ namespace Suica.ViewModel
             // error.
             switch (condition.DisableReason)
             {
-                // This case uses UsedCallback, which offers going on to confirmation when the user
-                // accepts.
-                case eEventTicketDisableReason.異なる発券開始日時:
-                    await RegisterCallBack(UsedCallback);
-                    break;
-                case eEventTicketDisableReason.発券元顧客ＩＤ不一致の囲い込みコマ券:
-                    await RegisterCallBack(UnUsedCallback);
-                    break;
-                case eEventTicketDisableReason.購入済み:
-                    await RegisterCallBack(SameTicketCallback);
-                    break;
-                case eEventTicketDisableReason.発券期間前のイベント券:
-                    await RegisterCallBack(FutureTicketCallback);
-                    break;
-                case eEventTicketDisableReason.利用ができるパスもっている:
+                case eEventTicketDisableReason.ValidPassPurchaseAndNotPackage:
                     await RegisterCallBack(ValidPassCallback);
                     break;
-                case eEventTicketDisableReason.対象日ではなかった:
+                case eEventTicketDisableReason.NotTargetDay:
                     await RegisterCallBack(NotTargetDayCallback);
                     break;
                 default:

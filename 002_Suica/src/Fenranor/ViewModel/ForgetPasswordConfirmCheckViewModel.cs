@@ -303,7 +303,7 @@ namespace Suica.ViewModel
             // 確認コードのチェック結果取得
             var checkVCResult = MSValidationCheck.JudgeRule6(ConfirmCode);
             // 戻り値かエラーの場合は、エラーのダイアログを表示
-            if (checkVCResult != MSValidationCheckResult.None)
+            if (checkVCResult != MSValidationCheckResult.Success)
             {
                 // The checks run in field order and stop at the first failure, so only one dialog
                 // is shown per press.
@@ -315,7 +315,7 @@ namespace Suica.ViewModel
             // 氏名（姓）のチェック結果取得
             var checkVNResult = MSValidationCheck.JudgeRule28(LastName);
             // 戻り値かエラーの場合は、エラーのダイアログを表示
-            if (checkVNResult != MSValidationCheckResult.None)
+            if (checkVNResult != MSValidationCheckResult.Success)
             {
                 await ValidationLastNameInteraction.Handle(checkVNResult);
                 // 処理を中断
@@ -325,7 +325,7 @@ namespace Suica.ViewModel
             // 氏名（名）のチェック結果取得
             var checkVFNResult = MSValidationCheck.JudgeRule28(FirstName);
             // 戻り値かエラーの場合は、エラーのダイアログを表示
-            if (checkVFNResult != MSValidationCheckResult.None)
+            if (checkVFNResult != MSValidationCheckResult.Success)
             {
                 await ValidationFirstNameInteraction.Handle(checkVFNResult);
                 // 処理を中断
@@ -335,7 +335,7 @@ namespace Suica.ViewModel
             // 生年月日のチェック結果取得
             var checkVBResult = MSValidationCheck.JudgeRule19(Birthday);
             // 戻り値かエラーの場合は、エラーのダイアログを表示
-            if (checkVBResult != MSValidationCheckResult.None)
+            if (checkVBResult != MSValidationCheckResult.Success)
             {
                 await ValidationBirthdayInteraction.Handle(checkVBResult);
 

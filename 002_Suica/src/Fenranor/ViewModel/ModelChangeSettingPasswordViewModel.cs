@@ -103,11 +103,11 @@ namespace Suica.ViewModel
         /// </summary>
         public async Task FooterButton_ClickImpl()
         {
-            if (MSValidationCheck.JudgeRule13(this.Password) != MSValidationCheckResult.OK)
+            if (MSValidationCheck.JudgeRule13(this.Password) != MSValidationCheckResult.Success)
             {
                 await PsswordValidationInteraction.Handle(MSValidationCheck.JudgeRule13(this.Password));
             }
-            else if (MSValidationCheck.JudgeRule13(this.ConfirmPassword) != MSValidationCheckResult.OK)
+            else if (MSValidationCheck.JudgeRule13(this.ConfirmPassword) != MSValidationCheckResult.Success)
             {
                 await ConfirmValidationInteraction.Handle(MSValidationCheck.JudgeRule13(this.ConfirmPassword));
             }

@@ -224,9 +224,9 @@ namespace Suica.ViewModel {
         /// </summary>
         private async Task GetReservationTicketInfoImpl() {
             // The new-pass confirmation is skipped on a section change; otherwise an
-            // AfterPurchaseDaysPass result must be accepted by the user before any transition, and
+            // Unavailable result must be accepted by the user before any transition, and
             // declining ends the click with no navigation or server call.
-            if (this.ReservationChangeSectionFlag == false && this.ReservationNewPass == eReservationNewPass.AfterPurchaseDaysPass) {
+            if (this.ReservationChangeSectionFlag == false && this.ReservationNewPass == eReservationNewPass.Unavailable) {
                 //予約時点では購入できかったのに次の日以降は購入できる
                 var interaction = await ShowConfirmReservationNewPassDialogInterction.Handle(System.Reactive.Unit.Default);
                 if (interaction == false) return;
@@ -240,10 +240,10 @@ namespace Suica.ViewModel {
             // These four pass types always go to period selection without fetching reservation
             // ticket info, regardless of SelectDateOperationFlag; a null CommuterPassType matches
             // none of them and falls through.
-            if(CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.Commute ||
-            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.GreenAndCommute ||
-            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.ShinkansenAndCommute ||
-            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.ReservationPurchase)
+            if(CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.CommuterPass ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPass ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.CommuterPassDoubleSection ||
+            CommuterPassType == Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection)
             {
                 Transition<ReservationCommuterPassSelectPeriodViewModel>();
                 return;
@@ -263,7 +263,7 @@ namespace Suica.ViewModel {
                     ReservationCardIDm,
                     ReservationCardCid,
                     ReservationChangeSectionFlag,
-                    TransitionTreatFlag);
+                    TransitionTreatFlag, false);
                     //通学定期
                     if (ExistsReservationSchoolPassModifiable == true) {
                         // Initialize comes first so that state from an earlier student flow is
@@ -275,7 +275,7 @@ namespace Suica.ViewModel {
                         // background task.
                         _commuterPassStudentService.PurchaseCondition = result.CardList.FirstOrDefault().CommuterPassInfo.Condition;
                         _commuterPassStudentService.PurchaseTicketFace.OnNext(result.CardList.FirstOrDefault().CommuterPassInfo.TicketFace);
-                        _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.ReservationStudentPassChangePurchase);
+                        _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.Reservation);
                     }
                 }
             );
@@ -358,64 +358,64 @@ namespace Suica.ViewModel {
         private void SetRouteCandidates() {
 
             // These pass types show two sections, built from both route lists; every other type,
-            // including Commute and a null type, shows only the first route list.
+            // including CommuterPass and a null type, shows only the first route list.
             switch (this.CommuterPassType) {
-                case PassType.Shinkansen:
-                case PassType.ShinkansenAndCommute:
-                case PassType.GreenCar:
-                case PassType.StudentShinkansen:
-                case PassType.StudentCollegeStudent:
-                case PassType.StudentGreen:
-                case PassType.ReservationPurchase:
-                case PassType.StudentJuniorStudent:
-                case PassType.StudentHighStudent:
-                case PassType.StudentJuniorStudentWithoutAddCyukankan:
-                case PassType.StudentHighStudentWithoutAddCyukankan:
+                case PassType.BulletPassDoubleSection:
+                case PassType.CommuterPassDoubleSection:
+                case PassType.GreenPassDoubleSection:
+                case PassType.StudentBulletPassDoubleSection:
+                case PassType.StudentCommuterPass:
+                case PassType.StudentPassDoubleSection:
+                case PassType.OffpeakCommuterPassDoubleSection:
+                case PassType.JuniorHighSchoolStudentPassDoubleSection:
+                case PassType.HighSchoolStudentPassDoubleSection:
+                case PassType.JuniorHighSchoolStudentCommuterPass:
+                case PassType.HighSchoolStudentCommuterPass:
                     string _passDisplayNameFirstSection = "";
                     string _passDisplayNameSecondSection = "";
-                    // Labels per section for the double-section display. StudentGreen and the
+                    // Labels per section for the double-section display. StudentPassDoubleSection and the
                     // student junior and high types repeat the same label for both sections; the
                     // rest pair a first-section label with 通勤 for the second, except
-                    // ShinkansenAndCommute and ReservationPurchase, which use 通勤 for both.
+                    // the regular and off-peak double-section types, which use 通勤 for both.
                     switch (this.CommuterPassType) {
-                        case PassType.ShinkansenAndCommute:
-                        case PassType.ReservationPurchase:
+                        case PassType.CommuterPassDoubleSection:
+                        case PassType.OffpeakCommuterPassDoubleSection:
                             _passDisplayNameFirstSection = "通勤";
                             _passDisplayNameSecondSection = "通勤";
                             break;
-                        case PassType.GreenCar:
+                        case PassType.GreenPassDoubleSection:
                             _passDisplayNameFirstSection = "グリーン";
                             _passDisplayNameSecondSection = "通勤";
                             break;
-                        case PassType.Shinkansen:
+                        case PassType.BulletPassDoubleSection:
                             _passDisplayNameFirstSection = "新幹線";
                             _passDisplayNameSecondSection = "通勤";
                             break;
-                        case PassType.StudentGreen:
+                        case PassType.StudentPassDoubleSection:
                             _passDisplayNameFirstSection = "通学（大学生）";
                             _passDisplayNameSecondSection = "通学（大学生）";
                             break;
-                        case PassType.StudentShinkansen:
+                        case PassType.StudentBulletPassDoubleSection:
                             _passDisplayNameFirstSection = "新幹線通学";
                             _passDisplayNameSecondSection = "通学（大学生）";
                             break;
-                        case PassType.StudentCollegeStudent:
+                        case PassType.StudentCommuterPass:
                             _passDisplayNameFirstSection = "通学（大学生）";
                             _passDisplayNameSecondSection = "通勤";
                             break;
-                        case PassType.StudentJuniorStudent:
+                        case PassType.JuniorHighSchoolStudentPassDoubleSection:
                             _passDisplayNameFirstSection = "通学（中学生）";
                             _passDisplayNameSecondSection = "通学（中学生）";
                             break;
-                        case PassType.StudentHighStudent:
+                        case PassType.HighSchoolStudentPassDoubleSection:
                             _passDisplayNameFirstSection = "通学（高校生）";
                             _passDisplayNameSecondSection = "通学（高校生）";
                             break;
-                        case PassType.StudentJuniorStudentWithoutAddCyukankan:
+                        case PassType.JuniorHighSchoolStudentCommuterPass:
                             _passDisplayNameFirstSection = "通学（中学生）";
                             _passDisplayNameSecondSection = "通勤";
                             break;
-                        case PassType.StudentHighStudentWithoutAddCyukankan:
+                        case PassType.HighSchoolStudentCommuterPass:
                             _passDisplayNameFirstSection = "通学（高校生）";
                             _passDisplayNameSecondSection = "通勤";
                             break;

@@ -912,18 +912,18 @@ namespace Suica.ViewModel
                     // A null face gives a null pass type, which falls through to the empty text.
                     var passType = (route?.PassType).ConvertCommuterPassType();
 
-                    if (passType == PassTypeKind.StudentCommuterPassUpdate ||
-                    passType == PassTypeKind.CommuterPassReissue)
+                    if (passType == PassTypeKind.GreenPass ||
+                    passType == PassTypeKind.GreenPassDoubleSection)
                     {
                         // Green-pass types show the special-section stations; shinkansen types
                         // below use the same stations with a different label.
                         return "グリーン定期券利用区間：" + route.SpecialSectionDepartureStationName + " ⇔ " + route.SpecialSectionArrivalStationName;
                     }
 
-                    if (passType == PassTypeKind.NewShinkansenCommuterPassUpdate ||
-                    passType == PassTypeKind.ShinkansenCommuterPassReissue ||
-                    passType == PassTypeKind.ExtendedShinkansenCommuterPass ||
-                    passType == PassTypeKind.ExtendedShinkansenReissueCommuterPass)
+                    if (passType == PassTypeKind.BulletPass ||
+                    passType == PassTypeKind.StudentBulletPass ||
+                    passType == PassTypeKind.BulletPassDoubleSection ||
+                    passType == PassTypeKind.StudentBulletPassDoubleSection)
                     {
                         return "新幹線定期券利用区間：" + route.SpecialSectionDepartureStationName + " ⇔ " + route.SpecialSectionArrivalStationName;
                     }
@@ -941,12 +941,12 @@ namespace Suica.ViewModel
                     {
                         var passType = (route?.PassType).ConvertCommuterPassType();
 
-                        if (passType == PassTypeKind.StudentCommuterPassUpdate ||
-                        passType == PassTypeKind.CommuterPassReissue ||
-                        passType == PassTypeKind.NewShinkansenCommuterPassUpdate ||
-                        passType == PassTypeKind.ShinkansenCommuterPassReissue ||
-                        passType == PassTypeKind.ExtendedShinkansenCommuterPass ||
-                        passType == PassTypeKind.ExtendedShinkansenReissueCommuterPass)
+                        if (passType == PassTypeKind.GreenPass ||
+                        passType == PassTypeKind.GreenPassDoubleSection ||
+                        passType == PassTypeKind.BulletPass ||
+                        passType == PassTypeKind.StudentBulletPass ||
+                        passType == PassTypeKind.BulletPassDoubleSection ||
+                        passType == PassTypeKind.StudentBulletPassDoubleSection)
                         {
                             return true;
                         }
@@ -1091,10 +1091,10 @@ namespace Suica.ViewModel
                     // unconvertible type hides it.
                     switch ((route?.PassType).ConvertCommuterPassType())
                     {
-                        case PassTypeKind.General:
-                        case PassTypeKind.CommuterPassUpdate:
-                        case PassTypeKind.GeneralExtendedPass:
-                        case PassTypeKind.SchoolExtendedPass:
+                        case PassTypeKind.CommuterPass:
+                        case PassTypeKind.OffpeakCommuterPass:
+                        case PassTypeKind.CommuterPassDoubleSection:
+                        case PassTypeKind.OffpeakCommuterPassDoubleSection:
                             return true;
                         default:
                             return false;
@@ -1279,7 +1279,7 @@ namespace Suica.ViewModel
                         // null and the following member access throws.
                         _commuterPassStudentService.PurchaseCondition = response.CardList.FirstOrDefault().CommuterPassInfo.Condition;
                         _commuterPassStudentService.PurchaseTicketFace.OnNext(response.CardList.FirstOrDefault().CommuterPassInfo.TicketFace);
-                        _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.ChangeReservationStudentCommuterPass);
+                        _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.Reservation);
                     }
                 }, "");
 

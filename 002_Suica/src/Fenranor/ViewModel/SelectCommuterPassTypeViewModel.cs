@@ -93,7 +93,7 @@ namespace Suica.ViewModel
             CommuterPassButton_Check = false;
             GreenPassButton_Check = true;
             _commuterPassPurchaseService.Initialize(true);
-            CommuterPassType = PassType.Green;
+            CommuterPassType = PassType.GreenPass;
         }
 
 		private async Task<Unit> View_CreatedImpl()

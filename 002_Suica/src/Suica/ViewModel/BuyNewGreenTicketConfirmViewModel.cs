@@ -120,7 +120,7 @@ namespace Suica.ViewModel
 
             //ボタン有効・無効
             _isSwitchButtonEnabled = _buyNewGreenTicketService.PurchaseGreenWay
-                .Select(gw => gw != PurchaseGreenWay.Undefined)
+                .Select(gw => Enum.IsDefined(gw))
                 .ToProperty(this, vm => vm.IsSwitchButtonEnabled).DisposeWith(_disposeBag);
 
             //入鋪出鋪切替表示
@@ -183,13 +183,13 @@ namespace Suica.ViewModel
             SwitchStationButton_Click = this.CreateMSAsyncCommand(SwitchStation, this.WhenAnyValue(vm => vm.CanSwitchStations));
 
             this.PayByCreditButton_Click = this.CreateMSAsyncCommand(
-                () => PurchaseGreenTicket(RequestGreenPurchaseRequest.eSettlementInfoMode.無し),
+                () => PurchaseGreenTicket(RequestGreenPurchaseRequest.eSettlementInfoMode.creditCard),
                 this.WhenAnyValue(vm => vm.CanPurchaseByCreditCard));
 
             // Unlike the credit card command, this command has no canExecute, so it stays enabled
             // even when CanPurchaseByGPay is false.
             this.PayByGPayButton_Click = this.CreateMSAsyncCommand(
-                () => PurchaseGreenTicket(RequestGreenPurchaseRequest.eSettlementInfoMode.ＧＯＯＧＬＥＡＰＩ)
+                () => PurchaseGreenTicket(RequestGreenPurchaseRequest.eSettlementInfoMode.googlePay)
                 );
         }
 
@@ -225,7 +225,7 @@ namespace Suica.ViewModel
             string? token = null;
 
             //GooglePayの決済である場合
-            if (eSettlement == RequestGreenPurchaseRequest.eSettlementInfoMode.ＧＯＯＧＬＥＡＰＩ)
+            if (eSettlement == RequestGreenPurchaseRequest.eSettlementInfoMode.googlePay)
             {
                 //トークンを利用する場合
                 if (UsePaymentToken)
@@ -252,7 +252,7 @@ namespace Suica.ViewModel
             }
 
             //クレジットカード決済である場合は3DSecure認証処理を行う
-            else if(eSettlement == RequestGreenPurchaseRequest.eSettlementInfoMode.無し)
+            else if(eSettlement == RequestGreenPurchaseRequest.eSettlementInfoMode.creditCard)
             {
                 async Task<bool> executeSettlementThrreDSecure(CancellationToken cancellationToken)
                 {
@@ -270,10 +270,10 @@ namespace Suica.ViewModel
                     var isSuccess = await ExecuteSettlementThrreDSecure(
                        CurrentCard!.IDm,
                        CurrentCard!.Cid,
-                       Logics.Utils.GetBusinessTypeArray(CurrentCard.AccountState),
+                       null,
                        SettlementTdsUseCase.GreenTicket,
                        (int)ticket?.Fare!,
-                       BusinessTypePattern.PrepaidCard,
+                       BusinessTypePattern.PurchaseGoods,
                        ExecuteCheckMode
                        );
 
@@ -306,9 +306,9 @@ namespace Suica.ViewModel
                 return code;
             }
 
-            // The purchase runs as a mandatory background task, unlike the 3-D Secure step, which
+            // The purchase runs on the background task service directly, unlike the 3-D Secure step, which
             // uses the base class wrapper.
-            var result = await _backgroundTaskService.ExecuteBackGroundTask(purchaseGreenTicket, isMandatory: true);
+            var result = await _backgroundTaskService.ExecuteBackGroundTask(purchaseGreenTicket);
 
             // The result dialogs are registered as callbacks rather than awaited here, so they run
             // whenever the base class invokes registered callbacks.

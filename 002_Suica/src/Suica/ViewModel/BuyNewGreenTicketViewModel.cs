@@ -194,7 +194,7 @@ public class BuyNewGreenTicketViewModel : CheckGreenPurchasableViewModelBase
         );
 
         // On failure no transition happens; ExecuteBackGroundTask is given an empty message.
-        if (result == BusinessResultCode.Success) Transition<DisplayHistoryGreenTicketSectionViewModel>();
+        if (result == BusinessResultCode.Succeeded) Transition<DisplayHistoryGreenTicketSectionViewModel>();
 
         return Unit.Default;
     }
@@ -223,14 +223,14 @@ public class BuyNewGreenTicketViewModel : CheckGreenPurchasableViewModelBase
         _buyNewGreenTicketService.DecidedArrival.OnNext(SearchingArrivalStation?.ResultName);
         // Marks the route as entered by hand so later screens can tell it from a favourite
         // purchase.
-        _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.NotFromFavorite);
+        _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.New);
 
         var result = await _backgroundTaskService.ExecuteBackGroundTask(
             async cancellationToken => await _buyNewGreenTicketService.GetGreenFareAsync(),
             true, "", "");
 
         // 問い合わせ成功していたらTransition
-        if (result == BusinessResultCode.Success) Transition<BuyNewGreenTicketConfirmViewModel>();
+        if (result == BusinessResultCode.Succeeded) Transition<BuyNewGreenTicketConfirmViewModel>();
         else
             // 失敗していたらダイアログを表示
             await ShowFailedDialogInteraction.Handle(Unit.Default);

@@ -128,11 +128,11 @@ public class CommuterPassDialogViewModel : SuicaDialogBaseViewModel
         // Looks up the card whose Cid matches this pass; currentCard is dereferenced on the next
         // line without a null check, so the card list must contain that Cid.
         var currentCard = _appStateService.CardList.FirstOrDefault(card => card.Cid == Cid);
-        // The pass menu is offered only when the card is in neither the Font nor the Issuing
+        // The pass menu is offered only when the card is in neither the sfDownload nor the unfinished
         // unfinished state. This is set once here and is not updated if the card state changes
         // later.
-        IsBtPassMenuEnabled = currentCard.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.Font
-                              && currentCard.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.Issuing;
+        IsBtPassMenuEnabled = currentCard.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.sfDownload
+                              && currentCard.UnfinishedState != GetSuicaCardInfoResponse.eUnfinishedState.unfinished;
 
         Cmd_BtPassMenu_Click = CreateMSAsyncCommand(
             async () =>

@@ -12,6 +12,7 @@ using MFCCommonLibrary.Models;
 using MFCCommonLibrary.Interfaces;
 using ReactiveUI;
 
+using Suica.Model.CommuterPassPurchase;
 using SuicaModel = Suica.Model;
 
 namespace Suica.ViewModel
@@ -265,7 +266,7 @@ namespace Suica.ViewModel
             // The purchase service is reset and marked as a new purchase before the history checks
             // run. A declined or unavailable purchase therefore still leaves the service reset.
             _commuterPassPurchaseService.Initialize(true);
-            _commuterPassPurchaseService.PurchaseBusinessType.OnNext(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.newPurchase);
+            _commuterPassPurchaseService.PurchaseBusinessType.OnNext(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.New);
 
             // Related asks the user to confirm, and a "no" ends the flow. NotRelation shows the
             // unavailable notice and ends it. Any other value goes straight on to the fare
@@ -281,9 +282,9 @@ namespace Suica.ViewModel
                 return;
             }
 
-            // The fare request always uses newPurchase with no extra argument, matching the
+            // The fare request always uses New with no extra argument, matching the
             // business type set above.
-            var response = await this.ExecuteBackGroundTask(async token => await _commuterPassPurchaseService.GetPassFareInfo(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.newPurchase, null), "");
+            var response = await this.ExecuteBackGroundTask(async token => await _commuterPassPurchaseService.GetPassFareInfo(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.New, null), "");
 
             // The period-selection screen opens only when the response header reports success.
             // Otherwise the user stays on this screen.
@@ -294,15 +295,15 @@ namespace Suica.ViewModel
                 var ticketFace = response?.CardList?.FirstOrDefault(x => x.Cid == Cid)?.CommuterPassInfo?.FareInfo?.TicketFace;
 
                 var passType = ticketFace.PassType.ConvertCommuterPassType();
-                // The off-peak notice is shown for the three route-count commuter types and the
-                // season pass type. It is awaited before the transition is queued, so the user
+                // The off-peak notice is shown for the commuter and off-peak types, single and
+                // double section. It is awaited before the transition is queued, so the user
                 // sees it first.
                 switch (passType)
                 {
-                    case SuicaModel.CommuterPassPurchase.PassType.eCommuterPass1Route:
-                    case SuicaModel.CommuterPassPurchase.PassType.eCommuterPass2Route:
-                    case SuicaModel.CommuterPassPurchase.PassType.eCommuterPass3Route:
-                    case SuicaModel.CommuterPassPurchase.PassType.eSeasonPassTicket:
+                    case SuicaModel.CommuterPassPurchase.PassType.CommuterPass:
+                    case SuicaModel.CommuterPassPurchase.PassType.OffpeakCommuterPass:
+                    case SuicaModel.CommuterPassPurchase.PassType.CommuterPassDoubleSection:
+                    case SuicaModel.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection:
                         {
                             await this.ShowOffpeakMessageHistoryPurchase.Handle(Unit.Default);
                             break;
@@ -460,9 +461,9 @@ namespace Suica.ViewModel
         {
             // 払戻し対象定期バナー情報の取得
             var banner = this._appStateService.CardList.Where(item => item.Cid == Cid && item.IDm == IDm).FirstOrDefault().BannerList;
-            // The refund notice is skipped when this card already shows a PassRefund banner. It is
+            // The refund notice is skipped when this card already shows a passRefundReservation banner. It is
             // shown when the card has no banners or no such banner.
-            if (banner is null || !banner.Any(item => item.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.PassRefund))
+            if (banner is null || !banner.Any(item => item.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation))
             {
                 await RefundPassNoticeDialog.Handle(Unit.Default);
             }

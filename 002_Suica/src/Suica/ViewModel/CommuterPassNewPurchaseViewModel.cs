@@ -300,9 +300,9 @@ x => x.GreenCommuterPassChecked,
                     // an earlier run does not carry into this one.
                     _commuterPassPurchaseService.Initialize(true);
                     if (GreenCommuterPassChecked)
-                        _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.GreenCommuter);
+                        _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.GreenPass);
                     else if (CommuterPassChecked)
-                        _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.Commuter);
+                        _commuterPassPurchaseService.CommuterPassType.OnNext(PassType.CommuterPass);
                     else if (StudentPassChecked)
                         _commuterPassPurchaseService.IsReservationStudentPassFlow.OnNext(true);
                     else

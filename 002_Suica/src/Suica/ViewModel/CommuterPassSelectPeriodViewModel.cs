@@ -338,11 +338,11 @@ namespace Suica.ViewModel
             // a pass type change, not when the special station names change on their own.
             _specialSectionText = _commuterPassPurchaseService.CommuterPassType.Select(passType =>
             {
-                if (passType == PassType.グリーン || passType == PassType.GreenAndShinkansen)
+                if (passType == PassType.GreenPass || passType == PassType.GreenPassDoubleSection)
                 {
                     return "グリーン定期券利用区間：" + SpecialSectionDepartureStationName + " ⇔ " + SpecialSectionArrivalStationName;
                 }
-                else if (passType == PassType.新幹線 || passType == PassType.新幹線通学 || passType == PassType.新幹線ネット予約サービス || passType == PassType.GreenAndShinkansenネット予約サービス)
+                else if (passType == PassType.BulletPass || passType == PassType.StudentBulletPass || passType == PassType.BulletPassDoubleSection || passType == PassType.StudentBulletPassDoubleSection)
                 {
                     return "新幹線定期券利用区間：" + SpecialSectionDepartureStationName + " ⇔ " + SpecialSectionArrivalStationName;
                 }
@@ -357,12 +357,12 @@ namespace Suica.ViewModel
             {
                 return new PassType?[]
                 {
-                    PassType.グリーン,
-                    PassType.GreenAndShinkansen,
-                    PassType.新幹線,
-                    PassType.新幹線通学,
-                    PassType.新幹線ネット予約サービス,
-                    PassType.GreenAndShinkansenネット予約サービス,
+                    PassType.GreenPass,
+                    PassType.GreenPassDoubleSection,
+                    PassType.BulletPass,
+                    PassType.StudentBulletPass,
+                    PassType.BulletPassDoubleSection,
+                    PassType.StudentBulletPassDoubleSection,
                 }.Any(x => passType == x);
             }).ToProperty(this, x => x.IsVisibleSpecialSection).DisposeWith(_disposeBag);
             _passRouteInfo = _commuterPassPurchaseService.PurchasePassRouteInfo.ToProperty(this, vm => vm.PassRouteInfo).DisposeWith(_disposeBag);
@@ -415,10 +415,10 @@ namespace Suica.ViewModel
                 {
                     switch (passType)
                     {
-                        case PassType.無記名:
-                        case PassType.記名:
-                        case PassType.障がい:
-                        case PassType.通学ＩＣ２ｗａｙ:
+                        case PassType.CommuterPass:
+                        case PassType.OffpeakCommuterPass:
+                        case PassType.CommuterPassDoubleSection:
+                        case PassType.OffpeakCommuterPassDoubleSection:
                             return true;
                     }
                 }
@@ -640,7 +640,7 @@ namespace Suica.ViewModel
                     // button was tapped.
                     _commuterPassStudentService.Initialize();
                     _commuterPassStudentService.PurchaseTicketFace.OnNext(response.CardList.FirstOrDefault().CommuterPassInfo.TicketFace);
-                    _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.NewPurchase);
+                    _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.New);
                     _commuterPassStudentService.ReservationPassRouteInfo.OnNext(_passRouteInfo.Value);
                     this.RegisterCallBack(ReservationStudentInputSchoolInfoCallback);
                 }
@@ -648,9 +648,9 @@ namespace Suica.ViewModel
                 {
                     _commuterPassStudentService.Initialize();
                     _commuterPassStudentService.PurchaseTicketFace.OnNext(response.CardList.FirstOrDefault().CommuterPassInfo.TicketFace);
-                    // Business type Both is used on the certificate path, while the reservation
-                    // path uses NewPurchase.
-                    _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.Both);
+                    // Business type History is used on the certificate path, while the reservation
+                    // path uses New.
+                    _commuterPassStudentService.ReservationStudentPassBusinessType.OnNext(CommuterPassStudentBusinessType.History);
                     this.RegisterCallBack(ReservationCommuterPassStudentFlowCallback);
                 }
                 else if (otherCompanyTermDisplayFlag == true)

@@ -69,17 +69,17 @@ public class CommuterPassSelectRoute_WhenIssueNewSuicaViewModel : SuicaBaseViewM
         // Built once from the property values at construction time. Later changes to the stations
         // or routes do not rebuild it.
         RouteCandidates = new(
-            CommuterPassType: CommuterPassType,
-            RouteDisplay: DepartureStation + " ⇔ " + ArrivalStation,
-            DepartureSpecialStation: DepartureSpecialStation,
-            ArrivalSpecialStation: ArrivalSpecialStation,
-            RoutedStationSummaryDisplay: Routes.Count == 1 ? RoutedStationSummaryDisplay : "",
-            InputVia: Route.GetRoutes(_commuterPassPurchaseService.RouteListCandidates),
-            UseElapsedTimeDisplay: false,
-            IsInputViaStationsOfOtherCompanySingleLine:IsInputViaStationsOfOtherCompanySingleLine,
-            DepartureFareDisplay: null,
-            RepurchaseBaseDisplay: false,
-            AdultDiscountDisplay: false
+            selectRouteTicketType: CommuterPassType,
+            departureAndArrival: DepartureStation + " ⇔ " + ArrivalStation,
+            specialSectionDeparture: DepartureSpecialStation,
+            specialSectionArrival: ArrivalSpecialStation,
+            viaStaiton: Routes.Count == 1 ? RoutedStationSummaryDisplay : "",
+            routeList: Route.GetRoutes(_commuterPassPurchaseService.RouteListCandidates),
+            reservationRoute: false,
+            isInputViaStationsOfOtherCompanySingleLine: IsInputViaStationsOfOtherCompanySingleLine,
+            departureAndArrival2nd: null,
+            reservationNonPurchaseFlag: false,
+            reservationSchoolPassUnApprovedFlag: false
         );
 
         // With one candidate the screen only asks for confirmation; otherwise the user has to pick
@@ -154,7 +154,7 @@ public class CommuterPassSelectRoute_WhenIssueNewSuicaViewModel : SuicaBaseViewM
             };
             // A pass type that cannot be turned into an integer fails the task before any request
             // is sent.
-            if(!CommuterPassType.TryParse(out var commuterPassTypeInt)) throw new Exception("CommuterPassType can't parse to int");
+            if(!PassTypeExtensions.TryParse(CommuterPassType, out var commuterPassTypeInt)) throw new Exception("CommuterPassType can't parse to int");
             
             var ticketFace = new GetPassFareInfoRequest.TicketFace()
                 {
@@ -165,7 +165,7 @@ public class CommuterPassSelectRoute_WhenIssueNewSuicaViewModel : SuicaBaseViewM
             return await _commuterPassPurchaseService.GetPassFareInfo(ticketFace, passRouteInfo);
         });
         // A null response or a failed header leaves the user on this screen.
-        if (!(response?.Header).Succeeded()) return;
+        if (!WebApiUtil.Succeeded(response?.Header)) return;
         this.Transition<CommuterPassSelectPeriod_WhenIssueNewSuicaViewModel>();
     }
 

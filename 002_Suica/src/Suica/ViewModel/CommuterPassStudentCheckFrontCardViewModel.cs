@@ -34,10 +34,10 @@ namespace Suica.ViewModel
             _commuterPassStudentService = commuterPassStudentService;
             _frontCardData = _commuterPassStudentService.StudentCardFrontData
                 .ToProperty(this, vm => vm.FrontCardData).DisposeWith(_disposeBag);
-            // The value is true for every business type other than NewApplication and
-            // NewAdmission.
+            // The value is true for every business type other than History and
+            // Continue.
             _isNewReservationFlow = _commuterPassStudentService.ReservationStudentPassBusinessType
-                .Select(businessType => { return businessType != CommuterPassStudentBusinessType.NewApplication && businessType != CommuterPassStudentBusinessType.NewAdmission; })
+                .Select(businessType => { return businessType != CommuterPassStudentBusinessType.History && businessType != CommuterPassStudentBusinessType.Continue; })
                 .ToProperty(this, vm => vm.IsNewReservationFlow).DisposeWith(_disposeBag);
             Cmd_CancelButton = CreateMSAsyncCommand(Cmd_CancelButtonImpl, null, null);
             // Moves to capture without clearing anything, so the front photo already stored is

@@ -75,10 +75,10 @@ namespace Suica.ViewModel
                 .ToProperty(this, vm => vm.ExsistFrontCardData)
                 .DisposeWith(_disposeBag);
 
-                // True for every business type except reapplication and repurchase, so an unset or
+                // True for every business type except History and Continue, so an unset or
                 // unknown type is treated as a new reservation.
                 _isNewReservationFlow = _commuterPassStudentService.ReservationStudentPassBusinessType
-                .Select( businessType => businessType != CommuterPassStudentBusinessType.StudentReapplication && businessType != CommuterPassStudentBusinessType.StudentRePurchase)
+                .Select( businessType => businessType != CommuterPassStudentBusinessType.History && businessType != CommuterPassStudentBusinessType.Continue)
                 .ToProperty( this , vm => vm.IsNewReservationFlow)
                 .DisposeWith(_disposeBag);
 
@@ -91,9 +91,7 @@ namespace Suica.ViewModel
             Cmd_CancelButton = CreateMSAsyncCommand(Cmd_CancelButtonImpl);
             Cmd_NextScreen = CreateMSAsyncCommand(Cmd_NextScreenImpl);
             Cmd_CameraError = CreateMSAsyncCommand(Cmd_CameraErrorImpl);
-            // Registration is turned off here because the implementation registers its own
-            // callback around the failure dialog.
-            Cmd_FailureTakePicture = CreateMSAsyncCommand(Cmd_FailureTakePictureImpl, isRegisterCallBack:false);
+            Cmd_FailureTakePicture = CreateMSAsyncCommand(Cmd_FailureTakePictureImpl);
         }
 
 

@@ -440,17 +440,17 @@ namespace Suica.ViewModel
                 .DisposeWith(_disposeBag);
 
             // Visibility is derived from the same pass-type conversion as PassType. The four
-            // listed student pass types show the time-band field; any other type, including null
+            // listed commuter and off-peak pass types show the time-band field; any other type, including null
             // when no ticket face exists, hides it.
             _isVisibleOffpeak = CommuterPassPurchasable.PurchaseTicketFace.Select(face => (face?.PassType).ConvertCommuterPassType())
                 .Select(
                     passType =>
                     {
                         // 対象のパス種別の場合は「時間帯表記」欄を表示する
-                        if (passType is PassType.studentOrdinaryCommuteMonthlyPass ||
-                            passType is PassType.studentTransferCommuteMonthlyPass ||
-                            passType is PassType.studentOrdinaryCoupon ||
-                            passType is PassType.studentTransferCoupon)
+                        if (passType is Suica.Model.CommuterPassPurchase.PassType.CommuterPass ||
+                            passType is Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPass ||
+                            passType is Suica.Model.CommuterPassPurchase.PassType.CommuterPassDoubleSection ||
+                            passType is Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection)
                             return true;
 
                         // Any pass type not listed above falls through to false, so a new pass

@@ -198,19 +198,19 @@ namespace Suica.ViewModel
             // 新幹線利用区間
             _specialSection = _commuterPassPurchaseService.PurchaseTicketFace.Select(face =>
                 {
-                    // Shinkansen types, and also the limited-express first-class type, use the
-                    // Shinkansen label. Other first-class types use the green car label. All
+                    // Shinkansen types, single and double section, use the
+                    // Shinkansen label. Green types use the green car label. All
                     // remaining types get an empty string.
                     var passType = face.PassType.ConvertCommuterPassType();
                     // 新幹線利用区間の場合
-                    if (passType == PassType.ShinkansenCommuter ||
-                        passType == PassType.ShinkansenCommuterFirstClass ||
-                        passType == PassType.ShinkansenWorker ||
-                        passType == PassType.LimitedExpressCommuterFirstClass)
+                    if (passType == PassType.BulletPass ||
+                        passType == PassType.StudentBulletPass ||
+                        passType == PassType.BulletPassDoubleSection ||
+                        passType == PassType.StudentBulletPassDoubleSection)
                     {
                         return $"新幹線利用区間：{face.SpecialSectionDepartureStationNameNoLine}⇔{face.SpecialSectionArrivalStationNameNoLine}";
-                    } else if (passType == PassType.CommuterFirstClass
-                     || passType == PassType.WorkerFirstClass)
+                    } else if (passType == PassType.GreenPass
+                     || passType == PassType.GreenPassDoubleSection)
                     {
                         return $"グリーン車利用区間：{face.SpecialSectionDepartureStationNameNoLine}⇔{face.SpecialSectionArrivalStationNameNoLine}";
                     }
@@ -225,12 +225,12 @@ namespace Suica.ViewModel
                 {
                     var passType = face.PassType.ConvertCommuterPassType();
                     // 新幹線利用区間の場合
-                    if (passType == PassType.ShinkansenCommuter ||
-                            passType == PassType.ShinkansenCommuterFirstClass ||
-                            passType == PassType.ShinkansenWorker ||
-                            passType == PassType.LimitedExpressCommuterFirstClass
-                            || passType == PassType.CommuterFirstClass
-                            || passType == PassType.WorkerFirstClass)
+                    if (passType == PassType.BulletPass ||
+                            passType == PassType.StudentBulletPass ||
+                            passType == PassType.BulletPassDoubleSection ||
+                            passType == PassType.StudentBulletPassDoubleSection
+                            || passType == PassType.GreenPass
+                            || passType == PassType.GreenPassDoubleSection)
                     {
                         return true;
                     }
@@ -330,15 +330,15 @@ namespace Suica.ViewModel
                 .ToProperty(this, nameof(IsAgreementOffpeak))
                 .DisposeWith(_disposeBag);
 
-            // The off-peak option is offered only for plain commuter, worker, and 3- or 6-month
-            // long-term commuter passes. An unknown or null type hides it.
+            // The off-peak option is offered only for the regular and off-peak commuter passes,
+            // single and double section. An unknown or null type hides it.
             _isVisibleOffpeak = _commuterPassPurchaseService.PurchaseTicketFace.Select(face => face?.PassType.ConvertCommuterPassType())
                 .Select(passType =>
                 {
-                    if (passType == PassType.Commuter
-                    || passType == PassType.CommuterLongTerms3Month
-                    || passType == PassType.Worker
-                    || passType == PassType.CommuterLongTerms6Month)
+                    if (passType == PassType.CommuterPass
+                    || passType == PassType.OffpeakCommuterPass
+                    || passType == PassType.CommuterPassDoubleSection
+                    || passType == PassType.OffpeakCommuterPassDoubleSection)
                         return true;
                     return false;
                 })
@@ -490,7 +490,7 @@ namespace Suica.ViewModel
                     {
                         // The transaction id is read here but never used later in this method.
                         var tdsrTransId = _settlementThreeDSecureService.TdsrTransID.Value;
-                        result = await PaymentImpl(eSettlementMode.CreditCard);
+                        result = await PaymentImpl(eSettlementMode.creditCard);
                         if (result == true)
                         {
                             await RegisterCallBack(PaymentCompletedCallback, nameof(CreditCardButton_ClickImpl));
@@ -594,7 +594,7 @@ namespace Suica.ViewModel
                     _newIssueCommuterPassService.GooglePayTokenSubject.OnNext(Convert.ToBase64String(Encoding.UTF8.GetBytes(result)));
                 }
 
-                var r = await PaymentImpl(eSettlementMode.GooglePay);
+                var r = await PaymentImpl(eSettlementMode.googlePay);
                 if (r == true)
                 {
                     await RegisterCallBack(PaymentCompletedCallback, nameof(GPayButton_ClickImpl));
@@ -644,7 +644,7 @@ namespace Suica.ViewModel
         /// </summary>
         private async Task CheckModeImpl()
         {
-            _newIssueCommuterPassService.SelectSettlementSubject.OnNext(eSettlementMode.CreditCard);
+            _newIssueCommuterPassService.SelectSettlementSubject.OnNext(eSettlementMode.creditCard);
             await _newIssueCommuterPassService.RequestRegisterUserInfoTempProcessAsync(IsAgreementOffpeak, true);
         }
 
@@ -679,7 +679,7 @@ namespace Suica.ViewModel
                 CardPeriod = cco.CardPeriod,
             };
 
-            return await this.ExecuteSettlementThrreDSecure(IDm, Cid, creditCard, Model.SettlementThreeDSecure.SettlementTdsUseCase.PurchaseIcCard, Fare, Model.SettlementThreeDSecure.BusinessTypePattern.PurchaseCommuterPass, CheckModeImpl, CreditCardInfo.CardholderName);
+            return await this.ExecuteSettlementThrreDSecure(IDm, Cid, creditCard, Model.SettlementThreeDSecure.SettlementTdsUseCase.CommuterPass, Fare, Model.SettlementThreeDSecure.BusinessTypePattern.PurchaseGoods, CheckModeImpl, CreditCardInfo.CardholderName);
         }
 
         private async Task GetAppStartUpInfoAsync(CancellationToken cancellationToken)

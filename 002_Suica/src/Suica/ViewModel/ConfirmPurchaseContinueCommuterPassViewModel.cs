@@ -84,9 +84,9 @@ namespace Suica.ViewModel
                             await this.RegisterCallBack(this.GetTicketGateStatusInsideLocalCallback, "PayByCreditButton_Click");
                             return;
                         case TicketGateStatus.insideBullet:
-                        // A missing Suica or a different card gets the same notice as being inside
+                        // Being inside both gates gets the same notice as being inside
                         // a bullet train gate.
-                        case TicketGateStatus.noSuicaOrOtherCard:
+                        case TicketGateStatus.insideBoth:
                             await this.RegisterCallBack(this.GetTicketGateStatusInsideBulletCallback, "PayByCreditButton_Click");
                             return;
                         default:
@@ -100,7 +100,7 @@ namespace Suica.ViewModel
                     // The charge amount comes from Fare.Value; it is passed into both the 3-D
                     // Secure step here and the purchase request below, so those two figures always
                     // match.
-                    return await this.ExecuteSettlementThrreDSecure(this.IDm, this.Cid, null, SettlementTdsUseCase.PurchaseCommuterPass, this.Fare.Value, BusinessTypePattern.ContinueCommuterPass, null, null);
+                    return await this.ExecuteSettlementThrreDSecure(this.IDm, this.Cid, null, SettlementTdsUseCase.CommuterPass, this.Fare.Value, BusinessTypePattern.PurchaseGoods, null, null);
                 }, "");
 
                 // A failed or cancelled 3-D Secure check ends the flow before any purchase request
@@ -123,7 +123,7 @@ namespace Suica.ViewModel
                 // 決済
                 await this.ExecuteBackGroundTask(async cancellationToken =>
                 {
-                    await this.PaymentImpl(eSettlementInfoMode.Cash, null, credit);
+                    await this.PaymentImpl(eSettlementInfoMode.creditCard, null, credit);
                 }, "");
 
                 // The completion popup is set up through RegisterCallBack rather than shown
@@ -199,7 +199,7 @@ namespace Suica.ViewModel
                             await this.RegisterCallBack(this.GetTicketGateStatusInsideLocalCallback, "PayByGPayButton_Click");
                             return;
                         case TicketGateStatus.insideBullet:
-                        case TicketGateStatus.noSuicaOrOtherCard:
+                        case TicketGateStatus.insideBoth:
                             await this.RegisterCallBack(this.GetTicketGateStatusInsideBulletCallback, "PayByGPayButton_Click");
                             return;
                         default:
@@ -239,7 +239,7 @@ namespace Suica.ViewModel
                 {
                     await this.ExecuteBackGroundTask(async cancellationToken =>
                     {
-                        await this.PaymentImpl(eSettlementInfoMode.ReceiptPurchase);
+                        await this.PaymentImpl(eSettlementInfoMode.GooglePay);
                     }, "");
 
                     await this.RegisterCallBack(this.PurchaseCompletedCallback, "PayByGPayButton_Click");
@@ -290,7 +290,7 @@ namespace Suica.ViewModel
                     await this.RegisterCallBack(this.GetTicketGateStatusInsideLocalCallback, "OneShotSettlementButton_Click");
                     break;
                 case TicketGateStatus.insideBullet:
-                case TicketGateStatus.noSuicaOrOtherCard:
+                case TicketGateStatus.insideBoth:
                     await this.RegisterCallBack(this.GetTicketGateStatusInsideBulletCallback, "OneShotSettlementButton_Click");
                     break;
                 default:
@@ -308,9 +308,9 @@ namespace Suica.ViewModel
 
                         await this.ExecuteBackGroundTask(async cancellationToken =>
                         {
-                            // The one-time card is sent with Cash mode, the same as a registered
+                            // The one-time card is sent with creditCard mode, the same as a registered
                             // card, and is told apart only by oneShotFlag = true.
-                            await this.PaymentImpl(eSettlementInfoMode.Cash, true, credit);
+                            await this.PaymentImpl(eSettlementInfoMode.creditCard, true, credit);
                         }, "");
 
                         await this.RegisterCallBack(this.PurchaseCompletedCallback, "OneShotSettlementButton_Click");
@@ -339,13 +339,13 @@ namespace Suica.ViewModel
                     await this.RegisterCallBack(this.GetTicketGateStatusInsideLocalCallback, "SelectSettlementButton_Click");
                     break;
                 case TicketGateStatus.insideBullet:
-                case TicketGateStatus.noSuicaOrOtherCard:
+                case TicketGateStatus.insideBoth:
                     await this.RegisterCallBack(this.GetTicketGateStatusInsideBulletCallback, "SelectSettlementButton_Click");
                     break;
                 default:
                     // 決済モーダルを表示
                     var settlement = await this.ShowSelectSettlementPopup.Handle(System.Reactive.Unit.Default);
-                    if (settlement == StudentPassSettlement.CreditCard)
+                    if (settlement == StudentPassSettlement.RegisteredCredit)
                     {
                         // クレジットカードで支払う
                         await this.PayByCreditButton_Click(false);
@@ -362,7 +362,7 @@ namespace Suica.ViewModel
                         // not stale data.
                         _oneShotCreditCardService.InitCreditCardInfo();
 
-                        _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.RegisterCreditCard);
+                        _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.ContinuePass);
 
                         _oneShotCreditCardService.PurchaseGoodsFare.OnNext(this.Fare.Value);
 

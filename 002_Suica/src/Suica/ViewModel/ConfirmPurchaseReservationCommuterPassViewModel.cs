@@ -118,7 +118,7 @@ namespace Suica.ViewModel
                         await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(PayByCreditButton_Click));
                         return;
                     case TicketGateStatus.insideBullet:
-                    case TicketGateStatus.insideLocalAndBullet:
+                    case TicketGateStatus.insideBoth:
                         await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(PayByCreditButton_Click));
                         return;
                 }
@@ -132,9 +132,9 @@ namespace Suica.ViewModel
                     IDm,
                     Cid,
                     null,
-                    SettlementTdsUseCase.MainCredit,
+                    SettlementTdsUseCase.CommuterPass,
                     (int)Fare,
-                    BusinessTypePattern.main,
+                    BusinessTypePattern.PurchaseGoods,
                     null,
                     null);
             });
@@ -166,7 +166,7 @@ namespace Suica.ViewModel
                     ReservationChangeSectionFlag,
                     TransitionTreatFlag,
                     IsAgreementOffpeak,
-                    eSettlementInfoMode.Payment,
+                    eSettlementInfoMode.creditCard,
                     null,
                     credit
                 );
@@ -239,7 +239,7 @@ namespace Suica.ViewModel
                         await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(PayByGPayButton_Click));
                         return;
                     case TicketGateStatus.insideBullet:
-                    case TicketGateStatus.insideLocalAndBullet:
+                    case TicketGateStatus.insideBoth:
                         await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(PayByGPayButton_Click));
                         return;
                 }
@@ -292,7 +292,7 @@ namespace Suica.ViewModel
                     ReservationChangeSectionFlag,
                     TransitionTreatFlag,
                     IsAgreementOffpeak,
-                    eSettlementInfoMode.Confirm,
+                    eSettlementInfoMode.GooglePay,
                     null,
                     null
                );
@@ -335,7 +335,7 @@ namespace Suica.ViewModel
                     await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(OneShotSettlementButton_Click));
                     break;
                 case TicketGateStatus.insideBullet:
-                case TicketGateStatus.insideLocalAndBullet:
+                case TicketGateStatus.insideBoth:
                     await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(OneShotSettlementButton_Click));
                     break;
                 default:
@@ -364,7 +364,7 @@ namespace Suica.ViewModel
                             ReservationChangeSectionFlag,
                             TransitionTreatFlag,
                             IsAgreementOffpeak,
-                            eSettlementInfoMode.Payment,
+                            eSettlementInfoMode.creditCard,
                             true,
                             credit
                         );
@@ -406,14 +406,14 @@ namespace Suica.ViewModel
                     await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, nameof(SelectSettlementButton_Click));
                     break;
                 case TicketGateStatus.insideBullet:
-                case TicketGateStatus.insideLocalAndBullet:
+                case TicketGateStatus.insideBoth:
                     await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, nameof(SelectSettlementButton_Click));
                     break;
                 default:
                     var choice = await ShowSelectSettlementPopup.Handle(Unit.Default);
                     switch (choice)
                     {
-                        case StudentPassSettlement.Credit:
+                        case StudentPassSettlement.RegisteredCredit:
                             await PayByCreditButton_Click(false);
                             break;
                         case StudentPassSettlement.GPay:
@@ -423,7 +423,7 @@ namespace Suica.ViewModel
                             // The one-time card state is reset and the use case is set before the
                             // fare is published, so the entry screen starts clean for a purchase.
                             _oneShotCreditCardService.InitCreditCardInfo();
-                            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.Purchase);
+                            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.ReservationPass);
 
                             // Waits up to 1500 for the reservation card info. If it returns the
                             // default value, goodsResult.TicketFace throws.

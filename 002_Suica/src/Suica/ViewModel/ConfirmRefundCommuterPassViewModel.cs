@@ -201,7 +201,7 @@ namespace Suica.ViewModel
             // section therefore shows only for a bank-account refund with a positive amount.
             this._ClBankAccount_Visibility = this
                 ._refundCommuterPassService.RefundInfo.Select(f =>
-                    f?.Pass?.Contents?.RefundType == eRefundType.BankAccount_PayAtCounter
+                    f?.Pass?.Contents?.RefundType == eRefundType.BankAccount
                     && f?.Pass?.Contents?.RefundAmount > 0
                 )
                 .ToProperty(this, vm => vm.ClBankAccount_Visibility)
@@ -221,7 +221,7 @@ namespace Suica.ViewModel
             // other refund name shows its display name, and a missing card yields an empty string.
             this._AccountRefundingToCreditCardNumber_Text = this
                 ._refundCommuterPassService.RefundInfo.Select(rcc =>
-                    rcc?.Pass?.CreditCard?.RefundName == eRefundName.Associated
+                    rcc?.Pass?.CreditCard?.RefundName == eRefundName.CreditCard
                         ? " ************ " + rcc?.Pass?.CreditCard?.CardNumber
                         : rcc?.Pass?.CreditCard?.RefundName.GetRefundDisplayName() ?? ""
                 )
@@ -237,7 +237,7 @@ namespace Suica.ViewModel
             // branch above.
             this._creditCardType_Visibility = this
                 ._refundCommuterPassService.RefundInfo.Select(f =>
-                    f?.Pass?.CreditCard?.RefundName == eRefundName.Associated
+                    f?.Pass?.CreditCard?.RefundName == eRefundName.CreditCard
                 )
                 .ToProperty(this, vm => vm.CreditCardType_Visibility)
                 .DisposeWith(_disposeBag);
@@ -499,7 +499,7 @@ namespace Suica.ViewModel
             RequestPassRefundRequest.BankAccount? bankAccount = null;
             if (
                 refundInfo.RefundAmount > 0
-                && Contents.RefundType == eRefundType.BankAccount_PayAtCounter
+                && Contents.RefundType == eRefundType.BankAccount
             )
             {
                 // Account type is sent as the integer's string form, for example 1 becomes "1".

@@ -224,18 +224,18 @@ namespace Suica.ViewModel
             // the text keeps the earlier names.
             _specialSectionText = _continuePassPurchaseService.CommuterPassType
                     .Select((PassType? passType) => {
-                        if (passType == PassType.GREEN || passType == PassType.OL_GREEN)
+                        if (passType == PassType.GreenPass || passType == PassType.GreenPassDoubleSection)
                         {
                             return $"グリーン定期券利用区間：{SpecialSectionDepartureStationName} ⇔ {SpecialSectionArrivalStationName}";
                         }
-                        if (passType == PassType.OK || passType == PassType.HANKYU || passType == PassType.OL_OK || passType == PassType.ANL)
+                        if (passType == PassType.BulletPass || passType == PassType.StudentBulletPass || passType == PassType.BulletPassDoubleSection || passType == PassType.StudentBulletPassDoubleSection)
                             return $"新幹線定期券利用区間：{SpecialSectionDepartureStationName} ⇔ {SpecialSectionArrivalStationName}";
                         return "";
                     })
                     .ToProperty(this, vm => vm.SpecialSectionText).DisposeWith(_disposeBag);
             _isVisibleSpecialSection = _continuePassPurchaseService.CommuterPassType
                     .Select((PassType? passType) => {
-                        return passType == PassType.GREEN || passType == PassType.OL_GREEN || passType == PassType.OK || passType == PassType.HANKYU || passType == PassType.OL_OK || passType == PassType.ANL;
+                        return passType == PassType.GreenPass || passType == PassType.GreenPassDoubleSection || passType == PassType.BulletPass || passType == PassType.StudentBulletPass || passType == PassType.BulletPassDoubleSection || passType == PassType.StudentBulletPassDoubleSection;
                     })
                     .ToProperty(this, vm => vm.IsVisibleSpecialSection).DisposeWith(_disposeBag);
             // The footer button is enabled only when a fare, a period and a start date have all
@@ -300,8 +300,8 @@ namespace Suica.ViewModel
                     (syasen2, syasen2Info) => !string.IsNullOrEmpty(syasen2) && !string.IsNullOrEmpty(syasen2Info))
                 .ToProperty(this, vm => vm.IsVisibleSyasen2Offpeak).DisposeWith(_disposeBag);
 
-            // The off-peak setting row is shown only for NORMAL, NORMAL_GL, TOKYU_FAST and
-            // TOKYU_FAST_GL. This uses PassFareInfoCommuterPassType, not CommuterPassType.
+            // The off-peak setting row is shown only for the regular and off-peak commuter
+            // types, single and double section. This uses PassFareInfoCommuterPassType, not CommuterPassType.
             _isVisibleOffpeakSetting = _continuePassPurchaseService.PassFareInfoCommuterPassType
                 .Select((PassType? passType) =>
                 {
@@ -309,10 +309,10 @@ namespace Suica.ViewModel
                     {
                         switch (passType)
                         {
-                            case PassType.NORMAL:
-                            case PassType.NORMAL_GL:
-                            case PassType.TOKYU_FAST:
-                            case PassType.TOKYU_FAST_GL:
+                            case PassType.CommuterPass:
+                            case PassType.OffpeakCommuterPass:
+                            case PassType.CommuterPassDoubleSection:
+                            case PassType.OffpeakCommuterPassDoubleSection:
                                 return true;
                         }
                     }
@@ -320,7 +320,7 @@ namespace Suica.ViewModel
                 })
                 .ToProperty(this, vm => vm.IsVisibleOffpeakSetting).DisposeWith(_disposeBag);
 
-            // Plain types show "しない" and the _GL variants show "する". Any other type, or null,
+            // Regular types show "しない" and the off-peak types show "する". Any other type, or null,
             // shows an empty string.
             _isAvailableOffpeakText = _continuePassPurchaseService.PassFareInfoCommuterPassType
                 .Select((PassType? passType) =>
@@ -329,11 +329,11 @@ namespace Suica.ViewModel
                     {
                         switch (passType)
                         {
-                            case PassType.NORMAL:
-                            case PassType.TOKYU_FAST:
+                            case PassType.CommuterPass:
+                            case PassType.CommuterPassDoubleSection:
                                 return "しない";
-                            case PassType.NORMAL_GL:
-                            case PassType.TOKYU_FAST_GL:
+                            case PassType.OffpeakCommuterPass:
+                            case PassType.OffpeakCommuterPassDoubleSection:
                                 return "する";
                         }
                     }
@@ -344,11 +344,11 @@ namespace Suica.ViewModel
             // IsCommuterPass and IsOffpeakCommuterPass never both hold, and both are false for
             // types outside these four.
             _isCommuterPass = _continuePassPurchaseService.PassFareInfoCommuterPassType
-                .Select((PassType? passType) => { return passType == PassType.NORMAL || passType == PassType.TOKYU_FAST; })
+                .Select((PassType? passType) => { return passType == PassType.CommuterPass || passType == PassType.CommuterPassDoubleSection; })
                 .ToProperty(this, vm => vm.IsCommuterPass).DisposeWith(_disposeBag);
 
             _isOffpeakCommuterPass = _continuePassPurchaseService.PassFareInfoCommuterPassType
-                .Select((PassType? passType) => { return passType == PassType.NORMAL_GL || passType == PassType.TOKYU_FAST_GL; })
+                .Select((PassType? passType) => { return passType == PassType.OffpeakCommuterPass || passType == PassType.OffpeakCommuterPassDoubleSection; })
                 .ToProperty(this, vm => vm.IsOffpeakCommuterPass).DisposeWith(_disposeBag);
 
             HeaderBackButton_Click = CreateMSCommand(HeaderBackButton_ClickImpl);

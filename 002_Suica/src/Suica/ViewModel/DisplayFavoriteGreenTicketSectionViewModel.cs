@@ -94,7 +94,7 @@ namespace Suica.ViewModel
             // reads them from the service.
             _buyNewGreenTicketService.DecidedDeparture.OnNext(selectedSection.DepartureStation);
             _buyNewGreenTicketService.DecidedArrival.OnNext(selectedSection.ArrivalStation);
-            _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.BySection);
+            _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.Favorite);
 
             var code = await ExecuteBackGroundTask(async (_) => await _buyNewGreenTicketService.GetGreenFareAsync());
 

@@ -48,7 +48,7 @@ namespace Suica.ViewModel
                 // Nullable fields are unwrapped with "!"; an entry missing any of them throws
                 // here.
                 IEnumerable<PresentItem> presentItems = Presents.Select(present => new PresentItem(present.PresentNumber!, present.PresentUserNumber!.Value, present.PresentUserNumberSeq!.Value,PresentType.Present, present.PresentName!,present.AvailableDateFrom!.Value,present.AvailableDateTo!.Value, present.LimitDateTime!.Value));
-                IEnumerable<PresentItem> exchangeItems = PointExchanges.Select(pointExchange => new PresentItem(pointExchange.GreenExchangeId!.Value, pointExchange.GreenExchangeIdSeq!.Value, PresentType.ExchangePoint, "ポイント交換グリーン券", pointExchange.LimitDateTime!.Value));
+                IEnumerable<PresentItem> exchangeItems = PointExchanges.Select(pointExchange => new PresentItem(pointExchange.GreenExchangeId!.Value, pointExchange.GreenExchangeIdSeq!.Value, PresentType.PointExchange, "ポイント交換グリーン券", pointExchange.LimitDateTime!.Value));
                 // Cleared and refilled rather than diffed, so the view sees a full reset each
                 // time.
                 _sortedItems.Clear();
@@ -61,7 +61,7 @@ namespace Suica.ViewModel
 
                 // Raised by hand because the existence flag is computed from the collection, not
                 // stored.
-                RaisePropertyChanged(nameof(IsItemExists));
+                this.RaisePropertyChanged(nameof(IsItemExists));
             }).DisposeWith(_disposeBag);
         }
 

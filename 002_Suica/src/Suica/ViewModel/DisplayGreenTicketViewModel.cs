@@ -252,7 +252,7 @@ namespace Suica.ViewModel
         {
             // The caution is shown only when the card's banners include a refund list notice. The
             // refund info request continues after the user dismisses it.
-            if (CurrentCard.BannerList!=null && CurrentCard.BannerList.Any(item => item.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.RefundList))
+            if (CurrentCard.BannerList!=null && CurrentCard.BannerList.Any(item => item.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.greenRefundReservation))
             {
                 await ShowRefundCaution.Handle(Unit.Default);
             }
@@ -280,7 +280,7 @@ namespace Suica.ViewModel
         {
             // The refund reservation state read here comes from the card as it was when the refund
             // info request finished, and it decides which refund screen opens.
-            if (RefundReservationState == GetSuicaCardInfoResponse.eRefundReservationState.払戻ﾚｼﾄ連携中)
+            if (RefundReservationState == GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
             {
                 Transition<RefundGreenTicketByBankAccountViewModel>();
             }
@@ -379,13 +379,13 @@ namespace Suica.ViewModel
             // covers the return trip; the bottom button passes true and keeps the displayed
             // direction to buy the same route again.
             _buyNewGreenTicketService.DecidedArrival.OnNext(isSameSection ? ArrivalStation : DepartureStation);
-            // The purchase method is always set to 通常 from this screen.
-            _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.通常);
+            // The purchase method is always set to New from this screen.
+            _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.New);
 
             var businessResultCode = await _backgroundTaskService.ExecuteBackGroundTask(async token => await _buyNewGreenTicketService.GetGreenFareAsync());
-            // Only 正常 leads to the confirm screen. Any other result code leaves the user on this
+            // Only Succeeded leads to the confirm screen. Any other result code leaves the user on this
             // screen with no message from this method.
-            if (businessResultCode == BusinessResultCode.正常)
+            if (businessResultCode == BusinessResultCode.Succeeded)
             {
                 RegisterCallBack(GreenFareCompletedCallback);
             }

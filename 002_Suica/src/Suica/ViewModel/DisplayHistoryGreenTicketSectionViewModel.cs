@@ -110,7 +110,7 @@ public class DisplayHistoryGreenTicketSectionViewModel : CheckGreenPurchasableVi
         _buyNewGreenTicketService.DecidedDeparture.OnNext(selectedHistoryItem.DepartureStation);
         _buyNewGreenTicketService.DecidedArrival.OnNext(selectedHistoryItem.ArrivalStation);
 
-        _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.PastHistory);
+        _buyNewGreenTicketService.PurchaseGreenWay.OnNext(PurchaseGreenWay.History);
 
         BusinessResultCode result = await _backgroundTaskService.ExecuteBackGroundTask(async token =>
         {

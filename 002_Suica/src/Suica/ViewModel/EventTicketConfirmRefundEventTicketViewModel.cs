@@ -240,7 +240,7 @@ public class EventTicketConfirmRefundEventTicketViewModel : SuicaBaseViewModel
         // string when there is no credit card.
         _AccountRefundingToCreditCardNumber_Text = _eventTicketService.RefundInfo
             .Select(rcc => 
-                (rcc?.Event?.CreditCard?.RefundName == eRefundName.UnknownRefundName) ?
+                (rcc?.Event?.CreditCard?.RefundName == eRefundName.CreditCard) ?
                 $" ************ {rcc?.Event?.CreditCard?.CardNumber}" :
                 rcc?.Event?.CreditCard?.RefundName.GetRefundDisplayName() ?? "")
             .ToProperty(this, vm => vm.AccountRefundingToCreditCardNumber_Text)
@@ -255,7 +255,7 @@ public class EventTicketConfirmRefundEventTicketViewModel : SuicaBaseViewModel
         // where the masked number is shown above.
         _creditCardType_Visibility = _eventTicketService.RefundInfo
             .Select(f => (f == null) ? false :
-                (f.Event?.CreditCard?.RefundName == eRefundName.UnknownRefundName))
+                (f.Event?.CreditCard?.RefundName == eRefundName.CreditCard))
             .ToProperty(this, vm => vm.CreditCardType_Visibility)
             .DisposeWith(_disposeBag);
 
@@ -338,7 +338,7 @@ public class EventTicketConfirmRefundEventTicketViewModel : SuicaBaseViewModel
         {
             RefundAmount = Contents.RefundAmount,
             RefundFee = Contents.RefundFee,
-            RefundType = RefundData.Event.TransferAccountFlg ? eRefundType.Normal : eRefundType.CreditCard
+            RefundType = RefundData.Event.TransferAccountFlg ? eRefundType.BankAccount : eRefundType.CreditCard
         };
 
         // The bank account stays null for credit-card refunds, so the typed bank fields are sent

@@ -207,12 +207,12 @@ namespace Suica.ViewModel
                     }, true);
 
             // A result that passes IsSuccessCode takes the success path even when it is not
-            // BusinessResultCode.Success.
+            // BusinessResultCode.Succeeded.
             if (result.IsSuccessCode())
             {
                 await RegisterCallBack(UpdatePasswordCallback, "FooterButton_ClickImpl");
             }
-            else if(result != BusinessResultCode.Success)
+            else if(result != BusinessResultCode.Succeeded)
             {
                 await RegisterCallBack(UpdatePasswordErrorCallback, "FooterButton_ClickImpl");
             }

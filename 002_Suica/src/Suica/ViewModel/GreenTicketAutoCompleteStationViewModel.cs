@@ -105,8 +105,8 @@ public class GreenTicketAutoCompleteStationViewModel : SuicaBaseViewModel
             vm => vm.DecidedArrival,
             (side, departure, arrival) => side switch
             {
-                SearchStationSide.InputStation => departure,
-                SearchStationSide.ExitStation => arrival,
+                SearchStationSide.DepartureStation => departure,
+                SearchStationSide.ArrivalStation => arrival,
                 _ => string.Empty
             })
             .Subscribe(decided =>
@@ -228,14 +228,14 @@ public class GreenTicketAutoCompleteStationViewModel : SuicaBaseViewModel
         var entity = new SearchStationEntityStandAlone(SelectedStation);
         switch (TargetStationSide)
         {
-            case SearchStationSide.InputStation:
+            case SearchStationSide.DepartureStation:
                 // Choosing a new departure clears the arrival, so an arrival picked for the old
                 // departure is never kept.
                 _greenStationSearchable.SearchingDepartureStationEntity.OnNext(entity);
                 _greenStationSearchable.SearchingArrivalStationEntity.OnNext(null);
                 break;
 
-            case SearchStationSide.ExitStation:
+            case SearchStationSide.ArrivalStation:
                 // Choosing an arrival leaves the departure as it is.
                 _greenStationSearchable.SearchingArrivalStationEntity.OnNext(entity);
                 break;

@@ -126,9 +126,9 @@ namespace Suica.ViewModel
                 .ToProperty(this, vm => vm.PriceType)
                 .DisposeWith(_disposeBag);
             //BT利用可能又は利用不可の場合はBTメニューが無効
-            if (CurrentCard.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.BTUseOk || CurrentCard.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.BTUseNg)
+            if (CurrentCard.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.unfinished || CurrentCard.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.sfDownload)
             {
-                // Both BTUseOk and BTUseNg turn the menu off; any other unfinished state,
+                // Both unfinished and sfDownload turn the menu off; any other unfinished state,
                 // including none, leaves it on. This is read once in the constructor, so a later
                 // change of CurrentCard does not update the flag.
                 IsBtPassMenuEnabled = false;

@@ -55,11 +55,11 @@ public class GreenTicketParentViewModel : SuicaBaseViewModel
             .DisposeWith(_disposeBag);
 
         // These three navigate synchronously and show the busy indicator during the transition.
-        SelectBuyNewGreenTicketView = CreateMSCommand(Transition<BuyNewGreenTicketViewModel>, setIndicator: true);
-        SelectDisplayGreenTicketView = CreateMSCommand(Transition<DisplayGreenTicketViewModel>, setIndicator: true);
-        SelectDisplayGreenPresentView = CreateMSCommand(Transition<DisplayGreenTicketPresentViewModel>, setIndicator: true);
+        SelectBuyNewGreenTicketView = CreateMSCommand(Transition<BuyNewGreenTicketViewModel>, isBusyTask: true);
+        SelectDisplayGreenTicketView = CreateMSCommand(Transition<DisplayGreenTicketViewModel>, isBusyTask: true);
+        SelectDisplayGreenPresentView = CreateMSCommand(Transition<DisplayGreenTicketPresentViewModel>, isBusyTask: true);
         // No indicator, so reloading ticket data on resume does not block the screen.
-        ShowOnResume = CreateMSAsyncCommand(ShowOnResumeImpl, setIndicator: false);
+        ShowOnResume = CreateMSAsyncCommand(ShowOnResumeImpl, isBusyTask: false);
         ShowRefundReservationDialog = CreateMSAsyncCommand(ShowRefundReservationDialogImpl);
         ShowHeaderCautionDialog = CreateMSAsyncCommand(ShowHeaderCautionDialogImpl);
         Cmd_TabButtonLeft_Click = CreateMSAsyncCommand(Cmd_TabButtonLeft_ClickImpl);
@@ -196,13 +196,13 @@ public class GreenTicketParentViewModel : SuicaBaseViewModel
 
     /// <summary>
     /// RefundType is read when the callback runs, not when the dialog opened, so it follows the
-    /// current card's latest state. Any state other than registeredForRemittance, including null,
+    /// current card's latest state. Any state other than bankAccount, including null,
     /// goes to the QR confirm page.
     /// </summary>
     private void GreenRefundInfoCompletedCallback()
     {
         // 払戻場合によってQRかご自分払込票かで遷移が異なる
-        if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.registeredForRemittance)
+        if (RefundType == GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
         {
             // ご自分払込票の場合
             Transition<RefundGreenTicketByBankAccountViewModel>();

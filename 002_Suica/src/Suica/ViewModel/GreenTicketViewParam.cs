@@ -25,7 +25,7 @@ namespace Suica.ViewModel
                 // condition, which means not purchasable.
                 var condition = response?.CardList?.FirstOrDefault()?.GreenTicketInfo?.Condition;
 
-                _purchasable = condition?.PurchaseState == MobileSuicaNGAPI.API.NAKHGR.CheckGreenConditionResponse.ePurchaseState.Support;
+                _purchasable = condition?.PurchaseState == MobileSuicaNGAPI.API.NAKHGR.CheckGreenConditionResponse.ePurchaseState.purchasable;
                 _message = condition?.Message;
                 // FromTopFlag is set only on a successful response and is not reset on failure.
                 FromTopFlag = true;

@@ -166,13 +166,13 @@ namespace Suica.ViewModel
 		{
 			// The side is published before navigating so the auto-complete screen knows which
 			// station it is choosing.
-			SearchStationSide.OnNext(Suica.Model.Interfaces.SearchStationSide.Departure);
+			SearchStationSide.OnNext(Suica.Model.Interfaces.SearchStationSide.DepartureStation);
 			Transition<GreenTicketAutoCompleteStationViewModel>();
 		}
 
 		private void TransitionToAutoSearchArrivalImpl()
 		{
-			SearchStationSide.OnNext(Suica.Model.Interfaces.SearchStationSide.Arrival);
+			SearchStationSide.OnNext(Suica.Model.Interfaces.SearchStationSide.ArrivalStation);
 			Transition<GreenTicketAutoCompleteStationViewModel>();
 		}
 

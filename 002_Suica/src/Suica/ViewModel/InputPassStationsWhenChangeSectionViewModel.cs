@@ -115,7 +115,7 @@ public class InputPassStationsWhenChangeSectionViewModel : SuicaBaseViewModel
     /// </summary>
     void GoDepartureStationSearchImpl()
     {
-        ((ICommuterPassSearchable)_changePassSectionService).SearchStationSide.OnNext(SearchStationSide.Departure);
+        ((ICommuterPassSearchable)_changePassSectionService).SearchStationSide.OnNext(SearchStationSide.DepartureStation);
         Transition<CommuterPassAutoCompleteDepartureStationWhenChangeSectionViewModel>();
     }
 
@@ -127,7 +127,7 @@ public class InputPassStationsWhenChangeSectionViewModel : SuicaBaseViewModel
 
     void GoArrivalStationSearchImpl()
     {
-        ((ICommuterPassSearchable)_changePassSectionService).SearchStationSide.OnNext(SearchStationSide.Arrival);
+        ((ICommuterPassSearchable)_changePassSectionService).SearchStationSide.OnNext(SearchStationSide.ArrivalStation);
         Transition<CommuterPassAutoCompleteArrivalStationWhenChangeSectionViewModel>();
     }
     

@@ -93,8 +93,8 @@ public class InputReceiveGreenTicketSectionViewModel : SuicaBaseViewModel
             true,
             true);
 
-        DepartureStation_Click = CreateMSCommand(() => TransitionToAutoSearchImpl(SearchStationSide.Departure));
-        ArrivalStation_Click = CreateMSCommand(() => TransitionToAutoSearchImpl(SearchStationSide.Arrival));
+        DepartureStation_Click = CreateMSCommand(() => TransitionToAutoSearchImpl(SearchStationSide.DepartureStation));
+        ArrivalStation_Click = CreateMSCommand(() => TransitionToAutoSearchImpl(SearchStationSide.ArrivalStation));
         ReverseStation_Click = CreateMSCommand(
             SwitchDepartureAndArrivalImpl,
             this.WhenAnyValue(vm => vm.CanSwitchStation));

@@ -171,7 +171,7 @@ namespace Suica.ViewModel
                 string bankAccoutTitle = null;
                 // An account is sent only for an account refund with both bank and branch codes
                 // present; otherwise the title and account stay null.
-                if (RefundInfo?.Pass?.Contents?.RefundType == eRefundType.ACCOUNT &&
+                if (RefundInfo?.Pass?.Contents?.RefundType == eRefundType.BankAccount &&
                     !string.IsNullOrEmpty(DecideBankInfo?.Code) &&
                     !string.IsNullOrEmpty(DecideBranchInfo?.Code))
                 {

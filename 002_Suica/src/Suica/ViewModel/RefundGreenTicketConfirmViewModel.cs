@@ -1,6 +1,7 @@
 namespace Suica.ViewModel
 {
     #region using
+    using MobileSuicaNGAPI.Constants;
     using ReactiveUI;
     using Suica.Model.ApplicationStates;
     using Suica.Model.Enum;
@@ -212,7 +213,7 @@ namespace Suica.ViewModel
             // stream.
             _refundToBankAccount = _appStateService.CurrentSuicaCardCidSubject
                 .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid))
-                .Select(currentCard => currentCard.GreenTicketInfo?.Condition?.RefundReservationState == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eRefundReservationState.Normal)
+                .Select(currentCard => currentCard.GreenTicketInfo?.Condition?.RefundReservationState == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
                 .ToProperty(this, vm => vm.RefundToBankAccount)
                 .DisposeWith(_disposeBag);
         }

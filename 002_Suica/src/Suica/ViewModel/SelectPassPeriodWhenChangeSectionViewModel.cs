@@ -568,16 +568,16 @@ namespace Suica.ViewModel
             _specialSectionText = _changePassSectionService.CommuterPassType
             .Select(passType =>
             {
-                if (passType == PassType.GreenCommuterPass || passType == PassType.GreenCommuterPassEquipment)
+                if (passType == PassType.GreenPass || passType == PassType.GreenPassDoubleSection)
                 {
                     // The station names are read when the pass type emits, so this text is rebuilt
                     // only on a new pass type, not when the special-section names change later.
                     return "グリーン定期券利用区間：" + SpecialSectionDepartureStationName + " ⇔ " + SpecialSectionArrivalStationName;
                 }
-                else if (passType == PassType.TransportationPass ||
-                         passType == PassType.TransportationPass_AZ ||
-                         passType == PassType.ShinkansenPass ||
-                         passType == PassType.ShinkansenTransportationPass)
+                else if (passType == PassType.BulletPass ||
+                         passType == PassType.StudentBulletPass ||
+                         passType == PassType.BulletPassDoubleSection ||
+                         passType == PassType.StudentBulletPassDoubleSection)
                 {
                     return "新幹線定期券利用区間：" + SpecialSectionDepartureStationName + " ⇔ " + SpecialSectionArrivalStationName;
                 }
@@ -591,12 +591,12 @@ namespace Suica.ViewModel
 
             //「定期券特定区間情報」の表示判定
             _isVisibleSpecialSection = _changePassSectionService.CommuterPassType
-                .Select(passType => (passType == PassType.GreenCommuterPass     ||
-                                     passType == PassType.GreenCommuterPassEquipment    ||
-                                     passType == PassType.TransportationPass    ||
-                                     passType == PassType.TransportationPass_AZ ||
-                                     passType == PassType.ShinkansenPass ||
-                                     passType == PassType.ShinkansenTransportationPass))
+                .Select(passType => (passType == PassType.GreenPass     ||
+                                     passType == PassType.GreenPassDoubleSection    ||
+                                     passType == PassType.BulletPass    ||
+                                     passType == PassType.StudentBulletPass ||
+                                     passType == PassType.BulletPassDoubleSection ||
+                                     passType == PassType.StudentBulletPassDoubleSection))
                 .ToProperty(this, vm => vm.IsVisibleSpecialSection)
                 .DisposeWith(_disposeBag);
 
@@ -764,10 +764,10 @@ namespace Suica.ViewModel
                     {
                         switch (passType)
                         {
-                            case PassType.CommuterPassM:
-                            case PassType.CommuterPassE:
-                            case PassType.CommuterPassMEquipment:
-                            case PassType.CommuterPassEEquipment:
+                            case PassType.CommuterPass:
+                            case PassType.OffpeakCommuterPass:
+                            case PassType.CommuterPassDoubleSection:
+                            case PassType.OffpeakCommuterPassDoubleSection:
                                 return true;
                         }
                     }
@@ -939,7 +939,7 @@ namespace Suica.ViewModel
                         GetPurchaseRefundPassInfoRequest.BankAccount bankInfo = null;
                         string bankAccountType = null;
                         // 解約ありの場合選択された銀行情報を詰める
-                        if (RefundInfo?.Pass?.Contents?.RefundType == MobileSuicaNGAPI.Constants.eRefundType.DEBIT_CARD)
+                        if (RefundInfo?.Pass?.Contents?.RefundType == MobileSuicaNGAPI.Constants.eRefundType.BankAccount)
                         {
                             if (!String.IsNullOrEmpty(DecideBankInfo?.Code))
                             {

@@ -224,7 +224,7 @@ public class SelectPassRouteWhenChangeSectionViewModel : SuicaBaseViewModel
     {
         // The pass type must convert to an int for the request. A null or non-numeric type throws
         // here and aborts the fare fetch.
-        if (CommuterPassType.TryParse(out var int_CommuterPassType) is false)
+        if (PassTypeExtensions.TryParse(CommuterPassType, out var int_CommuterPassType) is false)
             throw new("CommuterPassType can't parse to int");
         
         // With no route chosen, the task returns without calling the service. Nothing is fetched,

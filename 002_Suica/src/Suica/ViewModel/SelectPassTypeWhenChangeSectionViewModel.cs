@@ -118,22 +118,22 @@ public class SelectPassTypeWhenChangeSectionViewModel : SuicaBaseViewModel
         #region Commands
 
         RbCommuterPass_Click = CreateMSCommand(
-            action: RbCommuterPass_ClickImpl);
+            execute: RbCommuterPass_ClickImpl);
         
         RbGreenCommuterPass_Click = CreateMSCommand(
-            action: RbGreenCommuterPass_ClickImpl);
+            execute: RbGreenCommuterPass_ClickImpl);
 
         RbStudentPass_Click = CreateMSCommand(
-            action: RbStudentPass_ClickImpl);
+            execute: RbStudentPass_ClickImpl);
         
         FooterButton_Click = CreateMSAsyncCommand(
-            impl: FooterButton_ClickImpl,
+            execute: FooterButton_ClickImpl,
             canExecute: IsPassTypeChecked,
-            isExecuteControl: true);
+            isBusyTask: true);
 
         ShowHeaderCautionDialog = CreateMSAsyncCommand(
-            impl: ShowHeaderCautionDialogImpl,
-            isExecuteControl: true);
+            execute: ShowHeaderCautionDialogImpl,
+            isBusyTask: true);
 
         #endregion 
     }
@@ -161,7 +161,7 @@ public class SelectPassTypeWhenChangeSectionViewModel : SuicaBaseViewModel
         IsStudentPassChecked = false;
         FooterButtonEnabled = true;
         ResetInputs();
-        CommuterPassType.OnNext(PassType.DayStr);
+        CommuterPassType.OnNext(PassType.CommuterPass);
     }
 
     /// <summary>

@@ -368,10 +368,10 @@ namespace Suica.ViewModel.ADSC_06
       {
         switch (passType)
         {
-          case Suica.Model.CommuterPassPurchase.PassType.OneMonth:
-          case Suica.Model.CommuterPassPurchase.PassType.Adult:
-          case Suica.Model.CommuterPassPurchase.PassType.Mixed:
-          case Suica.Model.CommuterPassPurchase.PassType.ThreeMonth:
+          case Suica.Model.CommuterPassPurchase.PassType.CommuterPass:
+          case Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPass:
+          case Suica.Model.CommuterPassPurchase.PassType.CommuterPassDoubleSection:
+          case Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection:
             return true;
           default:
             return false;
@@ -379,17 +379,17 @@ namespace Suica.ViewModel.ADSC_06
       })).ToProperty<ReservationChangePassSectinConfimViewModel, bool>(this, (Expression<Func<ReservationChangePassSectinConfimViewModel, bool>>)(vm => vm.IsVisibleOffpeak), false, (IScheduler)null).DisposeWith(this._disposeBag);
       this._isAvailableOffpeakText = ((ICommuterPassPurchasable)this._reservationCommuterPassService).PurchaseTicketFace.Select<TicketFace, PassType?>((Func<TicketFace, PassType?>)(face => PassTypeExtensions.ConvertCommuterPassType(face?.PassType))).Select<PassType?, string>((Func<PassType?, string>)(passType =>
       {
-        // OneMonth and Mixed share one answer, Adult and ThreeMonth the other, and every other
+        // The regular types share one answer, the off-peak types the other, and every other
         // type, or null, gives an empty string.
         if (passType.HasValue)
         {
           switch (passType.GetValueOrDefault())
           {
-            case Suica.Model.CommuterPassPurchase.PassType.OneMonth:
-            case Suica.Model.CommuterPassPurchase.PassType.Mixed:
+            case Suica.Model.CommuterPassPurchase.PassType.CommuterPass:
+            case Suica.Model.CommuterPassPurchase.PassType.CommuterPassDoubleSection:
               return "しない";
-            case Suica.Model.CommuterPassPurchase.PassType.Adult:
-            case Suica.Model.CommuterPassPurchase.PassType.ThreeMonth:
+            case Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPass:
+            case Suica.Model.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection:
               return "する";
           }
         }
@@ -449,7 +449,7 @@ namespace Suica.ViewModel.ADSC_06
 
     private async Task PayByCreditButton_ClickImpl()
     {
-      await this.PaymentImpl(eSettlementInfoMode.CreditCard, true);
+      await this.PaymentImpl(eSettlementInfoMode.creditCard, true);
     }
 
     private async Task GetTicketGateStatusInsideLocalCallback()
@@ -499,12 +499,12 @@ namespace Suica.ViewModel.ADSC_06
         }
       }
       MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseRequest.CreditCard credit = null;
-      if (eSettlementInfoMode == eSettlementInfoMode.CreditCard)
+      if (eSettlementInfoMode == eSettlementInfoMode.creditCard)
       {
         // 3-D Secure runs against the fare held by this view model. A false result aborts with
         // nothing sent to the purchase API.
         bool isSettled = await this.ExecuteBackGroundTask<bool>((Func<CancellationToken, Task<bool>>) (async cancellationToken =>
-          await this.ExecuteSettlementThrreDSecure(this.CurrentCardIdm, this.CurrentCardCid, null, SettlementTdsUseCase.ReservationCommuterPass, this.Fare.Value, BusinessTypePattern.CommuterPass)), "");
+          await this.ExecuteSettlementThrreDSecure(this.CurrentCardIdm, this.CurrentCardCid, null, SettlementTdsUseCase.CommuterPass, this.Fare.Value, BusinessTypePattern.PurchaseGoods, null)), "");
         if (!isSettled)
           return;
         // When 3-D Secure yields no transaction ID, credit stays null and the request is sent
@@ -636,7 +636,7 @@ namespace Suica.ViewModel.ADSC_06
         this._isProgressingWithLinkageData = true;
         // Sent as credit card mode with the extra flag set to true, which is what separates this
         // request from the PaymentImpl one.
-        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse respons = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode.CreditCard), new bool?(true), credit, this.RefundInfo, bankAccount);
+        MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse respons = await this._reservationCommuterPassService.RequestPurchaseResevationPass(this.CurrentCardIdm, this.CurrentCardCid, this.ReservationChangeSectionFlag, this.TransitionTreatFlag, this.IsAgreementOffpeak, new eSettlementInfoMode?(eSettlementInfoMode.creditCard), new bool?(true), credit, this.RefundInfo, bankAccount);
         MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card card = respons.CardList?.FirstOrDefault<MobileSuicaNGAPI.API.NAKHTK.RequestPassPurchaseResponse.Card>(c => c.Cid == this.CurrentCardCid);
         if (card == null)
         {
@@ -671,8 +671,8 @@ namespace Suica.ViewModel.ADSC_06
           StudentPassSettlement passSettlement = await this.ShowSelectSettlementPopup.Handle(Unit.Default);
           switch (passSettlement)
           {
-            case StudentPassSettlement.CreditCard:
-              await this.PaymentImpl(eSettlementInfoMode.CreditCard, false);
+            case StudentPassSettlement.RegisteredCredit:
+              await this.PaymentImpl(eSettlementInfoMode.creditCard, false);
               break;
             case StudentPassSettlement.GPay:
               await this.PaymentImpl(eSettlementInfoMode.GooglePay, false);
@@ -681,7 +681,7 @@ namespace Suica.ViewModel.ADSC_06
               // The one-shot state is reset and tagged with the reservation use case before the
               // card input screen reads it.
               this._oneShotCreditCardService.InitCreditCardInfo();
-              this._oneShotCreditCardService.OneShotUseCaseSubject.OnNext(new OneShotUseCase?(OneShotUseCase.ReservePass));
+              this._oneShotCreditCardService.OneShotUseCaseSubject.OnNext(new OneShotUseCase?(OneShotUseCase.ReservationChangeSectionPass));
               // Waits with a timeout argument of 1500 for the reservation card info. The next line
               // dereferences the result without a null check.
               CommuterPassInfo result = await this._reservationCommuterPassService.ReservationCardInfoObservable.GetValueOrDefault<CommuterPassInfo>(1500);

@@ -230,7 +230,7 @@ public class InputBankAccountInfoWhenChangeCommuterPassViewModel : InputBankAcco
             // request carries no bank data.
             GetPurchaseRefundPassInfoRequest.BankAccount? bankAccount = null;
             string? bankAccountType = null;
-            if (RefundInfo?.Pass?.Contents?.RefundType == MobileSuicaNGAPI.Constants.eRefundType.Account)
+            if (RefundInfo?.Pass?.Contents?.RefundType == MobileSuicaNGAPI.Constants.eRefundType.BankAccount)
             {
                 if (!string.IsNullOrEmpty(DecideBankInfo?.Code))
                 {

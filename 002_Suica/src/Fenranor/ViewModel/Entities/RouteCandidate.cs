@@ -41,17 +41,17 @@ namespace Suica.ViewModel.Entities
       SpecialSection = "";
 
       // Green passes show their green section between the two special-section stations.
-      if (SelectedCommuterPassType == PassType.Green || SelectedCommuterPassType == PassType.FreeStationOfUpdateGreen)
+      if (SelectedCommuterPassType == PassType.GreenPassDoubleSection || SelectedCommuterPassType == PassType.GreenPass)
       {
         SpecialSection = "グリーン定期券利用区間：" + specialSectionDeparture + " ⇔ " + specialSectionArrival;
       }
 
       // Shinkansen reservation and update types label the section as shinkansen; a later match
       // would overwrite the green text, but no type is in both lists.
-      if (SelectedCommuterPassType == PassType.ShinkansenReservation_Commuter ||
-        SelectedCommuterPassType == PassType.ShinkansenReservation_CollegeStudent ||
-        SelectedCommuterPassType == PassType.FreeStationOfUpdateShinkansen ||
-        SelectedCommuterPassType == PassType.ShinkansenNotUseableFreeStationOfUpdateShinkansen)
+      if (SelectedCommuterPassType == PassType.BulletPassDoubleSection ||
+        SelectedCommuterPassType == PassType.StudentBulletPassDoubleSection ||
+        SelectedCommuterPassType == PassType.BulletPass ||
+        SelectedCommuterPassType == PassType.StudentBulletPass)
       {
         SpecialSection = "新幹線定期券利用区間：" + specialSectionDeparture + " ⇔ " + specialSectionArrival;
       }
@@ -63,46 +63,46 @@ namespace Suica.ViewModel.Entities
       {
         switch (SelectedCommuterPassType)
         {
-          // Plain shinkansen types fall through to the same commuter labels.
-          case PassType.Shinkansen:
-          case PassType.ShinkansenNotUseableFreeStation:
+          // The regular and off-peak double-section types share the commuter labels.
+          case PassType.CommuterPassDoubleSection:
+          case PassType.OffpeakCommuterPassDoubleSection:
             // 最初の1件目のみ通勤あとは通学しか返ってこないので通勤としておく
             suffix = "通勤定期券";
             suffix2nd = "通勤定期券";
             break;
-          case PassType.Green:
+          case PassType.GreenPassDoubleSection:
             suffix = "グリーン定期券";
             suffix2nd = "通勤定期券";
             break;
-          case PassType.ShinkansenReservation_Commuter:
+          case PassType.BulletPassDoubleSection:
             suffix = "新幹線定期券";
             suffix2nd = "通勤定期券";
             break;
-          case PassType.CollegeStudent_Commuter:
+          case PassType.StudentPassDoubleSection:
             suffix = "通学定期券（大学生）";
             suffix2nd = "通学定期券（大学生）";
             break;
-          case PassType.CollegeStudent_General:
+          case PassType.StudentCommuterPass:
             suffix = "通学定期券（大学生）";
             suffix2nd = "通勤定期券";
             break;
-          case PassType.ShinkansenReservation_CollegeStudent:
+          case PassType.StudentBulletPassDoubleSection:
             suffix = "新幹線通学定期券";
             suffix2nd = "通学定期券（大学生）";
             break;
-          case PassType.JuniorHighSchoolStudent_Commuter:
+          case PassType.JuniorHighSchoolStudentPassDoubleSection:
             suffix = "通学定期券（中学生）";
             suffix2nd = "通学定期券（中学生）";
             break;
-          case PassType.HighSchoolStudent_Commuter:
+          case PassType.HighSchoolStudentPassDoubleSection:
             suffix = "通学定期券（高校生）";
             suffix2nd = "通学定期券（高校生）";
             break;
-          case PassType.JuniorHighSchoolStudent_General:
+          case PassType.JuniorHighSchoolStudentCommuterPass:
             suffix = "通学定期券（中学生）";
             suffix2nd = "通勤定期券";
             break;
-          case PassType.HighSchoolStudent_General:
+          case PassType.HighSchoolStudentCommuterPass:
             suffix = "通学定期券（高校生）";
             suffix2nd = "通勤定期券";
             break;

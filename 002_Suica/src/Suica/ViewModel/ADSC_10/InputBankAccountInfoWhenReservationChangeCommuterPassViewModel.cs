@@ -117,9 +117,9 @@ namespace Suica.ViewModel.ADSC_10
 				// without a bank account.
 				GetPurchaseRefundPassInfoRequest.BankAccount? bankAccount = null;
 				string? methodId = null;
-				// A bank account is attached only for the LANNOZAPointsReturnType refund type;
+				// A bank account is attached only for the BankAccount refund type;
 				// other refund types do not send one.
-				if (RefundInfo?.Pass?.Contents is { } contents && contents.RefundType == eRefundType.LANNOZAPointsReturnType)
+				if (RefundInfo?.Pass?.Contents is { } contents && contents.RefundType == eRefundType.BankAccount)
 				{
 					// The bank code and branch code must both be non-empty; if either is null or
 					// empty, the request goes out with no account or method.

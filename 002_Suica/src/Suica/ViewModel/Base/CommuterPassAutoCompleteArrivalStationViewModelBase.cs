@@ -47,17 +47,17 @@ public abstract class CommuterPassAutoCompleteArrivalStationViewModelBase : Comm
             .ToProperty(this, x => x.EntrainingStation_EditText_DefaultText)
             .DisposeWith(_disposeBag);
 
-        // Only OneMonthGreen uses the green-pass arrival search; every other listed type shares
+        // Only GreenPass uses the green-pass arrival search; every other listed type shares
         // the normal search, and any other value stops construction.
         switch (CommuterPassType)
         {
-            case PassType.OneMonth:
-            case PassType.ThreeMonth:
-            case PassType.SixMonth:
-            case PassType.SixMonthGreen:
+            case PassType.CommuterPass:
+            case PassType.StudentPass:
+            case PassType.JuniorHighSchoolStudentPass:
+            case PassType.HighSchoolStudentPass:
                 SearchResultObservable = _commuterPassStationSearchService.SearchPassArrivalResultObservable();
                 break;
-            case PassType.OneMonthGreen:
+            case PassType.GreenPass:
                 SearchResultObservable = _commuterPassStationSearchService.SearchGreenPassArrivalResultObservable();
                 break;
             default: throw new InvalidOperationException($"Invalid CommuterPassType:{CommuterPassType}");

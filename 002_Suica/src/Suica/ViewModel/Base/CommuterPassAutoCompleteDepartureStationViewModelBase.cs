@@ -45,17 +45,17 @@ public abstract class CommuterPassAutoCompleteDepartureStationViewModelBase : Co
             .ToProperty(this, x => x.EntrainingStation_EditText_DefaultText)
             .DisposeWith(_disposeBag);
 
-        // Only OneMonthGreen uses the green-pass departure search; an unlisted type throws during
+        // Only GreenPass uses the green-pass departure search; an unlisted type throws during
         // construction.
         switch (CommuterPassType)
         {
-            case PassType.OneMonth:
-            case PassType.ThreeMonth:
-            case PassType.SixMonth:
-            case PassType.SixMonthGreen:
+            case PassType.CommuterPass:
+            case PassType.StudentPass:
+            case PassType.JuniorHighSchoolStudentPass:
+            case PassType.HighSchoolStudentPass:
                 SearchResultObservable = _commuterPassStationSearchService.SearchPassDepartureResultObservable();
                 break;
-            case PassType.OneMonthGreen:
+            case PassType.GreenPass:
                 SearchResultObservable = _commuterPassStationSearchService.SearchGreenPassDepartureResultObservable();
                 break;
             default: throw new InvalidOperationException($"Invalid CommuterPassType:{CommuterPassType}");

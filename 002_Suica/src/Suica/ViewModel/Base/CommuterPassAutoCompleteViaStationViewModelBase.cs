@@ -28,14 +28,14 @@ public abstract class CommuterPassAutoCompleteViaStationViewModelBase : Commuter
         EntrainingStation_EditText_Hint = InputViaTitle;
         QuestionBtn_Visibility = true;
 
-        // The via search has no green-pass branch, so OneMonthGreen, like any unlisted type,
+        // The via search has no green-pass branch, so GreenPass, like any unlisted type,
         // throws here.
         switch (CommuterPassType)
         {
-            case PassType.OneMonth:
-            case PassType.ThreeMonth:
-            case PassType.SixMonth:
-            case PassType.SixMonthGreen:
+            case PassType.CommuterPass:
+            case PassType.StudentPass:
+            case PassType.JuniorHighSchoolStudentPass:
+            case PassType.HighSchoolStudentPass:
                 SearchResultObservable = _commuterPassStationSearchService.SearchPassViaResultObservable();
                 break;
             default: throw new InvalidOperationException($"Invalid CommuterPassType:{CommuterPassType}");
