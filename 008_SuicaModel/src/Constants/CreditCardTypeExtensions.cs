@@ -46,7 +46,7 @@ namespace Suica.Model.Constants
         /// </summary>
         /// <param name="fullLengthCardNumber"></param>
         /// <returns></returns>
-        public static string GetMaskedWithAsteriskCardNumber(String fullLengthCardNumber)
+        public static string GetMaskedWithAsteriskCardNumber(this String fullLengthCardNumber)
         {
             // Always 12 asterisks whatever the brand; throws when the number is shorter than 4
             // characters.
@@ -334,7 +334,7 @@ namespace Suica.Model.Constants
 		/// </summary>
 		/// <param name="CardNumber"></param>
 		/// <returns></returns>
-		public static string ConvertToDontSpaceSeparated(string CardNumber)
+		public static string ConvertToDontSpaceSeparated(this string CardNumber)
 		{
 			// Only spaces are removed; hyphens stay.
 			return CardNumber.Replace(" ", "");

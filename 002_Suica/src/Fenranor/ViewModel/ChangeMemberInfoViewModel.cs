@@ -223,12 +223,12 @@ namespace Suica.ViewModel
             // The initial value false keeps HasSubMailAddress false until SubMailAddress first
             // emits, so a button pressed before loading finishes takes the register path.
             _hasSubMailAddress = _changeMembershipService.SubMailAddress
-                .Select(x=>!string.IsNullOrEmpty(x)).ToProperty(this, x => x.HasSubMailAddress,false).DisposeWith(_disposeBag);
+                .Select(x=>!string.IsNullOrEmpty(x)).ToProperty(this, x => x.HasSubMailAddress, initialValue: false).DisposeWith(_disposeBag);
             
             // IsLoginModeMSMember is false exactly when the link state is MsMember and true for
             // every other state, which is the opposite of what its name suggests. Views that bind
             // to it depend on this mapping.
-            if (_launchAppService.LaunchViewParam.EvdeNexLinkState == EvdeNexLinkStateKind.MsMember)
+            if (_launchAppService.LaunchViewParam.EvdeNexLinkState == EEvdeNexLinkStates.NotCompletedEvdeNexLink)
             {
                 //M's会員でログインしているときはfalse
                 IsLoginModeMSMember = false;
@@ -243,7 +243,7 @@ namespace Suica.ViewModel
             var state = _launchAppService.LaunchViewParam.EvdeNexLinkState;
 
             // 受付状態に合わせたメッセージを表示する
-            if (state == EvdeNexLinkStateKind.MsMember)
+            if (state == EEvdeNexLinkStates.NotCompletedEvdeNexLink)
             {
                 //M's会員の場合One-IDアカウント切替処理メッセージは空
                 this.tvDescriptionText = string.Empty;

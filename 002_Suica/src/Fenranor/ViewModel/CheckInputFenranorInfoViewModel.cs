@@ -105,7 +105,7 @@ public class CheckInputSuicaInfoViewModel : SuicaBaseViewModel
                     RegistUserInfoTempProcessRequest.CreditCard creditCard = await _registerCreditCardService.UserInfoCreditCard();
                     var result =
                         await _registerMembershipService.RegisterUserInfoObservable(
-                            creditCard: creditCard
+                            creditCard: creditCard, suicaNumber: null, suicaExpiredDate: null
                         );
                     _isProgressingWithLinkageData = false;
                     return result;
@@ -149,8 +149,8 @@ public class CheckInputSuicaInfoViewModel : SuicaBaseViewModel
                 var result =
                     await _registerMembershipService.RegisterUserInfoObservable(
                         creditCard: creditCard,
-                        cardNo: SuicaNumber,
-                        cardExpiredDate: ExpiredDate
+                        suicaNumber: SuicaNumber,
+                        suicaExpiredDate: ExpiredDate
                     );
                 _isProgressingWithLinkageData = false;
                 return result;

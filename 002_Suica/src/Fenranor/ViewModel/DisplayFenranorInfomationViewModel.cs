@@ -55,7 +55,7 @@ namespace Suica.ViewModel
 
             // Set once at construction from the launch parameters; later changes to the link state
             // are not picked up here.
-            IsShowEvdenexFlag              = _launchAppService.LaunchViewParam.EvdeNexLinkState == EvdeNexLinkState.BadEvdeNex;
+            IsShowEvdenexFlag              = _launchAppService.LaunchViewParam.EvdeNexLinkState == EEvdeNexLinkStates.NotCompletedEvdeNexLink;
 
             CreateNoticeList();
             // Computed only here, so a rebuild from a later fetch does not change this visibility.

@@ -187,7 +187,7 @@ namespace Suica.ViewModel
 
             // Only NoCreate gives the link layout; any other value offers setting the receiving
             // card.
-            if (_receiveSuicaPocketService.SuicaPocketCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NoCreate)
+            if (_receiveSuicaPocketService.SuicaPocketCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
             {
                 return eDisplayType.TypeB;
 

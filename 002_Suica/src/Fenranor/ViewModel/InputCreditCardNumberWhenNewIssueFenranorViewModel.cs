@@ -322,7 +322,7 @@ namespace Suica.ViewModel
             // The message is worked out before the result is checked, but it is shown only when
             // the result is not NONE.
             string errMessageCreditCardNumber = MSValidationUtil.JudgeRule10(resultCreditCardNumber);
-            if (resultCreditCardNumber != MSValidationCheckResult.NONE)
+            if (resultCreditCardNumber != MSValidationCheckResult.Success)
             {
                 await ValidationErrorInteraction.Handle(errMessageCreditCardNumber);
                 return;
@@ -340,7 +340,7 @@ namespace Suica.ViewModel
             string monthStr = month.ToString("D2");
             MSValidationCheckResult resultExpiredDate = MSValidationCheck.JudgeRule14(yearStr + monthStr);
             string errMessageExpiredDate = MSValidationUtil.JudgeRule14(resultExpiredDate);
-            if (resultExpiredDate != MSValidationCheckResult.NONE)
+            if (resultExpiredDate != MSValidationCheckResult.Success)
             {
                 await ValidationErrorInteraction.Handle(errMessageExpiredDate);
                 return;
@@ -348,7 +348,7 @@ namespace Suica.ViewModel
 
             MSValidationCheckResult resultValidationCreditHolderName = MSValidationCheck.JudgeRule34(InputCreditHolderName.Trim());
             string errMessageValidationCreditHolderName = MSValidationUtil.JudgeRule34(resultValidationCreditHolderName);
-            if (resultValidationCreditHolderName != MSValidationCheckResult.NONE)
+            if (resultValidationCreditHolderName != MSValidationCheckResult.Success)
             {
                 await ValidationErrorInteraction.Handle(errMessageValidationCreditHolderName);
                 return;
@@ -547,7 +547,7 @@ namespace Suica.ViewModel
                     this,
                     x => x.IsValidCreditCardNumber,
                     out _isValidCreditCardNumber,
-                    true
+                    initialValue: true
                 )
                 .DisposeWith(_disposeBag);
 

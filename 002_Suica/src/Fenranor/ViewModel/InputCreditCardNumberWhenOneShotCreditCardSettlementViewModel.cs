@@ -177,7 +177,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
         // result is not OK.
         MSValidationCheckResult creditCardNumberResult = MSValidationCheck.JudgeRule10(strCardNoAdjusted);
         var errorMessage = MSValidationUtil.JudgeRule10(creditCardNumberResult);
-        if (creditCardNumberResult != MSValidationCheckResult.OK)
+        if (creditCardNumberResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(errorMessage);
             return;
@@ -188,7 +188,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
                                $"{MonthArray[_creditCardExpiryMonthSelectedIndex].IntValue.GetValueOrDefault():D2}";
         MSValidationCheckResult expireCheckResult = MSValidationCheck.JudgeRule14(strCardPeriod);
         errorMessage = MSValidationUtil.JudgeRule14(expireCheckResult);
-        if (expireCheckResult != MSValidationCheckResult.OK)
+        if (expireCheckResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(errorMessage);
             return;
@@ -198,7 +198,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
         MSValidationCheckResult cardHolderNameResult =
             MSValidationCheck.JudgeRule34(InputCreditHolderName.Trim());
         errorMessage = MSValidationUtil.JudgeRule34(cardHolderNameResult);
-        if (cardHolderNameResult != MSValidationCheckResult.OK)
+        if (cardHolderNameResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(errorMessage);
             return;
@@ -210,7 +210,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
         //電話番号
         MSValidationCheckResult phoneNumberResult = MSValidationCheck.JudgeRule9(InputPhoneNumber);
         errorMessage = MSValidationUtil.JudgeRule9(phoneNumberResult);
-        if (phoneNumberResult != MSValidationCheckResult.OK)
+        if (phoneNumberResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(errorMessage);
             return;
@@ -223,7 +223,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
             // argument is passed when mapping the result to a message.
             MSValidationCheckResult mailResult = MSValidationCheck.IsRfc5322MailAddress3(InputMailAddress);
             errorMessage = MSValidationUtil.JudgeEmail(mailResult, true);
-            if (mailResult != MSValidationCheckResult.OK)
+            if (mailResult != MSValidationCheckResult.Success)
             {
                 await ValidationErrorInteraction.Handle(errorMessage);
                 return;
@@ -349,7 +349,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
         {
             var transitionType = await ExecuteBackGroundTask(async cancellationToken =>
             {
-                CheckThreeDSecureDataResponse response1 =
+                CheckCreditCardInfoDataResponse response1 =
                     await _oneShotCreditCardService.CheckThreeDSecureResult().ConfigureAwait(false);
 
                 // An error header throws inside the background task instead of returning a

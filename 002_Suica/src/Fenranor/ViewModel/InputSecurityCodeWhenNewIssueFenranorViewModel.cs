@@ -7,6 +7,7 @@ using Suica.Model.Services;
 using System;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Disposables;
 using System.Threading.Tasks;
 
 namespace Suica.ViewModel

@@ -183,7 +183,7 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : SuicaBa
         {
             return eDisplayType.TypeA;
         }
-        else if (_netPaymentService?.SfSettlementCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.Done)
+        else if (_netPaymentService?.SfSettlementCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
         {
             return eDisplayType.TypeB;
         }

@@ -152,7 +152,7 @@ namespace Suica.ViewModel
             var judge = MSValidationCheck.IsRfc5322MailAddress(MailAddress);
             // The format check runs locally first; any result other than Ok shows a dialog for
             // that result and sends no request.
-            if (judge != MSValidationCheckResult.Ok)
+            if (judge != MSValidationCheckResult.Success)
             {
                 // エラーダイアログ表示
                 await ValidationInteraction.Handle(judge);

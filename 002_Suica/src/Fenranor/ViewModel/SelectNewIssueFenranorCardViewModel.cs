@@ -48,7 +48,7 @@ namespace Suica.ViewModel
             // Any mode outside the three cases leaves the user on this screen.
             switch (IssueMode)
             {
-                case IssueNewSuicaCardMode.New:
+                case IssueNewSuicaCardMode.MySuica:
                     this.Transition<RegisterNameNewIssueMySuicaViewModel>();
                     break;
                 case IssueNewSuicaCardMode.CommuterPass:

@@ -134,9 +134,9 @@ public class SelectUnreceivedSuicaCardViewModel : SuicaBaseViewModel
                             Message = fenranor.ModelChangeInfo.AppDisplayMessage,
                             IsCommuterPass = "234567".Contains(fenranor.ModelChangeInfo.SuicaType),
                             SuicaTypeCode = fenranor.ModelChangeInfo.SuicaType,
-                            Enabled = fenranor.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.Refundable
+                            Enabled = fenranor.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.dontDownloadAPI
                                       || fenranor.ModelChangeInfo.WalletLinkStatus ==
-                                      GetBeforeChgCardInfoResponse.eWalletLinkStatus.PriorToSFReceipt
+                                      GetBeforeChgCardInfoResponse.eWalletLinkStatus.dontDownloadWallet
                         }
                     )
             )
@@ -147,13 +147,13 @@ public class SelectUnreceivedSuicaCardViewModel : SuicaBaseViewModel
         // initial count.
         _existsUnreceivedSuicaCard = this.WhenAnyValue(vm => vm.UnreceivedSuicaList,
                 a => a.Count > 0)
-            .ToProperty(this, vm => vm.ExistsUnreceivedSuicaCard, false)
+            .ToProperty(this, vm => vm.ExistsUnreceivedSuicaCard, initialValue: false)
             .DisposeWith(_disposeBag);
 
         // SE type "00" marks the device as Faver, and reissue is disabled on such devices.
         _isFaver = _felicaProvider.GetSeInfo()
             .Select((s) => string.Equals(s.SeType, "00"))
-            .ToProperty(this, vm => vm.IsFaver, false)
+            .ToProperty(this, vm => vm.IsFaver, initialValue: false)
             .DisposeWith(_disposeBag);
 
         // Reissue needs a non-negative selected index and a non-Faver device. IsFaver starts false
@@ -235,7 +235,7 @@ public class SelectUnreceivedSuicaCardViewModel : SuicaBaseViewModel
         // While the stored-value balance has not yet been received, reissue is not attempted. The
         // user is shown the wallet-app dialog and the command reports failure, so no callback is
         // registered.
-        if (selectedCard.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.PriorToSFReceipt)
+        if (selectedCard.ModelChangeInfo.WalletLinkStatus == GetBeforeChgCardInfoResponse.eWalletLinkStatus.dontDownloadWallet)
         {
             await ShowWalletAppDialogObservable.Handle(Unit.Default);
             return false;

@@ -131,7 +131,7 @@ namespace Suica.ViewModel
         {
             // Sends the difference, not the chosen figure: with a balance of 1200 and a choice of
             // 2000, the amount sent is 800.
-            _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(SelectedAmount - CurrentAmount, SelectableChargeType.OtherAmountOfJustCharge));
+            _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(SelectedAmount - CurrentAmount, SelectableChargeType.Just));
             // Runs after the amount is pushed, so the previous screen can read it on return.
             GoBackImpl();
 

@@ -62,7 +62,7 @@ namespace Suica.ViewModel
         {
             // Sends the selected amount as is, unlike the exact-balance screen, which sends a
             // difference.
-            _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(SelectedChargeAmount, SelectableChargeType.OtherChargeAmount600));
+            _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(SelectedChargeAmount, SelectableChargeType.Other));
             // Runs after the amount is pushed, so the previous screen can read it on return.
             GoBackImpl();
 

@@ -51,7 +51,7 @@ namespace Suica.ViewModel
             IsMainCard = suicaCardFaceInfo.IsMainCard;
             // The initial flag comes from the passed face info. Later updates come from
             // appStateService.CardList instead.
-            IsUnfinishedCard = suicaCardFaceInfo.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.Confirmed;
+            IsUnfinishedCard = suicaCardFaceInfo.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.unfinished;
 
             _realmAccessService = realmAccessService;
 
@@ -72,7 +72,7 @@ namespace Suica.ViewModel
 
                     // A card missing from CardList yields null here, which compares unequal to
                     // Confirmed, so the flag becomes false.
-                    IsUnfinishedCard = card?.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.Confirmed;
+                    IsUnfinishedCard = card?.UnfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.unfinished;
 
                     UpdateButtonVisibility();
                 })
@@ -149,12 +149,12 @@ namespace Suica.ViewModel
 
         private void UpdateButtonVisibility()
         {
-            var condition = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.CardCondition ?? GetSuicaCardInfoResponse.eCardCondition.normal;
-            var unfinishedState = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.UnfinishedState ?? GetSuicaCardInfoResponse.eUnfinishedState.beingProcessed;
+            var condition = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.CardCondition ?? GetSuicaCardInfoResponse.eCardCondition.available;
+            var unfinishedState = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.UnfinishedState ?? GetSuicaCardInfoResponse.eUnfinishedState.unfinished;
             // The status button shows only when the card is in normal condition and its unfinished
             // state is beingProcessed. A card missing from CardList counts as normal and
             // beingProcessed, so the button is visible for it.
-            BtCardStatus_Visibility = condition == GetSuicaCardInfoResponse.eCardCondition.normal && unfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.beingProcessed;
+            BtCardStatus_Visibility = condition == GetSuicaCardInfoResponse.eCardCondition.available && unfinishedState == GetSuicaCardInfoResponse.eUnfinishedState.unfinished;
         }
 
         private byte[] OutputImageFromDataBaseAsync(string campainCode)

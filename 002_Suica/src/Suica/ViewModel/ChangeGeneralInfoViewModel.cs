@@ -265,7 +265,7 @@ namespace Suica.ViewModel
             LastNameValidationCheck = CreateMSCommand(LastNameValidationCheckImp);
             BirthdayValidationCheck = CreateMSCommand(BirthdayValidationCheckImp);
             FooterRightButton_Click = CreateMSAsyncCommand(FooterButton_ClickImpl);
-            FooterLeftButton_Click = CreateMSCommand(FooterLeftButton_ClickImpl, isExclusive: true);
+            FooterLeftButton_Click = CreateMSCommand(FooterLeftButton_ClickImpl, isBusyTask: true);
         }
 
         /// <summary>

@@ -30,11 +30,11 @@ namespace Suica.ViewModel
         /// The setter pushes into the service stream instead of a field; the getter reflects it
         /// back through the ToProperty helper, so the service is the single source of the value.
         /// </summary>
-        public bool IsCreditCardExpiredMail { get => _creditCardExpiredMail.Value; set { _changeMembershipService.IsCreditCardExpiredMail.OnNext(value ? MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望する : MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望しない); this.RaisePropertyChanged(); } }
+        public bool IsCreditCardExpiredMail { get => _creditCardExpiredMail.Value; set { _changeMembershipService.IsCreditCardExpiredMail.OnNext(value ? MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.hope : MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.noHope); this.RaisePropertyChanged(); } }
         private readonly ObservableAsPropertyHelper<bool> _creditCardExpiredMail;
 
 
-        public bool IsPassExpiredMail { get => _passExpiredMail.Value; set { _changeMembershipService.IsPassExpiredMail.OnNext(value ? MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望する : MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望しない); this.RaisePropertyChanged(); } }
+        public bool IsPassExpiredMail { get => _passExpiredMail.Value; set { _changeMembershipService.IsPassExpiredMail.OnNext(value ? MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.hope : MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.noHope); this.RaisePropertyChanged(); } }
         private readonly ObservableAsPropertyHelper<bool> _passExpiredMail;
 
 
@@ -48,8 +48,8 @@ namespace Suica.ViewModel
             _mainViewModelParam = mainViewModelParam;
 
             // Any value other than 希望する, including other enum members, maps to false.
-            _creditCardExpiredMail = _changeMembershipService.IsCreditCardExpiredMail.Select(c => c is MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望する is true).ToProperty(this, vm => vm.IsCreditCardExpiredMail).DisposeWith(_disposeBag);
-            _passExpiredMail = _changeMembershipService.IsPassExpiredMail.Select(c => c is MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.希望する is true).ToProperty(this, vm => vm.IsPassExpiredMail).DisposeWith(_disposeBag);
+            _creditCardExpiredMail = _changeMembershipService.IsCreditCardExpiredMail.Select(c => c is MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.hope is true).ToProperty(this, vm => vm.IsCreditCardExpiredMail).DisposeWith(_disposeBag);
+            _passExpiredMail = _changeMembershipService.IsPassExpiredMail.Select(c => c is MobileSuicaNGAPI.API.NAKAMD.GetUserInfoDataResponse.eHope.hope is true).ToProperty(this, vm => vm.IsPassExpiredMail).DisposeWith(_disposeBag);
 
             // The main screen is shown only after a successful update; on failure the member stays
             // here to retry.

@@ -253,7 +253,7 @@ namespace Suica.ViewModel
 			var mailCheckResult = MSValidationCheck.IsRfc5322MailAddress(mailAddress);
 			// Any non-Ok RFC 5322 result stops before a code is requested, and the result is
 			// handed to the view.
-			if (mailCheckResult != MSValidationCheckResult.Ok)
+			if (mailCheckResult != MSValidationCheckResult.Success)
 			{
 				await ValidationInteraction.Handle(mailCheckResult);
 				return;

@@ -103,13 +103,13 @@ public class CheckCreditCardInfoWhenNewIssueSuicaViewModel : SuicaBaseViewModel
         // first and may stay on this screen.
         switch (_newCreditCardInfoContainer.IssueNewSuicaCardMode)
         {
-            case IssueNewSuicaCardMode.SetChargeAmount: 
+            case IssueNewSuicaCardMode.MySuica: 
                 Transition<SetChargeAmountViewModel>();
                 break;
-            case IssueNewSuicaCardMode.SelectCommuterPassType:
+            case IssueNewSuicaCardMode.CommuterPass:
                 Transition<SelectCommuterPassTypeViewModel>();
                 break;
-            case IssueNewSuicaCardMode.AttentionAutoCharge:
+            case IssueNewSuicaCardMode.ImportCard:
                 // 「はい」の場合は遷移
                 var result = await PopupCautionInteraction.Handle(Unit.Default);
                 if (result)

@@ -120,24 +120,24 @@ public class CheckCreditCardInfoWhenOneShotCreditCardViewModel : SuicaBaseViewMo
         // Awaiting the observable takes its last value when it completes; a use case that matches
         // no branch below does nothing.
         var useCase = await _oneShotCreditCardService.OneShotUseCaseObservable;
-        if (useCase == OneShotUseCase.PurchaseNewCommuterPassReserve)
+        if (useCase == OneShotUseCase.ReservationPass)
         {
             // Commuter pass cases mark the one-time card step complete before moving to their
             // confirm screen.
             _oneShotCreditCardService.IsCompletedOneShot.OnNext(true);
             Transition<ConfirmPurchaseReservationCommuterPassViewModel>();
         }
-        else if (useCase == OneShotUseCase.PurchaseExtendCommuterPassReserve)
+        else if (useCase == OneShotUseCase.ContinuePass)
         {
             _oneShotCreditCardService.IsCompletedOneShot.OnNext(true);
             Transition<ConfirmPurchaseContinueCommuterPassViewModel>();
         }
-        else if (useCase == OneShotUseCase.PurchaseNewCommuterPass)
+        else if (useCase == OneShotUseCase.HistoryPass)
         {
             _oneShotCreditCardService.IsCompletedOneShot.OnNext(true);
             Transition<ConfirmPurchaseCommuterPassViewModel>();
         }
-        else if (useCase == OneShotUseCase.ChangePassSectionReserve)
+        else if (useCase == OneShotUseCase.ReservationChangeSectionPass)
         {
             _oneShotCreditCardService.IsCompletedOneShot.OnNext(true);
             Transition<ReservationChangePassSectinConfimViewModel>();
@@ -150,7 +150,7 @@ public class CheckCreditCardInfoWhenOneShotCreditCardViewModel : SuicaBaseViewMo
             // A plain top-up goes back to the main screen and gets no confirm screen of its own.
             await GoMainImpl();
         }
-        else if (useCase == OneShotUseCase.ChoudoSfCharge)
+        else if (useCase == OneShotUseCase.ChoudoCharge)
         {
             _oneShotCreditCardService.IsCompletedOneShotSfCharge.OnNext(true);
             Transition<ChoudoChargeViewModel>();

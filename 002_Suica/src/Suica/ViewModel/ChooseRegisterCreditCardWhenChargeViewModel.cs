@@ -158,7 +158,7 @@ public class ChooseRegisterCreditCardWhenChargeViewModel : SuicaBaseViewModel
     /// </summary>
     async Task RegisterCreditCardCallback()
     {
-        await _appStateService.GetSuicaCardInfoAsync(useCache: true);
+        await _appStateService.GetSuicaCardInfoAsync(isReadChip: false);
         MessageBus.Current.SendMessage(new CreditCardRegisterCompletedEventArgs());
 
         await ShowSucceedDialog.Handle(Unit.Default);

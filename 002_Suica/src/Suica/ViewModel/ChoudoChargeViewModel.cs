@@ -140,7 +140,7 @@ namespace Suica.ViewModel
             // type, or no value at all, reads as 0, and 0 means "not selected" for every enable
             // check on this screen.
             _selectedChoudoChargeTargetAmount = _chargeService.ChargeAmountAndType
-                .Select(x => x != null && x.ChargeType == SelectableChargeType.JustChargeAmount ? x.Amount : 0)
+                .Select(x => x != null && x.ChargeType == SelectableChargeType.Just ? x.Amount : 0)
                 .ToProperty(this, x => x.SelectedChoudoChargeTargetAmount)
                 .DisposeWith(_disposeBag);
 
@@ -351,7 +351,7 @@ namespace Suica.ViewModel
 
                 // The stored entry is used only if it came from a just-charge with a positive
                 // target. Entries from other charge types are ignored.
-                if (!(0 < lastChargeAmount && lastChargeSelection is SelectableChargeType.JustChargeAmount))
+                if (!(0 < lastChargeAmount && lastChargeSelection is SelectableChargeType.Just))
                 {
                     Logger.Debug("last justCharge amount not found");
                     return;
@@ -364,7 +364,7 @@ namespace Suica.ViewModel
                     // The stored value is a target balance, but the service expects the top-up
                     // amount. For example, a last target of 5,000 with a current balance of 1,200
                     // pushes 3,800 as a JustChargeAmount.
-                    _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(lastChargeAmount - CurrentSFBalance, SelectableChargeType.JustChargeAmount));
+                    _chargeService.ChargeAmountAndType.OnNext(new ChargeAmountAndType(lastChargeAmount - CurrentSFBalance, SelectableChargeType.Just));
 
                     Logger.Debug($"last justCharge amount set. targetAmount is:{SelectedChoudoChargeTargetAmount}");
                 }
@@ -467,7 +467,7 @@ namespace Suica.ViewModel
                 _chargeService.GooglePayTokenSubject.OnNext(Convert.ToBase64String(Encoding.UTF8.GetBytes(googlePayToken)));
             }
 
-            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.OathSettlememt);
+            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.GooglePay);
             // The charge result is kept so that ChargeCallback can broadcast it after returning to
             // the main screen.
             _result = await ExecuteBackGroundTask((token) => ExecuteCharge(false));
@@ -529,12 +529,12 @@ namespace Suica.ViewModel
             }
             // The settlement mode must be set before 3-D Secure and the charge, because the charge
             // service reads it from this subject.
-            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.CreditCard);
+            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.creditCard);
             var ret = await ExecuteBackGroundTask((cancellationToken) =>
                 ExecuteSettlementThrreDSecure(IDm, Cid, null,
-                                        SettlementTdsUseCase.Charge,
+                                        SettlementTdsUseCase.SF,
                                         SelectedChoudoChargeTargetAmount,
-                                        BusinessTypePattern.Recharge, () => ExecuteCheckMode(), null)
+                                        BusinessTypePattern.PurchaseGoods, () => ExecuteCheckMode(), null)
             );
             if (!ret)
             {
@@ -606,7 +606,7 @@ namespace Suica.ViewModel
             {
                 throw new InvalidRequestException(0);
             }
-            await _appStateService.GetSuicaCardInfoAsync(isAfterProcessing: true);
+            await _appStateService.GetSuicaCardInfoAsync(isReadChip: true);
 
             this._isProgressingWithLinkageData = false;
 
@@ -634,7 +634,7 @@ namespace Suica.ViewModel
             {
                 return;
             }
-            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.CreditCard);
+            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.creditCard);
              // Each token field is awaited from its own observable. All of them are gathered
              // before the charge is built, so the request carries the full set.
              brandType= await _oneShotCreditCardService.CardBrandTypeObservable;
@@ -672,7 +672,7 @@ namespace Suica.ViewModel
 
             // The flag is set so the charge dialog appears when the one-shot flow returns.
             _appStateService.ShowChargeDialogFlag = true;
-            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.Charge);
+            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.ChoudoCharge);
             var priceAmount = await _chargeService.ChargeAmountAndType.GetValueOrDefault();
             // The fare given to the one-shot service is the top-up amount, not the target balance.
             _oneShotCreditCardService.PurchaseGoodsFare.OnNext(priceAmount.Amount);

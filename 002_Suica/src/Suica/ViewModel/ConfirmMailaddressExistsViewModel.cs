@@ -45,17 +45,11 @@ public class ConfirmMailaddressExistsViewModel : SuicaBaseViewModel
         
         FooterTopButton_Click = CreateMSAsyncCommand(
             CancelChangeMailaddressImpl, 
-            canExecute: null, 
-            onError: null, 
-            withLoadingEvents: true, 
-            runOnMainThread: true);
+            canExecute: null);
         
         FooterBottomButton_Click = CreateMSAsyncCommand(
             GetMembershipInfoAsync,
-            canExecute: null, 
-            onError: null, 
-            withLoadingEvents: true, 
-            runOnMainThread: true);
+            canExecute: null);
     }
 
     #region private

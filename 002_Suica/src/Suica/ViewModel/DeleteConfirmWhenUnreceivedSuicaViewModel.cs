@@ -257,7 +257,7 @@ namespace Suica.ViewModel
             // name of the refund name is shown. No credit card, or a null result either way, gives
             // an empty string.
             _passRefundCreditCard = _deleteUnreceivedSuicaCardService.RefundCardPassRefundInfo
-                                .Select(i => i?.CreditCard != null ? ((i?.CreditCard?.RefundName == eRefundName.NOT_SUPPORT ? i?.CreditCard?.CardNumber : i?.CreditCard?.RefundName.GetRefundDisplayName()) ?? "") : "")
+                                .Select(i => i?.CreditCard != null ? ((i?.CreditCard?.RefundName == eRefundName.CreditCard ? i?.CreditCard?.CardNumber : i?.CreditCard?.RefundName.GetRefundDisplayName()) ?? "") : "")
                                 .ToProperty(this, x => x.PassRefundCreditCard)
                                 .DisposeWith(_disposeBag);
 
@@ -301,7 +301,7 @@ namespace Suica.ViewModel
                             .DisposeWith(_disposeBag);
 
             _greenRefundCreditCard = _deleteUnreceivedSuicaCardService.RefundCardGreenRefundInfo
-                                .Select(i => i?.CreditCard != null ? ((i?.CreditCard?.RefundName == eRefundName.NOT_SUPPORT ? i?.CreditCard?.CardNumber : i?.CreditCard?.RefundName.GetRefundDisplayName()) ?? "") : "")
+                                .Select(i => i?.CreditCard != null ? ((i?.CreditCard?.RefundName == eRefundName.CreditCard ? i?.CreditCard?.CardNumber : i?.CreditCard?.RefundName.GetRefundDisplayName()) ?? "") : "")
                                 .ToProperty(this, x => x.GreenRefundCreditCard)
                                 .DisposeWith(_disposeBag);
 
@@ -342,7 +342,7 @@ namespace Suica.ViewModel
             // NOT_SUPPORT. This matches the case in which GreenRefundCreditCard shows the card
             // number instead of a refund name.
             _willGreenRefundWithCreditCard = _deleteUnreceivedSuicaCardService.RefundCardGreenRefundInfo
-                                .Select(x => x != null && x.CreditCard?.RefundName == eRefundName.NOT_SUPPORT)
+                                .Select(x => x != null && x.CreditCard?.RefundName == eRefundName.CreditCard)
                                 .ToProperty(this, x => x.WillGreenRefundWithCreditCard)
                                 .DisposeWith(_disposeBag);
 
@@ -350,7 +350,7 @@ namespace Suica.ViewModel
             // step with PassRefundCreditCard, which shows the card number exactly when this flag
             // is true.
             _willPassRefundWithCreditCard = _deleteUnreceivedSuicaCardService.RefundCardPassRefundInfo
-                                .Select(x => x != null && x.CreditCard?.RefundName == eRefundName.NOT_SUPPORT)
+                                .Select(x => x != null && x.CreditCard?.RefundName == eRefundName.CreditCard)
                                 .ToProperty(this, x => x.WillPassRefundWithCreditCard)
                                 .DisposeWith(_disposeBag);
         }

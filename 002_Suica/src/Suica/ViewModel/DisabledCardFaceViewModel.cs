@@ -80,13 +80,13 @@ public class DisabledCardFaceViewModel : SuicaBaseViewModel
         // not listed gives an empty string.
         return condition switch
         {
-            GetSuicaCardInfoResponse.eCardCondition.done => _disableCause_quit,
-            GetSuicaCardInfoResponse.eCardCondition.neutral => "available",
+            GetSuicaCardInfoResponse.eCardCondition.quit => _disableCause_quit,
+            GetSuicaCardInfoResponse.eCardCondition.available => "available",
             GetSuicaCardInfoResponse.eCardCondition.idmNone => _disableCause_idmNone,
             GetSuicaCardInfoResponse.eCardCondition.reissue => _disableCause_reissue,
-            GetSuicaCardInfoResponse.eCardCondition.purse_modelchange => _disableCause_modelChange,
-            GetSuicaCardInfoResponse.eCardCondition.purse_firmExchange => _disableCause_icChipGenerationExchange,
-            GetSuicaCardInfoResponse.eCardCondition.negaFailedState => _disableCause_negaRecovery,
+            GetSuicaCardInfoResponse.eCardCondition.modelChange => _disableCause_modelChange,
+            GetSuicaCardInfoResponse.eCardCondition.icChipGenerationExchange => _disableCause_icChipGenerationExchange,
+            GetSuicaCardInfoResponse.eCardCondition.negaRecovery => _disableCause_negaRecovery,
             GetSuicaCardInfoResponse.eCardCondition.nega => _disableCause_nega,
             _ => "",
         };

@@ -231,7 +231,7 @@ namespace Suica.ViewModel {
 			string cleanCreditCardNumber = InputCreditCardNumber.ConvertToDontSpaceSeparated();
 			MSValidationCheckResult rule10result = MSValidationCheck.JudgeRule10(cleanCreditCardNumber);
 			var rule10ErrorMessage = MSValidationUtil.JudgeRule10(rule10result);
-			if (rule10result != MSValidationCheckResult.OK) {
+			if (rule10result != MSValidationCheckResult.Success) {
 				await ValidationErrorInteraction.Handle(rule10ErrorMessage);
 				return;
 			}
@@ -243,7 +243,7 @@ namespace Suica.ViewModel {
 
 			MSValidationCheckResult rule14result = MSValidationCheck.JudgeRule14(creditCardExpiryYear.ToString("D4") + creditCardExpiryMonth.ToString("D2"));
 			var rule14ErrorMessage = MSValidationUtil.JudgeRule14(rule14result);
-			if (rule14result != MSValidationCheckResult.OK) {
+			if (rule14result != MSValidationCheckResult.Success) {
 				await ValidationErrorInteraction.Handle(rule14ErrorMessage);
 				return;
 			}
@@ -252,7 +252,7 @@ namespace Suica.ViewModel {
 			// property only after all checks pass.
 			MSValidationCheckResult rule34result = MSValidationCheck.JudgeRule34(InputCreditHolderName.Trim());
 			var rule34ErrorMessage = MSValidationUtil.JudgeRule34(rule34result);
-			if (rule34result != MSValidationCheckResult.OK) {
+			if (rule34result != MSValidationCheckResult.Success) {
 				await ValidationErrorInteraction.Handle(rule34ErrorMessage);
 				return;
 			}
@@ -352,7 +352,7 @@ namespace Suica.ViewModel {
 					// were needed.
 					transitionType = await ExecuteBackGroundTask(async cancellationToken => {
 						//3Dセキュア認証結果確認
-						MobileSuicaNGAPI.Util.WebApiUtil.ThrowIfError(await _registerCreditCardService.CheckThreeDSecureResult(IDm, Cid).ConfigureAwait(false)?.Header);
+						MobileSuicaNGAPI.Util.WebApiUtil.ThrowIfError((await _registerCreditCardService.CheckThreeDSecureResult(IDm, Cid).ConfigureAwait(false))?.Header);
 						return TransitionType.NonRequireSecurityCode;
 					}, "");
 				}

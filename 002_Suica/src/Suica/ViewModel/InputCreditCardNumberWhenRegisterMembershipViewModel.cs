@@ -64,14 +64,12 @@ public class InputCreditCardNumberWhenRegisterMembershipViewModel : SuicaBaseVie
         // Single execution stops repeated taps from starting the check flow again while it is
         // still running.
         BtGoNext_Click
-            = CreateMSAsyncCommand(CheckCreditCardWhenRegisterMembershipImpl, effectScheduler: RxApp.MainThreadScheduler,
-                useSingleExecution: true, useCacheExecuting: true);
+            = CreateMSAsyncCommand(CheckCreditCardWhenRegisterMembershipImpl, outputScheduler: RxApp.MainThreadScheduler,
+                isBusyTask: true);
 
-        TransitionCardIOActivity = CreateMSAsyncCommand(TransitionCardIOActivityImpl, useSingleExecution: true,
-            useCacheExecuting: true);
+        TransitionCardIOActivity = CreateMSAsyncCommand(TransitionCardIOActivityImpl, isBusyTask: true);
         CreditCardExpiry_PullDownLeftItemSelected
-            = CreateMSAsyncCommand(CreditCardExpiry_PullDownLeftItemSelectedImpl, useSingleExecution: true,
-                useCacheExecuting: true);
+            = CreateMSAsyncCommand(CreditCardExpiry_PullDownLeftItemSelectedImpl, isBusyTask: true);
         CreditCardExpiry_PullDownRightItemSelected = CreateMSCommand(CreditCardExpiry_PullDownRightItemSelectedImpl);
 
         // アプリ側で使用するプロパティ
@@ -235,7 +233,7 @@ public class InputCreditCardNumberWhenRegisterMembershipViewModel : SuicaBaseVie
         // カード番号仕様チェック
         var convertedInputCreditCardNumber = InputCreditCardNumber.ConvertToDontSpaceSeparated();
         var checkResult = MSValidationCheck.JudgeRule10(convertedInputCreditCardNumber);
-        if (checkResult != MSValidationCheckResult.Ok)
+        if (checkResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(MSValidationUtil.JudgeRule10(checkResult));
             return;
@@ -244,7 +242,7 @@ public class InputCreditCardNumberWhenRegisterMembershipViewModel : SuicaBaseVie
         // 有効期限年仕様チェック
         checkResult = MSValidationCheck.JudgeRule14(YearArray[_creditCardExpiryYearSelectedIndex].IntValue.GetValueOrDefault().ToString("D4") +
                                                     MonthArray[_creditCardExpiryMonthSelectedIndex].IntValue.GetValueOrDefault().ToString("D2"));
-        if (checkResult != MSValidationCheckResult.Ok)
+        if (checkResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(MSValidationUtil.JudgeRule14(checkResult));
             return;
@@ -252,7 +250,7 @@ public class InputCreditCardNumberWhenRegisterMembershipViewModel : SuicaBaseVie
 
         // カード名義人仕様チェック
         checkResult = MSValidationCheck.JudgeRule34(InputCreditHolderName.Trim());
-        if (checkResult != MSValidationCheckResult.Ok)
+        if (checkResult != MSValidationCheckResult.Success)
         {
             await ValidationErrorInteraction.Handle(MSValidationUtil.JudgeRule34(checkResult));
             return;

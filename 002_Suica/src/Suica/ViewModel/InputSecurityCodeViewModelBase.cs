@@ -74,7 +74,7 @@ namespace Suica.ViewModel
                 // A failed format check shows the message and returns without calling the server.
                 MSValidationCheckResult op = MSValidationCheck.JudgeRule11(SecurityCode);
                 string result = MSValidationUtil.JudgeRule11(op);
-                if (op != MSValidationCheckResult.OK)
+                if (op != MSValidationCheckResult.Success)
                 {
 
                     await ValidationSecurityCodeInteraction.Handle(result).GetAwaiter();

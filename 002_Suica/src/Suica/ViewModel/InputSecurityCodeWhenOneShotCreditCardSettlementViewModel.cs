@@ -49,7 +49,7 @@ namespace Suica.ViewModel
             MSValidationCheckResult result = MSValidationCheck.JudgeRule11(SecurityCode);
             var validationMessage = MSValidationUtil.JudgeRule11(result);
             // On a rule failure only the message is shown; no server call or transition happens.
-            if (result != MSValidationCheckResult.NORMAL)
+            if (result != MSValidationCheckResult.Success)
             {
                 await ValidationSecurityCodeInteraction.Handle(validationMessage);
             }

@@ -143,7 +143,7 @@ namespace Suica.ViewModel
             string message = MSValidationUtil.JudgeRule11(checkResult1);
             // When the local rule fails, the message is shown and the method returns, so no
             // request is sent to the server.
-            if (checkResult1 != MSValidationCheckResult.OK)
+            if (checkResult1 != MSValidationCheckResult.Success)
             {
                 // 入力検法違反通知
                 await ValidationSecurityCodeInteraction.Handle(message);

@@ -107,7 +107,7 @@ public class LinkageSettingsViewModel : SuicaBaseViewModel
                             // condition below reads it unguarded unless the first check already
                             // failed.
                             var linkedCard = _appStateService.SuicaCardInfoList.FirstOrDefault(c => c.CardInfo.Cid == card.Cid);
-                            if(card.CardCondition != GetSuicaCardInfoResponse.eCardCondition.idmNone && linkedCard.CardInfo.CardStatus != CardStatus.BalanceUpdateError)
+                            if(card.CardCondition != GetSuicaCardInfoResponse.eCardCondition.idmNone && linkedCard.CardInfo.CardStatus != MfCardStatus.STATUS_LOST)
                             {
                                 cardInfoList.Add((card.IDm, card.Cid));
                             }
@@ -204,19 +204,19 @@ public class LinkageSettingsViewModel : SuicaBaseViewModel
 
         switch (suicaType)
         {
-            case GetSuicaCardInfoResponse.eSuicaType.Suica_Anonymous:
+            case GetSuicaCardInfoResponse.eSuicaType.anonymous:
                 return "無記名Suica";
-            case GetSuicaCardInfoResponse.eSuicaType.Suica_Named:
+            case GetSuicaCardInfoResponse.eSuicaType.personalized:
                 return "My Suica（記名式）";
             // All commuter and green pass variants share one label.
-            case GetSuicaCardInfoResponse.eSuicaType.Commuter_Self:
-            case GetSuicaCardInfoResponse.eSuicaType.Commuter_Anonymous:
-            case GetSuicaCardInfoResponse.eSuicaType.Greenpass_Self:
-            case GetSuicaCardInfoResponse.eSuicaType.Greenpass_Anonymous:
-            case GetSuicaCardInfoResponse.eSuicaType.Oh_self:
-            case GetSuicaCardInfoResponse.eSuicaType.Oh_Anonymous:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPass1:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPass2:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPassGreen1:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPassGreen2:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPassShinkansen1:
+            case GetSuicaCardInfoResponse.eSuicaType.commuterPassShinkansen2:
                 return "Suica定期券";
-            case GetSuicaCardInfoResponse.eSuicaType.Other:
+            case GetSuicaCardInfoResponse.eSuicaType.unknown:
             default:
                 return "不明";
         }

@@ -67,7 +67,7 @@ namespace Suica.ViewModel
             // This is true only when the card list holds a card whose Cid matches the most
             // recently imported card and whose condition is Normal.
             this.IncludeIdmnoneCard = this._appStateService.CardList.FirstOrDefault(card => 
-                card.Cid == _modelChangeService.LatestImportedCardCid.Value && card.CardCondition == GetSuicaCardInfoResponse.eCardCondition.Normal) != null;
+                card.Cid == _modelChangeService.LatestImportedCardCid.Value && card.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available) != null;
 
             ImportAgainButton_Click = CreateMSAsyncCommand(ImportAgainButton_ClickImpl);
             CompleteButton_Click = CreateMSAsyncCommand(CompleteButton_ClickImpl);

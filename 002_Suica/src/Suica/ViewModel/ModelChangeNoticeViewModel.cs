@@ -26,8 +26,7 @@ namespace Suica.ViewModel
 
             FooterButton_Click = CreateMSAsyncCommand(
                 () => FooterButton_ClickImpl(),
-                flgProgress: true,
-                needConnectionFailureHandling: true);
+                isBusyTask: true);
 
             // Result codes in the 3xxx range end the app on this screen rather than letting the
             // user retry.

@@ -63,20 +63,18 @@ namespace Suica.ViewModel
 
             FooterLinkButton_Click = CreateMSAsyncCommand(
             () => FooterLinkButton_ClickImpl(),
-            flgProgress: true,
-            needConnectionFailureHandling: true);
+            isBusyTask: true);
 
             FooterMainButton_Click = CreateMSAsyncCommand(
             () => FooterMainButton_ClickImpl(),
-            flgProgress: true,
-            needConnectionFailureHandling: true);
+            isBusyTask: true);
 
             _flagResultCode3xxxToAppFinish = true;
 
             DepositCardsButton_Click = CreateMSCommand(
                 () => Transition<SuicaStatusDiagnosisResultsViewModel>());
             // M会員の場合は、モバイルSuicaアプリ < スイカ（バーコード決済）で引継ぎ
-            var memberCount = _modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.eWalletLinkStatus.Link);
+            var memberCount = _modelChangeService.ImportableCardList.Count(x => x.ModelChangeInfo.WalletLinkStatus == MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.eWalletLinkStatus.apiLinkage);
             if (memberCount == 0)
             {
                 IsLoginModeMSMember = true;
@@ -139,7 +137,7 @@ namespace Suica.ViewModel
             // 現在選んでいるSUICAのインデックス
             MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.Card selectedSuica = _modelChangeService.ImportableCardList[_lastSelectedSuicaIndex];
             // 選んだカードがウォレット連携済みの場合は、アプリ起動の案内を表示する
-            if (selectedSuica.ModelChangeInfo.WalletLinkStatus == MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.eWalletLinkStatus.Linked)
+            if (selectedSuica.ModelChangeInfo.WalletLinkStatus == MobileSuicaNGAPI.API.NAVAMC.GetBeforeChgCardInfoResponse.eWalletLinkStatus.walletLinkage)
             {
                 // A card already linked to the wallet is not imported here; the popup gets its Cid
                 // so the user can continue in the wallet app.

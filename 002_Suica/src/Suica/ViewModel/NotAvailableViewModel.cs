@@ -14,7 +14,7 @@ public class NotAvailableViewModel : SuicaBaseViewModel
         IAppStateService appState,
         IScheduler? scheduler = null) : base(
             backgroundTaskService: backgroundTaskService,
-            appState: appState)
+            appStateService: appState)
     {
     }
 }

@@ -10,7 +10,7 @@ public class OsaifuUpdateViewModel : SuicaBaseViewModel
         IBackgroundTaskService backgroundTaskService,
         IAppStateService appState) : base(
             backgroundTaskService: backgroundTaskService,
-            appState: appState)
+            appStateService: appState)
     {
         // Makes this screen close the app on 3xxx result codes; set after the base constructor has
         // finished.

@@ -69,7 +69,7 @@ namespace Suica.ViewModel
         private readonly ObservableAsPropertyHelper<bool> _yen3000ButtonSelected;
         private readonly ObservableAsPropertyHelper<bool> _yen5000ButtonSelected;
         private readonly ObservableAsPropertyHelper<bool> _otherChargeButtonSelected;
-        public SelectableChargeType LastChargeType = SelectableChargeType.NONE;
+        public SelectableChargeType LastChargeType = SelectableChargeType.NotSelected;
 
         // 存在するカード検索処理が失敗した場合は0を示す
         private int _lastChargeAmount = 0;
@@ -173,7 +173,7 @@ namespace Suica.ViewModel
             // registration made from this dialog. Either one can flip the flag.
             _creditCardAlreadyRegisterd = isChargableCreditcartAmount.Merge(isChargableNewCreditCardAmount)
                 .ObserveOn(RxApp.MainThreadScheduler)
-                .ToProperty(this, vm => vm.CreditCardAlreadyRegistered, false)
+                .ToProperty(this, vm => vm.CreditCardAlreadyRegistered, initialValue: false)
                 .DisposeWith(_disposeBag);
 
             CancelCharge = CreateMSCommand(CancelChargeImpl);
@@ -210,7 +210,7 @@ namespace Suica.ViewModel
                 .DisposeWith(_disposeBag);
 
             _otherChargeAmountDisplay = this.WhenAnyValue(x => x.SelectedChargeAmount)
-                .Select(x => (x == null || x.ChargeType != SelectableChargeType.OTHER) ? (int?)null : x?.Amount)
+                .Select(x => (x == null || x.ChargeType != SelectableChargeType.Other) ? (int?)null : x?.Amount)
                 .ToProperty(this, x => x.OtherChargeAmountDisplay)
                 .DisposeWith(_disposeBag);
 
@@ -228,27 +228,27 @@ namespace Suica.ViewModel
             Yen5000ButtonClicked = CreateMSCommand(Yen5000ButtonClickedImpl, CreateIsChargeableAmountObservable(5000));
 
             _yen1000ButtonSelected = _chargeService.ChargeAmountAndType.ObserveOn(RxApp.MainThreadScheduler)
-                .Select(x => x?.ChargeType == SelectableChargeType.YEN_1000)
+                .Select(x => x?.ChargeType == SelectableChargeType._1000)
                 .ToProperty(this, x => x.Yen1000ButtonSelected)
                 .DisposeWith(_disposeBag);
 
             _yen2000ButtonSelected = _chargeService.ChargeAmountAndType.ObserveOn(RxApp.MainThreadScheduler)
-                .Select(x => x?.ChargeType == SelectableChargeType.YEN_2000)
+                .Select(x => x?.ChargeType == SelectableChargeType._2000)
                 .ToProperty(this, x => x.Yen2000ButtonSelected)
                 .DisposeWith(_disposeBag);
 
             _yen3000ButtonSelected = _chargeService.ChargeAmountAndType.ObserveOn(RxApp.MainThreadScheduler)
-                .Select(x => x?.ChargeType == SelectableChargeType.YEN_3000)
+                .Select(x => x?.ChargeType == SelectableChargeType._3000)
                 .ToProperty(this, x => x.Yen3000ButtonSelected)
                 .DisposeWith(_disposeBag);
 
             _yen5000ButtonSelected = _chargeService.ChargeAmountAndType.ObserveOn(RxApp.MainThreadScheduler)
-                .Select(x => x?.ChargeType == SelectableChargeType.YEN_5000)
+                .Select(x => x?.ChargeType == SelectableChargeType._5000)
                 .ToProperty(this, x => x.Yen5000ButtonSelected)
                 .DisposeWith(_disposeBag);
 
             _otherChargeButtonSelected = _chargeService.ChargeAmountAndType.ObserveOn(RxApp.MainThreadScheduler)
-                .Select(x => x?.ChargeType == SelectableChargeType.OTHER)
+                .Select(x => x?.ChargeType == SelectableChargeType.Other)
                 .ToProperty(this, x => x.OtherChargeButtonSelected)
                 .DisposeWith(_disposeBag);
 
@@ -301,30 +301,30 @@ namespace Suica.ViewModel
             // Pushes the selection to the shared service and also records it locally.
             // SelectLastChargeAmount relies on SelectedChargeType being non-null to stop it from
             // restoring the last choice.
-            var _chargeAmountAndType = new ChargeAmountAndType(1000, SelectableChargeType.YEN_1000);
+            var _chargeAmountAndType = new ChargeAmountAndType(1000, SelectableChargeType._1000);
             _chargeService.ChargeAmountAndType.OnNext(_chargeAmountAndType);
-            SelectedChargeType = SelectableChargeType.YEN_1000;
+            SelectedChargeType = SelectableChargeType._1000;
         }
 
         public void Yen2000ButtonClickedImpl()
         {
-            var _chargeAmountAndType = new ChargeAmountAndType(2000, SelectableChargeType.YEN_2000);
+            var _chargeAmountAndType = new ChargeAmountAndType(2000, SelectableChargeType._2000);
             _chargeService.ChargeAmountAndType.OnNext(_chargeAmountAndType);
-            SelectedChargeType = SelectableChargeType.YEN_2000;
+            SelectedChargeType = SelectableChargeType._2000;
         }
 
         public void Yen3000ButtonClickedImpl()
         {
-            var _chargeAmountAndType = new ChargeAmountAndType(3000, SelectableChargeType.YEN_3000);
+            var _chargeAmountAndType = new ChargeAmountAndType(3000, SelectableChargeType._3000);
             _chargeService.ChargeAmountAndType.OnNext(_chargeAmountAndType);
-            SelectedChargeType = SelectableChargeType.YEN_3000;
+            SelectedChargeType = SelectableChargeType._3000;
         }
 
         public void Yen5000ButtonClickedImpl()
         {
-            var _chargeAmountAndType = new ChargeAmountAndType(5000, SelectableChargeType.YEN_5000);
+            var _chargeAmountAndType = new ChargeAmountAndType(5000, SelectableChargeType._5000);
             _chargeService.ChargeAmountAndType.OnNext(_chargeAmountAndType);
-            SelectedChargeType = SelectableChargeType.YEN_5000;
+            SelectedChargeType = SelectableChargeType._5000;
         }
 
         /// <summary>
@@ -332,9 +332,9 @@ namespace Suica.ViewModel
         /// </summary>
         public void OtherButtonSelectImpl()
         {
-            var _chargeAmountAndType = new ChargeAmountAndType(LastChargeAmount, SelectableChargeType.OTHER);
+            var _chargeAmountAndType = new ChargeAmountAndType(LastChargeAmount, SelectableChargeType.Other);
             _chargeService.ChargeAmountAndType.OnNext(_chargeAmountAndType);
-            SelectedChargeType = SelectableChargeType.OTHER;
+            SelectedChargeType = SelectableChargeType.Other;
         }
 
         public string IDm => _idm.Value;
@@ -447,7 +447,7 @@ namespace Suica.ViewModel
 
                     // ローカルに保存してある最後に選択したチャージタイプを取得
                     // LastChargeAmountについては金額が直接入力されていた場合にのみ必要となるため別途取得
-                    LastChargeType = SelectableChargeType.NONE;
+                    LastChargeType = SelectableChargeType.NotSelected;
                     LastChargeAmount = 0;
                     if (_preferencesManager.LastChargeResult != null)
                     {
@@ -458,11 +458,11 @@ namespace Suica.ViewModel
                         if (lastChargeResult.Count() == 1)
                         {
                             LastChargeType = lastChargeResult.First().LastSelectedChargeType ??
-                                             SelectableChargeType.NONE;
+                                             SelectableChargeType.NotSelected;
                             LastChargeAmount = lastChargeResult.First().LastChargeAmount;
 
                             // 現残りが取得している場合には追加の場合のオーバーチャージ額のバリデートを行う
-                            if (LastChargeType == SelectableChargeType.OTHER &&
+                            if (LastChargeType == SelectableChargeType.Other &&
                                 LastChargeAmount + current > ChargeServiceConstants.MaxChargeableAmount)
                             {
                                 return null;
@@ -498,8 +498,8 @@ namespace Suica.ViewModel
                     if (UsePaymentToken && !string.IsNullOrEmpty(paymentToken) || !UsePaymentToken)
                     {
                         return selectedChargeAmount != null &&
-                               (selectedChargeAmount.ChargeType != SelectableChargeType.NONE &&
-                                selectedChargeAmount.ChargeType != SelectableChargeType.INVALID);
+                               (selectedChargeAmount.ChargeType != SelectableChargeType.NotSelected &&
+                                selectedChargeAmount.ChargeType != SelectableChargeType.NotSelected);
                     }
 
                     return false;
@@ -518,9 +518,9 @@ namespace Suica.ViewModel
                     (creditCardExists, selectedChargeType) => !creditCardExists ||
                                                               (selectedChargeType != null &&
                                                                (selectedChargeType.ChargeType !=
-                                                                SelectableChargeType.NONE &&
+                                                                SelectableChargeType.NotSelected &&
                                                                 selectedChargeType.ChargeType !=
-                                                                SelectableChargeType.INVALID)))
+                                                                SelectableChargeType.NotSelected)))
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .Publish()
                 .RefCount();
@@ -529,8 +529,8 @@ namespace Suica.ViewModel
             this.WhenAnyValue(x => x.SelectedChargeAmount,
                     (selectedChargeType) =>
                         selectedChargeType != null &&
-                        (selectedChargeType.ChargeType != SelectableChargeType.NONE &&
-                         selectedChargeType.ChargeType != SelectableChargeType.INVALID))
+                        (selectedChargeType.ChargeType != SelectableChargeType.NotSelected &&
+                         selectedChargeType.ChargeType != SelectableChargeType.NotSelected))
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .Publish()
                 .RefCount();
@@ -612,7 +612,7 @@ namespace Suica.ViewModel
             if (CreditCardAlreadyRegistered)
             {
                 _appStateService.ShowChargeDialogFlag = false;
-                _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.CREDITCARD_USE_CARDNO);
+                _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.creditCard);
                 _dismissStream.OnNext(Unit.Default);
                 return;
             }
@@ -641,7 +641,7 @@ namespace Suica.ViewModel
         private void OnetimeCreditCardButtonClickedImpl()
         {
             _appStateService.ShowChargeDialogFlag = false;
-            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.CREDITCARD_USE_CARDNO);
+            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.creditCard);
             _dismissStream.OnNext(Unit.Default);
         }
 
@@ -652,7 +652,7 @@ namespace Suica.ViewModel
             _appStateService.ShowChargeDialogFlag = false;
             // ここではユーザーの入力したチャージダイアログの選択等のモード等を反映するだけで
             // ロジック部分が含まれていないためbackgroundTaskを挟まなくて良い
-            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.GPAY);
+            _chargeService.SelectSettlementSubject.OnNext(eSettlementInfoMode.GooglePay);
             _dismissStream.OnNext(Unit.Default);
             await Task.Delay(0);
         }
@@ -674,7 +674,7 @@ namespace Suica.ViewModel
             _oneShotCreditCardService.InitCreditCardInfo();
             _appStateService.ShowChargeDialogFlag = true;
 
-            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.OneShotSmartphoneCharge);
+            _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.SfCharge);
 
             // Falls back to 1500 when no amount is selected. That amount becomes the one-shot
             // purchase fare.

@@ -101,7 +101,7 @@ namespace Suica.ViewModel
                     // Clears any earlier input before asking for a new card, and marks the issue
                     // as New so the input screens know which flow they serve.
                     _newCreditCardInfoContainer.Initialize();
-                    _newCreditCardInfoContainer.IssueNewSuicaCardMode =  Suica.Model.NewIssueSuica.IssueNewSuicaCardMode.New;
+                    _newCreditCardInfoContainer.IssueNewSuicaCardMode =  Suica.Model.NewIssueSuica.IssueNewSuicaCardMode.MySuica;
                     this.Transition<InputCreditCardNumberWhenNewIssueSuicaViewModel>();
                     break;
             }

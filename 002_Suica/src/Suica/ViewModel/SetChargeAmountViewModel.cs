@@ -180,23 +180,23 @@ namespace Suica.ViewModel
 
         private void OneThousandYen_ClickImpl()
         {
-            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(1000, SelectableChargeType.OneThousandYen));
+            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(1000, SelectableChargeType._1000));
         }
         private void TwoThousandYen_ClickImpl()
         {
-            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(2000, SelectableChargeType.TwoThousandYen));
+            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(2000, SelectableChargeType._2000));
         }
         private void ThreeThousandYen_ClickImpl()
         {
-            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(3000, SelectableChargeType.ThreeThousandYen));
+            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(3000, SelectableChargeType._3000));
         }
         private void FiveThousandYen_ClickImpl()
         {
-            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(5000, SelectableChargeType.FiveThousandYen));
+            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(5000, SelectableChargeType._5000));
         }
         private void TenThousandYen_ClickImpl()
         {
-            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(10000, SelectableChargeType.TenThousandYen));
+            this._chargeService.SelectAmountSubject.OnNext(new ChargeAmountAndType(10000, SelectableChargeType._10000));
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace Suica.ViewModel
         {
             // The settlement mode is published before the confirm dialog, so the dialog can show
             // which payment method applies.
-            _chargeService.SelectSettlementSubject.OnNext(RegistUserInfoTempProcessRequest.eSettlementMode.GooglePay);
+            _chargeService.SelectSettlementSubject.OnNext(RegistUserInfoTempProcessRequest.eSettlementMode.googlePay);
             var result = await ChargeConfirmInteraction.Handle(Unit.Default);
             if (result)
             {
@@ -321,7 +321,7 @@ namespace Suica.ViewModel
         {
             if (CreditCardInfo != null)
             {
-                _chargeService.SelectSettlementSubject.OnNext(RegistUserInfoTempProcessRequest.eSettlementMode.CreditCard);
+                _chargeService.SelectSettlementSubject.OnNext(RegistUserInfoTempProcessRequest.eSettlementMode.creditCard);
                 var result = await ChargeConfirmInteraction.Handle(Unit.Default);
                 if (result)
                 {
@@ -429,9 +429,9 @@ namespace Suica.ViewModel
                 DefaultSuicaCardIDm,
                 DefaultSuicaCardCid,
                 creditCrad,
-                SettlementTdsUseCase.CashCharge,
+                SettlementTdsUseCase.SF,
                 amount.Amount,
-                BusinessTypePattern.CashCharge,
+                BusinessTypePattern.PurchaseGoods,
                 this.ExecuteCheckMode,
                 this.CreditCardInfo.CardholderName);
         }

@@ -23,7 +23,7 @@ namespace Suica.ViewModel;
 
 /// <summary>
 /// Refund confirmation screen: shows the current balance, the refund amount and the target bank
-/// account, then registers a SUICA_MATOME repayment.
+/// account, then registers a bank-account repayment.
 /// </summary>
 public class SfRefundConfirmViewModel : SuicaBaseViewModel
 {
@@ -129,7 +129,7 @@ public class SfRefundConfirmViewModel : SuicaBaseViewModel
         await ExecuteBackGroundTask(
             async (cancellationToken) =>
             {
-                isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType.SUICA_MATOME);
+                isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType.bankAccount);
                 if (!isSuccess)
                 {
                     Util.Debug("Error on RequestRepayRegisterObservable.");

@@ -31,6 +31,7 @@ using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.Evdenex;
 using MobileSuicaNGAPI.Client;
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
 using static MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse;
 
 namespace Suica.ViewModel
@@ -124,14 +125,14 @@ namespace Suica.ViewModel
                 = CardList
                 .ToObservableChangeSet()
                 .Filter(c => _appStateService.SuicaCardInfoList
-                    .FirstOrDefault(card => card.CardInfo.Cid == c.Cid)?.CardInfo.CardStatus != (int)CardStatus.Abandoned
-                    && _appStateService.SuicaCardInfoList.FirstOrDefault(card => card.CardInfo.Cid == c.Cid)?.CardInfo.CardStatus != (int)CardStatus.NearRenewal
+                    .FirstOrDefault(card => card.CardInfo.Cid == c.Cid)?.CardInfo.CardStatus != MfCardStatus.STATUS_DELETED
+                    && _appStateService.SuicaCardInfoList.FirstOrDefault(card => card.CardInfo.Cid == c.Cid)?.CardInfo.CardStatus != MfCardStatus.STATUS_LOST
                 )
                 .Transform(c =>
                 {
                     // カード情報チェック ADSC-F001-TIC-020-01角
                     var state = c.UnfinishedState.GetValueOrDefault();
-                    var cardCondition = c.CardCondition ?? eCardCondition.なし;
+                    var cardCondition = c.CardCondition ?? eCardCondition.available;
                     // The balance is taken from the SuicaPassProperties entry with the same Cid
                     // and cast to int; a missing entry gives 0.
                     int transitBalance = (int)(SuicaPassProperties.FirstOrDefault(spp => spp.Cid == c.Cid)?.TransitBalance ?? 0);
@@ -459,7 +460,7 @@ namespace Suica.ViewModel
                 ICard suicaCardState = _appStateService.SuicaCardInfoList.FirstOrDefault(c => c.CardInfo.Cid == card.Cid);
                 // Only cards that are not suspected of misuse and not Lost are sent when the
                 // transaction ID is requested.
-                if (card.CardCondition != eCardCondition.不正使用疑い && suicaCardState.CardInfo.CardStatus != (int)CardStatus.Lost)
+                if (card.CardCondition != eCardCondition.nega && suicaCardState.CardInfo.CardStatus != MfCardStatus.STATUS_LOST)
                 {
                     cardList.Add((card.IDm, card.Cid));
                 }
@@ -753,7 +754,7 @@ namespace Suica.ViewModel
         {
             MenuCardStatus_Visibility = false;
             MenuCardStatusPattern1Enabled = false;
-            MenuCardStatus_UnfinishState = eUnfinishedState.none;
+            MenuCardStatus_UnfinishState = eUnfinishedState.normal;
             foreach (var card in _appStateService.CardList)
             {
                 // カードリストから最新データを取得
@@ -761,16 +762,16 @@ namespace Suica.ViewModel
                     .FirstOrDefault(c => c.Cid == card.Cid);
                 // 最新のカード状態（分類）取得
                 var cardStatus = _appStateService.SuicaCardInfoList
-                    .FirstOrDefault(c => c.CardInfo.Cid == card.Cid && c.CardInfo.CardStatus == (int)CardStatus.Normal);
+                    .FirstOrDefault(c => c.CardInfo.Cid == card.Cid && c.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE);
                 var transitBalance = SuicaPassProperties
                     .FirstOrDefault(c => c.Cid == card.Cid && c.NegaState == false);
-                var unfinishedState = CardList.FirstOrDefault(c => c.Cid == card.Cid)?.UnfinishedState ?? eUnfinishedState.none;
+                var unfinishedState = CardList.FirstOrDefault(c => c.Cid == card.Cid)?.UnfinishedState ?? eUnfinishedState.normal;
                 // カードリストにカードが存在し、カード状態が存在し、カード処理中でない場合
                 if (cardGroup != null && cardStatus != null && transitBalance != null)
                 {
                     MenuCardStatus_Visibility = true;
                     // ADSC-F001-MNU-080	お手続き状況確認メニュー
-                    if (cardGroup.CardCondition.HasValue && cardGroup.CardCondition == eCardCondition.なし)
+                    if (cardGroup.CardCondition.HasValue && cardGroup.CardCondition == eCardCondition.available)
                     {
                         // Pattern 1 is enabled only when CardCondition is set and equals なし; a
                         // null condition does not enable it.
@@ -778,17 +779,17 @@ namespace Suica.ViewModel
                     }
 
                     // 再生処理中
-                    if (unfinishedState == eUnfinishedState.AccountTransferring)
+                    if (unfinishedState == eUnfinishedState.unfinished)
                     {
                         // AccountTransferring has the highest priority. Once any card sets it, no
                         // later card in the loop can replace it.
-                        MenuCardStatus_UnfinishState = eUnfinishedState.AccountTransferring;
+                        MenuCardStatus_UnfinishState = eUnfinishedState.unfinished;
                     }
                     // カード処理移行中、ニッキャン代行処理中、前処置ニッキャン代行中
-                    else if (unfinishedState == eUnfinishedState.TransitionInCardManagement || unfinishedState == eUnfinishedState.ProcessingFrontline)
+                    else if (unfinishedState == eUnfinishedState.sfDownload || unfinishedState == eUnfinishedState.useDateRenew)
                     {
                         // 再生処理中が表示中でない場合のみ表示
-                        if (MenuCardStatus_UnfinishState != eUnfinishedState.AccountTransferring)
+                        if (MenuCardStatus_UnfinishState != eUnfinishedState.unfinished)
                         {
                             // The other two in-progress states can overwrite each other, so among
                             // them the last matching card in list order wins.
@@ -813,11 +814,11 @@ namespace Suica.ViewModel
                 // カードリストからカードを取得
                 var cardGroup = _appStateService.CardList
                     .FirstOrDefault(c => c.IDm == card.IDm
-                        && c.CardCondition != eCardCondition.不正使用疑い);
+                        && c.CardCondition != eCardCondition.nega);
                 // カードステータス取得（最新データの分類）
                 var cardStatus = _appStateService.SuicaCardInfoList
                     .FirstOrDefault(c => c.CardInfo.Cid == card.Cid
-                        && c.CardInfo.CardStatus != (int)CardStatus.Lost);
+                        && c.CardInfo.CardStatus != MfCardStatus.STATUS_LOST);
                 // 条件を満たすカードがある
                 if (cardGroup != null && cardStatus != null)
                 {

@@ -245,7 +245,7 @@ namespace Suica.ViewModel
 
             // Reached only with a non-empty ReturnUrl. The SF charge case gives TypeB, and any
             // other transaction kind gives TypeC.
-            bool isChargeForSF = _receiveSuicaPocketService.CompleteInfo.CreateTransactionID == eCreateTransactionID.ChargeForSf;
+            bool isChargeForSF = _receiveSuicaPocketService.CompleteInfo.CreateTransactionID == eCreateTransactionID.NonDisplay;
             if (isChargeForSF)
             {
                 return eDisplayType.TypeB;

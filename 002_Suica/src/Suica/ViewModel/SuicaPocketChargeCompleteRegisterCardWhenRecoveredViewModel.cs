@@ -179,7 +179,7 @@ public class SuicaPocketChargeCompleteRegisterCardWhenRecoveredViewModel : Suica
         }
         
         if (_receiveSuicaPocketService.SuicaPocketCompleteInfoWhenRecovered.CreateTransactionID is
-            CheckSSSResultProcessResponse.eCreateTransactionID.None)
+            CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
         {
             return eDisplayType.TypeB;
         }

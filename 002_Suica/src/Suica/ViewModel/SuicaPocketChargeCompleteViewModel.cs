@@ -190,7 +190,7 @@ public class SuicaPocketChargeCompleteViewModel: SuicaBaseViewModel
         }
 
         if (_receiveSuicaPocketService.CompleteInfo.CreateTransactionID is
-            CheckSSSResultProcessResponse.eCreateTransactionID.None)
+            CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
         {
             return eDisplayType.TypeB;
         }

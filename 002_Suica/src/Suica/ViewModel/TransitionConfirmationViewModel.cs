@@ -89,8 +89,8 @@ namespace Suica.ViewModel
             // The footer button always passes true, which is pushed to TransitionTreatFlag before
             // any checks run.
             FooterButton_Click = CreateMSAsyncCommand(
-                impl: () => CheckTransitionConfirmationImpl(true),
-                isExecuteControl: true);
+                execute: () => CheckTransitionConfirmationImpl(true),
+                isBusyTask: true);
 
             #endregion
         }
@@ -110,7 +110,7 @@ namespace Suica.ViewModel
 
             // These pass types also skip the fetch; a null pass type matches none of them and goes
             // on to the fetch.
-            if (PassFareCommuterPass is PassType.DayStr or PassType.SchoolCommutePass or PassType.SchoolCommuteCard or PassType.ReisaPlatinumPass)
+            if (PassFareCommuterPass is PassType.StudentPass or PassType.StudentCommuterPass)
             {
                 await GoNextView.Handle(Unit.Default);
                 return Unit.Default;

@@ -35,8 +35,8 @@ namespace Suica.ViewModel.ADSC_10
         /// </summary>
         public static AccountTypeArrayData[] AccountTypeArrayDatas { get; } = new[]
         {
-            new AccountTypeArrayData(BankAccountType.ORDINARY.GetDisplayName(), BankAccountType.ORDINARY),
-            new AccountTypeArrayData(BankAccountType.CURRENT.GetDisplayName(), BankAccountType.CURRENT)
+            new AccountTypeArrayData(BankAccountType.SavingAccount.GetDisplayName(), BankAccountType.SavingAccount),
+            new AccountTypeArrayData(BankAccountType.CheckingAccount.GetDisplayName(), BankAccountType.CheckingAccount)
         };
     }
 }

@@ -161,17 +161,17 @@ public class SuicaCardDeleteConfirmViewModel : SuicaBaseViewModel
         // refund info first arrives.
         _existsSfRefund = _fenranorDeleteService.GetQuitRefundInfo
             .Select(x => x.SfRefundInfo != null)
-            .ToProperty(this, x => x.ExistsSfRefund, false)
+            .ToProperty(this, x => x.ExistsSfRefund, initialValue: false)
             .DisposeWith(_disposeBag);
 
         _existsPassRefund = _fenranorDeleteService.GetQuitRefundInfo
             .Select(x => x.PassRefundInfo != null)
-            .ToProperty(this, x => x.ExistsPassRefund, false)
+            .ToProperty(this, x => x.ExistsPassRefund, initialValue: false)
             .DisposeWith(_disposeBag);
 
         _existsGreenRefund = _fenranorDeleteService.GetQuitRefundInfo
             .Select(x => x.GreenRefundInfo != null)
-            .ToProperty(this, x => x.ExistsGreenRefund, false)
+            .ToProperty(this, x => x.ExistsGreenRefund, initialValue: false)
             .DisposeWith(_disposeBag);
 
         // The balance stream is moved to the main thread before formatting. The value is assumed
@@ -636,25 +636,21 @@ public class SuicaCardDeleteConfirmViewModel : SuicaBaseViewModel
         // Only three screen IDs continue. Every other listed ID, and any unlisted value, throws.
         switch (response?.Result.ScreenID)
         {
-            case eScreenID.利用者情報の登録:
-            case eScreenID.利用者情報の変更:
-            case eScreenID.再発行手続き:
-            case eScreenID.利用者情報の確認:
-            case eScreenID.ログイン:
+            case eScreenID.Login:
             default:
                 throw new InvalidOperationException($"Unexpected ScreenID:{response.Result.ScreenID}");
 
-            case eScreenID.現在地入力不正:
+            case eScreenID.Main:
                 // Each destination is reached through a callback registered under this method's
                 // name.
                 await RegisterCallBack(RefleshChipGoMainCallback, nameof(RestartAppImpl));
                 break;
 
-            case eScreenID.退会完了:
+            case eScreenID.NotSuicaCard:
                 RegisterCallBack(RefleshChipGoUnsubscribeCompletedCallback, nameof(RestartAppImpl));
                 break;
 
-            case eScreenID.スプラッシュ:
+            case eScreenID.ForceUpdate:
                 await RegisterCallBack(RefleshChipShowVersionUpForceConfirmCallback, nameof(RestartAppImpl));
                 break;
         }

@@ -59,15 +59,15 @@ namespace Suica.ViewModel.ADSC_10
                 var result = _netPaymentService.NetPaymentPaidItem.ToObservableChangeSet()
                     // UI用のデータ型に変更してリストに格納
                     .Transform(u => new PaymentItem(
-                        ServiceName: u.ServiceName,
-                        ServicePrice: $"{u.Amount:#,0} 円",
+                        serviceName: u.ServiceName,
+                        price: $"{u.Amount:#,0} 円",
                         // 総扱い店舗名
-                        UseShopName: u.ShopName,
+                        shopName: u.ShopName,
                         // 有効期限
-                        PaymentDeadline: "期限 :" + u.LimitDate?.ToString("yyyy/MM/dd HH:mm"),
+                        due: "期限 :" + u.LimitDate?.ToString("yyyy/MM/dd HH:mm"),
                         // 決済リクエストID
-                        SettlementRequestId: u.RequestID,
-                        SettlementID: u.SettlementID.ToString()
+                        requestId: u.RequestID,
+                        settlementID: u.SettlementID.ToString()
                     ))
                     .AsObservableList().DisposeWith(_disposeBag);
 

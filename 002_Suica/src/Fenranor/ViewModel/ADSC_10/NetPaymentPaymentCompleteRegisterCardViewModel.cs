@@ -132,7 +132,7 @@ namespace Suica.ViewModel.ADSC_10
             // buttons again while it is in progress.
             var result = await _backgroundTaskService.ExecuteBackGroundTask(
                 async token => await bto(token),
-                showModal: true);
+                showIndicator: true);
 
             // The user leaves for the merchant page only when storing the settlement ID succeeds.
             // On any other result the screen stays as it is.
@@ -249,7 +249,7 @@ namespace Suica.ViewModel.ADSC_10
             }
             else
             {
-                if (SSSResultProcessCard.SfSettlementCompleteInfo.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.Send)
+                if (SSSResultProcessCard.SfSettlementCompleteInfo.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
                 {
                     return eDisplayType.TypeB;
                 }

@@ -80,7 +80,7 @@ namespace Suica.ViewModel.ADSC_11
                 // NoRefund registration succeeds; a failure is just logged.
                 await ExecuteBackGroundTask(async cancellationToken =>
                 {
-                    isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(MobileSuicaNGAPI.API.NASRRI.RequestRepayRegistRequest.eRepaymentType.NoRefund);
+                    isSuccess = await _sFRefundManager.RequestRepayRegisterObservable(MobileSuicaNGAPI.API.NASRRI.RequestRepayRegistRequest.eRepaymentType.none);
 
                     if (isSuccess)
                     {

@@ -82,7 +82,7 @@ namespace Suica.ViewModel.Entities
 		/// </summary>
 		/// <param name="time"></param>
 		/// <returns></returns>
-		public static string DateTimeToStoredFareHistoryDisplay(DateTime time)
+		public static string DateTimeToStoredFareHistoryDisplay(this DateTime time)
         {
             // Month and day without zero padding and without the year, so 5 March becomes 3/5; the
             // separator follows the current culture.

@@ -10,6 +10,7 @@ using System;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Disposables;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Web;

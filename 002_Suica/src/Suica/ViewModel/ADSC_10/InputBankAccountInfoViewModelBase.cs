@@ -181,7 +181,7 @@ public abstract class InputBankAccountInfoViewModelBase : SuicaBaseViewModel
         // Checks run in screen order and stop at the first failure, so only one validation
         // interaction is raised per attempt.
         var number = MSValidationCheck.JudgeRule17(AccountNumber);
-        if (number != MSValidationCheckResult.Successed)
+        if (number != MSValidationCheckResult.Success)
         {
             await this.AccountNumberValidationInteraction.Handle(number);
             return false;
@@ -190,7 +190,7 @@ public abstract class InputBankAccountInfoViewModelBase : SuicaBaseViewModel
         // Names are trimmed before they are checked, and the same trimmed values are sent in the
         // request.
         var lastName = MSValidationCheck.JudgeRule18(AccountLastName.Trim());
-        if (lastName != MSValidationCheckResult.Successed)
+        if (lastName != MSValidationCheckResult.Success)
         {
             await this.LastNameValidationInteraction.Handle(lastName);
             return false;
@@ -198,7 +198,7 @@ public abstract class InputBankAccountInfoViewModelBase : SuicaBaseViewModel
 
         var firstName = MSValidationCheck.JudgeRule18(AccountFirstName.Trim());
         // The first name is optional: an empty value passes, but any other failure is reported.
-        if (firstName is not (MSValidationCheckResult.Successed or MSValidationCheckResult.NullOrEmptyError))
+        if (firstName is not (MSValidationCheckResult.Success or MSValidationCheckResult.NoRequiredError))
         {
             await this.FirstNameValidationInteraction.Handle(firstName);
             return false;

@@ -154,7 +154,7 @@ namespace Suica.ViewModel.ADSC_10
 
             // Uses ?. only on the service, not on SfSettlementCompleteInfoWhenRecovered, so this
             // throws if a return URL exists while the recovered settlement info is null.
-            if (this._netPaymentService?.SfSettlementCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.notIssued)
+            if (this._netPaymentService?.SfSettlementCompleteInfoWhenRecovered.CreateTransactionID == CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
                 return eDisplayType.TypeB;
 
             return eDisplayType.TypeC;

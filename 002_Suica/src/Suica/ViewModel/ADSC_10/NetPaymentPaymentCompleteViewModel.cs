@@ -457,7 +457,7 @@ namespace Suica.ViewModel.ADSC_10
             {
                 return eDisplayType.TypeA;
             }
-            else if (SSSResultProcessCard.SfSettlementCompleteInfo.CreateTransactionID == MobileSuicaNGAPI.API.NACMSB.CheckSSSResultProcessResponse.eCreateTransactionID.New)
+            else if (SSSResultProcessCard.SfSettlementCompleteInfo.CreateTransactionID == MobileSuicaNGAPI.API.NACMSB.CheckSSSResultProcessResponse.eCreateTransactionID.NonDisplay)
             {
                 return eDisplayType.TypeB;
             }
@@ -479,7 +479,7 @@ namespace Suica.ViewModel.ADSC_10
         private async Task UpdateSuicaCardInfoAsync(System.Threading.CancellationToken token)
         {
             // updateSuicaCardInfo forces a fresh read instead of cached card state.
-            await _appStateService.GetSuicaCardInfoAsync(updateSuicaCardInfo: true);
+            await _appStateService.GetSuicaCardInfoAsync(isReadChip: true);
         }
     }
 }

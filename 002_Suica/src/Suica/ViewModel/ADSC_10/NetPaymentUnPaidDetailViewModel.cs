@@ -209,7 +209,7 @@ namespace Suica.ViewModel.ADSC_10
                     // flag set to true.
                     _isProgressingWithLinkageData = false;
                     //最新のSuicaカード情報を取得
-                    await _appStateService.GetSuicaCardInfoAsync(showProgress: true);
+                    await _appStateService.GetSuicaCardInfoAsync(isReadChip: true);
 
                     //決済状態確認リストクリア
                     _netPaymentService.SSSResultProcessCardList.Clear();

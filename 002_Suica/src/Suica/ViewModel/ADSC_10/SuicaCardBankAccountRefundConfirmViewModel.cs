@@ -59,7 +59,7 @@ namespace Suica.ViewModel.ADSC_10
 					// The order of precedence is account transfer, then a non-empty card number,
 					// then the refund's display name, then an empty string. Account transfer wins
 					// even when a card number is present.
-					return x.PassRefundInfo?.Contents?.RefundType is eRefundType.AccountTransfer
+					return x.PassRefundInfo?.Contents?.RefundType is eRefundType.BankAccount
 						? "口座振込"
 						: !string.IsNullOrEmpty(x.PassRefundInfo?.CreditCard?.CardNumber)
 						? x.PassRefundInfo.CreditCard.CardNumber
@@ -71,7 +71,7 @@ namespace Suica.ViewModel.ADSC_10
 				.GetQuitRefundInfo
 				.Select(x =>
 				{
-					return x.GreenRefundInfo?.Contents?.RefundType is eRefundType.AccountTransfer
+					return x.GreenRefundInfo?.Contents?.RefundType is eRefundType.BankAccount
 						? "口座振込"
 						: !string.IsNullOrEmpty(x.GreenRefundInfo?.CreditCard?.CardNumber)
 						? x.GreenRefundInfo.CreditCard.CardNumber

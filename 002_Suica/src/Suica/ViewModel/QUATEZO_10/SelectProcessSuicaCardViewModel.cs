@@ -94,8 +94,8 @@ namespace Suica.ViewModel.ADSC_10
             // The list is filled before the commands are created, so it already holds entries when
             // a command first runs.
             updateUseForPaymentCardList();
-            SuicaCard_ItemClick = CreateMSAsyncCommand(SuicaCard_ItemClickImpl, latest: true);
-            ShowCheckNoSuicaDialog = CreateMSAsyncCommand(ShowCheckNoSuicaDialogImpl, latest: true);
+            SuicaCard_ItemClick = CreateMSAsyncCommand(SuicaCard_ItemClickImpl);
+            ShowCheckNoSuicaDialog = CreateMSAsyncCommand(ShowCheckNoSuicaDialogImpl);
         }
 
         public class UseForPaymentCardEntity
@@ -307,7 +307,7 @@ namespace Suica.ViewModel.ADSC_10
                 }
                 else
                 {
-                    if (card.CardCondition != MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.利用可能)
+                    if (card.CardCondition != MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.available)
                     {
                         isDisable = true;
                         disableReson = GetDisabledReason(card.CardCondition);
@@ -350,21 +350,21 @@ namespace Suica.ViewModel.ADSC_10
                     // Only the anonymous and registered types have their own labels. Every
                     // commuter, student and ticket type, as well as "other", is shown as a
                     // commuter pass.
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.無記名Suica:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.anonymous:
                         return "無記名Suica";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.ico:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.personalized:
                         return "My Suica（記名式）";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.通勤:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPass1:
                         return "Suica定期券";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.通学:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPass2:
                         return "Suica定期券";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.特急回数券:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPassGreen1:
                         return "Suica定期券";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.通勤式回数券:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPassGreen2:
                         return "Suica定期券";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.スマートEXうか:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPassShinkansen1:
                         return "Suica定期券";
-                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.その他:
+                    case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eSuicaType.commuterPassShinkansen2:
                         return "Suica定期券";
                     default: return "不明";
                 }
@@ -383,21 +383,21 @@ namespace Suica.ViewModel.ADSC_10
             // one for cards that are not usable.
             switch (condition)
             {
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.先払いサービス訂正契約停止中のカード:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.quit:
                     return _disableCause_quit;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.利用可能:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.available:
                     return "available";
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.IDm未登録:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.idmNone:
                     return _disableCause_idmNone;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.再発行登録済み:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.reissue:
                     return _disableCause_reissue;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.機種変換中:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.modelChange:
                     return _disableCause_modelChange;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.ICチップ世代交換:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.icChipGenerationExchange:
                     return _disableCause_icChipGenerationExchange;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.NEGA回復:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.negaRecovery:
                     return _disableCause_negaRecovery;
-                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.NEGA:
+                case MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eCardCondition.nega:
                     return _disableCause_nega;
                 default:
                     return "";
