@@ -22,9 +22,16 @@ public partial class SuicaMainViewModel
     private async Task UnfinishedRecoveryImpl()
     {
         // Reloads card info with the true flag before the recovery callback is registered, so the
-        // callback reads CurrentIDm and CurrentCid from that load.
+        // callback reads CurrentIDm and CurrentCid from that load. A settled recovery then shows
+        // its result (OnCheckPointImpl).
         await _appStateService.GetSuicaCardInfoAsync(true);
-        await RegisterCallBack(() => CheckSSSResultProcessAsync(CancellationToken.None), "UnfinishedRecoveryImpl");
+        await RegisterCallBack(async () =>
+        {
+            if (await CheckSSSResultProcessAsync(CancellationToken.None))
+            {
+                await OnCheckPointImpl();
+            }
+        }, "UnfinishedRecoveryImpl");
     }
 
     /// <summary>
