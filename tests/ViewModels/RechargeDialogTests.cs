@@ -1,0 +1,32 @@
+using System.Reactive.Linq;
+using Suica.App;
+using Suica.Model.Charge;
+using Suica.ViewModel;
+using Xunit;
+
+namespace Suica.Tests.ViewModels;
+
+/// <summary>J01: the charge dialog's amount buttons, through the view model the app's container builds.</summary>
+public class RechargeDialogTests
+{
+    private static SuicaApp NewApp() => new(new SuicaAppOptions(
+        Path.Combine(AppContext.BaseDirectory, "Assets"), Directory.CreateTempSubdirectory("suica-data").FullName));
+
+    [Fact]
+    public async Task AnAmountButton_SelectsThatAmount_OnlyWhileTheBalanceStaysWithinTheLimit()
+    {
+        using var app = NewApp();
+        var dialog = app.Resolve<RechargeDialogViewModel>();
+
+        dialog.CurrentAmount = 19_500;
+        Assert.False(await dialog.Yen1000ButtonClicked.CanExecute.FirstAsync());
+        Assert.True(await dialog.JustChargeClicked.CanExecute.FirstAsync());
+
+        dialog.CurrentAmount = 1_980;
+        await dialog.Yen1000ButtonClicked.Execute();
+        Assert.Equal(1000, dialog.SelectedChargeAmount.Amount);
+        Assert.Equal(SelectableChargeType._1000, dialog.SelectedChargeAmount.ChargeType);
+        Assert.True(dialog.Yen1000ButtonSelected);
+        Assert.False(dialog.OtherChargeButtonSelected);
+    }
+}
