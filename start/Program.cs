@@ -1,6 +1,7 @@
 // The phone's part, on a console: builds the app through its start class, opens its first
 // screen and then takes typed lines (or lines from a file) until `quit`.
 //   dotnet run --project start [-- --script file] [--assets dir] [--data dir]
+// The app's log is written to <data>/app.log.
 using Suica.App;
 using Suica.Start;
 
@@ -18,8 +19,14 @@ for (int i = 0; i + 1 < args.Length; i += 2)
     }
 }
 
+// The app's log (the phone's logcat) goes to a file in the data folder; the console shows the screens.
+var screen = Console.Out;
+Directory.CreateDirectory(data);
+var log = new StreamWriter(Path.Combine(data, "app.log"), append: true) { AutoFlush = true };
+Console.SetOut(TextWriter.Synchronized(log));
+
 using var app = new SuicaApp(new SuicaAppOptions(assets, data));
-var runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, Console.Out);
+var runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, screen);
 runner.Show(app.Start());
 await runner.WaitUntilQuietAsync();
 runner.Print();
@@ -28,7 +35,7 @@ if (script != null)
 {
     foreach (var line in File.ReadLines(script))
     {
-        Console.WriteLine($"> {line}");
+        screen.WriteLine($"> {line}");
         if (!await runner.ExecuteAsync(line)) return;
     }
 }

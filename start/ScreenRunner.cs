@@ -32,6 +32,14 @@ public sealed class ScreenRunner
     /// <summary>How long a line may keep running before the prompt comes back anyway.</summary>
     public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(30);
 
+    /// <summary>
+    /// How long a popup stays on screen before the screen behind it takes a tap again, as a
+    /// dialog must be closed first (the view models release their busy guard 500 ms after an error).
+    /// </summary>
+    public TimeSpan PopupTime { get; set; } = TimeSpan.FromMilliseconds(600);
+
+    private DateTime _popupShownAt = DateTime.MinValue;
+
     public ScreenRunner(Func<Type, object> resolve, IEnumerable<Assembly> viewModelAssemblies, TextWriter output)
     {
         _resolve = resolve;
@@ -94,6 +102,8 @@ public sealed class ScreenRunner
                 case "run":
                     {
                         var (name, arg) = Split(rest);
+                        var popupLeft = _popupShownAt + PopupTime - DateTime.UtcNow;
+                        if (popupLeft > TimeSpan.Zero) await Task.Delay(popupLeft);
                         Track(Run(name, arg));
                         break;
                     }
@@ -442,7 +452,11 @@ public sealed class ScreenRunner
             {
                 // A popup stream carries its text in suicaMessageString, as the screen's dialog would show it.
                 var message = name.StartsWith("ShowCmnPopup", StringComparison.Ordinal) ? GetMember(vm, "suicaMessageString") : null;
-                lock (_gate) _events.Add($"!! {name}({Format(value)}){(message != null ? ": " + message : "")}");
+                lock (_gate)
+                {
+                    _events.Add($"!! {name}({Format(value)}){(message != null ? ": " + message : "")}");
+                    if (message != null) _popupShownAt = DateTime.UtcNow;
+                }
                 Signal();
             },
             _ => { });

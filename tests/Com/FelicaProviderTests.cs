@@ -17,7 +17,7 @@ namespace Suica.Tests.Com;
 /// </summary>
 public sealed class FelicaProviderTests : IDisposable
 {
-    private const string Cid = "JE0000000000000001";
+    private const string Cid = "JE000000000000010123456789ABCDEF";
 
     private readonly string _dir = Directory.CreateTempSubdirectory("wallet").FullName;
 

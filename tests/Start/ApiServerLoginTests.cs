@@ -12,7 +12,7 @@ namespace Suica.Tests.Start;
 
 public class ApiServerLoginTests
 {
-    private const string MemberIDm = "0114B1E2C3D4E5F6";
+    private const string MemberIDm = "0123456789ABCDEF";
 
     /// <summary>The stand-in server on a free port, seeded from its shipped data file.</summary>
     internal static ApiServerHost StartServer()

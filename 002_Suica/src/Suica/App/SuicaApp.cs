@@ -4,6 +4,7 @@ using MFCBindingLibrary.Services.Mock;
 using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.Client;
 using SimpleInjector;
+using SimpleInjector.Advanced;
 using Suica.Debug.Utility;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
@@ -53,6 +54,14 @@ namespace Suica.App
 
         public Container Container { get; } = new();
 
+        /// <summary>
+        /// The use-case services the session providers hand out, each given as the session's
+        /// current instance to the screens and services that take it in their constructor.
+        /// </summary>
+        private readonly Dictionary<Type, InstanceProducer> _sessionServices = new();
+
+        private IReadOnlyDictionary<Type, object> _sessionProviders = new Dictionary<Type, object>();
+
         /// <summary>The host view model, open for the life of the app.</summary>
         public MainActivityViewModel MainActivity { get; private set; }
 
@@ -63,10 +72,13 @@ namespace Suica.App
 
             // Screens are made when they are shown; nothing is built or checked up front.
             Container.Options.EnableAutoVerification = false;
+            Container.Options.DependencyInjectionBehavior =
+                new SessionInjectionBehavior(Container.Options.DependencyInjectionBehavior, _sessionServices);
 
             RegisterPlatform(options);
             RegisterSessionProviders();
             RegisterByConvention();
+            ShareSessionServices();
             RegisterViewModels(SigningCertificateFingerprint(options.AssetDirectory));
 
             IocUtil.Container = Container;
@@ -127,9 +139,60 @@ namespace Suica.App
         private void RegisterSessionProviders()
         {
             var container = new WeakReference<Container>(Container);
-            Container.RegisterInstance<ITopMenuSessionProvider>(new TopMenuSessionProvider(container));
-            Container.RegisterInstance<ISuicaManageTopSessionProvider>(new SuicaManageTopSessionProvider(container));
-            Container.RegisterInstance<IChargeSessionProvider>(new ChargeSessionProvider(container));
+            var providers = new Dictionary<Type, object>
+            {
+                [typeof(ITopMenuSessionProvider)] = new TopMenuSessionProvider(container),
+                [typeof(ISuicaManageTopSessionProvider)] = new SuicaManageTopSessionProvider(container),
+                [typeof(IChargeSessionProvider)] = new ChargeSessionProvider(container),
+            };
+            foreach (var (providerType, provider) in providers)
+            {
+                Container.RegisterInstance(providerType, provider);
+            }
+            _sessionProviders = providers;
+        }
+
+        /// <summary>
+        /// A screen that takes a session's service shares the instance the session provider holds
+        /// (the one the screen before it filled in); the provider itself resolves a new one from
+        /// the container when its session starts.
+        /// </summary>
+        private void ShareSessionServices()
+        {
+            foreach (var (providerType, provider) in _sessionProviders)
+            {
+                foreach (var getter in providerType.GetMethods()
+                             .Where(m => m.ReturnType.IsInterface && m.GetParameters() is [{ ParameterType: var p }] && p == typeof(bool))
+                             .OrderBy(m => m.Name == "Get" + m.ReturnType.Name.Substring(1) ? 0 : 1))
+                {
+                    if (!_sessionServices.ContainsKey(getter.ReturnType))
+                    {
+                        _sessionServices[getter.ReturnType] = new InstanceProducer(getter.ReturnType,
+                            Lifestyle.Transient.CreateRegistration(getter.ReturnType, () => getter.Invoke(provider, new object[] { false })!, Container));
+                    }
+                }
+            }
+        }
+
+        /// <summary>Injects the session's current instance of a session provider's service; any other dependency as the container would.</summary>
+        private sealed class SessionInjectionBehavior : IDependencyInjectionBehavior
+        {
+            private readonly IDependencyInjectionBehavior _inner;
+            private readonly IReadOnlyDictionary<Type, InstanceProducer> _sessionServices;
+
+            public SessionInjectionBehavior(IDependencyInjectionBehavior inner, IReadOnlyDictionary<Type, InstanceProducer> sessionServices)
+            {
+                _inner = inner;
+                _sessionServices = sessionServices;
+            }
+
+            public bool VerifyDependency(InjectionConsumerInfo dependency, out string? errorMessage) =>
+                _inner.VerifyDependency(dependency, out errorMessage);
+
+            public InstanceProducer? GetInstanceProducer(InjectionConsumerInfo dependency, bool throwOnFailure) =>
+                _sessionServices.TryGetValue(dependency.Target.TargetType, out var producer)
+                    ? producer
+                    : _inner.GetInstanceProducer(dependency, throwOnFailure);
         }
 
         /// <summary>
@@ -199,6 +262,7 @@ namespace Suica.App
                 if (p.HasDefaultValue) return p.DefaultValue;
                 if (p.ParameterType.IsValueType) return Activator.CreateInstance(p.ParameterType);
                 if (p.ParameterType == typeof(string)) return null;
+                if (_sessionServices.TryGetValue(p.ParameterType, out var session)) return session.GetInstance();
                 return Container.GetRegistration(p.ParameterType) != null || p.ParameterType.IsClass ? Resolve(p.ParameterType) : null;
             }).ToArray();
             return constructor.Invoke(arguments);
