@@ -1,5 +1,6 @@
 // Stand-in for the app's web API server: answers each request by its JSON header.apiID from the
 // state it keeps, in the request and response shapes of part 005 (MobileSuicaNGAPI).
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -7,7 +8,14 @@ namespace ApiServer;
 /// <summary>One answer: the HTTP status and, for 200, the JSON body.</summary>
 public record ApiReply(int StatusCode, JObject? Body);
 
-public class ApiHandlers
+/// <summary>Marks a handler of ApiHandlers (in any of its partial files) as the answer to one apiID.</summary>
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+public sealed class ApiAttribute(string apiId) : Attribute
+{
+    public string ApiId { get; } = apiId;
+}
+
+public partial class ApiHandlers
 {
     public const string Succeeded = "0000";
     /// <summary>
@@ -38,6 +46,13 @@ public class ApiHandlers
             ["NACMSB18"] = UpdatePnsId,
             ["NACMSB20"] = UpdateAgreement,
         };
+        foreach (var method in typeof(ApiHandlers).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
+        {
+            foreach (var api in method.GetCustomAttributes<ApiAttribute>())
+            {
+                _apis[api.ApiId] = method.CreateDelegate<Func<JObject, string?, ApiReply>>(this);
+            }
+        }
     }
 
     public IEnumerable<string> ApiIds => _apis.Keys;

@@ -81,7 +81,7 @@ public class DerFile
 /// Members, cards and sessions. Every method locks, so the listener may answer requests on
 /// several threads.
 /// </summary>
-public class ServerState
+public partial class ServerState
 {
     private readonly object _lock = new();
     private readonly Dictionary<string, Member> _accessTokens = new();
