@@ -341,7 +341,7 @@ public partial class ApiHandlers
             }
             if (Wants("bannerList"))
             {
-                item["bannerList"] = new JArray();
+                item["bannerList"] = new JArray(_state.BannersOf(card));
             }
             list.Add(item);
         }

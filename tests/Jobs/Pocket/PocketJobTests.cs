@@ -1,0 +1,218 @@
+using System.Net;
+using System.Net.Sockets;
+using System.Reactive.Linq;
+using ApiServer;
+using MFCCommonLibrary.Interfaces;
+using MobileSuicaNGAPI.API.NAKALG;
+using MobileSuicaNGAPI.API.NAKAQT;
+using MobileSuicaNGAPI.API.NASRRI;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Exceptions;
+using Suica.App;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Enum;
+using Suica.Model.NetPayment;
+using Suica.Model.SearchBank;
+using Suica.Model.SuicaDelete;
+using Suica.Model.UnReceivedCard;
+using Suica.Model.UseCaseSessionProviders;
+using Xunit;
+
+namespace Suica.Tests.Jobs.Pocket;
+
+/// <summary>
+/// The Pocket jobs (J07-J11, J35): the app built through SuicaApp against the stand-in server,
+/// logged in as the seed member, each job run through the session's real services.
+/// </summary>
+public sealed class PocketJobTests : IDisposable
+{
+    internal const string IDm = "0114B1E2C3D4E5F6";
+    internal const string Cid = "000000000000000000000000000000000114B1E2C3D4E5F6";
+
+    private readonly ServerState _state;
+    private readonly ApiServerHost _server;
+    private readonly SuicaApp _app;
+
+    public PocketJobTests()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        _state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
+        _server = new ApiServerHost(_state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
+        _server.Start();
+        _app = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"),
+            Directory.CreateTempSubdirectory("suica-data").FullName));
+    }
+
+    public void Dispose()
+    {
+        _app.Dispose();
+        _server.Dispose();
+    }
+
+    private MemberCard ServerCard => _state.Data.Members[0].Cards.Single(c => c.IDm == IDm);
+
+    /// <summary>Logs the seed member in and reads the chip and the member's cards, as the start does.</summary>
+    private async Task LoginAsync()
+    {
+        var webApi = _app.Resolve<IWebAPI>();
+        webApi.BaseUrl = _server.BaseUrl + "api";
+        var login = new LoginRequest();
+        login.AddCard(IDm);
+        login.SetSuicaPassword("Suica1234", false);
+        await webApi.LoginAsync(login);
+        await _app.Resolve<IAppStateService>().GetSuicaCardInfoAsync(true);
+    }
+
+    private static void EnterAccount(IBankSearchable account, string number = "1234567")
+    {
+        account.DecideBankInfo.OnNext(new BankInfo { Code = "0001", Name = "みずなみ銀行" });
+        account.DecideBranchInfo.OnNext(new BankInfo { Code = "110", Name = "新宿支店" });
+        account.SelectedAccountType.OnNext(1);
+        account.InputAccountNumber.OnNext(number);
+        account.InputAccountLastName.OnNext("ﾔﾏﾀﾞ");
+        account.InputAccountFirstName.OnNext("ﾀﾛｳ");
+    }
+
+    [Fact]
+    public async Task J07_ReceivingPocketValue_AddsItToTheBalance_AndMarksItReceived()
+    {
+        await LoginAsync();
+        var pocket = _app.Resolve<ITopMenuSessionProvider>().GetReceiveSuicaPocketService(true);
+        await pocket.InitializeAsync(IDm, Cid);
+        await pocket.GetSuicaPocketInfoAsync();
+        Assert.Equal(301, Assert.Single(pocket.UnreceivedListItems).SuicaPocketID);
+        Assert.Equal(302, Assert.Single(pocket.ExpiredListItems).SuicaPocketID);
+
+        pocket.SetSelectedSuicaPocketInfoIndex(0);
+        await pocket.RequestSuicaPocketReceiveAsync();
+
+        Assert.Equal(500, pocket.ChargePrice);
+        Assert.Equal(1980 + 500, pocket.TransitBalance);
+        Assert.Equal(1980 + 500, ServerCard.Balance);
+        await pocket.GetSuicaPocketInfoAsync();
+        Assert.Empty(pocket.UnreceivedListItems);
+        Assert.Equal(301, Assert.Single(pocket.ReceivedListItems).SuicaPocketID);
+    }
+
+    [Fact]
+    public async Task J08_PayingAnOrder_TakesItFromTheBalance_AndMarksItPaid_AndAnOrderAboveTheBalanceIsRefused()
+    {
+        await LoginAsync();
+        var payment = _app.Resolve<ISuicaManageTopSessionProvider>().GetNetPaymentService(true);
+        await payment.GetSfSettlementInfoAsync(new NetPaymentCard { IDm = IDm, Cid = Cid });
+        Assert.Equal(new int?[] { 401, 402 }, payment.NetPaymentUnpaidItem.Select(o => o.SettlementID));
+
+        payment.Price.OnNext(5000);
+        var refused = await Assert.ThrowsAsync<WebApiWarningException>(() => payment.RequestSfSettlementAsync(new SettlementCard { IDm = IDm, Cid = Cid, SettlementID = 402 }));
+        Assert.Equal(ApiHandlers.ServiceWarning, refused.ResultCode);
+
+        payment.Price.OnNext(880);
+        var response = await payment.RequestSfSettlementAsync(new SettlementCard { IDm = IDm, Cid = Cid, SettlementID = 401 });
+        var result = await payment.CheckSSSResultProcessAsync(IDm, Cid, response.CardList.Single().BusinessID);
+
+        Assert.Equal(880, result.CardList.Single().SfSettlementCompleteInfo.Amount);
+        Assert.Equal(1980 - 880, ServerCard.Balance);
+        await payment.GetSfSettlementInfoAsync(new NetPaymentCard { IDm = IDm, Cid = Cid });
+        Assert.Equal(401, Assert.Single(payment.NetPaymentPaidItem).SettlementID);
+    }
+
+    [Fact]
+    public async Task J09_RemovingAPartnerStoreLink_TakesItOffTheServer()
+    {
+        await LoginAsync();
+        var stores = _app.Resolve<ITopMenuSessionProvider>().GetMemberStoreService();
+        Assert.Equal(BusinessResultCode.Succeeded, await stores.GetTransactionIDAsync(new() { (IDm, Cid) }));
+        var link = Assert.Single(Assert.Single(stores.CardList).CoordinationInfoList!);
+
+        Assert.Equal(BusinessResultCode.Succeeded, await stores.SetTransactionIDAsync(IDm, Cid, link.TransactionID));
+        Assert.NotEqual(BusinessResultCode.Succeeded, await stores.SetTransactionIDAsync(IDm, Cid, link.TransactionID));
+
+        Assert.Empty(_state.Pocket.StoreLinks);
+        await stores.GetTransactionIDAsync(new() { (IDm, Cid) });
+        Assert.Null(Assert.Single(stores.CardList).CoordinationInfoList);
+    }
+
+    [Fact]
+    public async Task J10_TheOfferedBalanceRefund_GoesToTheCheckedBankAccount()
+    {
+        await LoginAsync();
+        var refund = _app.Resolve<ITopMenuSessionProvider>().GetSFRefundManager(true);
+        Assert.True(await refund.GetSFRepayObservable());
+        Assert.Equal(1980, (await refund.SfRepayInfo.FirstAsync()).RefundAmount);
+
+        EnterAccount(refund);
+        Assert.Equal(BusinessResultCode.Succeeded, await ((Suica.Model.SFRefund.SFRefundManager)refund).CheckAccountInput());
+        Assert.True(await refund.RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType.bankAccount));
+
+        var repayment = Assert.Single(_state.Pocket.Repayments);
+        Assert.Equal("bankAccount", repayment.RepaymentType);
+        Assert.Equal("1234567", (string?)repayment.BankAccount?["accountNumber"]);
+        // Answered: the banner is gone, so no second answer can be sent.
+        await _app.Resolve<IAppStateService>().GetSuicaCardInfoAsync(false);
+        Assert.False(await refund.RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType.none));
+    }
+
+    [Fact]
+    public async Task J11_CancellingTheCard_RefundsTheBalanceLessTheFee_AndRemovesTheCard()
+    {
+        await LoginAsync();
+        var delete = _app.Resolve<ISuicaManageTopSessionProvider>().GetSuicaDeleteService(true);
+        await delete.CheckQuitRefundUserStatusAsync(IDm, Cid);
+        Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.LastSuicaFlg);
+        Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.HasSuicaPocket); // pocket value 301 is still waiting
+
+        await delete.GetQuitRefundInfoAsync(new GetQuitRefundInfoCard { IDm = IDm, Cid = Cid, IcChipInfo = new() { SFBalance = 1980 } });
+        Assert.Equal(1980, delete.RefundSfBalance.Value);
+        var sf = delete.GetQuitRefundInfo.Value.SfRefundInfo.Contents;
+        Assert.Equal((220, 1760), (sf.RefundFee, sf.RefundAmount));
+
+        var quit = await delete.RequestQuitRefundInfoAsync(new RequestQuitRefundInfoCard
+        {
+            IDm = IDm,
+            Cid = Cid,
+            IcChipInfo = new() { SFBalance = 1980 },
+            BankAccount = new() { BankCode = "0001", BranchCode = "110", AccountType = 1, AccountNumber = "1234567", AccountLastName = "ﾔﾏﾀﾞ" },
+        });
+        var chip = _app.Resolve<IFelicaProvider>();
+        var webApi = _app.Resolve<IWebAPI>();
+        var access = quit.CardList.Single();
+        await chip.CardAccess(Cid, access.LinkageData);
+        var check = new global::MobileSuicaNGAPI.API.NACMSB.CheckSSSResultProcessRequest();
+        check.AddCard(IDm, Cid, access.BusinessID);
+        Assert.Equal(ApiHandlers.Succeeded, (await webApi.CheckSSSResultProcessAsync(check)).Header.ResultCode);
+        var deleteCard = new global::MobileSuicaNGAPI.API.NAVASP.DeleteCardRequest();
+        deleteCard.AddCard(IDm);
+        var deleted = await webApi.DeleteCardAsync(deleteCard);
+        await chip.CardDelete(Cid, deleted.IssueData.LinkageData);
+
+        Assert.Empty(_state.Data.Members[0].Cards);
+        var refund = Assert.Single(_state.Pocket.QuitRefunds);
+        Assert.True(refund.Done);
+        Assert.Equal(1760, refund.RefundAmount);
+    }
+
+    [Fact]
+    public async Task J35_ACardNeverReceived_IsCancelledWithItsBalanceRefundedToTheAccount()
+    {
+        var unreceived = new MemberCard { IDm = "0114AAAABBBBCCCC", Cid = "000000000000000000000000000000000114AAAABBBBCCCC", UserNumber = 20000002, Balance = 3000 };
+        _state.Data.Members[0].Cards.Add(unreceived);
+        await LoginAsync();
+        var service = _app.Resolve<ITopMenuSessionProvider>().GetDeleteUnreceivedSuicaCardService(true);
+
+        await service.GetQuitRefundInfoUploadAsync(unreceived.IDm, unreceived.Cid);
+        Assert.True((await service.RefundCardUserInfoStatus.FirstAsync()).BankAccountInput);
+        Assert.Equal(2780, (await service.RefundCardSfRefundInfo.FirstAsync()).Contents.RefundAmount);
+        Assert.True(await service.IsShowSfRefund.FirstAsync());
+
+        EnterAccount(service);
+        Assert.Equal(BusinessResultCode.Succeeded, await service.RequestQuitRefundInfoUpload());
+
+        Assert.Equal("quit", unreceived.CardCondition);
+        var refund = Assert.Single(_state.Pocket.QuitRefunds);
+        Assert.Equal((2780, "0001"), (refund.RefundAmount, (string?)refund.BankAccount?["bankCode"]));
+        Assert.Equal(1980, ServerCard.Balance);
+    }
+}
