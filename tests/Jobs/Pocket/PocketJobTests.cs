@@ -24,10 +24,11 @@ namespace Suica.Tests.Jobs.Pocket;
 /// The Pocket jobs (J07-J11, J35): the app built through SuicaApp against the stand-in server,
 /// logged in as the seed member, each job run through the session's real services.
 /// </summary>
+[Collection(Suica.Tests.Start.AppScreensCollection.Name)]
 public sealed class PocketJobTests : IDisposable
 {
-    internal const string IDm = "0114B1E2C3D4E5F6";
-    internal const string Cid = "000000000000000000000000000000000114B1E2C3D4E5F6";
+    internal const string IDm = "0123456789ABCDEF";
+    internal const string Cid = "JE000000000000010123456789ABCDEF";
 
     private readonly ServerState _state;
     private readonly ApiServerHost _server;
@@ -90,8 +91,8 @@ public sealed class PocketJobTests : IDisposable
         await pocket.RequestSuicaPocketReceiveAsync();
 
         Assert.Equal(500, pocket.ChargePrice);
-        Assert.Equal(1980 + 500, pocket.TransitBalance);
-        Assert.Equal(1980 + 500, ServerCard.Balance);
+        Assert.Equal(1000 + 500, pocket.TransitBalance);
+        Assert.Equal(1000 + 500, ServerCard.Balance);
         await pocket.GetSuicaPocketInfoAsync();
         Assert.Empty(pocket.UnreceivedListItems);
         Assert.Equal(301, Assert.Single(pocket.ReceivedListItems).SuicaPocketID);
@@ -114,7 +115,7 @@ public sealed class PocketJobTests : IDisposable
         var result = await payment.CheckSSSResultProcessAsync(IDm, Cid, response.CardList.Single().BusinessID);
 
         Assert.Equal(880, result.CardList.Single().SfSettlementCompleteInfo.Amount);
-        Assert.Equal(1980 - 880, ServerCard.Balance);
+        Assert.Equal(1000 - 880, ServerCard.Balance);
         await payment.GetSfSettlementInfoAsync(new NetPaymentCard { IDm = IDm, Cid = Cid });
         Assert.Equal(401, Assert.Single(payment.NetPaymentPaidItem).SettlementID);
     }
@@ -141,7 +142,7 @@ public sealed class PocketJobTests : IDisposable
         await LoginAsync();
         var refund = _app.Resolve<ITopMenuSessionProvider>().GetSFRefundManager(true);
         Assert.True(await refund.GetSFRepayObservable());
-        Assert.Equal(1980, (await refund.SfRepayInfo.FirstAsync()).RefundAmount);
+        Assert.Equal(1000, (await refund.SfRepayInfo.FirstAsync()).RefundAmount);
 
         EnterAccount(refund);
         Assert.Equal(BusinessResultCode.Succeeded, await ((Suica.Model.SFRefund.SFRefundManager)refund).CheckAccountInput());
@@ -159,21 +160,29 @@ public sealed class PocketJobTests : IDisposable
     public async Task J11_CancellingTheCard_RefundsTheBalanceLessTheFee_AndRemovesTheCard()
     {
         await LoginAsync();
-        var delete = _app.Resolve<ISuicaManageTopSessionProvider>().GetSuicaDeleteService(true);
+        // The card chosen on the management top.
+        var selected = _app.Resolve<ITopMenuSessionProvider>().GetMembershipMenuSelectedSuicaCardService();
+        selected.SelectedSuicaIDm.OnNext(IDm);
+        selected.SelectedSuicaCid.OnNext(Cid);
+        var session = _app.Resolve<ISuicaManageTopSessionProvider>();
+        var delete = session.GetSuicaDeleteService(true);
+        var bank = (Suica.Model.RegisterBank.RegisterBankService)session.GetRegisterBankService(true);
         await delete.CheckQuitRefundUserStatusAsync(IDm, Cid);
         Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.LastSuicaFlg);
         Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.HasSuicaPocket); // pocket value 301 is still waiting
 
-        await delete.GetQuitRefundInfoAsync(new GetQuitRefundInfoCard { IDm = IDm, Cid = Cid, IcChipInfo = new() { SFBalance = 1980 } });
-        Assert.Equal(1980, delete.RefundSfBalance.Value);
+        await delete.GetQuitRefundInfoAsync(new GetQuitRefundInfoCard { IDm = IDm, Cid = Cid, IcChipInfo = new() { SFBalance = 1000 } });
+        Assert.Equal(1000, delete.RefundSfBalance.Value);
         var sf = delete.GetQuitRefundInfo.Value.SfRefundInfo.Contents;
-        Assert.Equal((220, 1760), (sf.RefundFee, sf.RefundAmount));
+        Assert.Equal((220, 780), (sf.RefundFee, sf.RefundAmount));
 
+        EnterAccount(bank);
+        Assert.Equal(BusinessResultCode.Succeeded, await bank.CheckAccountInput());
         var quit = await delete.RequestQuitRefundInfoAsync(new RequestQuitRefundInfoCard
         {
             IDm = IDm,
             Cid = Cid,
-            IcChipInfo = new() { SFBalance = 1980 },
+            IcChipInfo = new() { SFBalance = 1000 },
             BankAccount = new() { BankCode = "0001", BranchCode = "110", AccountType = 1, AccountNumber = "1234567", AccountLastName = "ﾔﾏﾀﾞ" },
         });
         var chip = _app.Resolve<IFelicaProvider>();
@@ -191,7 +200,7 @@ public sealed class PocketJobTests : IDisposable
         Assert.Empty(_state.Data.Members[0].Cards);
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.True(refund.Done);
-        Assert.Equal(1760, refund.RefundAmount);
+        Assert.Equal(780, refund.RefundAmount);
     }
 
     [Fact]
@@ -213,6 +222,31 @@ public sealed class PocketJobTests : IDisposable
         Assert.Equal("quit", unreceived.CardCondition);
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.Equal((2780, "0001"), (refund.RefundAmount, (string?)refund.BankAccount?["bankCode"]));
-        Assert.Equal(1980, ServerCard.Balance);
+        Assert.Equal(1000, ServerCard.Balance);
+    }
+
+    [Fact]
+    public async Task TheServerRefuses_ValueAboveTheCardLimit_AWrongAccountNumber_AnUnknownResult_AndDeletingACardNotCancelled()
+    {
+        await LoginAsync();
+        var webApi = _app.Resolve<IWebAPI>();
+
+        var receive = new global::MobileSuicaNGAPI.API.NASPPR.RequestSuicaPocketReceiveRequest();
+        receive.AddCard(IDm, Cid, 301, 19_800);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => webApi.RequestSuicaPocketReceiveAsync(receive))).ResultCode);
+
+        var account = new CheckAccountInputRequest();
+        account.SetBankAccount(IDm, Cid, new CheckAccountInputRequest.BankAccount { AccountType = 1, AccountNumber = "12345", AccountLastName = "ﾔﾏﾀﾞ" });
+        var wrong = await Assert.ThrowsAsync<WebApiWarningException>(() => webApi.CheckAccountInputAsync(account));
+        Assert.Contains("7桁", wrong.ResultMessage);
+
+        var check = new global::MobileSuicaNGAPI.API.NACMSB.CheckSSSResultProcessRequest();
+        check.AddCard(IDm, Cid, 1);
+        Assert.Equal(ApiHandlers.ServiceError, (await webApi.CheckSSSResultProcessAsync(check)).Header.ResultCode);
+
+        var deleteCard = new global::MobileSuicaNGAPI.API.NAVASP.DeleteCardRequest();
+        deleteCard.AddCard(IDm);
+        Assert.Equal(ApiHandlers.ServiceError, (await webApi.DeleteCardAsync(deleteCard)).Header.ResultCode);
+        Assert.Single(_state.Data.Members[0].Cards);
     }
 }
