@@ -305,7 +305,7 @@ public partial class ApiHandlers
                 ["idm"] = card.IDm,
                 ["cid"] = card.Cid,
                 ["cardCondition"] = card.CardCondition,
-                ["unfinishedState"] = card.MigrationPending ? "unfinished" : "normal",
+                ["unfinishedState"] = card.MigrationPending ? "unfinished" : _state.UnfinishedStateOf(card),
                 ["concurrencyControlInfo"] = new JObject { ["optimist"] = card.Optimist.ToString() },
             };
             if (Wants("user"))
@@ -341,7 +341,7 @@ public partial class ApiHandlers
             }
             if (Wants("bannerList"))
             {
-                item["bannerList"] = new JArray(_state.BannersOf(card));
+                item["bannerList"] = new JArray(_state.BannersOf(card).Concat(_state.RecoveryBannersOf(card)));
             }
             list.Add(item);
         }

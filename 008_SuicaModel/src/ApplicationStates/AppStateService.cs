@@ -418,6 +418,8 @@ namespace Suica.Model.ApplicationStates
             var properties = await _felicaProvider.GetCardProperties(cids);
             foreach (var property in properties ?? new List<CardProperty>())
             {
+                // The chip's properties name the card by CID only; the screens match them by IDm too.
+                property.IDm ??= _suicaCardInfoList.FirstOrDefault(c => c.GetCid() == property.Cid)?.GetIDm();
                 _suicaPassProperties.Add(property);
             }
         }
