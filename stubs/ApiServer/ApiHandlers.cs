@@ -339,6 +339,10 @@ public partial class ApiHandlers
                     },
                 };
             }
+            if (Wants("commuterPass"))
+            {
+                item["commuterPassInfo"] = CardCommuterPassInfo(card.IDm);
+            }
             if (Wants("bannerList"))
             {
                 item["bannerList"] = new JArray();

@@ -53,6 +53,9 @@ namespace Suica.App
 
         public Container Container { get; } = new();
 
+        /// <summary>Where the session providers get new instances of the per-session services.</summary>
+        private readonly Container _sessionContainer = new();
+
         /// <summary>The host view model, open for the life of the app.</summary>
         public MainActivityViewModel MainActivity { get; private set; }
 
@@ -89,6 +92,7 @@ namespace Suica.App
         {
             MainActivity?.SaveAppState.Execute().Subscribe();
             Container.Dispose();
+            _sessionContainer.Dispose();
         }
 
         /// <summary>The services whose classes need their files, folders or devices.</summary>
@@ -126,7 +130,8 @@ namespace Suica.App
 
         private void RegisterSessionProviders()
         {
-            var container = new WeakReference<Container>(Container);
+            _sessionContainer.Options.EnableAutoVerification = false;
+            var container = new WeakReference<Container>(_sessionContainer);
             Container.RegisterInstance<ITopMenuSessionProvider>(new TopMenuSessionProvider(container));
             Container.RegisterInstance<ISuicaManageTopSessionProvider>(new SuicaManageTopSessionProvider(container));
             Container.RegisterInstance<IChargeSessionProvider>(new ChargeSessionProvider(container));
@@ -159,8 +164,24 @@ namespace Suica.App
                 {
                     continue;
                 }
-                Container.Register(service, candidates[0], perSession.Contains(service) ? Lifestyle.Transient : Lifestyle.Singleton);
+                if (perSession.Contains(service))
+                {
+                    RegisterPerSession(service, candidates[0]);
+                    continue;
+                }
+                Container.Register(service, candidates[0], Lifestyle.Singleton);
             }
+        }
+
+        /// <summary>
+        /// A per-session service resolves to the instance its session provider holds, so the screens of
+        /// one session share it; the provider fills its cache from the session container, which makes a new one.
+        /// </summary>
+        private void RegisterPerSession(Type service, Type implementation)
+        {
+            var getter = SessionProviderInterfaces.SelectMany(i => i.GetMethods()).First(m => m.ReturnType == service);
+            _sessionContainer.Register(service, () => Construct(implementation, new Dictionary<string, object>()), Lifestyle.Transient);
+            Container.Register(service, () => getter.Invoke(Container.GetInstance(getter.DeclaringType!), new object[] { false })!, Lifestyle.Transient);
         }
 
         /// <summary>Every screen's view model, made anew each time it is shown.</summary>
