@@ -51,6 +51,7 @@ internal sealed class PassApp : IDisposable
         var app = new PassApp(state, server);
         await app.App.Resolve<IPreferencesManager>().LoadPreferences();
         app.App.Resolve<IWebAPI>().BaseUrl = server.BaseUrl + "api";
+        await app.App.Resolve<Suica.Model.TextResourceProvider.ITextResourceProvider>().UpdateTextResourceAsync();
         var appState = app.App.Resolve<IAppStateService>();
         await appState.InitializeChip();
         await app.App.Resolve<ILoginService>().MobileSuicaLoginAsync("Suica1234");

@@ -22,4 +22,24 @@ public class PassJobTests
         Assert.Equal(PassDelivery.OnCard, app.Card.Pass!.Delivery);
         Assert.Empty(app.Card.PendingWrites);
     }
+
+    [Fact]
+    public async Task J18_ThePassOnTheCard_IsRefundedToThePayingCard_AndTakenOff()
+    {
+        using var app = await PassApp.StartAsync();
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterBottomButton_Click");
+        Assert.IsType<ConfirmRefundCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_Footer_MainButtonClick", ("ShowRefundConfirmDialog", "true"));
+        Assert.Contains(".ShowSucceededDialog(", app.Screen.ToString());
+        Assert.Null(app.Card.Pass);
+        var refund = Assert.Single(app.Card.Refunds);
+        Assert.True(refund.Completed);
+        Assert.Equal("creditCard", refund.RefundType);
+        // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
+        Assert.Equal(12_360, refund.RefundAmount);
+    }
 }
