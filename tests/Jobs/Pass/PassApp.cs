@@ -19,7 +19,7 @@ namespace Suica.Tests.Jobs.Pass;
 /// </summary>
 internal sealed class PassApp : IDisposable
 {
-    public const string IDm = "0114B1E2C3D4E5F6";
+    public const string IDm = "0123456789ABCDEF";
 
     public ServerState State { get; }
     public SuicaApp App { get; }

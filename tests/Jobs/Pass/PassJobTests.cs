@@ -4,6 +4,9 @@ using Xunit;
 
 namespace Suica.Tests.Jobs.Pass;
 
+/// <summary>The app's start sets process-wide state (logger, IocUtil.Container), so these run apart from other tests.</summary>
+[CollectionDefinition(nameof(PassJobTests), DisableParallelization = true)]
+[Collection(nameof(PassJobTests))]
 public class PassJobTests
 {
     [Fact]
