@@ -220,6 +220,9 @@ public partial class ApiHandlers
                 member = _state.FindMemberByMail((string?)auth?.SelectToken("suicaKeyOwnerAuthMode1.mailAddress"));
                 password = (string?)auth?.SelectToken("suicaKeyOwnerAuthMode2.suicaKeyPassword");
                 break;
+            case "50":
+            case "80":
+                return LoginByOneTimeKey(request);
             default:
                 return Reply(ServiceParameterError, null, "MNAKALGE0002", "このログイン方法には対応していません。");
         }
@@ -290,6 +293,7 @@ public partial class ApiHandlers
     {
         var member = _state.MemberOfAccessToken(accessToken);
         if (member == null) return new ApiReply(401, null);
+        _state.BindIssuedCards(member, Cards(request));
 
         var targets = (request.SelectToken("payload.target") as JArray)?.Select(t => (string?)t).ToHashSet() ?? new HashSet<string?>();
         bool Wants(string target) => targets.Count == 0 || targets.Contains("*") || targets.Contains(target);

@@ -1,0 +1,75 @@
+using System.Net;
+using System.Net.Sockets;
+using ApiServer;
+using MFCCommonLibrary.Interfaces;
+using MobileSuicaNGAPI.Client;
+using Suica.App;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Login;
+
+namespace Suica.Tests.Jobs.Account;
+
+/// <summary>The stand-in server (with its state at hand) and the app built against it, as the program joins them.</summary>
+internal sealed class AccountJobs : IDisposable
+{
+    public const string MemberIDm = "0114B1E2C3D4E5F6";
+    public const string MemberPassword = "Suica1234";
+
+    public ServerState State { get; }
+    public ApiServerHost Server { get; }
+    public SuicaApp App { get; }
+
+    public AccountJobs(string? walletJson = null)
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        State = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
+        Server = new ApiServerHost(State, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
+        Server.Start();
+
+        var assets = Directory.CreateTempSubdirectory("suica-assets").FullName;
+        foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")))
+        {
+            File.Copy(file, Path.Combine(assets, Path.GetFileName(file)));
+        }
+        var propertyPath = Path.Combine(assets, "Property.json");
+        File.WriteAllText(propertyPath, File.ReadAllText(propertyPath).Replace("http://127.0.0.1:50180/", Server.BaseUrl));
+        if (walletJson != null)
+        {
+            File.WriteAllText(Path.Combine(assets, "Wallet.json"), walletJson);
+        }
+        App = new SuicaApp(new SuicaAppOptions(assets, Directory.CreateTempSubdirectory("suica-data").FullName));
+    }
+
+    public T Resolve<T>() where T : class => App.Resolve<T>();
+
+    public Member Member => State.FindCardByIDm(MemberIDm)!.Value.member;
+
+    /// <summary>What the splash screen does before any request: the settings, the web API client's URL, the chip.</summary>
+    public async Task StartAsync()
+    {
+        var properties = Resolve<IAppProperties>();
+        await properties.LoadAsync();
+        Resolve<IWebAPI>().BaseUrl = properties.Environment.WebAPIBaseURL;
+        await Resolve<IAppStateService>().InitializeChip();
+    }
+
+    /// <summary>Reads the chip and logs the seed member in with the card's password, as the login screen does.</summary>
+    public async Task LoginAsync()
+    {
+        await StartAsync();
+        await Resolve<ILoginService>().MobileSuicaLoginAsync(MemberPassword);
+    }
+
+    /// <summary>The confirm code in the last mail the server sent to the address.</summary>
+    public string LastConfirmCode(string mailAddress) =>
+        State.SentMails.Last(m => m.To == mailAddress).Body.Split(' ').Last();
+
+    public void Dispose()
+    {
+        App.Dispose();
+        Server.Dispose();
+    }
+}

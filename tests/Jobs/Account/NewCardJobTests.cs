@@ -1,0 +1,62 @@
+using MFCCommonLibrary.Interfaces;
+using MobileSuicaNGAPI.API.NAKAEN;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Exceptions;
+using Suica.Model.ApplicationStates;
+using System.Reactive.Linq;
+using Suica.Model.Charge;
+using Suica.Model.Extensions;
+using Suica.Model.NewIssueSuica;
+using Xunit;
+
+namespace Suica.Tests.Jobs.Account;
+
+/// <summary>J12, J13: a new card issued into the phone, by the app's issue service over the web API client and the chip.</summary>
+public class NewCardJobTests
+{
+    private static (NewIssueSuicaService issue, NewIssueSuicaChargeService charge) IssueService(AccountJobs jobs)
+    {
+        var charge = new NewIssueSuicaChargeService(new NewCreditCardInfoContainer());
+        var issue = new NewIssueSuicaService(jobs.Resolve<IWebAPI>(), jobs.Resolve<IAppStateService>(),
+            jobs.Resolve<IAppProperties>(), jobs.Resolve<IFelicaProvider>(), charge);
+        return (issue, charge);
+    }
+
+    [Fact]
+    public async Task J12_IssueMySuica_PaidByWalletToken_PutsANewCardWithItsFirstChargeOnTheChipAndUnderTheMember()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        var (issue, charge) = IssueService(jobs);
+        issue.InputSuicaName.OnNext("通勤用");
+        charge.SelectSettlementSubject.OnNext(RegistUserInfoTempProcessRequest.eSettlementMode.googlePay);
+        charge.SelectAmountSubject.OnNext(new ChargeAmountAndType(3000, SelectableChargeType._3000));
+
+        Assert.True(await issue.ExecuteNewIssueSuicaObservable(new RegistUserInfoTempProcessRequest.CreditCard(), "wallet-token"));
+
+        var newIdm = await issue.IssuedSuicaCardIdm.Take(1);
+        Assert.NotEqual(AccountJobs.MemberIDm, newIdm);
+        Assert.Contains(jobs.Resolve<IAppStateService>().SuicaCardInfoList, c => c.GetIDm() == newIdm);
+        var card = Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm);
+        Assert.Equal(("通勤用", 3000), (card.SuicaCardName, card.Balance));
+        Assert.Contains(jobs.Resolve<IAppStateService>().CardList, c => c.IDm == newIdm);
+    }
+
+    [Fact]
+    public async Task J13_ImportPlasticCard_MovesItsValueOntoANewPhoneCard_Once()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        var (issue, _) = IssueService(jobs);
+        issue.InputSuicaName.OnNext("取込");
+        var expiry = new DateTime(2035, 3, 31);
+
+        Assert.True(await issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
+
+        var newIdm = await issue.IssuedSuicaCardIdm.Take(1);
+        Assert.Equal(2500, Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm).Balance);
+        // The plastic card's value has moved: a second import of it is refused.
+        var again = await Assert.ThrowsAsync<WebApiWarningException>(() => IssueService(jobs).issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
+        Assert.Equal("2300", again.ResultCode);
+    }
+}
