@@ -4,6 +4,7 @@ using ApiServer;
 using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.Client;
 using Suica.App;
+using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Login;
 
@@ -50,6 +51,7 @@ internal sealed class AccountJobs : IDisposable
     /// <summary>What the splash screen does before any request: the settings, the web API client's URL, the chip.</summary>
     public async Task StartAsync()
     {
+        await Resolve<IPreferencesManager>().LoadPreferences();
         var properties = Resolve<IAppProperties>();
         await properties.LoadAsync();
         Resolve<IWebAPI>().BaseUrl = properties.Environment.WebAPIBaseURL;
