@@ -75,3 +75,13 @@ internal sealed class AccountJobs : IDisposable
         Server.Dispose();
     }
 }
+
+/// <summary>
+/// The job tests build the whole app, whose start sets the process-wide logging configuration; they
+/// run on their own, after the parallel tests, so that tests of the logger do not see it change.
+/// </summary>
+[Xunit.CollectionDefinition(Name, DisableParallelization = true)]
+public sealed class AccountJobsCollection
+{
+    public const string Name = "Account jobs";
+}

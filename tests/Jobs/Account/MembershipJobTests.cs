@@ -10,6 +10,7 @@ using Xunit;
 namespace Suica.Tests.Jobs.Account;
 
 /// <summary>J28 sign-up, J30 forgotten password: the app's services over the web API client, the mailed confirm code read from the server.</summary>
+[Collection(AccountJobsCollection.Name)]
 public class MembershipJobTests
 {
     private const string NewMail = "newmember@example.jp";

@@ -12,6 +12,7 @@ using Xunit;
 namespace Suica.Tests.Jobs.Account;
 
 /// <summary>J12, J13: a new card issued into the phone, by the app's issue service over the web API client and the chip.</summary>
+[Collection(AccountJobsCollection.Name)]
 public class NewCardJobTests
 {
     private static (NewIssueSuicaService issue, NewIssueSuicaChargeService charge) IssueService(AccountJobs jobs)

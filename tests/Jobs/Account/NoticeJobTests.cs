@@ -7,6 +7,7 @@ using Xunit;
 namespace Suica.Tests.Jobs.Account;
 
 /// <summary>J36: the notice list the server serves, read on the notice screen.</summary>
+[Collection(AccountJobsCollection.Name)]
 public class NoticeJobTests
 {
     [Fact]
