@@ -161,7 +161,9 @@ public sealed class ApiServerHost : IDisposable
         {
             _listener.Stop();
         }
-        _listener.Close();
+        // The loop ends on Stop; it must end before Close, or its check of IsListening meets a
+        // disposed listener and the wait rethrows that.
         _loop?.Wait(TimeSpan.FromSeconds(2));
+        _listener.Close();
     }
 }

@@ -208,11 +208,13 @@ public partial class ServerState
     /// <summary>
     /// The chip reports the cards it holds: a card the server issued to this member takes the
     /// IDm and CID of the first chip card no member holds yet (the chip, not the server, gives
-    /// both when it writes the card).
+    /// both when it writes the card, whatever the linkage data asked for).
     /// </summary>
     public void BindIssuedCards(Member member, IEnumerable<CardKey> chipCards)
     {
-        foreach (var chip in chipCards.Where(c => !string.IsNullOrEmpty(c.IDm) && FindCardByIDm(c.IDm) == null).ToList())
+        bool Held(CardKey chip) => Data.Members.Any(m => m.Cards.Any(c =>
+            string.Equals(c.IDm, chip.IDm, StringComparison.OrdinalIgnoreCase) && c.Cid == chip.Cid && !_issuedCards.Any(i => i.card == c)));
+        foreach (var chip in chipCards.Where(c => !Held(c)).ToList())
         {
             var index = _issuedCards.FindIndex(issued => issued.member == member);
             if (index < 0) return;

@@ -13,7 +13,7 @@ namespace Suica.Tests.Jobs.Account;
 /// <summary>The stand-in server (with its state at hand) and the app built against it, as the program joins them.</summary>
 internal sealed class AccountJobs : IDisposable
 {
-    public const string MemberIDm = "0114B1E2C3D4E5F6";
+    public const string MemberIDm = "0123456789ABCDEF";
     public const string MemberPassword = "Suica1234";
 
     public ServerState State { get; }

@@ -35,12 +35,11 @@ public class NewCardJobTests
 
         Assert.True(await issue.ExecuteNewIssueSuicaObservable(new RegistUserInfoTempProcessRequest.CreditCard(), "wallet-token"));
 
-        var newIdm = await issue.IssuedSuicaCardIdm.Take(1);
-        Assert.NotEqual(AccountJobs.MemberIDm, newIdm);
-        Assert.Contains(jobs.Resolve<IAppStateService>().SuicaCardInfoList, c => c.GetIDm() == newIdm);
-        var card = Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm);
+        var (newIdm, newCid) = (await issue.IssuedSuicaCardIdm.Take(1), await issue.IssuedSuicaCardCid.Take(1));
+        Assert.Equal(2, jobs.Resolve<IAppStateService>().SuicaCardInfoList.Count);
+        var card = Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm && c.Cid == newCid);
         Assert.Equal(("通勤用", 3000), (card.SuicaCardName, card.Balance));
-        Assert.Contains(jobs.Resolve<IAppStateService>().CardList, c => c.IDm == newIdm);
+        Assert.Contains(jobs.Resolve<IAppStateService>().CardList, c => c.IDm == newIdm && c.Cid == newCid);
     }
 
     [Fact]
@@ -54,8 +53,8 @@ public class NewCardJobTests
 
         Assert.True(await issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
 
-        var newIdm = await issue.IssuedSuicaCardIdm.Take(1);
-        Assert.Equal(2500, Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm).Balance);
+        var newCid = await issue.IssuedSuicaCardCid.Take(1);
+        Assert.Equal(2500, Assert.Single(jobs.Member.Cards, c => c.Cid == newCid).Balance);
         // The plastic card's value has moved: a second import of it is refused.
         var again = await Assert.ThrowsAsync<WebApiWarningException>(() => IssueService(jobs).issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
         Assert.Equal("2300", again.ResultCode);
