@@ -5,6 +5,8 @@ using Xunit;
 
 namespace Suica.Tests.MFCCommonLibrary;
 
+// The app's start sets NLog's configuration for the process, so this runs apart from the tests that build the app.
+[Collection(Suica.Tests.Start.AppScreensCollection.Name)]
 public class LoggerTests
 {
     [Fact]

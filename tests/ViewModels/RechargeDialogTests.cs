@@ -7,6 +7,7 @@ using Xunit;
 namespace Suica.Tests.ViewModels;
 
 /// <summary>J01: the charge dialog's amount buttons, through the view model the app's container builds.</summary>
+[Collection(Suica.Tests.Start.AppScreensCollection.Name)]
 public class RechargeDialogTests
 {
     private static SuicaApp NewApp() => new(new SuicaAppOptions(
