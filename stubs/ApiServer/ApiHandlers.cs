@@ -343,10 +343,14 @@ public partial class ApiHandlers
             {
                 item["bannerList"] = new JArray();
             }
+            AddCardTickets(item, card);
             list.Add(item);
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
+
+    /// <summary>The card's tickets, for the partial file that keeps them.</summary>
+    partial void AddCardTickets(JObject item, MemberCard card);
 
     #endregion
 
