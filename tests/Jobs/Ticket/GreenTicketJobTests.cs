@@ -1,8 +1,9 @@
 using MobileSuicaNGAPI.API.NAKHGR;
+using MobileSuicaNGAPI.Util;
 using Suica.Model.Enum;
 using Suica.Model.GreenTicket;
 using Suica.Model.GreenTicketPresentReceive;
-using Suica.Model.ApplicationStates;
+using Suica.Model.Utils;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Ticket;
@@ -28,10 +29,60 @@ public class GreenTicketJobTests
 
         await BuyAsync(buy, "東京", "横浜");
 
-        var quoted = await Suica.Model.Utils.ObservableExtensions.GetValueOrDefault(buy.TicketFaceSubject);
+        var quoted = await buy.TicketFaceSubject.GetValueOrDefault();
         var held = job.Tickets.GreenTicket!;
         Assert.Equal(("東京", "横浜", quoted!.Fare), (held.DepartureStation, held.ArrivalStation, (int?)held.Fare));
         Assert.Equal(DateTime.Today, held.PurchaseDate.Date);
         Assert.Contains(job.Tickets.GreenHistory, h => h.ArrivalStation == "横浜" && h.PurchasedDateTime.Date == DateTime.Today);
+    }
+
+    [Fact]
+    public async Task J23_AFavouriteSection_IsSavedOnTheServer_AndDeletedAgain()
+    {
+        using var job = await TicketJobApp.StartAsync();
+        var favorites = job.Resolve<IFavoriteGreenSectionManager>();
+
+        Assert.True(WebApiUtil.Succeeded((await favorites.RegisterFavoriteSectionAsync("品川", "小田原")).Header));
+        await favorites.GetGreenTicketInfoAsync();
+        Assert.Contains(favorites.FavoriteSectionLists, s => s.DepartureStation == "品川" && s.ArrivalStation == "小田原");
+
+        Assert.True(await favorites.DeleteFavoriteSectionAsync(new() { new() { DepartureStation = "品川", ArrivalStation = "小田原" } }));
+        Assert.DoesNotContain(job.Tickets.FavoriteSections, s => s.ArrivalStation == "小田原");
+        Assert.DoesNotContain(favorites.FavoriteSectionLists, s => s.ArrivalStation == "小田原");
+    }
+
+    [Fact]
+    public async Task J24_RefundingTodaysTicket_RemovesIt_AndRefundsTheFareLessTheFee_ToTheCreditCard()
+    {
+        using var job = await TicketJobApp.StartAsync();
+        await BuyAsync(job.Resolve<IBuyNewGreenTicketService>(), "東京", "大船");
+        var fare = job.Tickets.GreenTicket!.Fare;
+        var refund = job.Resolve<IRefundGreenTicketService>();
+
+        Assert.Equal(BusinessResultCode.Succeeded, await refund.GetGreenRefundInfo());
+        Assert.Equal(BusinessResultCode.Succeeded, await refund.RequestGreenRefund());
+
+        Assert.Null(job.Tickets.GreenTicket);
+        var record = Assert.Single(job.Tickets.Refunds);
+        Assert.Equal(("green", fare - 220, "CreditCard"), (record.Kind, record.Amount, record.RefundType));
+    }
+
+    [Fact]
+    public async Task J25_ReceivingAPresent_PutsAPresentTicketForTheChosenSectionOnTheCard()
+    {
+        using var job = await TicketJobApp.StartAsync();
+        var favorites = job.Resolve<IFavoriteGreenSectionManager>();
+        await favorites.GetGreenTicketInfoAsync();
+        var receive = job.Resolve<IGreenTicketPresentReceiveService>();
+
+        receive.SelectedPresent.OnNext(Assert.Single(favorites.PresentLists));
+        receive.ReceiveTicketDeparture.OnNext("上野");
+        receive.RcceiveTicketArrival.OnNext("大宮");
+        Assert.True(await receive.GetGreenTicketFare(TicketJobApp.CardIDm, job.Card.Cid));
+        Assert.True(await receive.ReceivePresent(TicketJobApp.CardIDm, job.Card.Cid));
+
+        var held = job.Tickets.GreenTicket!;
+        Assert.Equal(("上野", "大宮", "present"), (held.DepartureStation, held.ArrivalStation, held.FareType));
+        Assert.Empty(job.Tickets.Presents);
     }
 }
