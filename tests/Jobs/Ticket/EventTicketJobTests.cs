@@ -8,9 +8,10 @@ using Xunit;
 namespace Suica.Tests.Jobs.Ticket;
 
 /// <summary>J26-J27: event tickets through EventTicketService over the real web API client.</summary>
+[Collection(TicketJobApp.Collection)]
 public class EventTicketJobTests
 {
-    private const int HarbourPass = 101;
+    internal const int HarbourPass = 101;
 
     private static async Task BuyAsync(IEventTicketService events)
     {
@@ -38,8 +39,8 @@ public class EventTicketJobTests
     public async Task J27_ATicketPaidByToken_IsRefundedByBankTransfer_ToTheAccountGiven()
     {
         using var job = await TicketJobApp.StartAsync();
+        job.HoldEventTicket(HarbourPass, 1200, "GooglePay");
         var events = job.Resolve<IEventTicketService>();
-        await BuyAsync(events);
 
         Assert.Equal(BusinessResultCode.Succeeded, await events.GetRefundEventTicketInfo());
         var refund = (await events.RefundInfo.GetValueOrDefault())!.Event;

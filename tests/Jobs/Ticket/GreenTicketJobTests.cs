@@ -9,6 +9,7 @@ using Xunit;
 namespace Suica.Tests.Jobs.Ticket;
 
 /// <summary>J22-J25: green tickets through the app's own services over the real web API client.</summary>
+[Collection(TicketJobApp.Collection)]
 public class GreenTicketJobTests
 {
     private static async Task BuyAsync(IBuyNewGreenTicketService buy, string departure, string arrival)
@@ -55,8 +56,7 @@ public class GreenTicketJobTests
     public async Task J24_RefundingTodaysTicket_RemovesIt_AndRefundsTheFareLessTheFee_ToTheCreditCard()
     {
         using var job = await TicketJobApp.StartAsync();
-        await BuyAsync(job.Resolve<IBuyNewGreenTicketService>(), "東京", "大船");
-        var fare = job.Tickets.GreenTicket!.Fare;
+        job.HoldGreenTicket("東京", "大船", 750);
         var refund = job.Resolve<IRefundGreenTicketService>();
 
         Assert.Equal(BusinessResultCode.Succeeded, await refund.GetGreenRefundInfo());
@@ -64,7 +64,7 @@ public class GreenTicketJobTests
 
         Assert.Null(job.Tickets.GreenTicket);
         var record = Assert.Single(job.Tickets.Refunds);
-        Assert.Equal(("green", fare - 220, "CreditCard"), (record.Kind, record.Amount, record.RefundType));
+        Assert.Equal(("green", 750 - 220, "CreditCard"), (record.Kind, record.Amount, record.RefundType));
     }
 
     [Fact]

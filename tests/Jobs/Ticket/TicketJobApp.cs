@@ -5,6 +5,7 @@ using MobileSuicaNGAPI.Client;
 using Suica.App;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Login;
+using Xunit;
 
 namespace Suica.Tests.Jobs.Ticket;
 
@@ -14,7 +15,13 @@ namespace Suica.Tests.Jobs.Ticket;
 /// </summary>
 internal sealed class TicketJobApp : IDisposable
 {
-    public const string CardIDm = "0114B1E2C3D4E5F6";
+    /// <summary>
+    /// Building the app sets the process-wide log configuration, which other test classes assert
+    /// on; these tests run apart from them.
+    /// </summary>
+    public const string Collection = "Ticket jobs";
+
+    public const string CardIDm = "0123456789ABCDEF";
 
     public ServerState State { get; }
     public ApiServerHost Server { get; }
@@ -53,9 +60,22 @@ internal sealed class TicketJobApp : IDisposable
 
     public MemberCard Card => State.FindCardByIDm(CardIDm)!.Value.card;
 
+    /// <summary>Gives the card a green ticket bought today, as the server records it.</summary>
+    public HeldGreenTicket HoldGreenTicket(string departure, string arrival, int fare) =>
+        Tickets.GreenTicket = new HeldGreenTicket { DepartureStation = departure, ArrivalStation = arrival, PurchaseDate = DateTime.Now, Fare = fare, FareType = "weekday" };
+
+    /// <summary>Gives the card today's ticket of an event, paid as settlementMode says.</summary>
+    public void HoldEventTicket(int eventCode, int amount, string settlementMode) =>
+        Tickets.EventTicket = new HeldEventTicket { EventCode = eventCode, StartDate = DateTime.Today, OriginalDate = DateTime.Now.ToString("yyyyMMddHHmmss"), Amount = amount, SettlementMode = settlementMode };
+
     public void Dispose()
     {
         App.Dispose();
         Server.Dispose();
     }
+}
+
+[CollectionDefinition(TicketJobApp.Collection, DisableParallelization = true)]
+public class TicketJobCollection
+{
 }
