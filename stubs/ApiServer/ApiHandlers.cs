@@ -341,7 +341,7 @@ public partial class ApiHandlers
             }
             if (Wants("bannerList"))
             {
-                item["bannerList"] = new JArray();
+                item["bannerList"] = new JArray(_state.BannersOf(card));
             }
             AddCardTickets(item, card);
             list.Add(item);
