@@ -1,16 +1,11 @@
 // Stand-in for the app's web API server: the ticket APIs (NAKHGR green tickets, NAKHEV event
-// tickets, NAKAQT06 the refund account check), answered from ServerState.Tickets.
-using System.Text.RegularExpressions;
+// tickets), answered from ServerState.Tickets. Refund accounts are checked as NAKAQT06 checks them.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
 
 public partial class ApiHandlers
 {
-    private static readonly Regex AccountNumberPattern = new(@"^\d{7}$");
-    private static readonly Regex BankCodePattern = new(@"^\d{4}$");
-    private static readonly Regex BranchCodePattern = new(@"^\d{3}$");
-
     #region NAKHGR グリーン券
 
     /// <summary>
@@ -214,7 +209,7 @@ public partial class ApiHandlers
         var refundType = (string?)refundInfo?["refundType"];
         var bankAccount = cardRequest.SelectToken("refund.bankAccount");
         var toBank = string.Equals(refundType, "bankAccount", StringComparison.OrdinalIgnoreCase);
-        if (toBank && BankAccountRefusal(bankAccount) is { } accountRefusal)
+        if (toBank && BankAccountError(bankAccount as JObject, needBranch: true) is { } accountRefusal)
         {
             return accountRefusal;
         }
@@ -363,38 +358,6 @@ public partial class ApiHandlers
         (cardRequest.SelectToken("greenTicketItems.favoriteSecton") as JArray)?
             .Select(s => ((string?)s["departureStation"], (string?)s["arrivalStation"])).ToList()
         ?? new List<(string?, string?)>();
-
-    #endregion
-
-    #region NAKAQT06 口座入力チェック
-
-    /// <summary>
-    /// NAKAQT06: checks a refund account (type 1 ordinary or 2 current, a seven-digit number, the
-    /// holder's family name) and answers the holder's name as the bank records it (trimmed, upper case).
-    /// </summary>
-    [Api("NAKAQT06")]
-    private ApiReply CheckAccountInput(JObject request, string? accessToken)
-    {
-        if (!TryTicketCard(request, accessToken, out var card, out _, out var cardRequest, out var refusal)) return refusal;
-        var account = cardRequest.SelectToken("refundInfo.bankAccount");
-        var type = (int?)account?["accountType"];
-        var lastName = ((string?)account?["accountLastName"])?.Trim();
-        if (type is not (1 or 2) || !AccountNumberPattern.IsMatch((string?)account?["accountNumber"] ?? "") || string.IsNullOrEmpty(lastName))
-        {
-            return Reply(ServiceWarning, null, "MNAKAQTW0006", "口座情報を確認してください。");
-        }
-        return CardReply(Succeeded, card, new JObject
-        {
-            ["refundInfo"] = new JObject
-            {
-                ["bankAccount"] = new JObject
-                {
-                    ["accountLastName"] = lastName.ToUpperInvariant(),
-                    ["accountFirstName"] = ((string?)account?["accountFirstName"])?.Trim().ToUpperInvariant(),
-                },
-            },
-        });
-    }
 
     #endregion
 
@@ -572,7 +535,7 @@ public partial class ApiHandlers
             return Reply(ServiceParameterError, null, "MNAKHEVE0005", "払いもどし内容が変わりました。もう一度お試しください。");
         }
         var bankAccount = cardRequest.SelectToken("refundInfo.bankAccount");
-        if (transfer && BankAccountRefusal(bankAccount) is { } accountRefusal)
+        if (transfer && BankAccountError(bankAccount as JObject, needBranch: true) is { } accountRefusal)
         {
             return accountRefusal;
         }
@@ -678,19 +641,6 @@ public partial class ApiHandlers
         return mode != null && !string.IsNullOrEmpty((string?)settlement?["token"])
             ? null
             : Reply(ServiceParameterError, null, "MNAKHGRE0012", "お支払い方法を確認してください。");
-    }
-
-    /// <summary>A bank account a refund cannot be sent to: its codes, type, number and holder are all needed.</summary>
-    private static ApiReply? BankAccountRefusal(JToken? account)
-    {
-        var type = ((string?)account?["accountType"])?.Trim();
-        if (account == null || !BankCodePattern.IsMatch((string?)account["bankCode"] ?? "") || !BranchCodePattern.IsMatch((string?)account["branchCode"] ?? "")
-            || type is not ("1" or "2") || !AccountNumberPattern.IsMatch((string?)account["accountNumber"] ?? "")
-            || string.IsNullOrWhiteSpace((string?)account["accountLastName"]))
-        {
-            return Reply(ServiceWarning, null, "MNAKAQTW0006", "口座情報を確認してください。");
-        }
-        return null;
     }
 
     private static TicketRefund Refund(string kind, int amount, int fee, bool toBank, JToken? bankAccount, DateTime now) => new()
