@@ -1,3 +1,5 @@
+using System.Reactive;
+using System.Reactive.Linq;
 using System.Reflection;
 using MFCBindingLibrary.Services;
 using MFCBindingLibrary.Services.Mock;
@@ -11,6 +13,8 @@ using Suica.Model.ApplicationStates;
 using Suica.Model.AutoLoginSettings;
 using Suica.Model.DAO;
 using Suica.Model.Interfaces;
+using Suica.Model.SearchBank;
+using Suica.Model.SearchStation;
 using Suica.Model.Services;
 using Suica.Model.UseCaseSessionProviders;
 using Suica.ViewModel;
@@ -62,6 +66,9 @@ namespace Suica.App
 
         private IReadOnlyDictionary<Type, object> _sessionProviders = new Dictionary<Type, object>();
 
+        /// <summary>The screens made so far, oldest first.</summary>
+        private readonly List<WeakReference<ReactiveUI.ReactiveObject>> _screens = new();
+
         /// <summary>The host view model, open for the life of the app.</summary>
         public MainActivityViewModel MainActivity { get; private set; }
 
@@ -77,6 +84,7 @@ namespace Suica.App
 
             RegisterPlatform(options);
             RegisterSessionProviders();
+            RegisterSearches();
             RegisterByConvention();
             ShareSessionServices();
             RegisterViewModels(SigningCertificateFingerprint(options.AssetDirectory));
@@ -94,8 +102,19 @@ namespace Suica.App
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
 
         /// <summary>A registered type from the container; any other class built with its parameters resolved from it.</summary>
-        public object Resolve(Type type) =>
-            Container.GetRegistration(type) != null ? Container.GetInstance(type) : Construct(type, new Dictionary<string, object>());
+        public object Resolve(Type type)
+        {
+            if (Container.GetRegistration(type) != null)
+            {
+                return Container.GetInstance(type);
+            }
+            var made = Construct(type, new Dictionary<string, object>());
+            if (made is ReactiveUI.ReactiveObject screen)
+            {
+                _screens.Add(new WeakReference<ReactiveUI.ReactiveObject>(screen));
+            }
+            return made;
+        }
 
         public void Dispose()
         {
@@ -150,6 +169,44 @@ namespace Suica.App
                 Container.RegisterInstance(providerType, provider);
             }
             _sessionProviders = providers;
+        }
+
+        /// <summary>
+        /// The searchables that several flows' services implement: a search screen serves the flow
+        /// that started or last asked for a search (each flow sets its station side, or its bank
+        /// screen clears the decided bank, before it opens the search), and its search service is
+        /// made for that searchable by the session's factory.
+        /// </summary>
+        private void RegisterSearches()
+        {
+            RegisterCurrentFlow<IGreenStationSearchable>(s => s.SearchStationSide.Select(_ => Unit.Default));
+            RegisterCurrentFlow<ICommuterPassSearchable>(s => s.SearchStationSide.Select(_ => Unit.Default));
+            RegisterCurrentFlow<IBankSearchable>(s => s.DecideBankInfo.Select(_ => Unit.Default));
+
+            var topMenu = (ITopMenuSessionProvider)_sessionProviders[typeof(ITopMenuSessionProvider)];
+            Container.Register(() => topMenu.GetGreenStationSearchServiceFactory()
+                .SearchGreenTicketServiceFactory(Container.GetInstance<IGreenStationSearchable>()));
+            Container.Register(() => topMenu.GetCommuterPassStationSearchServiceFactory()
+                .SearchCommuterPassStationServiceFactory(Container.GetInstance<ICommuterPassSearchable>()));
+            Container.Register(() => topMenu.GetSearchBankServiceFactory()
+                .SearchBankServiceFactory(Container.GetInstance<IBankSearchable>()));
+        }
+
+        /// <summary>The last made, or the last to ask through <paramref name="asks"/>, of the services that implement the searchable.</summary>
+        private void RegisterCurrentFlow<TSearchable>(Func<TSearchable, IObservable<Unit>> asks) where TSearchable : class
+        {
+            TSearchable? current = null;
+            Container.RegisterInitializer<TSearchable>(searchable =>
+            {
+                if (ReferenceEquals(searchable, current))
+                {
+                    return;
+                }
+                current = searchable;
+                asks(searchable).Subscribe(_ => current = searchable);
+            });
+            Container.Register(() => current
+                ?? throw new InvalidOperationException($"No flow has started that searches with {typeof(TSearchable).Name}."));
         }
 
         /// <summary>
@@ -226,9 +283,15 @@ namespace Suica.App
             }
         }
 
-        /// <summary>Every screen's view model, made anew each time it is shown.</summary>
+        /// <summary>
+        /// Every screen's view model, made anew each time it is shown. A screen that takes an item
+        /// (an agreement, a notice) gets the one the newest screen holding such an item has chosen,
+        /// as the screen that opens it hands it over.
+        /// </summary>
         private void RegisterViewModels(string signatureFingerprint)
         {
+            Container.RegisterInitializer<ReactiveUI.ReactiveObject>(screen => _screens.Add(new WeakReference<ReactiveUI.ReactiveObject>(screen)));
+
             Container.Register(() => (SplashViewModel)Construct(typeof(SplashViewModel),
                 new Dictionary<string, object> { ["signatureFingerprint"] = signatureFingerprint }));
             // No stored password hash: the login screen keeps whatever the login service holds.
@@ -239,8 +302,29 @@ namespace Suica.App
                          .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic
                                      && !t.IsGenericTypeDefinition && !registered.Contains(t) && IsInjectable(t)))
             {
-                Container.Register(viewModel, viewModel, Lifestyle.Transient);
+                var items = viewModel.GetConstructors()[0].GetParameters()
+                    .Where(p => p.ParameterType.IsClass && !registered.Contains(p.ParameterType)).ToList();
+                if (items.Count == 0)
+                {
+                    Container.Register(viewModel, viewModel, Lifestyle.Transient);
+                    continue;
+                }
+                Container.Register(viewModel, () => Construct(viewModel, items.ToDictionary(p => p.Name!, p => ChosenItem(p.ParameterType))), Lifestyle.Transient);
             }
+        }
+
+        /// <summary>The item of the given type that the newest screen holding one has chosen.</summary>
+        private object ChosenItem(Type itemType)
+        {
+            for (var i = _screens.Count - 1; i >= 0; i--)
+            {
+                if (_screens[i].TryGetTarget(out var screen)
+                    && screen.GetType().GetProperties().FirstOrDefault(p => p.PropertyType == itemType && p.CanRead)?.GetValue(screen) is { } item)
+                {
+                    return item;
+                }
+            }
+            throw new InvalidOperationException($"No screen has chosen a {itemType.Name}.");
         }
 
         /// <summary>One public constructor, whose parameters are all services (no text or numbers to give).</summary>
