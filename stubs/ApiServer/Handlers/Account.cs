@@ -160,6 +160,13 @@ public partial class ApiHandlers
                 break;
             case "02":
                 var mailAddress = Personal("mailAddress");
+                var mailAddress2 = Personal("mailAddress2");
+                if (!string.IsNullOrEmpty(mailAddress2) && !string.Equals(mailAddress2, profile.MailAddress2, StringComparison.OrdinalIgnoreCase)
+                    && (_state.FindConfirmCode(oneTimeCode) is not { Confirmed: true } subCode
+                        || !string.Equals(subCode.MailAddress, mailAddress2, StringComparison.OrdinalIgnoreCase)))
+                {
+                    return Reply(ServiceWarning, null, "MNAKAMDW0003", "新しいメールアドレスの確認が済んでいません。");
+                }
                 if (!string.IsNullOrEmpty(mailAddress) && !string.Equals(mailAddress, member.MailAddress, StringComparison.OrdinalIgnoreCase))
                 {
                     if (_state.FindMemberByMail(mailAddress) != null)
@@ -174,7 +181,11 @@ public partial class ApiHandlers
                     _state.UseConfirmedCode(oneTimeCode);
                     member.MailAddress = mailAddress;
                 }
-                if (personal?["mailAddress2"] != null) profile.MailAddress2 = Personal("mailAddress2");
+                if (mailAddress2 != null)
+                {
+                    if (mailAddress2 != "") _state.UseConfirmedCode(oneTimeCode);
+                    profile.MailAddress2 = mailAddress2;
+                }
                 member.ZipCode = Personal("zipCode") ?? member.ZipCode;
                 member.PhoneNumber = Personal("phoneNumber") ?? member.PhoneNumber;
                 break;

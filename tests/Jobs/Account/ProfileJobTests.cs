@@ -1,45 +1,61 @@
-using MobileSuicaNGAPI.API.NAKAMD;
-using MobileSuicaNGAPI.Client;
+using System.Reactive.Linq;
 using MobileSuicaNGAPI.Exceptions;
+using Suica.Model.ApplicationStates;
+using Suica.Model.UseCaseSessionProviders;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Account;
 
-/// <summary>
-/// J31: the member profile APIs the change-membership screens call (their service is the start
-/// helper's), through the app's web API client in a logged-in session.
-/// </summary>
+/// <summary>J31: the change-membership screens' service in a logged-in session, the mailed confirm code read from the server.</summary>
 [Collection(AccountJobsCollection.Name)]
 public class ProfileJobTests
 {
     private const string NewMail = "taro.new@example.jp";
 
     [Fact]
-    public async Task J31_ChangeMailAddress_NeedsTheCodeMailedToTheNewAddress_AndTheProfileShowsIt()
+    public async Task J31_ChangeProfileMailAndPassword_UpdatesTheMemberRecord()
     {
         using var jobs = new AccountJobs();
         await jobs.LoginAsync();
-        var api = jobs.Resolve<IWebAPI>();
+        await jobs.Resolve<IAppStateService>().GetSuicaCardInfoAsync(true);
+        var change = jobs.Resolve<ITopMenuSessionProvider>().GetChangeMembershipService();
 
-        var unconfirmed = new UpdateUserInfoRequest();
-        unconfirmed.AddCard_02(AccountJobs.MemberIDm, null, NewMail, null, "no-code");
-        Assert.Equal("2300", (await Assert.ThrowsAsync<WebApiWarningException>(() => api.UpdateUserInfoAsync(unconfirmed))).ResultCode);
+        Assert.True(await change.GetMembershipInfoAsync());
+        change.InputZipCode.OnNext("1500001");
+        Assert.True(await change.UpdateZipCodeObservable());
+        change.InputLastName.OnNext("ｻﾄｳ");
+        Assert.True(await change.UpdateGeneralInfoObservable());
+        Assert.True(await change.GetAuthenticationCodeObservable(NewMail));
+        Assert.True(await change.CheckAuthenticationCodeObservable(jobs.LastConfirmCode(NewMail)));
+        change.InputMailAddress.OnNext(NewMail);
+        Assert.True(await change.UpdateMailAddressObservable());
+        Assert.True(await change.UpdateSendMailSettingObservable(false, true));
+        Assert.True(await change.UpdatePasswordObservable(AccountJobs.MemberPassword, "Changed789"));
 
-        var publish = new GetConfirmCodeRequest();
-        publish.AddCard(AccountJobs.MemberIDm, null);
-        publish.SetMailAddress(NewMail);
-        var sent = await api.GetConfirmCodeAsync(publish);
-        var check = new CheckConfirmCodeRequest();
-        check.AddCard(AccountJobs.MemberIDm, null);
-        check.SetConfirmCode(sent.Result.OneTimeCode, jobs.LastConfirmCode(NewMail));
-        var checkedCode = await api.CheckConfirmCodeAsync(check);
-        var change = new UpdateUserInfoRequest();
-        change.AddCard_02(AccountJobs.MemberIDm, null, NewMail, null, checkedCode.Result.OneTimeCode);
-        Assert.Equal("0000", (await api.UpdateUserInfoAsync(change)).Header.ResultCode);
+        var member = jobs.Member;
+        Assert.Equal(("1500001", "ｻﾄｳ", new DateTime(1990, 4, 1), NewMail, "Changed789"),
+            (member.ZipCode, member.LastNameKana, member.Birthday, member.MailAddress, member.Password));
+        Assert.Equal(("noHope", "hope"), (jobs.State.Profile(member).CreditCardExpiredMail, jobs.State.Profile(member).PassExpiredMail));
+        Assert.True(await change.GetMembershipInfoAsync());
+        Assert.Equal(NewMail, await change.MailAddress.FirstAsync());
+    }
 
-        var read = new GetUserInfoDataRequest();
-        read.Header.BusinessType = GetUserInfoDataRequest.BusinessType_02;
-        read.AddCard(AccountJobs.MemberIDm, null);
-        Assert.Equal(NewMail, Assert.Single((await api.GetUserInfoDataAsync(read)).CardList).UserInfo.Personal.MailAddress);
+    [Fact]
+    public async Task ChangeMail_AnAddressWithoutItsConfirmedCode_OrAWrongOldPassword_IsRefused()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        await jobs.Resolve<IAppStateService>().GetSuicaCardInfoAsync(true);
+        var change = jobs.Resolve<ITopMenuSessionProvider>().GetChangeMembershipService();
+        Assert.True(await change.GetAuthenticationCodeObservable("other@example.jp"));
+        Assert.True(await change.CheckAuthenticationCodeObservable(jobs.LastConfirmCode("other@example.jp")));
+
+        change.InputMailAddress.OnNext(NewMail);
+        Assert.Equal("MNAKAMDW0003", (await Assert.ThrowsAsync<WebApiWarningException>(() => change.UpdateMailAddressObservable())).MessageID);
+        change.InputMailAddress.OnNext("");
+        change.InputSubMailAddress.OnNext(NewMail);
+        Assert.Equal("MNAKAMDW0003", (await Assert.ThrowsAsync<WebApiWarningException>(() => change.UpdateMailAddressObservable())).MessageID);
+        Assert.Equal("MNAKAMDW0004", (await Assert.ThrowsAsync<WebApiWarningException>(() => change.UpdatePasswordObservable("wrong", "Changed789"))).MessageID);
+        Assert.Equal(("member@example.jp", AccountJobs.MemberPassword), (jobs.Member.MailAddress, jobs.Member.Password));
     }
 }
