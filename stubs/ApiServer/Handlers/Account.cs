@@ -1,6 +1,6 @@
 // Stand-in for the app's web API server: the account group's answers (sign-up, confirm codes by
-// mail, member profile, password reset, new cards issued into the phone and plastic cards moved
-// into it), over the state in State/Account.cs.
+// mail, member profile, password reset, new cards issued into the phone, plastic cards moved
+// into it, cards moved from an old phone), over the state in State/Account.cs.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -484,6 +484,81 @@ public partial class ApiHandlers
                     ["refreshToken"] = refresh,
                 },
             },
+        });
+    }
+
+    #endregion
+
+    #region NAVAMC 機種変更
+
+    /// <summary>
+    /// NAVAMC01: the logged-in member's cards that can move to this phone, that is every card not
+    /// named in the request (those the phone holds already) and not already on its way.
+    /// </summary>
+    [Api("NAVAMC01")]
+    private ApiReply GetBeforeChgCardInfo(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var here = Cards(request);
+        var list = new JArray(member.Cards
+            .Where(c => !string.IsNullOrEmpty(c.IDm) && !here.Any(h => string.Equals(h.IDm, c.IDm, StringComparison.OrdinalIgnoreCase) && h.Cid == c.Cid))
+            .Select(c => new JObject
+            {
+                ["idm"] = c.IDm,
+                ["cid"] = c.Cid,
+                ["userInfo"] = new JObject
+                {
+                    ["userNumber"] = c.UserNumber,
+                    ["group"] = new JObject { ["suicaCardName"] = c.SuicaCardName, ["optimist"] = c.Optimist.ToString() },
+                },
+                ["modelChangeInfo"] = new JObject
+                {
+                    ["firstTimeFlg"] = true,
+                    ["cardStatusCode"] = c.CardCondition == "available" ? "0000" : "Z100",
+                    ["walletLinkStatus"] = "apiLinkage",
+                    ["suicaType"] = c.SuicaType,
+                    ["sfBalance"] = c.Balance,
+                    ["sfBalanceFlg"] = true,
+                },
+            }));
+        return Reply(Succeeded, new JObject { ["cardList"] = list });
+    }
+
+    /// <summary>
+    /// NAVAMC02: starts moving the card the request flags as chosen (selectionCardFlg); it must be
+    /// the member's and unchanged since it was listed (optimist). The card is issued onto the new
+    /// chip by NAVASP03 with the temporary registration number answered here.
+    /// </summary>
+    [Api("NAVAMC02")]
+    private ApiReply RequestSpModelChg(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var chosen = (request.SelectToken("payload.cardList") as JArray)?
+            .FirstOrDefault(c => (bool?)c.SelectToken("modelChangeInfo.selectionCardFlg") == true);
+        var card = member.Cards.FirstOrDefault(c => !string.IsNullOrEmpty(c.IDm)
+            && string.Equals(c.IDm, (string?)chosen?["idm"], StringComparison.OrdinalIgnoreCase) && c.Cid == (string?)chosen?["cid"]);
+        if (card == null)
+        {
+            return Reply(ServiceError, null, "MNAVAMCE0001", "移行するSuicaが見つかりません。");
+        }
+        if ((string?)chosen!.SelectToken("userInfo.group.optimist") != card.Optimist.ToString())
+        {
+            return Reply(ServiceWarning, null, "MNAVAMCW0001", "Suicaの情報が更新されています。もう一度やり直してください。");
+        }
+        var registration = _state.AddTempRegistration(number => new TempRegistration
+        {
+            UserNumberTemp = number,
+            Member = member,
+            MovedCard = card,
+            SuicaCardName = card.SuicaCardName,
+        });
+        return Reply(Succeeded, new JObject
+        {
+            ["userInfoTemp"] = new JObject { ["userNumberTemp"] = registration.UserNumberTemp },
         });
     }
 

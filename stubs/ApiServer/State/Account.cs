@@ -92,6 +92,8 @@ public class TempRegistration
     public PhysicalCard? ImportedCard { get; set; }
     /// <summary>True for an import (NAKAEN01 13), which needs its plastic card before the card is fetched.</summary>
     public bool IsImport { get; init; }
+    /// <summary>The member's card that moves to a new phone (NAVAMC02): it is issued again, not made anew.</summary>
+    public MemberCard? MovedCard { get; init; }
     /// <summary>A sign-up's code for the steps after it (NAVAME01 business type 01).</summary>
     public string? OneTimeCode { get; init; }
     public bool Issued { get; set; }
@@ -179,7 +181,8 @@ public partial class ServerState
 
     /// <summary>
     /// Issues the registration's card: a sign-up's member joins the members, the card joins the
-    /// member's cards with its first balance, and waits for the chip to show its IDm.
+    /// member's cards with its first balance (a moved card keeps its number and balance), and
+    /// waits for the chip to show its IDm.
     /// </summary>
     public (Member member, MemberCard card) IssueCard(TempRegistration registration)
     {
@@ -189,6 +192,16 @@ public partial class ServerState
             member.GroupUserNumber = Account.NextGroupUserNumber++;
             Data.Members.Add(member);
             registration.Member = member;
+        }
+        if (registration.MovedCard is { } moved)
+        {
+            // The old phone's copy stops counting: the card waits for the new chip's IDm and CID.
+            moved.IDm = "";
+            moved.Cid = "";
+            moved.Optimist++;
+            registration.Issued = true;
+            _issuedCards.Add((member, moved, null));
+            return (member, moved);
         }
         var userNumber = Account.NextUserNumber++;
         var card = new MemberCard
