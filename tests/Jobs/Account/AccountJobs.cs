@@ -4,6 +4,7 @@ using ApiServer;
 using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.Client;
 using Suica.App;
+using Suica.Start;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Login;
@@ -19,6 +20,8 @@ internal sealed class AccountJobs : IDisposable
     public ServerState State { get; }
     public ApiServerHost Server { get; }
     public SuicaApp App { get; }
+    /// <summary>The app's own files (preferences, settings), as the phone keeps them.</summary>
+    public string DataDirectory { get; } = Directory.CreateTempSubdirectory("suica-data").FullName;
 
     public AccountJobs(string? walletJson = null)
     {
@@ -41,10 +44,14 @@ internal sealed class AccountJobs : IDisposable
         {
             File.WriteAllText(Path.Combine(assets, "Wallet.json"), walletJson);
         }
-        App = new SuicaApp(new SuicaAppOptions(assets, Directory.CreateTempSubdirectory("suica-data").FullName));
+        App = new SuicaApp(new SuicaAppOptions(assets, DataDirectory));
     }
 
     public T Resolve<T>() where T : class => App.Resolve<T>();
+
+    /// <summary>The program's screen runner over this app, following each screen to the next.</summary>
+    public ScreenRunner Screens(TextWriter? output = null) =>
+        new(App.Resolve, new[] { typeof(SuicaApp).Assembly }, output ?? TextWriter.Null) { Timeout = TimeSpan.FromSeconds(10) };
 
     public Member Member => State.FindCardByIDm(MemberIDm)!.Value.member;
 

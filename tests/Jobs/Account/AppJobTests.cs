@@ -1,0 +1,78 @@
+using Suica.Model.ApplicationStates;
+using Suica.Model.ApplicationPreferences;
+using Suica.Model.AutoLoginSettings;
+using Suica.Model.DAO;
+using Suica.ViewModel;
+using Suica.Model.LaunchApplication;
+using Xunit;
+
+namespace Suica.Tests.Jobs.Account;
+
+/// <summary>J32 login method and logout, J38 updated terms (through the launch service: the terms screen takes its AgreementInfo from the
+/// screen before it, which the start does not hand over), J39 tutorials: the app's screens through the program's screen runner.</summary>
+[Collection(AccountJobsCollection.Name)]
+public class AppJobTests
+{
+    [Fact]
+    public async Task J32_NormalLoginIsSavedOnThePhone_AndLogoutEndsTheSessionAtTheSplash()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        var autoLogin = jobs.Resolve<IAutoLoginSettingsManager>();
+        autoLogin.IsAutoLoginEnabled = true;
+        await autoLogin.SaveAsync();
+        var runner = jobs.Screens();
+
+        await runner.ExecuteAsync("open ChangeLoginMethodViewModel");
+        await runner.ExecuteAsync("set SettingParam NormalLogin");
+        await runner.ExecuteAsync("run FooterButton_Click");
+        await runner.ExecuteAsync("answer CompleteLoginMethodDialog");
+        await runner.ExecuteAsync("open SuicaMembershipInfoViewModel");
+        await runner.ExecuteAsync("run LogoutButton_Click");
+
+        var saved = new AutoLoginSettingsManager(jobs.Resolve<IJsonDao>(), Path.Combine(jobs.DataDirectory, "auto-login.json"));
+        Assert.True(await saved.LoadAsync());
+        Assert.False(saved.IsAutoLoginEnabled);
+        Assert.IsType<SplashViewModel>(runner.Current);
+        Assert.False(jobs.Resolve<IAppStateService>().IsLogin);
+    }
+
+    [Fact]
+    public async Task J38_UpdatedTermsAreListedAtStart_AndAgreeingRecordsTheConsentOnTheServer()
+    {
+        using var jobs = new AccountJobs();
+        var terms = jobs.State.Data.Articles[0];
+        terms.UpdateDate = new DateTime(2025, 4, 1);
+        await jobs.StartAsync();
+        var launch = jobs.Resolve<ILaunchAppService>();
+
+        Assert.True((await launch.GetLaunchPatternAsync()).ArticlesDisplayFlag);
+        var pending = Assert.Single(launch.AgreementListMst);
+        await launch.UpdateAgreementToken(pending.Id, pending.UpdateDate.ToString("yyyy-MM-dd"));
+
+        Assert.Equal(terms.UpdateDate, jobs.Member.AgreedArticles[terms.ArticlesId]);
+        Assert.False((await launch.GetLaunchPatternAsync()).ArticlesDisplayFlag);
+    }
+
+    [Fact]
+    public async Task J39_TheFirstTutorialIsMarkedSeenOnThePhone_AndShownAgainFromTheTutorialList()
+    {
+        using var jobs = new AccountJobs();
+        var runner = jobs.Screens();
+        runner.Show(jobs.App.Start());
+
+        await runner.ExecuteAsync("run LaunchView");
+        Assert.IsType<WelcomeViewModel>(runner.Current);
+        await runner.ExecuteAsync("run FinishOnboarding");
+        Assert.IsType<SplashViewModel>(runner.Current);
+        var saved = new JsonPreferenceManager(jobs.Resolve<IJsonDao>(), Path.Combine(jobs.DataDirectory, "preferences.json"));
+        Assert.True(await saved.LoadPreferences());
+        Assert.False(saved.IsShowFirstTutorial);
+
+        await runner.ExecuteAsync("open TutorialListViewModel");
+        await runner.ExecuteAsync("run ThisAppTutorialButton_Click");
+        Assert.IsType<WelcomeViewModel>(runner.Current);
+        await runner.ExecuteAsync("run FinishOnboarding");
+        Assert.IsType<TutorialListViewModel>(runner.Current);
+    }
+}
