@@ -3,6 +3,7 @@ using Suica.Model.ApplicationPreferences;
 using Suica.Model.AutoLoginSettings;
 using Suica.Model.DAO;
 using Suica.ViewModel;
+using Suica.ViewModel.ADSC_10;
 using Suica.Model.LaunchApplication;
 using Xunit;
 
@@ -74,5 +75,24 @@ public class AppJobTests
         Assert.IsType<WelcomeViewModel>(runner.Current);
         await runner.ExecuteAsync("run FinishOnboarding");
         Assert.IsType<TutorialListViewModel>(runner.Current);
+    }
+
+    [Fact]
+    public async Task J33_CommonIdLink_TheMailedCodeIsCheckedAndTheLinkPageOpensWithItsSession()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        await jobs.Resolve<IAppStateService>().GetSuicaCardInfoAsync(true);
+        await jobs.Resolve<IAppStateService>().DownloadNewContents();
+        var runner = jobs.Screens();
+
+        await runner.ExecuteAsync("open EvdenexSwitchingInformationViewModel");
+        await runner.ExecuteAsync("run EvdenexRegistButton_Click");
+        Assert.IsType<EvdenexSwitchingConfirmCodeCheckViewModel>(runner.Current);
+        await runner.ExecuteAsync($"set ConfirmCode {jobs.LastConfirmCode("member@example.jp")}");
+        await runner.ExecuteAsync("run FooterButton_Click");
+
+        var linkPage = Assert.Single(runner.Pending, p => p.Name == "LaunchGoogleCustomTabs");
+        Assert.Matches("StartCommonIdAssociate\\.aspx\\?session=[A-Za-z0-9_-]+$", (string)linkPage.Input!);
     }
 }
