@@ -9,8 +9,12 @@ using Xunit;
 
 namespace Suica.Tests.Jobs.Account;
 
-/// <summary>J32 login method and logout, J38 updated terms (through the launch service: the terms screen takes its AgreementInfo from the
-/// screen before it, which the start does not hand over), J39 tutorials: the app's screens through the program's screen runner.</summary>
+/// <summary>
+/// J32 login method and logout, J33 common-ID link (up to the common ID's own page), J39 tutorials:
+/// the app's screens through the program's screen runner. J38 updated terms through the launch
+/// service: the terms screen takes its AgreementInfo from the screen before it, which the start
+/// does not hand over.
+/// </summary>
 [Collection(AccountJobsCollection.Name)]
 public class AppJobTests
 {
@@ -92,7 +96,9 @@ public class AppJobTests
         await runner.ExecuteAsync($"set ConfirmCode {jobs.LastConfirmCode("member@example.jp")}");
         await runner.ExecuteAsync("run FooterButton_Click");
 
-        var linkPage = Assert.Single(runner.Pending, p => p.Name == "LaunchGoogleCustomTabs");
-        Assert.Matches("StartCommonIdAssociate\\.aspx\\?session=[A-Za-z0-9_-]+$", (string)linkPage.Input!);
+        var linkPage = runner.Pending.FirstOrDefault(p => p.Name == "LaunchGoogleCustomTabs")?.Input as string;
+        // The browser returns at once, so the screen's busy guard (shared by every screen) is freed.
+        await runner.ExecuteAsync("answer LaunchGoogleCustomTabs");
+        Assert.Matches("StartCommonIdAssociate\\.aspx\\?session=[A-Za-z0-9_-]+$", linkPage);
     }
 }
