@@ -274,6 +274,8 @@ namespace Suica.Model.CommuterPassPurchase
                 StartDateForUsingCandidates.Clear();
                 OffpeakFareListCandidates.Clear();
                 SearchingViaStationEntities.Clear();
+                SearchingDepartureStationEntity.OnNext(null);
+                SearchingArivalStationEntity.OnNext(null);
             }
         }
 

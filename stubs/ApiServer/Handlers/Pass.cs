@@ -7,13 +7,23 @@ namespace ApiServer;
 
 public partial class ApiHandlers
 {
-    /// <summary>NAKHTK02/03 business types.</summary>
+    /// <summary>NAKHTK02/03/04 business types.</summary>
+    private const string PassNew = "01";
+    private const string PassContinue = "03";
+    private const string PassReserved = "05";
     private const string PassRedelivery = "06";
     private const string PassRefund = "07";
+    private const string PassHistory = "08";
+
+    /// <summary>A new or reserved pass may start from today up to this many days ahead.</summary>
+    private const int PassStartDaysAhead = 14;
 
     /// <summary>NAKHTK01 reDelivery: 1 the waiting pass is already within its validity, 2 not yet.</summary>
     private const int RedeliveryIsInside = 1;
     private const int RedeliveryNotInside = 2;
+
+    /// <summary>NAKHTK01 reservationNewPass: 1 the reserved pass is approved and may be bought.</summary>
+    private const int ReservationConfirmed = 1;
 
     /// <summary>A continuation is sold from this many days before the pass ends.</summary>
     private const int PassContinueDays = 14;
@@ -39,6 +49,7 @@ public partial class ApiHandlers
             var valid = pass != null && pass.EndDate.Date >= today;
             var onCard = valid && pass!.Delivery == PassDelivery.OnCard;
             var waiting = valid && pass!.Delivery == PassDelivery.AwaitingDelivery;
+            var reservation = _state.PassesOf(key.IDm).Reservation;
             list.Add(new JObject
             {
                 ["idm"] = key.IDm,
@@ -49,15 +60,15 @@ public partial class ApiHandlers
                     ["condition"] = new JObject
                     {
                         ["newPassPurchase"] = valid ? 0 : 1,
-                        ["continuePassPurchaseFlag"] = onCard && pass!.EndDate.Date <= today.AddDays(PassContinueDays),
+                        ["continuePassPurchaseFlag"] = ContinuablePass(_state.PassesOf(key.IDm)) != null,
                         ["historyPurchase"] = pass != null && !valid ? 3 : 0,
                         ["changeSectionFlag"] = onCard,
                         ["refundFlag"] = onCard,
                         ["reDelivery"] = waiting ? (pass!.StartDate.Date <= today ? RedeliveryIsInside : RedeliveryNotInside) : 0,
-                        ["reservationNewPass"] = 0,
+                        ["reservationNewPass"] = reservation?.Status == PassReservation.Approved ? ReservationConfirmed : 0,
                         ["refundReservationFlag"] = false,
                         ["reservationChangeSectionFlag"] = false,
-                        ["reservationSchoolPassUnApprovedFlag"] = false,
+                        ["reservationSchoolPassUnApprovedFlag"] = reservation?.Status == PassReservation.UnApproved,
                         ["reservationNonPurchaseFlag"] = false,
                         ["reservationSchoolPassModifiableFlag"] = false,
                         ["schoolPassServiceBlockageFlag"] = false,
@@ -126,6 +137,17 @@ public partial class ApiHandlers
                         },
                     };
                     break;
+                case PassNew or PassHistory or PassContinue or PassReserved:
+                    var (sale, refusal) = PassSaleOf(businessType, item.SelectToken("after.ticketFace"), item.SelectToken("after.passRouteInfoList"), passes, member);
+                    if (refusal != null) return refusal;
+                    var saleFace = PassFace(sale!);
+                    saleFace["routedStationSummaryDisplay"] = RouteSummary(sale!);
+                    card["commuterPassInfo"] = new JObject
+                    {
+                        ["condition"] = new JObject { ["schoolPassCertificateConfirmFlag"] = false, ["otherCompanyTermDisplayFlag"] = false },
+                        ["ticketFace"] = saleFace,
+                    };
+                    break;
                 default:
                     return Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。");
             }
@@ -134,7 +156,10 @@ public partial class ApiHandlers
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
 
-    /// <summary>NAKHTK03: hands out the chip write of a pass: the waiting pass (06).</summary>
+    /// <summary>
+    /// NAKHTK03: hands out the chip write of a pass: the waiting pass (06), or a pass sold and
+    /// paid for now (01/08 new, 03 continuation, 05 reserved pass).
+    /// </summary>
     [Api("NAKHTK03")]
     private ApiReply RequestPassPurchase(JObject request, string? accessToken)
     {
@@ -161,6 +186,18 @@ public partial class ApiHandlers
                         return Reply(ServiceError, null, "MNAKHTKE0002", "受け取り待ちの定期券はありません。");
                     }
                     pass = waiting;
+                    break;
+                case PassNew or PassHistory or PassContinue or PassReserved:
+                    var (sale, refusal) = PassSaleOf(businessType, item.SelectToken("requestPassPurchaseCommon.ticketFace"), item.SelectToken("requestPassPurchaseCommon.passRouteInfoList"), passes, member);
+                    if (refusal != null) return refusal;
+                    if (PaymentRefusal(item["settlementInfo"], MemberCardOf(member, idm)!) is { } unpaid) return unpaid;
+                    pass = sale!;
+                    passes.Purchases.Add(pass);
+                    if (businessType == PassReserved) passes.Reservation = null;
+                    // A new or reserved pass is the card's from now on, waiting to be written
+                    // (re-deliverable if the write fails); a continuation replaces the pass on the
+                    // card only once written.
+                    if (businessType != PassContinue) passes.Pass = pass;
                     break;
                 default:
                     return Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。");
@@ -229,7 +266,341 @@ public partial class ApiHandlers
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
 
+    /// <summary>
+    /// NAKHTK05: the routes sold between the stations asked for (either way round), for the pass
+    /// type and through the via stations given.
+    /// </summary>
+    [Api("NAKHTK05")]
+    private ApiReply GetPassRouteInfo(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var list = new JArray();
+        foreach (var item in PassCardItems(request))
+        {
+            var idm = (string?)item["idm"] ?? "";
+            if (MemberCardOf(member, idm) == null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0001", "このカードは会員登録されていません。");
+            }
+            var face = item.SelectToken("commuterPassInfo.ticketFace");
+            var departure = (string?)face?["departureStationName1"];
+            var arrival = (string?)face?["arrivalStationName1"];
+            var via = (face?["connectionStationMeisho"] as JArray)?.Select(v => (string?)v ?? "").ToList() ?? new List<string>();
+            var routes = _state.PassRoutesBetween(departure, arrival, (int?)face?["passType"], via);
+            if (routes.Count == 0)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。");
+            }
+            list.Add(new JObject
+            {
+                ["idm"] = idm,
+                ["cid"] = item["cid"],
+                ["commuterPassInfo"] = new JObject
+                {
+                    ["ticketFace"] = new JObject
+                    {
+                        ["departureStationName1"] = departure,
+                        ["arrivalStationName1"] = arrival,
+                        ["departureStationName1NoLine"] = departure,
+                        ["arrivalStationName1NoLine"] = arrival,
+                    },
+                    ["routeList"] = new JArray(routes.Select(RouteItem)),
+                },
+            });
+        }
+        return Reply(Succeeded, new JObject { ["cardList"] = list });
+    }
+
+    /// <summary>
+    /// NAKHTK04: the fares by term and the days a pass may start: for a new pass on the route
+    /// chosen (01/08), the continuation of the card's pass (03) or the card's reserved pass (05).
+    /// </summary>
+    [Api("NAKHTK04")]
+    private ApiReply GetPassFareInfo(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var businessType = (string?)request.SelectToken("header.businessType");
+        var list = new JArray();
+        foreach (var item in PassCardItems(request))
+        {
+            var idm = (string?)item["idm"] ?? "";
+            if (MemberCardOf(member, idm) == null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0001", "このカードは会員登録されていません。");
+            }
+            var passes = _state.PassesOf(idm);
+            var face = item.SelectToken("commuterPassInfo.ticketFace");
+            var offer = PassOfferOf(businessType, face, item.SelectToken("commuterPassInfo.routeList"), passes);
+            if (offer.Refusal != null) return offer.Refusal;
+            var (route, departure, arrival, passType) = (offer.Route!, offer.Departure!, offer.Arrival!, offer.PassType);
+            var fares = route.Fares.GetValueOrDefault(passType) ?? new Dictionary<int, int>();
+            var info = new JObject
+            {
+                ["condition"] = new JObject
+                {
+                    ["selectDateOperationFlg"] = offer.Earliest != offer.Latest,
+                    ["transitionConfirmationFlg"] = false,
+                    ["reservationSchoolPassUnApprovedFlag"] = false,
+                    ["reservationNonPurchaseFlag"] = false,
+                },
+                ["fareInfo"] = new JObject
+                {
+                    ["ticketFace"] = new JObject
+                    {
+                        ["departureStationName1"] = departure,
+                        ["arrivalStationName1"] = arrival,
+                        ["departureStationName1NoLine"] = departure,
+                        ["arrivalStationName1NoLine"] = arrival,
+                        ["passType"] = passType,
+                        ["routedStationSummaryDisplay"] = string.Join("・", route.Via),
+                    },
+                    ["startDateForUsing"] = new JArray(Enumerable.Range(0, (offer.Latest - offer.Earliest).Days + 1).Select(d => (object)offer.Earliest.AddDays(d))),
+                    ["fareList"] = new JArray(fares.OrderBy(f => f.Key).Select(f => new JObject { ["termOfValidity"] = f.Key.ToString(), ["fare"] = f.Value })),
+                    ["offpeakDisplayFlg"] = false,
+                    ["offpeakFlg"] = false,
+                },
+            };
+            if (businessType == PassReserved)
+            {
+                info["routeList"] = new JArray(RouteItem(route));
+            }
+            list.Add(new JObject { ["idm"] = idm, ["cid"] = item["cid"], ["commuterPassInfo"] = info });
+        }
+        return Reply(Succeeded, new JObject { ["cardList"] = list });
+    }
+
+    /// <summary>NAKHTK07: deletes the card's reserved pass.</summary>
+    [Api("NAKHTK07")]
+    private ApiReply DeletePassReservation(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        foreach (var item in PassCardItems(request))
+        {
+            var idm = (string?)item["idm"] ?? "";
+            if (MemberCardOf(member, idm) == null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0001", "このカードは会員登録されていません。");
+            }
+            var passes = _state.PassesOf(idm);
+            if (passes.Reservation == null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0008", "予約中の定期券はありません。");
+            }
+            passes.Reservation = null;
+        }
+        return Reply(Succeeded, null);
+    }
+
+    /// <summary>
+    /// NAKHTK08: applies for a student pass on a route sold for its type, with the school details
+    /// and both sides of the student ID; the application waits for review (unapproved).
+    /// 20 changes the school details of the application under review.
+    /// </summary>
+    [Api("NAKHTK08")]
+    private ApiReply RequestSchoolPassReservation(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var businessType = (string?)request.SelectToken("header.businessType");
+        foreach (var item in PassCardItems(request))
+        {
+            var idm = (string?)item["idm"] ?? "";
+            if (MemberCardOf(member, idm) == null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0001", "このカードは会員登録されていません。");
+            }
+            var passes = _state.PassesOf(idm);
+            var tags = item["_tags"] ?? item;
+            var student = tags["studentInfo"];
+            if (string.IsNullOrEmpty((string?)student?["schoolName"]))
+            {
+                return Reply(ServiceWarning, null, "MNAKHTKW0004", "学校名を入力してください。");
+            }
+            if (businessType == "20")
+            {
+                if (passes.Reservation is not { Status: PassReservation.UnApproved } underReview)
+                {
+                    return Reply(ServiceError, null, "MNAKHTKE0008", "予約中の定期券はありません。");
+                }
+                SetSchool(underReview, student!);
+                continue;
+            }
+            if (passes.Reservation != null)
+            {
+                return Reply(ServiceError, null, "MNAKHTKE0011", "すでに予約中の定期券があります。");
+            }
+            var (sale, refusal) = PassSaleOf(PassNew, tags["ticketFace"], tags["passRouteInfoList"], passes, member);
+            if (refusal != null) return refusal;
+            if (!StudentPassTypes.Contains(sale!.PassType))
+            {
+                return Reply(ServiceParameterError, null, "MNAKHTKE0012", "通学定期券ではありません。");
+            }
+            var front = (string?)tags.SelectToken("studentCardInfo.studentCardFront");
+            var back = (string?)tags.SelectToken("studentCardInfo.studentCardBack");
+            if (string.IsNullOrEmpty(front) || string.IsNullOrEmpty(back))
+            {
+                return Reply(ServiceWarning, null, "MNAKHTKW0005", "学生証の表と裏を撮影してください。");
+            }
+            passes.Reservation = new PassReservation { Pass = sale, StudentCardReceived = true };
+            SetSchool(passes.Reservation, student!);
+        }
+        return Reply(Succeeded, null);
+    }
+
     #endregion
+
+    /// <summary>Student pass type codes (通学).</summary>
+    private static readonly int[] StudentPassTypes = { 13, 14, 16, 17, 23, 25, 27, 28 };
+
+    private static void SetSchool(PassReservation reservation, JToken student)
+    {
+        reservation.SchoolName = (string?)student["schoolName"];
+        reservation.SchoolAddress = (string?)student["schoolAddress"];
+        reservation.UserAddress = (string?)student["userAddress"];
+        reservation.GraduationYM = (string?)student["graduationYM"];
+    }
+
+    private static JObject RouteItem(PassRoute route) => new()
+    {
+        ["passRouteInfo"] = route.PassRouteInfo,
+        ["guideStationName"] = new JArray(route.Via),
+        ["guideCompanyLineName"] = new JArray(route.RouteName),
+    };
+
+    private string RouteSummary(CommuterPass pass) =>
+        string.Join("・", _state.FindPassRoute(pass.PassRouteInfo)?.Via ?? new List<string>());
+
+    /// <summary>What a purchase business offers: the route and ends, the pass type, and the first and last day the pass may start.</summary>
+    private sealed record PassOffer(PassRoute? Route, string? Departure, string? Arrival, int PassType, DateTime Earliest, DateTime Latest, ApiReply? Refusal);
+
+    private static PassOffer Refused(ApiReply refusal) => new(null, null, null, 0, default, default, refusal);
+
+    /// <summary>
+    /// The offer of a purchase business: a new pass on the route asked for (01/08; the card must
+    /// hold no valid pass), the continuation of the card's pass (03; from the day after it ends),
+    /// or the card's approved reservation (05).
+    /// </summary>
+    private PassOffer PassOfferOf(string? businessType, JToken? face, JToken? routeList, CardPasses passes)
+    {
+        var today = DateTime.Today;
+        switch (businessType)
+        {
+            case PassNew or PassHistory:
+            {
+                if (passes.Pass is { } held && held.EndDate.Date >= today)
+                {
+                    return Refused(Reply(ServiceError, null, "MNAKHTKE0006", "有効な定期券をお持ちです。"));
+                }
+                var departure = (string?)face?["departureStationName1"];
+                var arrival = (string?)face?["arrivalStationName1"];
+                var passType = (int?)face?["passType"];
+                var route = _state.FindPassRoute((string?)routeList?.FirstOrDefault()?["passRouteInfo"]);
+                if (route == null || !route.Joins(departure, arrival) || passType == null || !route.Fares.ContainsKey(passType.Value))
+                {
+                    return Refused(Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。"));
+                }
+                return new PassOffer(route, departure, arrival, passType.Value, today, today.AddDays(PassStartDaysAhead), null);
+            }
+            case PassContinue:
+            {
+                if (ContinuablePass(passes) is not { } current || _state.FindPassRoute(current.PassRouteInfo) is not { } route)
+                {
+                    return Refused(Reply(ServiceError, null, "MNAKHTKE0007", "継続購入できる定期券はありません。"));
+                }
+                var next = current.EndDate.Date.AddDays(1);
+                return new PassOffer(route, current.Departure, current.Arrival, current.PassType, next, next, null);
+            }
+            case PassReserved:
+            {
+                if (passes.Reservation is not { Status: PassReservation.Approved } reservation
+                    || _state.FindPassRoute(reservation.Pass.PassRouteInfo) is not { } route)
+                {
+                    return Refused(Reply(ServiceError, null, "MNAKHTKE0008", "購入できる予約はありません。"));
+                }
+                var pass = reservation.Pass;
+                return new PassOffer(route, pass.Departure, pass.Arrival, pass.PassType, today, today.AddDays(PassStartDaysAhead), null);
+            }
+            default:
+                return Refused(Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。"));
+        }
+    }
+
+    /// <summary>
+    /// The pass a purchase business sells, from the face the client confirmed: its term and start
+    /// day must be on offer and its fare the fare due (a changed fare is a warning to confirm again).
+    /// </summary>
+    private (CommuterPass? sale, ApiReply? refusal) PassSaleOf(string? businessType, JToken? face, JToken? routeList, CardPasses passes, Member member)
+    {
+        var offer = PassOfferOf(businessType, face, routeList, passes);
+        if (offer.Refusal != null) return (null, offer.Refusal);
+        var passType = (int?)face?["passType"] ?? offer.PassType;
+        var term = (int?)face?["termOfValidity"];
+        var start = (DateTime?)face?["startDate"];
+        if (passType != offer.PassType)
+        {
+            return (null, Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。"));
+        }
+        if (term == null || start == null || offer.Route!.FareOf(passType, term.Value) is not { } due)
+        {
+            return (null, Reply(ServiceParameterError, null, "MNAKHTKE0010", "有効期間と利用開始日を選んでください。"));
+        }
+        if (start.Value.Date < offer.Earliest || start.Value.Date > offer.Latest)
+        {
+            return (null, Reply(ServiceError, null, "MNAKHTKE0010", "この日からは利用を開始できません。"));
+        }
+        if ((int?)face?["fare"] != due)
+        {
+            return (null, Reply(ServiceWarning, null, "MNAKHTKW0003", "運賃が変わりました。もう一度お確かめください。"));
+        }
+        return (new CommuterPass
+        {
+            PassType = passType,
+            PassRouteInfo = offer.Route.PassRouteInfo,
+            Departure = offer.Departure!,
+            Arrival = offer.Arrival!,
+            TermOfValidity = term.Value,
+            StartDate = start.Value.Date,
+            EndDate = start.Value.Date.AddMonths(term.Value).AddDays(-1),
+            Fare = due,
+            LastNameKana = member.LastNameKana,
+            FirstNameKana = member.FirstNameKana,
+            PaidBy = "creditCard",
+            Delivery = PassDelivery.AwaitingDelivery,
+        }, null);
+    }
+
+    /// <summary>
+    /// How a pass is paid: by the member's registered credit card, a one-time card (its token and
+    /// period), or a wallet token. Null when the payment can be taken; the refusal otherwise.
+    /// </summary>
+    private static ApiReply? PaymentRefusal(JToken? settlement, MemberCard card)
+    {
+        var mode = (string?)settlement?["mode"];
+        var oneShotCard = settlement?["creditCard"];
+        var paid = mode switch
+        {
+            "creditCard" when (bool?)settlement!["oneshotKessaiFlag"] == true =>
+                !string.IsNullOrEmpty((string?)oneShotCard?["cardNumber"]) && !string.IsNullOrEmpty((string?)oneShotCard?["cardPeriod"]),
+            "creditCard" => card.CreditCardRegistered,
+            "GooglePay" or "anyToken" => !string.IsNullOrEmpty((string?)settlement!["token"]),
+            _ => false,
+        };
+        return paid ? null : Reply(ServiceWarning, null, "MNAKHTKW0006", "お支払いに使えるカードがありません。");
+    }
+
+    /// <summary>The card's pass that may be continued: on the chip, ending within the continuation days, with no continuation being written.</summary>
+    private static CommuterPass? ContinuablePass(CardPasses passes) =>
+        RefundablePass(passes) is { } pass
+        && pass.EndDate.Date <= DateTime.Today.AddDays(PassContinueDays)
+        && !passes.PendingWrites.Values.Any(w => w.Kind == PendingPassWrite.Deliver)
+            ? pass : null;
 
     /// <summary>NAIQCI01 commuterPassInfo: the face of the pass on the card (expired: days past its end, negative before), or null.</summary>
     private JObject? CardCommuterPassInfo(string idm)

@@ -28,6 +28,14 @@ public class PassRoute
     [JsonProperty("routeName")] public string RouteName { get; set; } = "";
     /// <summary>Pass type code (10 commuter, 13 student ...) to fares by term in months ("1", "3", "6").</summary>
     [JsonProperty("fares")] public Dictionary<int, Dictionary<int, int>> Fares { get; set; } = new();
+
+    /// <summary>Whether the route runs between the two stations, in either direction.</summary>
+    public bool Joins(string? departure, string? arrival) =>
+        (Departure == departure && Arrival == arrival) || (Departure == arrival && Arrival == departure);
+
+    /// <summary>The fare of a pass of this type and term on the route; null when not sold.</summary>
+    public int? FareOf(int passType, int term) =>
+        Fares.TryGetValue(passType, out var byTerm) && byTerm.TryGetValue(term, out var fare) ? fare : null;
 }
 
 public class CardPasses
@@ -39,6 +47,24 @@ public class CardPasses
     [JsonProperty("refunds")] public List<PassRefund> Refunds { get; set; } = new();
     /// <summary>Chip writes handed out (NAKHTK03, NAKHTK06) and not yet confirmed (NACMSB10), by businessID.</summary>
     [JsonProperty("pendingWrites")] public Dictionary<int, PendingPassWrite> PendingWrites { get; set; } = new();
+    /// <summary>The card's reserved pass (a student pass under review, or one approved and waiting to be bought); null when none.</summary>
+    [JsonProperty("reservation")] public PassReservation? Reservation { get; set; }
+}
+
+/// <summary>A reserved pass: the pass applied for, whether it is approved, and the school details sent with it.</summary>
+public class PassReservation
+{
+    public const string UnApproved = "unApproved";
+    public const string Approved = "approved";
+
+    [JsonProperty("pass")] public CommuterPass Pass { get; set; } = new();
+    [JsonProperty("status")] public string Status { get; set; } = UnApproved;
+    [JsonProperty("schoolName")] public string? SchoolName { get; set; }
+    [JsonProperty("schoolAddress")] public string? SchoolAddress { get; set; }
+    [JsonProperty("userAddress")] public string? UserAddress { get; set; }
+    [JsonProperty("graduationYM")] public string? GraduationYM { get; set; }
+    /// <summary>Whether both sides of the student ID came with the application.</summary>
+    [JsonProperty("studentCardReceived")] public bool StudentCardReceived { get; set; }
 }
 
 public class CommuterPass
@@ -127,6 +153,16 @@ public partial class ServerState
 
     public PassRoute? FindPassRoute(string? passRouteInfo) =>
         Passes.Routes.FirstOrDefault(r => r.PassRouteInfo == passRouteInfo);
+
+    /// <summary>
+    /// The routes sold between two stations (either way round) for a pass type, passing every
+    /// via station asked for.
+    /// </summary>
+    public List<PassRoute> PassRoutesBetween(string? departure, string? arrival, int? passType, IEnumerable<string> via) =>
+        Passes.Routes.Where(r => r.Joins(departure, arrival)
+                                 && (passType == null || r.Fares.ContainsKey(passType.Value))
+                                 && via.All(v => r.Via.Contains(v)))
+            .ToList();
 
     /// <summary>
     /// Hands out a chip write for the card, as a piece of business (StartBusiness) that NACMSB10

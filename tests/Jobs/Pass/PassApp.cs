@@ -25,13 +25,17 @@ internal sealed class PassApp : IDisposable
     public SuicaApp App { get; }
     public ScreenRunner Runner { get; }
     public StringWriter Screen { get; } = new();
+    /// <summary>The wallet payment token the app's settings give (Property.json PaymentToken), paid with instead of asking the wallet.</summary>
+    public const string PaymentToken = "pass-test-wallet-token";
+
     private readonly ApiServerHost _server;
+    private readonly string _dataDirectory = Directory.CreateTempSubdirectory("suica-data").FullName;
 
     private PassApp(ServerState state, ApiServerHost server)
     {
         State = state;
         _server = server;
-        App = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"), Directory.CreateTempSubdirectory("suica-data").FullName));
+        App = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"), _dataDirectory));
         Runner = new ScreenRunner(App.Resolve, new[] { typeof(SuicaApp).Assembly }, Screen) { Timeout = TimeSpan.FromSeconds(20) };
     }
 
@@ -50,12 +54,21 @@ internal sealed class PassApp : IDisposable
 
         var app = new PassApp(state, server);
         await app.App.Resolve<IPreferencesManager>().LoadPreferences();
+        // The settings the splash screen loads: the shipped ones, with a payment token to pay with.
+        var settings = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Property.json"))
+            .Replace("http://127.0.0.1:50180/", server.BaseUrl));
+        settings["PaymentToken"] = PaymentToken;
+        settings["UsePaymentToken"] = true;
+        File.WriteAllText(Path.Combine(app._dataDirectory, "Property.json"), settings.ToString());
+        await app.App.Resolve<Suica.Model.ApplicationStates.IAppProperties>().LoadAsync();
         app.App.Resolve<IWebAPI>().BaseUrl = server.BaseUrl + "api";
         await app.App.Resolve<Suica.Model.TextResourceProvider.ITextResourceProvider>().UpdateTextResourceAsync();
         var appState = app.App.Resolve<IAppStateService>();
         await appState.InitializeChip();
         await app.App.Resolve<ILoginService>().MobileSuicaLoginAsync("Suica1234");
         await appState.GetSuicaCardInfoAsync(false);
+        // What the splash screen does on start: the station master the station search reads.
+        await app.App.Resolve<Suica.Model.SearchStation.ISearchStationInfoDownloader>().GetStationListAsync();
         return app;
     }
 
@@ -77,6 +90,23 @@ internal sealed class PassApp : IDisposable
     }
 
     public string Cid => App.Resolve<IAppStateService>().DefaultSuicaCardCid;
+
+    /// <summary>
+    /// The station search screen (S5) on screen: types the name, waits for the master's answer,
+    /// picks the station so named and decides it (back to the screen before).
+    /// </summary>
+    public async Task PickStationAsync(string name)
+    {
+        var search = Assert.IsAssignableFrom<CommuterPassAutoCompleteStationViewModelBase>(Runner.Current);
+        await Runner.ExecuteAsync($"set InputStationName {name}");
+        var deadline = DateTime.UtcNow + TimeSpan.FromSeconds(10);
+        while (!search.SearchStationResult.Items.Any(s => s.DisplayName == name) && DateTime.UtcNow < deadline)
+        {
+            await Task.Delay(50);
+        }
+        search.SelectedStationEntity = search.SearchStationResult.Items.First(s => s.DisplayName == name);
+        await RunAsync("run DecideStation");
+    }
 
     /// <summary>Runs a line, then answers each waiting interaction by name (Unit ones with anything) until none waits.</summary>
     public async Task RunAsync(string line, params (string name, string value)[] answers)

@@ -45,4 +45,70 @@ public class PassJobTests
         // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
         Assert.Equal(12_360, refund.RefundAmount);
     }
+
+    [Fact]
+    public async Task J15_ANewPass_IsBoughtOnTheRouteChosen_AndWrittenToTheCard()
+    {
+        using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
+        var start = DateTime.Today.AddDays(1);
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassNewPurchaseViewModel>();
+        await app.RunAsync("run RbCommuterPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassInputStationViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run Cmd_ArrivalStation_EditText_Click");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run Cmd_FooterButton_Click");
+        Assert.IsType<CommuterPassSelectRouteViewModel>(app.Runner.Current);
+
+        // Two routes join the stations: take the second (via Shinagawa and Shibuya).
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_rbPassPeriodThreeMonth_Click");
+        await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0002", 3, 21_090, start), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate));
+        Assert.Equal(PassDelivery.OnCard, pass.Delivery);
+        Assert.Empty(app.Card.PendingWrites);
+    }
+
+    [Fact]
+    public async Task J16_ThePassEndingSoon_IsContinued_FromTheDayAfterItEnds()
+    {
+        using var app = await PassApp.StartAsync(state =>
+        {
+            var pass = state.PassesOf(PassApp.IDm).Pass!;
+            pass.StartDate = DateTime.Today.AddMonths(-3).AddDays(5);
+            pass.EndDate = pass.StartDate.AddMonths(3).AddDays(-1);
+        });
+        var next = app.Card.Pass!.EndDate.AddDays(1);
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterMiddleButton_Click");
+        Assert.IsType<ContinuousCommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("set SelectedPeriod 1");
+        await app.RunAsync("set SelectedFare 6800");
+        await app.RunAsync($"set UsingStartDate {next:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseContinueCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0001", next, next.AddMonths(1).AddDays(-1)), (pass.PassRouteInfo, pass.StartDate, pass.EndDate));
+        Assert.Equal(PassDelivery.OnCard, pass.Delivery);
+        Assert.Single(app.Card.Purchases);
+    }
 }

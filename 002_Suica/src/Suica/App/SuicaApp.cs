@@ -234,6 +234,30 @@ namespace Suica.App
             // No stored password hash: the login screen keeps whatever the login service holds.
             Container.Register(() => (LoginViewModel)Construct(typeof(LoginViewModel), new Dictionary<string, object>()));
 
+            // A station search screen (S5) searches for the pass service it edits: its search
+            // service is made by the factory over that service.
+            foreach (var viewModel in typeof(SuicaApp).Assembly.GetTypes()
+                         .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic))
+            {
+                var parameters = viewModel.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First().GetParameters();
+                var search = parameters.FirstOrDefault(p => p.ParameterType == typeof(Suica.Model.SearchStation.ICommuterPassStationSearchService));
+                var searchable = parameters.FirstOrDefault(p => typeof(Suica.Model.SearchStation.ICommuterPassSearchable).IsAssignableFrom(p.ParameterType));
+                if (search == null || searchable == null)
+                {
+                    continue;
+                }
+                Container.Register(viewModel, () =>
+                {
+                    var edited = _sessionServices.TryGetValue(searchable.ParameterType, out var session) ? session.GetInstance() : Resolve(searchable.ParameterType);
+                    var factory = Container.GetInstance<Suica.Model.SearchStation.ICommuterPassStationSearchServiceFactory>();
+                    return Construct(viewModel, new Dictionary<string, object>
+                    {
+                        [searchable.Name!] = edited,
+                        [search.Name!] = factory.SearchCommuterPassStationServiceFactory((Suica.Model.SearchStation.ICommuterPassSearchable)edited),
+                    });
+                }, Lifestyle.Transient);
+            }
+
             var registered = Container.GetCurrentRegistrations().Select(r => r.ServiceType).ToHashSet();
             foreach (var viewModel in typeof(SuicaApp).Assembly.GetTypes()
                          .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic
