@@ -111,4 +111,47 @@ public class PassJobTests
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Single(app.Card.Purchases);
     }
+
+    [Fact]
+    public async Task J20_AnApprovedReservation_IsBought_AndWrittenToTheCard()
+    {
+        using var app = await PassApp.StartAsync(ReserveTheSeedPass);
+        var start = DateTime.Today.AddDays(2);
+
+        await app.OpenPassMenuAsync();
+        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        await app.RunAsync("run FooterMainButton_Click");
+        Assert.IsType<ReservationCommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_rbPassPeriodSixMonth_Click");
+        await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseReservationCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        Assert.Null(app.Card.Reservation);
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0001", 6, 36_720, start, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+    }
+
+    /// <summary>The seed card's pass, taken off the card and approved as a reservation instead.</summary>
+    private static void ReserveTheSeedPass(ServerState state)
+    {
+        var passes = state.PassesOf(PassApp.IDm);
+        passes.Reservation = new PassReservation { Pass = passes.Pass!, Status = PassReservation.Approved };
+        passes.Pass = null;
+    }
+
+    [Fact]
+    public async Task J20_AnApprovedReservation_IsCancelled_FromThePassMenuNotice()
+    {
+        using var app = await PassApp.StartAsync(ReserveTheSeedPass);
+
+        await app.OpenPassMenuAsync();
+        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        Assert.IsType<ReservationCommuterPassConfirmRouteViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_FooterLinkButton_Click", ("ShowCancelDialog", "true"));
+        Assert.Null(app.Card.Reservation);
+    }
 }
