@@ -15,6 +15,10 @@ public partial class ApiHandlers
     private const string PassRefund = "07";
     private const string PassHistory = "08";
 
+    /// <summary>NAKHTK08 business types besides 01 new and 05 the application under review.</summary>
+    private const string SchoolPassContinue = "04";
+    private const string SchoolPassCheck = "20";
+
     /// <summary>A new or reserved pass may start from today up to this many days ahead.</summary>
     private const int PassStartDaysAhead = 14;
 
@@ -144,7 +148,16 @@ public partial class ApiHandlers
                     saleFace["routedStationSummaryDisplay"] = RouteSummary(sale!);
                     card["commuterPassInfo"] = new JObject
                     {
-                        ["condition"] = new JObject { ["schoolPassCertificateConfirmFlag"] = false, ["otherCompanyTermDisplayFlag"] = false },
+                        ["condition"] = new JObject
+                        {
+                            ["schoolPassCertificateConfirmFlag"] = false,
+                            ["otherCompanyTermDisplayFlag"] = false,
+                            // A student pass asks for the graduation year: the years offered, and a
+                            // confirmation when the last one is chosen.
+                            ["optionFrom"] = DateTime.Today.Year.ToString(),
+                            ["optionTo"] = (DateTime.Today.Year + GraduationYearsAhead).ToString(),
+                            ["optionPopUpControl"] = "1",
+                        },
                         ["ticketFace"] = saleFace,
                     };
                     break;
@@ -398,9 +411,10 @@ public partial class ApiHandlers
     }
 
     /// <summary>
-    /// NAKHTK08: applies for a student pass on a route sold for its type, with the school details
-    /// and both sides of the student ID; the application waits for review (unapproved).
-    /// 20 changes the school details of the application under review.
+    /// NAKHTK08: student passes. 20 checks the school details typed in; 01 applies for a student
+    /// pass on a route sold for its type (04: the continuation of the card's student pass), with the
+    /// school details and both sides of the student ID, to wait for review (unapproved); 05 corrects
+    /// the application under review.
     /// </summary>
     [Api("NAKHTK08")]
     private ApiReply RequestSchoolPassReservation(JObject request, string? accessToken)
@@ -419,37 +433,46 @@ public partial class ApiHandlers
             var passes = _state.PassesOf(idm);
             var tags = item["_tags"] ?? item;
             var student = tags["studentInfo"];
-            if (string.IsNullOrEmpty((string?)student?["schoolName"]))
-            {
-                return Reply(ServiceWarning, null, "MNAKHTKW0004", "学校名を入力してください。");
-            }
-            if (businessType == "20")
-            {
-                if (passes.Reservation is not { Status: PassReservation.UnApproved } underReview)
-                {
-                    return Reply(ServiceError, null, "MNAKHTKE0008", "予約中の定期券はありません。");
-                }
-                SetSchool(underReview, student!);
-                continue;
-            }
-            if (passes.Reservation != null)
-            {
-                return Reply(ServiceError, null, "MNAKHTKE0011", "すでに予約中の定期券があります。");
-            }
-            var (sale, refusal) = PassSaleOf(PassNew, tags["ticketFace"], tags["passRouteInfoList"], passes, member);
-            if (refusal != null) return refusal;
-            if (!StudentPassTypes.Contains(sale!.PassType))
-            {
-                return Reply(ServiceParameterError, null, "MNAKHTKE0012", "通学定期券ではありません。");
-            }
             var front = (string?)tags.SelectToken("studentCardInfo.studentCardFront");
             var back = (string?)tags.SelectToken("studentCardInfo.studentCardBack");
-            if (string.IsNullOrEmpty(front) || string.IsNullOrEmpty(back))
+            switch (businessType)
             {
-                return Reply(ServiceWarning, null, "MNAKHTKW0005", "学生証の表と裏を撮影してください。");
+                case SchoolPassCheck:
+                    if (SchoolInfoRefusal(student) is { } wrong) return wrong;
+                    break;
+                case PassNew or SchoolPassContinue:
+                {
+                    if (businessType == PassNew && SchoolInfoRefusal(student) is { } missing) return missing;
+                    if (passes.Reservation != null)
+                    {
+                        return Reply(ServiceError, null, "MNAKHTKE0011", "すでに予約中の定期券があります。");
+                    }
+                    var (sale, refusal) = PassSaleOf(businessType == PassNew ? PassNew : PassContinue, tags["ticketFace"], tags["passRouteInfoList"], passes, member);
+                    if (refusal != null) return refusal;
+                    if (!StudentPassTypes.Contains(sale!.PassType))
+                    {
+                        return Reply(ServiceParameterError, null, "MNAKHTKE0012", "通学定期券ではありません。");
+                    }
+                    if (string.IsNullOrEmpty(front) || string.IsNullOrEmpty(back))
+                    {
+                        return Reply(ServiceWarning, null, "MNAKHTKW0005", "学生証の表と裏を撮影してください。");
+                    }
+                    passes.Reservation = new PassReservation { Pass = sale, StudentCardReceived = true };
+                    SetSchool(passes.Reservation, student);
+                    break;
+                }
+                case PassReserved:
+                    if (passes.Reservation is not { Status: PassReservation.UnApproved } underReview)
+                    {
+                        return Reply(ServiceError, null, "MNAKHTKE0008", "予約中の定期券はありません。");
+                    }
+                    if (SchoolInfoRefusal(student) is { } invalid) return invalid;
+                    SetSchool(underReview, student);
+                    underReview.StudentCardReceived |= !string.IsNullOrEmpty(front) && !string.IsNullOrEmpty(back);
+                    break;
+                default:
+                    return Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。");
             }
-            passes.Reservation = new PassReservation { Pass = sale, StudentCardReceived = true };
-            SetSchool(passes.Reservation, student!);
         }
         return Reply(Succeeded, null);
     }
@@ -459,12 +482,34 @@ public partial class ApiHandlers
     /// <summary>Student pass type codes (通学).</summary>
     private static readonly int[] StudentPassTypes = { 13, 14, 16, 17, 23, 25, 27, 28 };
 
-    private static void SetSchool(PassReservation reservation, JToken student)
+    /// <summary>
+    /// The school details a student pass needs: the school, its address and the member's address,
+    /// and a graduation month (yyyyMM) not yet past. Null when they will do; the warning otherwise.
+    /// </summary>
+    private static ApiReply? SchoolInfoRefusal(JToken? student)
     {
-        reservation.SchoolName = (string?)student["schoolName"];
-        reservation.SchoolAddress = (string?)student["schoolAddress"];
-        reservation.UserAddress = (string?)student["userAddress"];
-        reservation.GraduationYM = (string?)student["graduationYM"];
+        if (new[] { "schoolName", "schoolAddress", "userAddress" }.Any(key => string.IsNullOrWhiteSpace((string?)student?[key])))
+        {
+            return Reply(ServiceWarning, null, "MNAKHTKW0004", "学校と住所を入力してください。");
+        }
+        var graduation = (string?)student!["graduationYM"];
+        if (!DateTime.TryParseExact(graduation + "01", "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out var month)
+            || month.AddMonths(1) <= DateTime.Today)
+        {
+            return Reply(ServiceWarning, null, "MNAKHTKW0007", "卒業予定年月を選んでください。");
+        }
+        return null;
+    }
+
+    /// <summary>Graduation years offered for a student pass (NAKHTK02 optionFrom/optionTo): from this year up to this many years ahead.</summary>
+    private const int GraduationYearsAhead = 6;
+
+    private static void SetSchool(PassReservation reservation, JToken? student)
+    {
+        reservation.SchoolName = (string?)student?["schoolName"] ?? reservation.SchoolName;
+        reservation.SchoolAddress = (string?)student?["schoolAddress"] ?? reservation.SchoolAddress;
+        reservation.UserAddress = (string?)student?["userAddress"] ?? reservation.UserAddress;
+        reservation.GraduationYM = (string?)student?["graduationYM"] ?? reservation.GraduationYM;
     }
 
     private static JObject RouteItem(PassRoute route) => new()

@@ -154,4 +154,56 @@ public class PassJobTests
         await app.RunAsync("run Cmd_FooterLinkButton_Click", ("ShowCancelDialog", "true"));
         Assert.Null(app.Card.Reservation);
     }
+
+    [Fact]
+    public async Task J19_AStudentPass_IsAppliedFor_WithTheSchoolAndTheStudentIDPhotos()
+    {
+        using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
+        var graduation = DateTime.Today.Year + 2;
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassNewPurchaseViewModel>();
+        await app.RunAsync("run RbStudentPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run ReservateButton_Click");
+        await app.RunAsync("run RbDaigakusei_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run Cmd_ArrivalStation_EditText_Click");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run Cmd_FooterButton_Click");
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 0");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run Cmd_rbPassPeriodOneMonth_Click");
+        await app.RunAsync($"set UsingStartDate {DateTime.Today:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassStudentInputSchoolInfoViewModel>(app.Runner.Current);
+
+        foreach (var (name, value) in new[] { ("SchoolName", "東都大学"), ("SchoolAddress", "東京都新宿区1-1"), ("SchoolNearestStation", "新宿"), ("CustomerAddress", "東京都千代田区1-1"), ("CustomerNearestStation", "東京") })
+        {
+            await app.RunAsync($"set {name} {value}");
+        }
+        await app.RunAsync($"set YearSelectedIndex {graduation - DateTime.Today.Year + 1}");
+        // The first press only arms the checks of fields never left; the second sends them (NAKHTK08 20).
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassStudentGuideViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_StartTakingPicture");
+        ((CommuterPassStudentTakePictureViewModel)app.Runner.Current!).FrontCardData = new byte[] { 1, 2, 3 };
+        await app.RunAsync("run Cmd_NextScreen");
+        await app.RunAsync("run Cmd_TakeBackCard");
+        ((CommuterPassStudentTakePictureViewModel)app.Runner.Current!).BackCardData = new byte[] { 4, 5, 6 };
+        await app.RunAsync("run Cmd_NextScreen");
+        await app.RunAsync("run Cmd_CompleteTakingPicture");
+        Assert.IsType<CommuterPassStudentConfirmReservationViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_FooterMainButton", ("ConvertCardImageToBase64Interaction", "AQID"));
+        var reservation = app.Card.Reservation!;
+        Assert.Equal((PassReservation.UnApproved, 13, "R0001", "東都大学", $"{graduation}03", true),
+            (reservation.Status, reservation.Pass.PassType, reservation.Pass.PassRouteInfo, reservation.SchoolName, reservation.GraduationYM, reservation.StudentCardReceived));
+        Assert.Null(app.Card.Pass);
+    }
 }
