@@ -220,6 +220,9 @@ public partial class ApiHandlers
                 member = _state.FindMemberByMail((string?)auth?.SelectToken("suicaKeyOwnerAuthMode1.mailAddress"));
                 password = (string?)auth?.SelectToken("suicaKeyOwnerAuthMode2.suicaKeyPassword");
                 break;
+            case "50":
+            case "80":
+                return LoginByOneTimeKey(request);
             default:
                 return Reply(ServiceParameterError, null, "MNAKALGE0002", "このログイン方法には対応していません。");
         }
@@ -290,6 +293,7 @@ public partial class ApiHandlers
     {
         var member = _state.MemberOfAccessToken(accessToken);
         if (member == null) return new ApiReply(401, null);
+        _state.BindIssuedCards(member, Cards(request));
 
         var targets = (request.SelectToken("payload.target") as JArray)?.Select(t => (string?)t).ToHashSet() ?? new HashSet<string?>();
         bool Wants(string target) => targets.Count == 0 || targets.Contains("*") || targets.Contains(target);
@@ -305,7 +309,7 @@ public partial class ApiHandlers
                 ["idm"] = card.IDm,
                 ["cid"] = card.Cid,
                 ["cardCondition"] = card.CardCondition,
-                ["unfinishedState"] = card.MigrationPending ? "unfinished" : "normal",
+                ["unfinishedState"] = card.MigrationPending ? "unfinished" : _state.UnfinishedStateOf(card),
                 ["concurrencyControlInfo"] = new JObject { ["optimist"] = card.Optimist.ToString() },
             };
             if (Wants("user"))
@@ -345,12 +349,16 @@ public partial class ApiHandlers
             }
             if (Wants("bannerList"))
             {
-                item["bannerList"] = new JArray(_state.BannersOf(card));
+                item["bannerList"] = new JArray(_state.BannersOf(card).Concat(_state.RecoveryBannersOf(card)));
             }
+            AddCardTickets(item, card);
             list.Add(item);
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
+
+    /// <summary>The card's tickets, for the partial file that keeps them.</summary>
+    partial void AddCardTickets(JObject item, MemberCard card);
 
     #endregion
 
