@@ -1,4 +1,8 @@
 using ApiServer;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Exceptions;
 using Suica.ViewModel;
 using Xunit;
 
@@ -205,5 +209,31 @@ public class PassJobTests
         Assert.Equal((PassReservation.UnApproved, 13, "R0001", "東都大学", $"{graduation}03", true),
             (reservation.Status, reservation.Pass.PassType, reservation.Pass.PassRouteInfo, reservation.SchoolName, reservation.GraduationYM, reservation.StudentCardReceived));
         Assert.Null(app.Card.Pass);
+    }
+
+    [Fact]
+    public async Task TheServerRefuses_ANewPassWhileOneIsValid_AFareNoLongerDue_AStartDayNotOnOffer_AndNoWayToPay()
+    {
+        using var app = await PassApp.StartAsync();
+        var webApi = app.App.Resolve<IWebAPI>();
+        var today = DateTime.Today;
+        Task<RequestPassPurchaseResponse> Buy(int fare, DateTime start, eSettlementInfoMode mode)
+        {
+            var request = new RequestPassPurchaseRequest();
+            request.Header.BusinessType = RequestPassPurchaseRequest.BusinessType_01;
+            request.AddCard(PassApp.IDm, app.Cid, null,
+                new RequestPassPurchaseRequest.TicketFace { DepartureStationName1 = "東京", ArrivalStationName1 = "新宿", PassType = 10, TermOfValidity = 1, StartDate = start, Fare = fare },
+                new List<string> { "R0001" }, new RequestPassPurchaseRequest.SettlementInfo { Mode = mode, Token = PassApp.PaymentToken }, null, null);
+            return webApi.RequestPassPurchaseAsync(request);
+        }
+
+        Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today, eSettlementInfoMode.GooglePay)).Header.ResultCode);
+        app.Card.Pass = null;
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_000, today, eSettlementInfoMode.GooglePay))).ResultCode);
+        Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today.AddDays(15), eSettlementInfoMode.GooglePay)).Header.ResultCode);
+        // The member has no credit card registered.
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_800, today, eSettlementInfoMode.creditCard))).ResultCode);
+        Assert.Null(app.Card.Pass);
+        Assert.Empty(app.Card.Purchases);
     }
 }
