@@ -1,0 +1,160 @@
+// Stand-in for the app's web API server: the state behind stored-fare charges and their history,
+// auto-charge, the payment credit cards, the card's face design and service switches, and express
+// entry; also the chip writes the server waits to see confirmed (NACMSB10). Seeded from
+// data/money.json beside the program; kept in memory for the life of the process.
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace ApiServer;
+
+/// <summary>The money data file (data/money.json).</summary>
+public class MoneyData
+{
+    /// <summary>The most a card may hold (yen).</summary>
+    [JsonProperty("maxBalance")] public int MaxBalance { get; set; } = 20000;
+    /// <summary>Balance at or below which auto-charge tops up: the amounts offered (NAKHOC01 judgement).</summary>
+    [JsonProperty("autoChargeJudgement")] public AmountRange AutoChargeJudgement { get; set; } = new();
+    /// <summary>Amount auto-charge tops up by (NAKHOC01 payment).</summary>
+    [JsonProperty("autoChargePayment")] public AmountRange AutoChargePayment { get; set; } = new();
+    /// <summary>Card number prefixes of the operator's own credit cards (card type VIEW).</summary>
+    [JsonProperty("viewCardPrefixes")] public List<string> ViewCardPrefixes { get; set; } = new();
+    /// <summary>Card types for which 3-D Secure is offered (NACMSB12 type 3x); others check the security code.</summary>
+    [JsonProperty("threeDSecureCardTypes")] public List<string> ThreeDSecureCardTypes { get; set; } = new();
+    /// <summary>Station names by "line-station" code (two hex bytes each), for the history records.</summary>
+    [JsonProperty("stations")] public Dictionary<string, string> Stations { get; set; } = new();
+    /// <summary>Per card (by IDm) what the money APIs keep.</summary>
+    [JsonProperty("cards")] public List<MoneyCard> Cards { get; set; } = new();
+}
+
+public class AmountRange
+{
+    [JsonProperty("minAmount")] public int MinAmount { get; set; } = 1000;
+    [JsonProperty("maxAmount")] public int MaxAmount { get; set; } = 10000;
+    [JsonProperty("chargeUnit")] public int ChargeUnit { get; set; } = 1000;
+
+    public bool Allows(int amount) =>
+        amount >= MinAmount && amount <= MaxAmount && ChargeUnit > 0 && (amount - MinAmount) % ChargeUnit == 0;
+}
+
+public class MoneyCard
+{
+    [JsonProperty("idm")] public string IDm { get; set; } = "";
+    /// <summary>The card paying for charges and auto-charge; null when none is registered.</summary>
+    [JsonProperty("creditCard")] public PaymentCard? CreditCard { get; set; }
+    [JsonProperty("autoChargeJudgementAmount")] public int AutoChargeJudgementAmount { get; set; }
+    [JsonProperty("autoChargeAmount")] public int AutoChargeAmount { get; set; }
+    /// <summary>Operations the server made on the card (charges), newest last.</summary>
+    [JsonProperty("history")] public List<SfRecord> History { get; set; } = new();
+    /// <summary>The chosen card face design (NACMSB21).</summary>
+    [JsonProperty("campaignCode")] public string? CampaignCode { get; set; }
+    [JsonProperty("sfUsable")] public bool SfUsable { get; set; } = true;
+    [JsonProperty("voiceGuidance")] public bool VoiceGuidance { get; set; }
+    [JsonProperty("shinkansenBySF")] public bool ShinkansenBySF { get; set; }
+    /// <summary>Express entry registered for this card (NAEXVI02/03).</summary>
+    [JsonProperty("viewExpressStatus")] public bool ViewExpressStatus { get; set; }
+}
+
+public class PaymentCard
+{
+    [JsonProperty("brandType")] public string? BrandType { get; set; }
+    [JsonProperty("cardType")] public string CardType { get; set; } = "unknown";
+    [JsonProperty("tokenVersion")] public string? TokenVersion { get; set; }
+    /// <summary>The card number as the tokenizer gave it (first six and last four digits kept).</summary>
+    [JsonProperty("cardNumber")] public string CardNumber { get; set; } = "";
+    /// <summary>yyyyMM</summary>
+    [JsonProperty("cardPeriod")] public string CardPeriod { get; set; } = "";
+    [JsonProperty("cardholderName")] public string? CardholderName { get; set; }
+}
+
+/// <summary>One stored-fare history record.</summary>
+public class SfRecord
+{
+    [JsonProperty("date")] public DateTime Date { get; set; }
+    [JsonProperty("type1")] public string Type1 { get; set; } = "";
+    [JsonProperty("type2")] public string? Type2 { get; set; }
+    [JsonProperty("place1")] public string? Place1 { get; set; }
+    [JsonProperty("place2")] public string? Place2 { get; set; }
+    [JsonProperty("balance")] public int Balance { get; set; }
+    [JsonProperty("amount")] public int? Amount { get; set; }
+}
+
+/// <summary>
+/// A change the server has handed to the chip (as linkage data) and applies once the app
+/// confirms the chip write (NACMSB10 with the businessID).
+/// </summary>
+public class ChipProcess
+{
+    public int BusinessID { get; init; }
+    public string IDm { get; init; } = "";
+    public string Cid { get; init; } = "";
+    public Action Commit { get; init; } = () => { };
+    /// <summary>Fields NACMSB10 adds to the card's entry once committed (e.g. completeInfo blocks).</summary>
+    public JObject? Completion { get; init; }
+}
+
+public partial class ServerState
+{
+    private MoneyData? _money;
+    private readonly Dictionary<int, ChipProcess> _chipProcesses = new();
+    private int _lastBusinessId = 1000;
+    private readonly HashSet<string> _tdsrTransIds = new();
+
+    /// <summary>The money state, read from data/money.json beside the program on first use.</summary>
+    public MoneyData Money => _money ??= LoadMoney(Path.Combine(AppContext.BaseDirectory, "data", "money.json"));
+
+    private static MoneyData LoadMoney(string path) =>
+        File.Exists(path)
+            ? JsonConvert.DeserializeObject<MoneyData>(File.ReadAllText(path)) ?? new MoneyData()
+            : new MoneyData();
+
+    /// <summary>The money record of a card, made on first use.</summary>
+    public MoneyCard MoneyCardOf(MemberCard card)
+    {
+        var found = Money.Cards.FirstOrDefault(c => string.Equals(c.IDm, card.IDm, StringComparison.OrdinalIgnoreCase));
+        if (found == null)
+        {
+            found = new MoneyCard { IDm = card.IDm };
+            Money.Cards.Add(found);
+        }
+        return found;
+    }
+
+    /// <summary>Registers a chip write to confirm; returns the businessID the app confirms it by.</summary>
+    public int BeginChipProcess(string idm, string cid, Action commit, JObject? completion = null)
+    {
+        var businessId = ++_lastBusinessId;
+        _chipProcesses[businessId] = new ChipProcess { BusinessID = businessId, IDm = idm, Cid = cid, Commit = commit, Completion = completion };
+        return businessId;
+    }
+
+    /// <summary>Applies and forgets the chip write of this card and businessID; null when there is none.</summary>
+    public ChipProcess? CompleteChipProcess(string cid, int businessId)
+    {
+        if (!_chipProcesses.TryGetValue(businessId, out var process) || !string.Equals(process.Cid, cid, StringComparison.OrdinalIgnoreCase))
+        {
+            return null;
+        }
+        _chipProcesses.Remove(businessId);
+        process.Commit();
+        return process;
+    }
+
+    /// <summary>A one-time password for the card-number tokenizer (NACMSB11).</summary>
+    public string IssueTokenOneTimePassword() => Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8));
+
+    /// <summary>A 3-D Secure transaction the card holder authenticates in (NACMSB17).</summary>
+    public string StartThreeDSecure()
+    {
+        var id = Guid.NewGuid().ToString("N");
+        _tdsrTransIds.Add(id);
+        return id;
+    }
+
+    public bool IsThreeDSecureTransaction(string? tdsrTransId) => tdsrTransId != null && _tdsrTransIds.Contains(tdsrTransId);
+
+    /// <summary>The member and card the session's member holds with this IDm or Cid.</summary>
+    public MemberCard? CardOfMember(Member member, string? idm, string? cid) =>
+        member.Cards.FirstOrDefault(c =>
+            (!string.IsNullOrEmpty(idm) && string.Equals(c.IDm, idm, StringComparison.OrdinalIgnoreCase))
+            || (!string.IsNullOrEmpty(cid) && string.Equals(c.Cid, cid, StringComparison.OrdinalIgnoreCase)));
+}
