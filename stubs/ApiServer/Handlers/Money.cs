@@ -1,5 +1,4 @@
-// Stand-in for the app's web API server: stored-fare charge (NAKHSF01) and the chip-write
-// confirmation (NACMSB10), auto-charge (NAKHOC01-03), payment credit cards (NAKAMD01/03,
+// Stand-in for the app's web API server: stored-fare charge (NAKHSF01), auto-charge (NAKHOC01-03), payment credit cards (NAKAMD01/03,
 // NACMSB11/12/17), stored-fare history (NAIQIR01), card name, face and service switches
 // (NAKAMD02 type 11, NACMSB21, NAKASI01) and express entry (NAEXVI01-03).
 using System.Globalization;
@@ -14,11 +13,7 @@ public partial class ApiHandlers
         (request.SelectToken("payload.cardList") as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>();
 
     /// <summary>The session member's card named by a cardList entry.</summary>
-    private MemberCard? MemberCardOf(Member member, JObject entry) =>
-        _state.CardOfMember(member, (string?)entry["idm"], (string?)entry["cid"]);
-
-    private static ApiReply CardNotFound(string messageId) =>
-        Reply(ServiceError, null, messageId, "対象のSuicaが見つかりません。");
+    private MemberCard? MemberCardOf(Member member, JObject entry) => _state.CardOf(member, (string?)entry["idm"]);
 
     private static JObject CardEntry(MemberCard card, JObject? content = null)
     {
@@ -30,24 +25,27 @@ public partial class ApiHandlers
         return entry;
     }
 
-    /// <summary>The chip part of a reply: the process to confirm and what the chip writes.</summary>
-    private static JObject ChipAccess(int businessId, MemberCard card, JObject write) =>
-        new()
+    /// <summary>
+    /// Opens a chip write (confirmed by NACMSB10) that applies change then; the card's entry of the
+    /// reply, with the linkage data the chip writes.
+    /// </summary>
+    private JObject ChipWrite(MemberCard card, int balance, string operation, Action change)
+    {
+        var businessID = _state.StartBusiness(() =>
         {
-            ["icChipAccess"] = new JObject
-            {
-                ["businessID"] = businessId,
-                ["linkageData"] = new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, ["businessID"] = businessId, ["write"] = write }
-                    .ToString(Newtonsoft.Json.Formatting.None),
-            },
-        };
+            change();
+            card.Optimist++;
+            return (card, new JObject());
+        });
+        return ChipAccess(card, businessID, ChipLinkage(card, balance, operation));
+    }
 
-    #region NAKHSF / NACMSB10 チャージ
+    #region NAKHSF チャージ
 
     /// <summary>
     /// NAKHSF01: charges the stored fare, paid by the card's registered credit card, a card given
     /// for this payment only, or a wallet token. With checkFlag it only checks. The balance goes up
-    /// when the app confirms the chip write (NACMSB10).
+    /// when the app asks for the chip write's result (NACMSB10).
     /// </summary>
     [Api("NAKHSF01")]
     private ApiReply RequestSFCharge(JObject request, string? accessToken)
@@ -60,7 +58,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKHSFE0001");
+            if (card == null) return UnknownCard();
             var amount = (int?)entry.SelectToken("preFareInfo.chargedAmount") ?? 0;
             var balance = (int?)entry.SelectToken("paymentSetting.iCHoSFSetting.sfBalance") ?? card.Balance;
             var mode = (string?)entry.SelectToken("payInfo.mode") ?? "";
@@ -68,10 +66,10 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceParameterError, null, "MNAKHSFE0002", "チャージ金額が正しくありません。");
             }
-            if (balance + amount > _state.Money.MaxBalance)
+            if (balance + amount > MaxCardBalance)
             {
                 return Reply(ServiceWarning, null, "MNAKHSFW0001",
-                    $"チャージ後の残高が上限（{_state.Money.MaxBalance.ToString("N0", CultureInfo.InvariantCulture)}円）を超えます。");
+                    $"チャージ後の残高が上限（{MaxCardBalance.ToString("N0", CultureInfo.InvariantCulture)}円）を超えます。");
             }
             switch (mode)
             {
@@ -110,10 +108,9 @@ public partial class ApiHandlers
                 continue;
             }
             var money = _state.MoneyCardOf(card);
-            var businessId = _state.BeginChipProcess(card.IDm, card.Cid, () =>
+            list.Add(ChipWrite(card, balance + amount, "charge", () =>
             {
                 card.Balance = balance + amount;
-                card.Optimist++;
                 money.History.Add(new SfRecord
                 {
                     Date = DateTime.Now,
@@ -122,39 +119,7 @@ public partial class ApiHandlers
                     Balance = card.Balance,
                     Amount = amount,
                 });
-            });
-            list.Add(CardEntry(card, ChipAccess(businessId, card, new JObject { ["balance"] = balance + amount })));
-        }
-        return Reply(Succeeded, new JObject { ["cardList"] = list });
-    }
-
-    /// <summary>
-    /// NACMSB10: the app wrote the chip as told; the server applies the change it held for that
-    /// card and businessID (charge, auto-charge, service switches, or any other group's process
-    /// begun with ServerState.BeginChipProcess).
-    /// </summary>
-    [Api("NACMSB10")]
-    private ApiReply CheckSSSResultProcess(JObject request, string? accessToken)
-    {
-        var member = _state.MemberOfAccessToken(accessToken);
-        if (member == null) return new ApiReply(401, null);
-
-        var list = new JArray();
-        foreach (var entry in CardEntries(request))
-        {
-            var cid = (string?)entry["cid"] ?? "";
-            var businessId = (int?)entry.SelectToken("processInfo.businessID") ?? 0;
-            var process = _state.CompleteChipProcess(cid, businessId);
-            if (process == null)
-            {
-                return Reply(ServiceError, null, "MNACMSBE0010", "確認する処理が見つかりません。");
-            }
-            var item = new JObject { ["idm"] = process.IDm, ["cid"] = process.Cid };
-            if (process.Completion != null)
-            {
-                item.Merge(process.Completion);
-            }
-            list.Add(item);
+            }));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
@@ -179,7 +144,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKHOCE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             list.Add(CardEntry(card, new JObject
             {
@@ -213,7 +178,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKHOCE0001");
+            if (card == null) return UnknownCard();
             var judgement = (int?)entry.SelectToken("autoChargeInfo.setting.judgementAmount") ?? 0;
             var charge = (int?)entry.SelectToken("autoChargeInfo.setting.chargeAmount") ?? 0;
             if (!_state.Money.AutoChargeJudgement.Allows(judgement) || !_state.Money.AutoChargePayment.Allows(charge))
@@ -225,14 +190,12 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceWarning, null, "MNAKHOCW0001", "オートチャージのご利用にはクレジットカードの登録が必要です。");
             }
-            var businessId = _state.BeginChipProcess(card.IDm, card.Cid, () =>
+            list.Add(ChipWrite(card, card.Balance, "autoChargeApply", () =>
             {
                 card.AutoChargeStatus = true;
                 money.AutoChargeJudgementAmount = judgement;
                 money.AutoChargeAmount = charge;
-                card.Optimist++;
-            });
-            list.Add(CardEntry(card, ChipAccess(businessId, card, new JObject { ["autoCharge"] = true, ["judgementAmount"] = judgement, ["chargeAmount"] = charge })));
+            }));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
@@ -248,17 +211,12 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKHOCE0001");
+            if (card == null) return UnknownCard();
             if (!card.AutoChargeStatus)
             {
                 return Reply(ServiceWarning, null, "MNAKHOCW0002", "オートチャージは設定されていません。");
             }
-            var businessId = _state.BeginChipProcess(card.IDm, card.Cid, () =>
-            {
-                card.AutoChargeStatus = false;
-                card.Optimist++;
-            });
-            list.Add(CardEntry(card, ChipAccess(businessId, card, new JObject { ["autoCharge"] = false })));
+            list.Add(ChipWrite(card, card.Balance, "autoChargeStop", () => card.AutoChargeStatus = false));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
@@ -281,7 +239,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKAMDE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             var others = member.Cards.Where(c => c != card)
                 .Select(c => (card: c, payment: _state.MoneyCardOf(c).CreditCard))
@@ -336,7 +294,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKAMDE0001");
+            if (card == null) return UnknownCard();
             var name = ((string?)entry.SelectToken("userInfo.group.suicaCardName"))?.Trim();
             if (string.IsNullOrEmpty(name))
             {
@@ -368,7 +326,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKAMDE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
 
             if (businessType == "11")
@@ -466,7 +424,7 @@ public partial class ApiHandlers
 
             if (kind == '2')
             {
-                if (card == null) return CardNotFound("MNACMSBE0012");
+                if (card == null) return UnknownCard();
                 if (businessType == "22" && card.AutoChargeStatus)
                 {
                     return Reply(ServiceWarning, null, "MNACMSBW0022", "オートチャージをご利用中のため、クレジットカードを削除できません。");
@@ -546,7 +504,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNACMSBE0021");
+            if (card == null) return UnknownCard();
             cards.Add(card);
         }
         foreach (var card in cards)
@@ -575,7 +533,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAIQIRE0001");
+            if (card == null) return UnknownCard();
             var sfLog = (entry.SelectToken("authentication.sfLog") as JArray)?.Select(t => (string?)t ?? "").ToList() ?? new List<string>();
             var records = ReadSfLog(sfLog)
                 .Concat(_state.MoneyCardOf(card).History)
@@ -651,21 +609,18 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAKASIE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             var chip = entry.SelectToken("servInfo.icChipInfo") as JObject ?? new JObject();
             var sfUsable = (bool?)chip["sfUsable"] ?? money.SfUsable;
             var voiceGuidance = (bool?)chip["voiceGuidance"] ?? money.VoiceGuidance;
             var shinkansen = (bool?)chip["shinkansenBySF"] ?? money.ShinkansenBySF;
-            var businessId = _state.BeginChipProcess(card.IDm, card.Cid, () =>
+            list.Add(ChipWrite(card, card.Balance, "servInfoChange", () =>
             {
                 money.SfUsable = sfUsable;
                 money.VoiceGuidance = voiceGuidance;
                 money.ShinkansenBySF = shinkansen;
-                card.Optimist++;
-            });
-            list.Add(CardEntry(card, ChipAccess(businessId, card,
-                new JObject { ["sfUsable"] = sfUsable, ["voiceGuidance"] = voiceGuidance, ["shinkansenBySF"] = shinkansen })));
+            }));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
@@ -689,7 +644,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAEXVIE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             var other = member.Cards.Any(c => c != card && _state.MoneyCardOf(c).ViewExpressStatus);
             var info = new JObject
@@ -717,7 +672,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAEXVIE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             var pin = (string?)entry.SelectToken("newViewExpressInfo.pin") ?? "";
             if (pin.Length != 4 || !pin.All(char.IsAsciiDigit))
@@ -749,7 +704,7 @@ public partial class ApiHandlers
         foreach (var entry in CardEntries(request))
         {
             var card = MemberCardOf(member, entry);
-            if (card == null) return CardNotFound("MNAEXVIE0001");
+            if (card == null) return UnknownCard();
             var money = _state.MoneyCardOf(card);
             if (!money.ViewExpressStatus)
             {

@@ -1,17 +1,14 @@
 // Stand-in for the app's web API server: the state behind stored-fare charges and their history,
 // auto-charge, the payment credit cards, the card's face design and service switches, and express
-// entry; also the chip writes the server waits to see confirmed (NACMSB10). Seeded from
+// entry. Seeded from
 // data/money.json beside the program; kept in memory for the life of the process.
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
 
 /// <summary>The money data file (data/money.json).</summary>
 public class MoneyData
 {
-    /// <summary>The most a card may hold (yen).</summary>
-    [JsonProperty("maxBalance")] public int MaxBalance { get; set; } = 20000;
     /// <summary>Balance at or below which auto-charge tops up: the amounts offered (NAKHOC01 judgement).</summary>
     [JsonProperty("autoChargeJudgement")] public AmountRange AutoChargeJudgement { get; set; } = new();
     /// <summary>Amount auto-charge tops up by (NAKHOC01 payment).</summary>
@@ -78,25 +75,9 @@ public class SfRecord
     [JsonProperty("amount")] public int? Amount { get; set; }
 }
 
-/// <summary>
-/// A change the server has handed to the chip (as linkage data) and applies once the app
-/// confirms the chip write (NACMSB10 with the businessID).
-/// </summary>
-public class ChipProcess
-{
-    public int BusinessID { get; init; }
-    public string IDm { get; init; } = "";
-    public string Cid { get; init; } = "";
-    public Action Commit { get; init; } = () => { };
-    /// <summary>Fields NACMSB10 adds to the card's entry once committed (e.g. completeInfo blocks).</summary>
-    public JObject? Completion { get; init; }
-}
-
 public partial class ServerState
 {
     private MoneyData? _money;
-    private readonly Dictionary<int, ChipProcess> _chipProcesses = new();
-    private int _lastBusinessId = 1000;
     private readonly HashSet<string> _tdsrTransIds = new();
 
     /// <summary>The money state, read from data/money.json beside the program on first use.</summary>
@@ -119,26 +100,6 @@ public partial class ServerState
         return found;
     }
 
-    /// <summary>Registers a chip write to confirm; returns the businessID the app confirms it by.</summary>
-    public int BeginChipProcess(string idm, string cid, Action commit, JObject? completion = null)
-    {
-        var businessId = ++_lastBusinessId;
-        _chipProcesses[businessId] = new ChipProcess { BusinessID = businessId, IDm = idm, Cid = cid, Commit = commit, Completion = completion };
-        return businessId;
-    }
-
-    /// <summary>Applies and forgets the chip write of this card and businessID; null when there is none.</summary>
-    public ChipProcess? CompleteChipProcess(string cid, int businessId)
-    {
-        if (!_chipProcesses.TryGetValue(businessId, out var process) || !string.Equals(process.Cid, cid, StringComparison.OrdinalIgnoreCase))
-        {
-            return null;
-        }
-        _chipProcesses.Remove(businessId);
-        process.Commit();
-        return process;
-    }
-
     /// <summary>A one-time password for the card-number tokenizer (NACMSB11).</summary>
     public string IssueTokenOneTimePassword() => Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8));
 
@@ -151,10 +112,4 @@ public partial class ServerState
     }
 
     public bool IsThreeDSecureTransaction(string? tdsrTransId) => tdsrTransId != null && _tdsrTransIds.Contains(tdsrTransId);
-
-    /// <summary>The member and card the session's member holds with this IDm or Cid.</summary>
-    public MemberCard? CardOfMember(Member member, string? idm, string? cid) =>
-        member.Cards.FirstOrDefault(c =>
-            (!string.IsNullOrEmpty(idm) && string.Equals(c.IDm, idm, StringComparison.OrdinalIgnoreCase))
-            || (!string.IsNullOrEmpty(cid) && string.Equals(c.Cid, cid, StringComparison.OrdinalIgnoreCase)));
 }

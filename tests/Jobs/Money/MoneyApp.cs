@@ -16,8 +16,8 @@ namespace Suica.Tests.Jobs.Money;
 /// </summary>
 internal sealed class MoneyApp : IDisposable
 {
-    public const string IDm = "0114B1E2C3D4E5F6";
-    public const string Cid = "000000000000000000000000000000000114B1E2C3D4E5F6";
+    public const string IDm = "0123456789ABCDEF";
+    public const string Cid = "JE000000000000010123456789ABCDEF";
 
     private readonly ApiServerHost _server;
 

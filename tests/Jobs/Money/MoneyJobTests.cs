@@ -17,17 +17,8 @@ using static Suica.Tests.Jobs.Money.MoneyApp;
 
 namespace Suica.Tests.Jobs.Money;
 
-/// <summary>
-/// Each app's start sets the process-wide logger and container, so these run apart from the other
-/// tests (which they would disturb).
-/// </summary>
-[CollectionDefinition(nameof(MoneyJobTests), DisableParallelization = true)]
-public class MoneyJobCollection
-{
-}
-
 /// <summary>J01-J06: each job through the session's own service over the real web API client and chip.</summary>
-[Collection(nameof(MoneyJobTests))]
+[Collection(Suica.Tests.Start.AppScreensCollection.Name)]
 public class MoneyJobTests
 {
     /// <summary>The business types of the card-management entry screens.</summary>
@@ -56,13 +47,13 @@ public class MoneyJobTests
         var charge = ChargeOf(app, 1000);
 
         await charge.ExecuteCheckMode();
-        Assert.Equal(1980, app.Card.Balance);
+        Assert.Equal(1000, app.Card.Balance);
         var result = await charge.ExecuteCharge(false);
 
-        Assert.Equal(2980, result.AfterChargeAmount);
-        Assert.Equal(2980, app.Card.Balance);
+        Assert.Equal(2000, result.AfterChargeAmount);
+        Assert.Equal(2000, app.Card.Balance);
         var record = app.State.MoneyCardOf(app.Card).History.Last();
-        Assert.Equal(("チャージ", 1000, 2980), (record.Type1, record.Amount, record.Balance));
+        Assert.Equal(("チャージ", 1000, 2000), (record.Type1, record.Amount, record.Balance));
     }
 
     [Fact]
@@ -74,9 +65,9 @@ public class MoneyJobTests
         Assert.Contains("クレジットカード", unpaid.ResultMessage);
 
         app.RegisterCreditCard();
-        var tooMuch = await Assert.ThrowsAsync<WebApiWarningException>(() => ChargeOf(app, 19000).ExecuteCheckMode());
+        var tooMuch = await Assert.ThrowsAsync<WebApiWarningException>(() => ChargeOf(app, 19500).ExecuteCheckMode());
         Assert.Contains("上限", tooMuch.ResultMessage);
-        Assert.Equal(1980, app.Card.Balance);
+        Assert.Equal(1000, app.Card.Balance);
     }
 
     [Fact]
