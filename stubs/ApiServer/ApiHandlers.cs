@@ -341,7 +341,7 @@ public partial class ApiHandlers
                     {
                         ["generalInfoPermit"] = true,
                         ["creditCardRegistered"] = card.CreditCardRegistered,
-                        ["viewExpressStatus"] = false,
+                        ["viewExpressStatus"] = _state.MoneyCardOf(card).ViewExpressStatus,
                         ["autoChargeStatus"] = card.AutoChargeStatus,
                     },
                 };
