@@ -1,0 +1,81 @@
+using System.Net;
+using System.Net.Sockets;
+using ApiServer;
+using MobileSuicaNGAPI.Client;
+using Suica.App;
+using Suica.Model.ApplicationStates;
+using Suica.Model.Login;
+using Xunit;
+
+namespace Suica.Tests.Jobs.Ticket;
+
+/// <summary>
+/// The stand-in server on a free port and the app built through SuicaApp against it, logged in as
+/// the seeded member with the wallet's card current and its NAIQCI01 data read.
+/// </summary>
+internal sealed class TicketJobApp : IDisposable
+{
+    /// <summary>
+    /// Building the app sets the process-wide log configuration, which other test classes assert
+    /// on; these tests run apart from them.
+    /// </summary>
+    public const string Collection = "Ticket jobs";
+
+    public const string CardIDm = "0123456789ABCDEF";
+
+    public ServerState State { get; }
+    public ApiServerHost Server { get; }
+    public SuicaApp App { get; }
+
+    private TicketJobApp(ServerState state, ApiServerHost server, SuicaApp app)
+    {
+        State = state;
+        Server = server;
+        App = app;
+    }
+
+    public static async Task<TicketJobApp> StartAsync()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        var state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
+        var server = new ApiServerHost(state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
+        server.Start();
+
+        var app = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"), Directory.CreateTempSubdirectory("suica-data").FullName));
+        ((WebAPIClient)app.Resolve<IWebAPI>()).BaseUrl = server.BaseUrl + "api";
+        var appState = app.Resolve<IAppStateService>();
+        await appState.InitializeChip();
+        await app.Resolve<ILoginService>().MobileSuicaLoginAsync("Suica1234");
+        await appState.RefleshChip();
+        return new TicketJobApp(state, server, app);
+    }
+
+    public T Resolve<T>() where T : class => App.Resolve<T>();
+
+    /// <summary>The server's record of the member's card and its tickets.</summary>
+    public TicketCard Tickets => State.TicketsOf(State.FindCardByIDm(CardIDm)!.Value.card);
+
+    public MemberCard Card => State.FindCardByIDm(CardIDm)!.Value.card;
+
+    /// <summary>Gives the card a green ticket bought today, as the server records it.</summary>
+    public HeldGreenTicket HoldGreenTicket(string departure, string arrival, int fare) =>
+        Tickets.GreenTicket = new HeldGreenTicket { DepartureStation = departure, ArrivalStation = arrival, PurchaseDate = DateTime.Now, Fare = fare, FareType = "weekday" };
+
+    /// <summary>Gives the card today's ticket of an event, paid as settlementMode says.</summary>
+    public void HoldEventTicket(int eventCode, int amount, string settlementMode) =>
+        Tickets.EventTicket = new HeldEventTicket { EventCode = eventCode, StartDate = DateTime.Today, OriginalDate = DateTime.Now.ToString("yyyyMMddHHmmss"), Amount = amount, SettlementMode = settlementMode };
+
+    public void Dispose()
+    {
+        App.Dispose();
+        Server.Dispose();
+    }
+}
+
+[CollectionDefinition(TicketJobApp.Collection, DisableParallelization = true)]
+public class TicketJobCollection
+{
+}
