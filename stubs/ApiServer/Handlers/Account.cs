@@ -111,7 +111,7 @@ public partial class ApiHandlers
                 ["status"] = new JObject
                 {
                     ["generalInfoPermit"] = true,
-                    ["viewExpressStatus"] = false,
+                    ["viewExpressStatus"] = _state.MoneyCardOf(card).ViewExpressStatus,
                     ["autoChargeStatus"] = card.AutoChargeStatus,
                 },
                 ["otherCreditCardList"] = new JArray(others),
@@ -505,5 +505,6 @@ public partial class ApiHandlers
         ["tokenVersion"] = creditCard.TokenVersion,
         ["cardNumber"] = creditCard.CardNumber,
         ["cardPeriod"] = creditCard.CardPeriod,
+        ["cardType"] = creditCard.CardType,
     };
 }

@@ -1,6 +1,7 @@
-// Stand-in for the app's web API server: stored-fare charge (NAKHSF01), auto-charge (NAKHOC01-03), payment credit cards (NAKAMD01/03,
-// NACMSB11/12/17), stored-fare history (NAIQIR01), card name, face and service switches
-// (NAKAMD02 type 11, NACMSB21, NAKASI01) and express entry (NAEXVI01-03).
+// Stand-in for the app's web API server: stored-fare charge (NAKHSF01), auto-charge
+// (NAKHOC01-03), payment credit cards (NAKAMD03, NACMSB11/12/17; kept in ServerState.Account's
+// CreditCards), stored-fare history (NAIQIR01), card face and service switches (NACMSB21,
+// NAKASI01) and express entry (NAEXVI01-03).
 using System.Globalization;
 using Newtonsoft.Json.Linq;
 
@@ -74,8 +75,8 @@ public partial class ApiHandlers
             switch (mode)
             {
                 case "creditCard":
-                    var given = entry.SelectToken("payInfo.creditCard")?.ToObject<PaymentCard>();
-                    var payment = !string.IsNullOrEmpty(given?.CardNumber) ? given : _state.MoneyCardOf(card).CreditCard;
+                    var given = entry.SelectToken("payInfo.creditCard")?.ToObject<RegisteredCreditCard>();
+                    var payment = !string.IsNullOrEmpty(given?.CardNumber) ? given : _state.CreditCardOf(card);
                     if (payment == null)
                     {
                         return Reply(ServiceWarning, null, "MNAKHSFW0002", "お支払いに使うクレジットカードが登録されていません。");
@@ -186,7 +187,7 @@ public partial class ApiHandlers
                 return Reply(ServiceParameterError, null, "MNAKHOCE0002", "オートチャージの金額が正しくありません。");
             }
             var money = _state.MoneyCardOf(card);
-            if (money.CreditCard == null)
+            if (_state.CreditCardOf(card) == null)
             {
                 return Reply(ServiceWarning, null, "MNAKHOCW0001", "オートチャージのご利用にはクレジットカードの登録が必要です。");
             }
@@ -226,91 +227,6 @@ public partial class ApiHandlers
     #region NAKAMD 利用者情報・クレジットカード
 
     /// <summary>
-    /// NAKAMD01: the card's user information: its name, the member's personal data, its switches,
-    /// its payment credit card and the cards registered on the member's other cards.
-    /// </summary>
-    [Api("NAKAMD01")]
-    private ApiReply GetUserInfoData(JObject request, string? accessToken)
-    {
-        var member = _state.MemberOfAccessToken(accessToken);
-        if (member == null) return new ApiReply(401, null);
-
-        var list = new JArray();
-        foreach (var entry in CardEntries(request))
-        {
-            var card = MemberCardOf(member, entry);
-            if (card == null) return UnknownCard();
-            var money = _state.MoneyCardOf(card);
-            var others = member.Cards.Where(c => c != card)
-                .Select(c => (card: c, payment: _state.MoneyCardOf(c).CreditCard))
-                .Where(o => o.payment != null && o.payment.CardNumber != money.CreditCard?.CardNumber)
-                .Select(o => new JObject { ["cardSuicaCardName"] = o.card.SuicaCardName, ["creditCard"] = CreditCardJson(o.payment!) });
-            list.Add(CardEntry(card, new JObject
-            {
-                ["userInfo"] = new JObject
-                {
-                    ["group"] = new JObject { ["suicaCardName"] = card.SuicaCardName },
-                    ["personal"] = new JObject
-                    {
-                        ["lastNameKana"] = member.LastNameKana,
-                        ["firstNameKana"] = member.FirstNameKana,
-                        ["birthday"] = member.Birthday?.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
-                        ["sex"] = member.Sex,
-                        ["zipCode"] = member.ZipCode,
-                        ["phoneNumber"] = member.PhoneNumber,
-                        ["mailAddress"] = member.MailAddress,
-                    },
-                    ["status"] = new JObject
-                    {
-                        ["generalInfoPermit"] = true,
-                        ["viewExpressStatus"] = money.ViewExpressStatus,
-                        ["autoChargeStatus"] = card.AutoChargeStatus,
-                    },
-                    ["creditCard"] = money.CreditCard == null ? null : CreditCardJson(money.CreditCard),
-                    ["otherCreditCardList"] = new JArray(others),
-                },
-            }));
-        }
-        return Reply(Succeeded, new JObject { ["cardList"] = list });
-    }
-
-    private static JObject CreditCardJson(PaymentCard payment) => new()
-    {
-        ["brandType"] = payment.BrandType,
-        ["cardType"] = payment.CardType,
-        ["tokenVersion"] = payment.TokenVersion,
-        ["cardNumber"] = payment.CardNumber,
-        ["cardPeriod"] = payment.CardPeriod,
-    };
-
-    /// <summary>NAKAMD02 type 11: renames the member's card.</summary>
-    [Api("NAKAMD02", "11")]
-    private ApiReply UpdateSuicaCardName(JObject request, string? accessToken)
-    {
-        var member = _state.MemberOfAccessToken(accessToken);
-        if (member == null) return new ApiReply(401, null);
-
-        var renames = new List<(MemberCard card, string name)>();
-        foreach (var entry in CardEntries(request))
-        {
-            var card = MemberCardOf(member, entry);
-            if (card == null) return UnknownCard();
-            var name = ((string?)entry.SelectToken("userInfo.group.suicaCardName"))?.Trim();
-            if (string.IsNullOrEmpty(name))
-            {
-                return Reply(ServiceParameterError, null, "MNAKAMDE0021", "Suicaの名称を入力してください。");
-            }
-            renames.Add((card, name));
-        }
-        foreach (var (card, name) in renames)
-        {
-            card.SuicaCardName = name;
-            card.Optimist++;
-        }
-        return Reply(Succeeded, null);
-    }
-
-    /// <summary>
     /// NAKAMD03: registers (01, 02) the card's payment credit card, or (11) stops paying by it.
     /// The reply tells the app whether to suggest setting up auto-charge, or setting it again
     /// because the card paying for it changed.
@@ -335,7 +251,7 @@ public partial class ApiHandlers
                 {
                     return Reply(ServiceWarning, null, "MNAKAMDW0031", "オートチャージをご利用中のため、クレジットカードを削除できません。");
                 }
-                money.CreditCard = null;
+                _state.Account.CreditCards.RemoveAll(c => ServerState.SameIDm(c.IDm, card.IDm));
                 // Express entry is a service of the operator's own credit card.
                 money.ViewExpressStatus = false;
                 card.CreditCardRegistered = false;
@@ -344,7 +260,7 @@ public partial class ApiHandlers
                 continue;
             }
 
-            var payment = entry.SelectToken("userInfo.creditCard")?.ToObject<PaymentCard>();
+            var payment = entry.SelectToken("userInfo.creditCard")?.ToObject<RegisteredCreditCard>();
             if (payment == null || string.IsNullOrEmpty(payment.CardNumber))
             {
                 return Reply(ServiceParameterError, null, "MNAKAMDE0032", "クレジットカード情報がありません。");
@@ -353,9 +269,11 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceWarning, null, "MNAKAMDW0032", "クレジットカードの有効期限が切れています。");
             }
+            payment.IDm = card.IDm;
             payment.CardType = CardTypeOf(payment.CardNumber);
-            var previous = money.CreditCard;
-            money.CreditCard = payment;
+            var previous = _state.CreditCardOf(card);
+            _state.Account.CreditCards.RemoveAll(c => ServerState.SameIDm(c.IDm, card.IDm));
+            _state.Account.CreditCards.Add(payment);
             card.CreditCardRegistered = true;
             card.Optimist++;
             list.Add(CardEntry(card, new JObject
@@ -373,9 +291,13 @@ public partial class ApiHandlers
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
 
+    /// <summary>Whether the card pays by the operator's own credit card.</summary>
+    private bool IsViewCard(MemberCard card) => _state.CreditCardOf(card)?.CardNumber is { } number && CardTypeOf(number) == "VIEW";
+
     /// <summary>The brand of a card number by its leading digits (the tokenizer keeps the first six).</summary>
-    private string CardTypeOf(string cardNumber)
+    private string CardTypeOf(string? cardNumber)
     {
+        if (string.IsNullOrEmpty(cardNumber)) return "unknown";
         if (_state.Money.ViewCardPrefixes.Any(cardNumber.StartsWith)) return "VIEW";
         int Prefix(int digits) => cardNumber.Length >= digits && int.TryParse(cardNumber[..digits], out var p) ? p : -1;
         if (cardNumber.StartsWith('4')) return "VISA";
@@ -419,8 +341,8 @@ public partial class ApiHandlers
         {
             var where = entry["settlementInfo"] != null ? "settlementInfo" : "userInfo";
             var card = member == null ? null : MemberCardOf(member, entry);
-            var given = entry.SelectToken(where + ".creditCard")?.ToObject<PaymentCard>();
-            var payment = !string.IsNullOrEmpty(given?.CardNumber) ? given : card == null ? null : _state.MoneyCardOf(card).CreditCard;
+            var given = entry.SelectToken(where + ".creditCard")?.ToObject<RegisteredCreditCard>();
+            var payment = !string.IsNullOrEmpty(given?.CardNumber) ? given : card == null ? null : _state.CreditCardOf(card);
 
             if (kind == '2')
             {
@@ -650,7 +572,7 @@ public partial class ApiHandlers
             var info = new JObject
             {
                 ["viewExpressStatus"] = money.ViewExpressStatus || other,
-                ["appliable"] = !money.ViewExpressStatus && !other && money.CreditCard?.CardType == "VIEW",
+                ["appliable"] = !money.ViewExpressStatus && !other && IsViewCard(card),
             };
             if (money.ViewExpressStatus || other)
             {
@@ -679,7 +601,7 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceWarning, null, "MNAEXVIW0001", "暗証番号は4桁の数字で入力してください。");
             }
-            if (money.CreditCard?.CardType != "VIEW")
+            if (!IsViewCard(card))
             {
                 return Reply(ServiceWarning, null, "MNAEXVIW0002", "お申し込みには、お支払いに使うクレジットカードの登録が必要です。");
             }

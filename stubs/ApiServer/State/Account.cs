@@ -54,6 +54,8 @@ public class RegisteredCreditCard
     [JsonProperty("tokenVersion")] public string? TokenVersion { get; set; }
     [JsonProperty("cardNumber")] public string? CardNumber { get; set; }
     [JsonProperty("cardPeriod")] public string? CardPeriod { get; set; }
+    /// <summary>VISA, MASTER, ..., VIEW: the brand NAKAMD03 read from the number.</summary>
+    [JsonProperty("cardType")] public string? CardType { get; set; }
 }
 
 public class MemberProfile

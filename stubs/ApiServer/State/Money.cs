@@ -1,5 +1,5 @@
 // Stand-in for the app's web API server: the state behind stored-fare charges and their history,
-// auto-charge, the payment credit cards, the card's face design and service switches, and express
+// auto-charge, the card's face design and service switches, and express
 // entry. Seeded from
 // data/money.json beside the program; kept in memory for the life of the process.
 using Newtonsoft.Json;
@@ -36,8 +36,6 @@ public class AmountRange
 public class MoneyCard
 {
     [JsonProperty("idm")] public string IDm { get; set; } = "";
-    /// <summary>The card paying for charges and auto-charge; null when none is registered.</summary>
-    [JsonProperty("creditCard")] public PaymentCard? CreditCard { get; set; }
     [JsonProperty("autoChargeJudgementAmount")] public int AutoChargeJudgementAmount { get; set; }
     [JsonProperty("autoChargeAmount")] public int AutoChargeAmount { get; set; }
     /// <summary>Operations the server made on the card (charges), newest last.</summary>
@@ -49,18 +47,6 @@ public class MoneyCard
     [JsonProperty("shinkansenBySF")] public bool ShinkansenBySF { get; set; }
     /// <summary>Express entry registered for this card (NAEXVI02/03).</summary>
     [JsonProperty("viewExpressStatus")] public bool ViewExpressStatus { get; set; }
-}
-
-public class PaymentCard
-{
-    [JsonProperty("brandType")] public string? BrandType { get; set; }
-    [JsonProperty("cardType")] public string CardType { get; set; } = "unknown";
-    [JsonProperty("tokenVersion")] public string? TokenVersion { get; set; }
-    /// <summary>The card number as the tokenizer gave it (first six and last four digits kept).</summary>
-    [JsonProperty("cardNumber")] public string CardNumber { get; set; } = "";
-    /// <summary>yyyyMM</summary>
-    [JsonProperty("cardPeriod")] public string CardPeriod { get; set; } = "";
-    [JsonProperty("cardholderName")] public string? CardholderName { get; set; }
 }
 
 /// <summary>One stored-fare history record.</summary>

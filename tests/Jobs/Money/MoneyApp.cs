@@ -73,12 +73,11 @@ internal sealed class MoneyApp : IDisposable
     }
 
     /// <summary>Gives the card a registered payment card, as a finished J03 leaves it.</summary>
-    public PaymentCard RegisterCreditCard(string number = "4111110000001111", string type = "VISA")
+    public void RegisterCreditCard(string number = "4111110000001111", string type = "VISA")
     {
-        var payment = new PaymentCard { BrandType = "01", CardType = type, TokenVersion = "1", CardNumber = number, CardPeriod = "209912" };
-        State.MoneyCardOf(Card).CreditCard = payment;
+        State.Account.CreditCards.RemoveAll(c => c.IDm == IDm);
+        State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = IDm, BrandType = "01", CardType = type, TokenVersion = "1", CardNumber = number, CardPeriod = "209912" });
         Card.CreditCardRegistered = true;
-        return payment;
     }
 
     public void Dispose()

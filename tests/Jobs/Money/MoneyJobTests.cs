@@ -136,12 +136,12 @@ public class MoneyJobTests
         await service.CheckSecurityCodeWhenChargeAsync(IDm, Cid, new ManagementEntry());
         await service.RegisterCreditCardAsync(IDm, Cid, false);
 
-        Assert.Equal(("MASTER", "5500000000000004"), (app.State.MoneyCardOf(app.Card).CreditCard?.CardType, app.State.MoneyCardOf(app.Card).CreditCard?.CardNumber));
+        Assert.Equal(("MASTER", "5500000000000004"), (app.State.CreditCardOf(app.Card)?.CardType, app.State.CreditCardOf(app.Card)?.CardNumber));
         Assert.True(await service.AutoChargeSettingNotice.FirstAsync());
 
         await service.CheckChangingAsync(IDm, Cid, "22");
         await service.DeleteCreditCardAsync(IDm, Cid);
-        Assert.Null(app.State.MoneyCardOf(app.Card).CreditCard);
+        Assert.Null(app.State.CreditCardOf(app.Card));
         Assert.False(app.Card.CreditCardRegistered);
     }
 
@@ -158,7 +158,7 @@ public class MoneyJobTests
         app.Card.AutoChargeStatus = true;
         await Assert.ThrowsAsync<WebApiWarningException>(() => service.CheckChangingAsync(IDm, Cid, "22"));
         await Assert.ThrowsAsync<WebApiWarningException>(() => service.DeleteCreditCardAsync(IDm, Cid));
-        Assert.NotNull(app.State.MoneyCardOf(app.Card).CreditCard);
+        Assert.NotNull(app.State.CreditCardOf(app.Card));
     }
 
     /// <summary>A 16-byte chip history block: terminal, process, date, entry and exit station, balance.</summary>
