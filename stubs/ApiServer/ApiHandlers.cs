@@ -8,15 +8,11 @@ namespace ApiServer;
 /// <summary>One answer: the HTTP status and, for 200, the JSON body.</summary>
 public record ApiReply(int StatusCode, JObject? Body);
 
-/// <summary>
-/// Marks a handler of ApiHandlers (in any of its partial files) as the answer to one apiID, or to
-/// one header.businessType of it when businessType is given (that one wins over the apiID's own).
-/// </summary>
+/// <summary>Marks a handler of ApiHandlers (in any of its partial files) as the answer to one apiID.</summary>
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-public sealed class ApiAttribute(string apiId, string? businessType = null) : Attribute
+public sealed class ApiAttribute(string apiId) : Attribute
 {
     public string ApiId { get; } = apiId;
-    public string? BusinessType { get; } = businessType;
 }
 
 public partial class ApiHandlers
@@ -55,8 +51,7 @@ public partial class ApiHandlers
             foreach (var api in method.GetCustomAttributes<ApiAttribute>())
             {
                 // Add: two handlers for one API fail loudly instead of one hiding the other.
-                _apis.Add(api.BusinessType == null ? api.ApiId : $"{api.ApiId}/{api.BusinessType}",
-                    method.CreateDelegate<Func<JObject, string?, ApiReply>>(this));
+                _apis.Add(api.ApiId, method.CreateDelegate<Func<JObject, string?, ApiReply>>(this));
             }
         }
     }
@@ -70,8 +65,7 @@ public partial class ApiHandlers
     public ApiReply Handle(JObject request, string? accessToken)
     {
         var apiId = (string?)request.SelectToken("header.apiID");
-        var businessType = (string?)request.SelectToken("header.businessType");
-        if (apiId == null || (!_apis.TryGetValue($"{apiId}/{businessType}", out var api) && !_apis.TryGetValue(apiId, out api)))
+        if (apiId == null || !_apis.TryGetValue(apiId, out var api))
         {
             return new ApiReply(404, null);
         }
