@@ -50,7 +50,8 @@ public partial class ApiHandlers
         {
             foreach (var api in method.GetCustomAttributes<ApiAttribute>())
             {
-                _apis[api.ApiId] = method.CreateDelegate<Func<JObject, string?, ApiReply>>(this);
+                // Add: two handlers for one API fail loudly instead of one hiding the other.
+                _apis.Add(api.ApiId, method.CreateDelegate<Func<JObject, string?, ApiReply>>(this));
             }
         }
     }
@@ -338,7 +339,7 @@ public partial class ApiHandlers
                     {
                         ["generalInfoPermit"] = true,
                         ["creditCardRegistered"] = card.CreditCardRegistered,
-                        ["viewExpressStatus"] = false,
+                        ["viewExpressStatus"] = _state.MoneyCardOf(card).ViewExpressStatus,
                         ["autoChargeStatus"] = card.AutoChargeStatus,
                     },
                 };
