@@ -241,7 +241,8 @@ public partial class ApiHandlers
     /// <summary>
     /// NAKAEN01: a temporary registration, by business type: 21 checks that a mail address is
     /// free; 02 signs up (after a confirmed mail code or a common-ID login); 11 a new card with a
-    /// first charge for the logged-in member; 13 a new card that takes over a plastic card's value.
+    /// first charge for the logged-in member; 12 a new card with a commuter pass on it, sold as
+    /// NAKHTK02 10 offered it; 13 a new card that takes over a plastic card's value.
     /// The card itself is issued by NAVASP03. With checkMode only the checks run.
     /// </summary>
     [Api("NAKAEN01")]
@@ -318,14 +319,22 @@ public partial class ApiHandlers
                 });
 
             case "11":
+            case "12":
             case "13":
                 var member = _state.MemberOfAccessToken(accessToken);
                 if (member == null) return new ApiReply(401, null);
                 var isImport = (string?)request.SelectToken("header.businessType") == "13";
-                var amount = isImport ? 0 : (int?)item?.SelectToken("chargedInfo.chargedAmount") ?? 0;
+                CommuterPass? pass = null;
+                if ((string?)request.SelectToken("header.businessType") == "12")
+                {
+                    var (sale, refusal) = PassSaleOf(PassNewIssue, item?.SelectToken("ticketInfo.ticketFace"), item?.SelectToken("ticketInfo.passRouteInfoList"), new CardPasses(), member);
+                    if (refusal != null) return refusal;
+                    pass = sale;
+                }
+                var amount = isImport || pass != null ? 0 : (int?)item?.SelectToken("chargedInfo.chargedAmount") ?? 0;
                 if (!isImport)
                 {
-                    if (amount <= 0 || amount > _state.Account.MaxFirstCharge)
+                    if (pass == null && (amount <= 0 || amount > _state.Account.MaxFirstCharge))
                     {
                         return Reply(ServiceWarning, null, "MNAKAENW0001", "チャージ金額が正しくありません。");
                     }
@@ -350,6 +359,7 @@ public partial class ApiHandlers
                     FirstCharge = amount,
                     CreditCard = creditCard,
                     IsImport = isImport,
+                    Pass = pass,
                 });
                 return Reply(Succeeded, new JObject
                 {

@@ -14,6 +14,8 @@ public partial class ApiHandlers
     private const string PassRedelivery = "06";
     private const string PassRefund = "07";
     private const string PassHistory = "08";
+    /// <summary>A new pass on a card issued with it (NAKHTK02/04/05 10, then NAKAEN01 12).</summary>
+    private const string PassNewIssue = "10";
 
     /// <summary>NAKHTK08 business types besides 01 new and 05 the application under review.</summary>
     private const string SchoolPassContinue = "04";
@@ -141,7 +143,7 @@ public partial class ApiHandlers
                         },
                     };
                     break;
-                case PassNew or PassHistory or PassContinue or PassReserved:
+                case PassNew or PassHistory or PassNewIssue or PassContinue or PassReserved:
                     var (sale, refusal) = PassSaleOf(businessType, item.SelectToken("after.ticketFace"), item.SelectToken("after.passRouteInfoList"), passes, member);
                     if (refusal != null) return refusal;
                     var saleFace = PassFace(sale!);
@@ -328,7 +330,7 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHTK04: the fares by term and the days a pass may start: for a new pass on the route
-    /// chosen (01/08), the continuation of the card's pass (03) or the card's reserved pass (05).
+    /// chosen (01/08; 10 on a card to be issued), the continuation of the card's pass (03) or the card's reserved pass (05).
     /// </summary>
     [Api("NAKHTK04")]
     private ApiReply GetPassFareInfo(JObject request, string? accessToken)
@@ -529,7 +531,7 @@ public partial class ApiHandlers
 
     /// <summary>
     /// The offer of a purchase business: a new pass on the route asked for (01/08; the card must
-    /// hold no valid pass), the continuation of the card's pass (03; from the day after it ends),
+    /// hold no valid pass; 10 for a card issued with it, which holds none yet), the continuation of the card's pass (03; from the day after it ends),
     /// or the card's approved reservation (05).
     /// </summary>
     private PassOffer PassOfferOf(string? businessType, JToken? face, JToken? routeList, CardPasses passes)
@@ -537,9 +539,9 @@ public partial class ApiHandlers
         var today = DateTime.Today;
         switch (businessType)
         {
-            case PassNew or PassHistory:
+            case PassNew or PassHistory or PassNewIssue:
             {
-                if (passes.Pass is { } held && held.EndDate.Date >= today)
+                if (businessType != PassNewIssue && passes.Pass is { } held && held.EndDate.Date >= today)
                 {
                     return Refused(Reply(ServiceError, null, "MNAKHTKE0006", "有効な定期券をお持ちです。"));
                 }

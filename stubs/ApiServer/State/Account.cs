@@ -92,6 +92,8 @@ public class TempRegistration
     public RegisteredCreditCard? CreditCard { get; init; }
     /// <summary>The plastic card whose value the new card takes over (NAVAME01).</summary>
     public PhysicalCard? ImportedCard { get; set; }
+    /// <summary>The commuter pass the card is issued with (NAKAEN01 12), paid for with the registration.</summary>
+    public CommuterPass? Pass { get; init; }
     /// <summary>True for an import (NAKAEN01 13), which needs its plastic card before the card is fetched.</summary>
     public bool IsImport { get; init; }
     /// <summary>The member's card that moves to a new phone (NAVAMC02): it is issued again, not made anew.</summary>
@@ -217,6 +219,7 @@ public partial class ServerState
         member.Cards.Add(card);
         registration.Issued = true;
         _issuedCards.Add((member, card, registration.CreditCard));
+        if (registration.Pass != null) AwaitIssuedCardPass(card, registration.Pass);
         return (member, card);
     }
 
@@ -237,6 +240,7 @@ public partial class ServerState
             _issuedCards.RemoveAt(index);
             card.IDm = chip.IDm;
             card.Cid = chip.Cid;
+            DeliverIssuedCardPass(card);
             if (creditCard != null)
             {
                 creditCard.IDm = chip.IDm;

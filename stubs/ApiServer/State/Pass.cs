@@ -139,6 +139,21 @@ public partial class ServerState
         return data;
     }
 
+    /// <summary>Passes sold with a card the server issued, until the chip shows the card's IDm.</summary>
+    private readonly Dictionary<MemberCard, CommuterPass> _issuedCardPasses = new();
+
+    public void AwaitIssuedCardPass(MemberCard card, CommuterPass pass) => _issuedCardPasses[card] = pass;
+
+    /// <summary>The chip wrote the issued card, and the pass with it: the pass is the card's, on the chip.</summary>
+    public void DeliverIssuedCardPass(MemberCard card)
+    {
+        if (!_issuedCardPasses.Remove(card, out var pass)) return;
+        pass.Delivery = PassDelivery.OnCard;
+        var passes = PassesOf(card.IDm);
+        passes.Purchases.Add(pass);
+        passes.Pass = pass;
+    }
+
     /// <summary>The pass record of a card, made empty on first use.</summary>
     public CardPasses PassesOf(string idm)
     {
