@@ -330,7 +330,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHTK04: the fares by term and the days a pass may start: for a new pass on the route
-    /// chosen (01/08; 10 on a card to be issued), the continuation of the card's pass (03) or the card's reserved pass (05).
+    /// chosen (01/08; 10 on a card to be issued), the continuation of the card's pass (03) or the
+    /// card's reserved pass (05).
     /// </summary>
     [Api("NAKHTK04")]
     private ApiReply GetPassFareInfo(JObject request, string? accessToken)
@@ -531,8 +532,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// The offer of a purchase business: a new pass on the route asked for (01/08; the card must
-    /// hold no valid pass; 10 for a card issued with it, which holds none yet), the continuation of the card's pass (03; from the day after it ends),
-    /// or the card's approved reservation (05).
+    /// hold no valid pass; 10 for a card issued with it, which holds none yet), the continuation
+    /// of the card's pass (03; from the day after it ends), or the card's approved reservation (05).
     /// </summary>
     private PassOffer PassOfferOf(string? businessType, JToken? face, JToken? routeList, CardPasses passes)
     {
