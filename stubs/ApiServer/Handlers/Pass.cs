@@ -10,6 +10,7 @@ public partial class ApiHandlers
     /// <summary>NAKHTK02/03/04 business types.</summary>
     private const string PassNew = "01";
     private const string PassContinue = "03";
+    private const string PassChange = "04";
     private const string PassReserved = "05";
     private const string PassRedelivery = "06";
     private const string PassRefund = "07";
@@ -86,7 +87,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHTK02: what a pass business would do before it is done: the waiting pass to re-deliver
-    /// (06), or the refund of the card's pass (07, with the bank when it is refunded to an account).
+    /// (06), the refund of the card's pass (07, with the bank when it is refunded to an account),
+    /// or the pass a purchase business sells (and for a section change, 04, the refund of the old one).
     /// </summary>
     [Api("NAKHTK02")]
     private ApiReply GetPurchaseRefundPassInfo(JObject request, string? accessToken)
@@ -119,29 +121,10 @@ public partial class ApiHandlers
                     {
                         return Reply(ServiceError, null, "MNAKHTKE0003", "払い戻しできる定期券はありません。");
                     }
-                    var (fee, amount) = RefundOf(pass);
-                    var refundType = pass.PaidBy == "bankAccount" ? "bankAccount" : "creditCard";
                     card["commuterPassInfo"] = new JObject { ["ticketFace"] = PassFace(pass) };
-                    card["refundInfo"] = new JObject
-                    {
-                        ["pass"] = new JObject
-                        {
-                            ["contents"] = new JObject
-                            {
-                                ["refundType"] = refundType,
-                                ["refundPassFare"] = pass.Fare,
-                                ["refundFee"] = fee,
-                                ["refundAmount"] = amount,
-                            },
-                            ["creditCard"] = refundType == "creditCard"
-                                ? new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = pass.CreditCardNumber }
-                                : null,
-                            ["lastDate"] = DateTime.Today,
-                            ["transferAccountFlg"] = refundType == "bankAccount",
-                        },
-                    };
+                    card["refundInfo"] = PassRefundInfo(pass);
                     break;
-                case PassNew or PassHistory or PassContinue or PassReserved:
+                case PassNew or PassHistory or PassContinue or PassReserved or PassChange:
                     var (sale, refusal) = PassSaleOf(businessType, item.SelectToken("after.ticketFace"), item.SelectToken("after.passRouteInfoList"), passes, member);
                     if (refusal != null) return refusal;
                     var saleFace = PassFace(sale!);
@@ -160,6 +143,13 @@ public partial class ApiHandlers
                         },
                         ["ticketFace"] = saleFace,
                     };
+                    if (businessType == PassChange)
+                    {
+                        // A change refunds the pass on the card for the new one.
+                        var before = RefundablePass(passes)!;
+                        card["commuterPassInfo"]!["ticketFaceBefore"] = PassFace(before);
+                        card["refundInfo"] = PassRefundInfo(before);
+                    }
                     break;
                 default:
                     return Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。");
@@ -171,7 +161,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHTK03: hands out the chip write of a pass: the waiting pass (06), or a pass sold and
-    /// paid for now (01/08 new, 03 continuation, 05 reserved pass).
+    /// paid for now (01/08 new, 03 continuation, 05 reserved pass, 04 a new section for the pass on
+    /// the card, which is refunded).
     /// </summary>
     [Api("NAKHTK03")]
     private ApiReply RequestPassPurchase(JObject request, string? accessToken)
@@ -191,6 +182,7 @@ public partial class ApiHandlers
             }
             var passes = _state.PassesOf(idm);
             CommuterPass pass;
+            PassRefund? changeRefund = null;
             switch (businessType)
             {
                 case PassRedelivery:
@@ -200,22 +192,29 @@ public partial class ApiHandlers
                     }
                     pass = waiting;
                     break;
-                case PassNew or PassHistory or PassContinue or PassReserved:
+                case PassNew or PassHistory or PassContinue or PassReserved or PassChange:
                     var (sale, refusal) = PassSaleOf(businessType, item.SelectToken("requestPassPurchaseCommon.ticketFace"), item.SelectToken("requestPassPurchaseCommon.passRouteInfoList"), passes, member);
                     if (refusal != null) return refusal;
+                    if (businessType == PassChange)
+                    {
+                        var (changeRefusal, refund) = PassRefundAsked(RefundablePass(passes)!, item["refundInfo"]);
+                        if (changeRefusal != null) return changeRefusal;
+                        changeRefund = refund;
+                    }
                     if (PaymentRefusal(item["settlementInfo"], MemberCardOf(member, idm)!) is { } unpaid) return unpaid;
+                    if (changeRefund != null) passes.Refunds.Add(changeRefund);
                     pass = sale!;
                     passes.Purchases.Add(pass);
                     if (businessType == PassReserved) passes.Reservation = null;
-                    // A new or reserved pass is the card's from now on, waiting to be written
-                    // (re-deliverable if the write fails); a continuation replaces the pass on the
-                    // card only once written.
+                    // A new, reserved or changed pass is the card's from now on, waiting to be
+                    // written (re-deliverable if the write fails); a continuation replaces the pass
+                    // on the card only once written. A change's refund completes with the write.
                     if (businessType != PassContinue) passes.Pass = pass;
                     break;
                 default:
                     return Reply(ServiceParameterError, null, "MNAKHTKE0009", "この業務には対応していません。");
             }
-            var businessID = _state.AddPendingPassWrite(passes, new PendingPassWrite { Kind = PendingPassWrite.Deliver, Pass = pass });
+            var businessID = _state.AddPendingPassWrite(passes, new PendingPassWrite { Kind = PendingPassWrite.Deliver, Pass = pass, Refund = changeRefund });
             list.Add(PassChipAccess(idm, cid, businessID, PendingPassWrite.Deliver, pass));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
@@ -244,35 +243,13 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceError, null, "MNAKHTKE0003", "払い戻しできる定期券はありません。");
             }
-            var (fee, amount) = RefundOf(pass);
-            var contents = item.SelectToken("refundInfo.pass.contents");
-            if ((int?)contents?["refundAmount"] != amount)
-            {
-                // The amount the member confirmed is no longer the amount due (the pass aged a day).
-                return Reply(ServiceWarning, null, "MNAKHTKW0001", "払戻額が変わりました。もう一度お確かめください。");
-            }
-            var bank = item.SelectToken("refundInfo.bankAccount");
-            var refundType = (string?)contents?["refundType"] ?? "";
-            if (amount > 0 && refundType == "bankAccount" && string.IsNullOrEmpty((string?)bank?["accountNumber"]))
-            {
-                return Reply(ServiceWarning, null, "MNAKHTKW0002", "払戻先の口座を入力してください。");
-            }
+            var (refusal, refund) = PassRefundAsked(pass, item["refundInfo"]);
+            if (refusal != null) return refusal;
             if (passes.PendingWrites.Values.Any(w => w.Kind == PendingPassWrite.Remove && w.Pass == pass))
             {
                 return Reply(ServiceError, null, "MNAKHTKE0004", "この定期券は払い戻し手続き中です。");
             }
-
-            var refund = new PassRefund
-            {
-                Pass = pass,
-                RefundType = refundType,
-                RefundFee = fee,
-                RefundAmount = amount,
-                BankCode = (string?)bank?["bankCode"],
-                BranchCode = (string?)bank?["branchCode"],
-                AccountNumber = (string?)bank?["accountNumber"],
-            };
-            passes.Refunds.Add(refund);
+            passes.Refunds.Add(refund!);
             var businessID = _state.AddPendingPassWrite(passes, new PendingPassWrite { Kind = PendingPassWrite.Remove, Pass = pass, Refund = refund });
             list.Add(PassChipAccess(idm, (string?)item["cid"], businessID, PendingPassWrite.Remove, pass));
         }
@@ -328,7 +305,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHTK04: the fares by term and the days a pass may start: for a new pass on the route
-    /// chosen (01/08), the continuation of the card's pass (03) or the card's reserved pass (05).
+    /// chosen (01/08), the continuation of the card's pass (03), the card's reserved pass (05) or a
+    /// new section for the card's pass (04).
     /// </summary>
     [Api("NAKHTK04")]
     private ApiReply GetPassFareInfo(JObject request, string? accessToken)
@@ -530,16 +508,22 @@ public partial class ApiHandlers
     /// <summary>
     /// The offer of a purchase business: a new pass on the route asked for (01/08; the card must
     /// hold no valid pass), the continuation of the card's pass (03; from the day after it ends),
-    /// or the card's approved reservation (05).
+    /// the card's approved reservation (05), or a new section for the pass on the card (04; another
+    /// route or type, from today, when the old pass is refunded).
     /// </summary>
     private PassOffer PassOfferOf(string? businessType, JToken? face, JToken? routeList, CardPasses passes)
     {
         var today = DateTime.Today;
         switch (businessType)
         {
-            case PassNew or PassHistory:
+            case PassNew or PassHistory or PassChange:
             {
-                if (passes.Pass is { } held && held.EndDate.Date >= today)
+                var current = RefundablePass(passes);
+                if (businessType == PassChange && (current == null || passes.PendingWrites.Count > 0))
+                {
+                    return Refused(Reply(ServiceError, null, "MNAKHTKE0013", "区間変更できる定期券はありません。"));
+                }
+                if (businessType != PassChange && passes.Pass is { } held && held.EndDate.Date >= today)
                 {
                     return Refused(Reply(ServiceError, null, "MNAKHTKE0006", "有効な定期券をお持ちです。"));
                 }
@@ -550,6 +534,14 @@ public partial class ApiHandlers
                 if (route == null || !route.Joins(departure, arrival) || passType == null || !route.Fares.ContainsKey(passType.Value))
                 {
                     return Refused(Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。"));
+                }
+                if (businessType == PassChange)
+                {
+                    if (route.PassRouteInfo == current!.PassRouteInfo && passType == current.PassType)
+                    {
+                        return Refused(Reply(ServiceError, null, "MNAKHTKE0014", "お持ちの定期券と同じ区間です。"));
+                    }
+                    return new PassOffer(route, departure, arrival, passType.Value, today, today, null);
                 }
                 return new PassOffer(route, departure, arrival, passType.Value, today, today.AddDays(PassStartDaysAhead), null);
             }
@@ -686,6 +678,62 @@ public partial class ApiHandlers
                       ?? pass.Fare / Math.Max(1, pass.TermOfValidity);
         var fee = _state.Passes.RefundFee;
         return (fee, Math.Max(0, pass.Fare - monthsBegun * monthly - fee));
+    }
+
+    /// <summary>NAKHTK02 refundInfo: what refunding the pass pays back, and where (the way it was paid).</summary>
+    private JObject PassRefundInfo(CommuterPass pass)
+    {
+        var (fee, amount) = RefundOf(pass);
+        var refundType = pass.PaidBy == "bankAccount" ? "bankAccount" : "creditCard";
+        return new JObject
+        {
+            ["pass"] = new JObject
+            {
+                ["contents"] = new JObject
+                {
+                    ["refundType"] = refundType,
+                    ["refundPassFare"] = pass.Fare,
+                    ["refundFee"] = fee,
+                    ["refundAmount"] = amount,
+                },
+                ["creditCard"] = refundType == "creditCard"
+                    ? new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = pass.CreditCardNumber }
+                    : null,
+                ["lastDate"] = DateTime.Today,
+                ["transferAccountFlg"] = refundType == "bankAccount",
+            },
+        };
+    }
+
+    /// <summary>
+    /// The refund of a pass as the member confirmed it (refundInfo.pass.contents, and the bank
+    /// account when paid back to one): refused when the amount is no longer the amount due (the
+    /// pass aged a day) or an amount to pay to a bank has no account.
+    /// </summary>
+    private (ApiReply? refusal, PassRefund? refund) PassRefundAsked(CommuterPass pass, JToken? refundInfo)
+    {
+        var (fee, amount) = RefundOf(pass);
+        var contents = refundInfo?.SelectToken("pass.contents");
+        if ((int?)contents?["refundAmount"] != amount)
+        {
+            return (Reply(ServiceWarning, null, "MNAKHTKW0001", "払戻額が変わりました。もう一度お確かめください。"), null);
+        }
+        var bank = refundInfo?["bankAccount"];
+        var refundType = (string?)contents?["refundType"] ?? "";
+        if (amount > 0 && refundType == "bankAccount" && string.IsNullOrEmpty((string?)bank?["accountNumber"]))
+        {
+            return (Reply(ServiceWarning, null, "MNAKHTKW0002", "払戻先の口座を入力してください。"), null);
+        }
+        return (null, new PassRefund
+        {
+            Pass = pass,
+            RefundType = refundType,
+            RefundFee = fee,
+            RefundAmount = amount,
+            BankCode = (string?)bank?["bankCode"],
+            BranchCode = (string?)bank?["branchCode"],
+            AccountNumber = (string?)bank?["accountNumber"],
+        });
     }
 
     private static JObject PassFace(CommuterPass pass) => new()

@@ -107,7 +107,7 @@ public class PassRefund
     [JsonProperty("completed")] public bool Completed { get; set; }
 }
 
-/// <summary>A chip write the server has handed out: writing a pass on (purchase, re-delivery) or taking it off (refund).</summary>
+/// <summary>A chip write the server has handed out: writing a pass on (purchase, re-delivery, section change) or taking it off (refund).</summary>
 public class PendingPassWrite
 {
     public const string Deliver = "deliver";
@@ -181,17 +181,17 @@ public partial class ServerState
     }
 
     /// <summary>
-    /// The chip reports a write done: a delivered pass is now on the card, a removed one is gone and
-    /// its refund complete. False when no such write is waiting.
+    /// The chip reports a write done: a delivered pass is now on the card, a removed one is gone; the
+    /// refund made with it (a refund, or a section change's) is complete. False when no such write is waiting.
     /// </summary>
     public bool CompletePassWrite(string idm, int businessID)
     {
         var card = PassesOf(idm);
         if (!card.PendingWrites.Remove(businessID, out var write)) return false;
+        if (write.Refund != null) write.Refund.Completed = true;
         if (write.Kind == PendingPassWrite.Remove)
         {
             if (card.Pass == write.Pass) card.Pass = null;
-            if (write.Refund != null) write.Refund.Completed = true;
         }
         else
         {
