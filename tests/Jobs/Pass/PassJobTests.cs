@@ -51,6 +51,45 @@ public class PassJobTests
     }
 
     [Fact]
+    public async Task J17_ThePassOnTheCard_IsChangedToAnotherRoute_AndTheOldOneRefunded()
+    {
+        using var app = await PassApp.StartAsync();
+        var today = DateTime.Today;
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterMiddle2Button_Click");
+        Assert.IsType<SelectPassTypeWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RbCommuterPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run GoDepartureStationSearch");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run GoArrivalStationSearch");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run GetPassRoute");
+        Assert.IsType<SelectPassRouteWhenChangeSectionViewModel>(app.Runner.Current);
+
+        // The card's pass runs via Ochanomizu (R0001): change to the route via Shinagawa and Shibuya.
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<SelectPassPeriodWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RadioButtonOneMonth_Click");
+        await app.RunAsync($"set SelectedUsingStartDate {today:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ChangePassSectionConfirmViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run PayByGPayButton_Click", ("ExecuteChangeSectionConfirmation", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0002", 1, 7_400, today, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+        var refund = Assert.Single(app.Card.Refunds);
+        Assert.Equal(("R0001", 12_360, true), (refund.Pass.PassRouteInfo, refund.RefundAmount, refund.Completed));
+        Assert.Empty(app.Card.PendingWrites);
+    }
+
+    [Fact]
     public async Task J15_ANewPass_IsBoughtOnTheRouteChosen_AndWrittenToTheCard()
     {
         using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);

@@ -93,9 +93,15 @@ namespace Suica.App
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
 
-        /// <summary>A registered type from the container; any other class built with its parameters resolved from it.</summary>
+        /// <summary>
+        /// A registered type from the container; any other class built with its parameters resolved from it.
+        /// A screen asked for from inside a command (a transition) is made as the phone makes it, after the
+        /// command's Rx work: its constructor reads the values its service already holds.
+        /// </summary>
         public object Resolve(Type type) =>
-            Container.GetRegistration(type) != null ? Container.GetInstance(type) : Construct(type, new Dictionary<string, object>());
+            typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(type) && !System.Reactive.Concurrency.CurrentThreadScheduler.IsScheduleRequired
+                ? Task.Run(() => Resolve(type)).GetAwaiter().GetResult()
+                : Container.GetRegistration(type) != null ? Container.GetInstance(type) : Construct(type, new Dictionary<string, object>());
 
         public void Dispose()
         {
