@@ -275,4 +275,30 @@ public class PassJobTests
         Assert.Null(app.Card.Pass);
         Assert.Empty(app.Card.Purchases);
     }
+
+    [Fact]
+    public async Task TheServerRefuses_AChangeToTheSameRoute_AStaleRefund_ARefundToABankWithNoAccount_AndNoPassToChange()
+    {
+        using var app = await PassApp.StartAsync();
+        var webApi = app.App.Resolve<IWebAPI>();
+        Task<RequestPassPurchaseResponse> Change(string route, int refundAmount, eRefundType refundType)
+        {
+            var request = new RequestPassPurchaseRequest();
+            request.Header.BusinessType = RequestPassPurchaseRequest.BusinessType_04;
+            request.AddCard(PassApp.IDm, app.Cid, null,
+                new RequestPassPurchaseRequest.TicketFace { DepartureStationName1 = "東京", ArrivalStationName1 = "新宿", PassType = 10, TermOfValidity = 1, StartDate = DateTime.Today, Fare = route == "R0001" ? 6_800 : 7_400 },
+                new List<string> { route }, new RequestPassPurchaseRequest.SettlementInfo { Mode = eSettlementInfoMode.GooglePay, Token = PassApp.PaymentToken },
+                new RequestPassPurchaseRequest.RefundInfoContents { RefundType = refundType, RefundAmount = refundAmount, RefundFee = 220 }, null);
+            return webApi.RequestPassPurchaseAsync(request);
+        }
+
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0001", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_000, eRefundType.CreditCard))).ResultCode);
+        app.Card.Pass!.PaidBy = "bankAccount";
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_360, eRefundType.BankAccount))).ResultCode);
+        app.Card.Pass = null;
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0002", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Empty(app.Card.Refunds);
+        Assert.Empty(app.Card.Purchases);
+    }
 }
