@@ -51,6 +51,45 @@ public class PassJobTests
     }
 
     [Fact]
+    public async Task J17_ThePassOnTheCard_IsChangedToAnotherRoute_AndTheOldOneRefunded()
+    {
+        using var app = await PassApp.StartAsync();
+        var today = DateTime.Today;
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterMiddle2Button_Click");
+        Assert.IsType<SelectPassTypeWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RbCommuterPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run GoDepartureStationSearch");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run GoArrivalStationSearch");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run GetPassRoute");
+        Assert.IsType<SelectPassRouteWhenChangeSectionViewModel>(app.Runner.Current);
+
+        // The card's pass runs via Ochanomizu (R0001): change to the route via Shinagawa and Shibuya.
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<SelectPassPeriodWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RadioButtonOneMonth_Click");
+        await app.RunAsync($"set SelectedUsingStartDate {today:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ChangePassSectionConfirmViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run PayByGPayButton_Click", ("ExecuteChangeSectionConfirmation", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0002", 1, 7_400, today, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+        var refund = Assert.Single(app.Card.Refunds);
+        Assert.Equal(("R0001", 12_360, true), (refund.Pass.PassRouteInfo, refund.RefundAmount, refund.Completed));
+        Assert.Empty(app.Card.PendingWrites);
+    }
+
+    [Fact]
     public async Task J15_ANewPass_IsBoughtOnTheRouteChosen_AndWrittenToTheCard()
     {
         using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
@@ -234,6 +273,32 @@ public class PassJobTests
         // The member has no credit card registered.
         Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_800, today, eSettlementInfoMode.creditCard))).ResultCode);
         Assert.Null(app.Card.Pass);
+        Assert.Empty(app.Card.Purchases);
+    }
+
+    [Fact]
+    public async Task TheServerRefuses_AChangeToTheSameRoute_AStaleRefund_ARefundToABankWithNoAccount_AndNoPassToChange()
+    {
+        using var app = await PassApp.StartAsync();
+        var webApi = app.App.Resolve<IWebAPI>();
+        Task<RequestPassPurchaseResponse> Change(string route, int refundAmount, eRefundType refundType)
+        {
+            var request = new RequestPassPurchaseRequest();
+            request.Header.BusinessType = RequestPassPurchaseRequest.BusinessType_04;
+            request.AddCard(PassApp.IDm, app.Cid, null,
+                new RequestPassPurchaseRequest.TicketFace { DepartureStationName1 = "東京", ArrivalStationName1 = "新宿", PassType = 10, TermOfValidity = 1, StartDate = DateTime.Today, Fare = route == "R0001" ? 6_800 : 7_400 },
+                new List<string> { route }, new RequestPassPurchaseRequest.SettlementInfo { Mode = eSettlementInfoMode.GooglePay, Token = PassApp.PaymentToken },
+                new RequestPassPurchaseRequest.RefundInfoContents { RefundType = refundType, RefundAmount = refundAmount, RefundFee = 220 }, null);
+            return webApi.RequestPassPurchaseAsync(request);
+        }
+
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0001", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_000, eRefundType.CreditCard))).ResultCode);
+        app.Card.Pass!.PaidBy = "bankAccount";
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_360, eRefundType.BankAccount))).ResultCode);
+        app.Card.Pass = null;
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0002", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Empty(app.Card.Refunds);
         Assert.Empty(app.Card.Purchases);
     }
 }
