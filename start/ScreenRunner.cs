@@ -345,7 +345,7 @@ public sealed class ScreenRunner
         if (!ReferenceEquals(Current, from)) return;
         if (FindViewModelType(tag) is { } type)
         {
-            Show(_resolve(type));
+            Show(ResolveOutsideCommand(type));
         }
         else
         {
@@ -355,6 +355,15 @@ public sealed class ScreenRunner
         }
         Signal();
     }
+
+    /// <summary>
+    /// The phone builds the next screen after the command that asked for it has returned. A synchronous
+    /// command runs inside Rx's current-thread queue, where values the command has just pushed are not
+    /// delivered yet, so the screen is built on another thread there; the command waits for it.
+    /// </summary>
+    private object ResolveOutsideCommand(Type type) =>
+        System.Reactive.Concurrency.CurrentThreadScheduler.IsScheduleRequired ? _resolve(type)
+            : Task.Factory.StartNew(() => _resolve(type), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default).GetAwaiter().GetResult();
 
     private Type? FindViewModelType(string name) =>
         _viewModelAssemblies.SelectMany(SafeTypes)

@@ -36,17 +36,8 @@ internal sealed class PassApp : IDisposable
         State = state;
         _server = server;
         App = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"), _dataDirectory));
-        Runner = new ScreenRunner(ResolveScreen, new[] { typeof(SuicaApp).Assembly }, Screen) { Timeout = TimeSpan.FromSeconds(20) };
+        Runner = new ScreenRunner(App.Resolve, new[] { typeof(SuicaApp).Assembly }, Screen) { Timeout = TimeSpan.FromSeconds(20) };
     }
-
-    /// <summary>
-    /// The next screen is made as the phone makes it, outside the command that asked for it: made
-    /// inside that command's Rx current-thread queue, a screen that reads a replayed value in its
-    /// constructor would not see it yet (the station search after a synchronous command).
-    /// </summary>
-    private object ResolveScreen(Type type) =>
-        System.Reactive.Concurrency.CurrentThreadScheduler.IsScheduleRequired ? App.Resolve(type)
-            : Task.Factory.StartNew(() => App.Resolve(type), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default).GetAwaiter().GetResult();
 
     public CardPasses Card => State.PassesOf(IDm);
 
