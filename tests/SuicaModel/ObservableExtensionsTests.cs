@@ -2,7 +2,7 @@ using System.Reactive.Subjects;
 using Suica.Model.Utils;
 using Xunit;
 
-namespace Suica.Tests.MFCCommonLibrary;
+namespace Suica.Tests.SuicaModel;
 
 public class ObservableExtensionsTests
 {

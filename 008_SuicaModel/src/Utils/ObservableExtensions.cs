@@ -2,7 +2,6 @@ using System;
 using System.Reactive.Disposables;
 using System.Threading.Tasks;
 
-// Callers name this class as Suica.Model.Utils.ObservableExtensions and import that namespace.
 namespace Suica.Model.Utils
 {
     public static class ObservableExtensions
