@@ -1,6 +1,6 @@
 // Stand-in for the app's web API server: the account group's answers (sign-up, confirm codes by
-// mail, member profile, password reset, new cards issued into the phone and plastic cards moved
-// into it), over the state in State/Account.cs.
+// mail, member profile, password reset, new cards issued into the phone, plastic cards moved
+// into it, cards moved from an old phone), over the state in State/Account.cs.
 using Newtonsoft.Json.Linq;
 
 namespace ApiServer;
@@ -111,7 +111,7 @@ public partial class ApiHandlers
                 ["status"] = new JObject
                 {
                     ["generalInfoPermit"] = true,
-                    ["viewExpressStatus"] = false,
+                    ["viewExpressStatus"] = _state.MoneyCardOf(card).ViewExpressStatus,
                     ["autoChargeStatus"] = card.AutoChargeStatus,
                 },
                 ["otherCreditCardList"] = new JArray(others),
@@ -160,6 +160,13 @@ public partial class ApiHandlers
                 break;
             case "02":
                 var mailAddress = Personal("mailAddress");
+                var mailAddress2 = Personal("mailAddress2");
+                if (!string.IsNullOrEmpty(mailAddress2) && !string.Equals(mailAddress2, profile.MailAddress2, StringComparison.OrdinalIgnoreCase)
+                    && (_state.FindConfirmCode(oneTimeCode) is not { Confirmed: true } subCode
+                        || !string.Equals(subCode.MailAddress, mailAddress2, StringComparison.OrdinalIgnoreCase)))
+                {
+                    return Reply(ServiceWarning, null, "MNAKAMDW0003", "新しいメールアドレスの確認が済んでいません。");
+                }
                 if (!string.IsNullOrEmpty(mailAddress) && !string.Equals(mailAddress, member.MailAddress, StringComparison.OrdinalIgnoreCase))
                 {
                     if (_state.FindMemberByMail(mailAddress) != null)
@@ -174,7 +181,11 @@ public partial class ApiHandlers
                     _state.UseConfirmedCode(oneTimeCode);
                     member.MailAddress = mailAddress;
                 }
-                if (personal?["mailAddress2"] != null) profile.MailAddress2 = Personal("mailAddress2");
+                if (mailAddress2 != null)
+                {
+                    if (mailAddress2 != "") _state.UseConfirmedCode(oneTimeCode);
+                    profile.MailAddress2 = mailAddress2;
+                }
                 member.ZipCode = Personal("zipCode") ?? member.ZipCode;
                 member.PhoneNumber = Personal("phoneNumber") ?? member.PhoneNumber;
                 break;
@@ -230,7 +241,8 @@ public partial class ApiHandlers
     /// <summary>
     /// NAKAEN01: a temporary registration, by business type: 21 checks that a mail address is
     /// free; 02 signs up (after a confirmed mail code or a common-ID login); 11 a new card with a
-    /// first charge for the logged-in member; 13 a new card that takes over a plastic card's value.
+    /// first charge for the logged-in member; 12 a new card with a commuter pass on it, sold as
+    /// NAKHTK02 10 offered it; 13 a new card that takes over a plastic card's value.
     /// The card itself is issued by NAVASP03. With checkMode only the checks run.
     /// </summary>
     [Api("NAKAEN01")]
@@ -307,14 +319,22 @@ public partial class ApiHandlers
                 });
 
             case "11":
+            case "12":
             case "13":
                 var member = _state.MemberOfAccessToken(accessToken);
                 if (member == null) return new ApiReply(401, null);
                 var isImport = (string?)request.SelectToken("header.businessType") == "13";
-                var amount = isImport ? 0 : (int?)item?.SelectToken("chargedInfo.chargedAmount") ?? 0;
+                CommuterPass? pass = null;
+                if ((string?)request.SelectToken("header.businessType") == "12")
+                {
+                    var (sale, refusal) = PassSaleOf(PassNewIssue, item?.SelectToken("ticketInfo.ticketFace"), item?.SelectToken("ticketInfo.passRouteInfoList"), new CardPasses(), member);
+                    if (refusal != null) return refusal;
+                    pass = sale;
+                }
+                var amount = isImport || pass != null ? 0 : (int?)item?.SelectToken("chargedInfo.chargedAmount") ?? 0;
                 if (!isImport)
                 {
-                    if (amount <= 0 || amount > _state.Account.MaxFirstCharge)
+                    if (pass == null && (amount <= 0 || amount > _state.Account.MaxFirstCharge))
                     {
                         return Reply(ServiceWarning, null, "MNAKAENW0001", "チャージ金額が正しくありません。");
                     }
@@ -339,6 +359,7 @@ public partial class ApiHandlers
                     FirstCharge = amount,
                     CreditCard = creditCard,
                     IsImport = isImport,
+                    Pass = pass,
                 });
                 return Reply(Succeeded, new JObject
                 {
@@ -478,6 +499,81 @@ public partial class ApiHandlers
 
     #endregion
 
+    #region NAVAMC 機種変更
+
+    /// <summary>
+    /// NAVAMC01: the logged-in member's cards that can move to this phone, that is every card not
+    /// named in the request (those the phone holds already) and not already on its way.
+    /// </summary>
+    [Api("NAVAMC01")]
+    private ApiReply GetBeforeChgCardInfo(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var here = Cards(request);
+        var list = new JArray(member.Cards
+            .Where(c => !string.IsNullOrEmpty(c.IDm) && !here.Any(h => string.Equals(h.IDm, c.IDm, StringComparison.OrdinalIgnoreCase) && h.Cid == c.Cid))
+            .Select(c => new JObject
+            {
+                ["idm"] = c.IDm,
+                ["cid"] = c.Cid,
+                ["userInfo"] = new JObject
+                {
+                    ["userNumber"] = c.UserNumber,
+                    ["group"] = new JObject { ["suicaCardName"] = c.SuicaCardName, ["optimist"] = c.Optimist.ToString() },
+                },
+                ["modelChangeInfo"] = new JObject
+                {
+                    ["firstTimeFlg"] = true,
+                    ["cardStatusCode"] = c.CardCondition == "available" ? "0000" : "Z100",
+                    ["walletLinkStatus"] = "apiLinkage",
+                    ["suicaType"] = c.SuicaType,
+                    ["sfBalance"] = c.Balance,
+                    ["sfBalanceFlg"] = true,
+                },
+            }));
+        return Reply(Succeeded, new JObject { ["cardList"] = list });
+    }
+
+    /// <summary>
+    /// NAVAMC02: starts moving the card the request flags as chosen (selectionCardFlg); it must be
+    /// the member's and unchanged since it was listed (optimist). The card is issued onto the new
+    /// chip by NAVASP03 with the temporary registration number answered here.
+    /// </summary>
+    [Api("NAVAMC02")]
+    private ApiReply RequestSpModelChg(JObject request, string? accessToken)
+    {
+        var member = _state.MemberOfAccessToken(accessToken);
+        if (member == null) return new ApiReply(401, null);
+
+        var chosen = (request.SelectToken("payload.cardList") as JArray)?
+            .FirstOrDefault(c => (bool?)c.SelectToken("modelChangeInfo.selectionCardFlg") == true);
+        var card = member.Cards.FirstOrDefault(c => !string.IsNullOrEmpty(c.IDm)
+            && string.Equals(c.IDm, (string?)chosen?["idm"], StringComparison.OrdinalIgnoreCase) && c.Cid == (string?)chosen?["cid"]);
+        if (card == null)
+        {
+            return Reply(ServiceError, null, "MNAVAMCE0001", "移行するSuicaが見つかりません。");
+        }
+        if ((string?)chosen!.SelectToken("userInfo.group.optimist") != card.Optimist.ToString())
+        {
+            return Reply(ServiceWarning, null, "MNAVAMCW0001", "Suicaの情報が更新されています。もう一度やり直してください。");
+        }
+        var registration = _state.AddTempRegistration(number => new TempRegistration
+        {
+            UserNumberTemp = number,
+            Member = member,
+            MovedCard = card,
+            SuicaCardName = card.SuicaCardName,
+        });
+        return Reply(Succeeded, new JObject
+        {
+            ["userInfoTemp"] = new JObject { ["userNumberTemp"] = registration.UserNumberTemp },
+        });
+    }
+
+    #endregion
+
     private Member? CardMember(JObject request) =>
         Cards(request).Select(c => _state.FindCardByIDm(c.IDm)?.member).FirstOrDefault(m => m != null);
 
@@ -505,5 +601,6 @@ public partial class ApiHandlers
         ["tokenVersion"] = creditCard.TokenVersion,
         ["cardNumber"] = creditCard.CardNumber,
         ["cardPeriod"] = creditCard.CardPeriod,
+        ["cardType"] = creditCard.CardType,
     };
 }

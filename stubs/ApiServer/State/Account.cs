@@ -54,6 +54,8 @@ public class RegisteredCreditCard
     [JsonProperty("tokenVersion")] public string? TokenVersion { get; set; }
     [JsonProperty("cardNumber")] public string? CardNumber { get; set; }
     [JsonProperty("cardPeriod")] public string? CardPeriod { get; set; }
+    /// <summary>VISA, MASTER, ..., VIEW: the brand NAKAMD03 read from the number.</summary>
+    [JsonProperty("cardType")] public string? CardType { get; set; }
 }
 
 public class MemberProfile
@@ -90,8 +92,12 @@ public class TempRegistration
     public RegisteredCreditCard? CreditCard { get; init; }
     /// <summary>The plastic card whose value the new card takes over (NAVAME01).</summary>
     public PhysicalCard? ImportedCard { get; set; }
+    /// <summary>The commuter pass the card is issued with (NAKAEN01 12), paid for with the registration.</summary>
+    public CommuterPass? Pass { get; init; }
     /// <summary>True for an import (NAKAEN01 13), which needs its plastic card before the card is fetched.</summary>
     public bool IsImport { get; init; }
+    /// <summary>The member's card that moves to a new phone (NAVAMC02): it is issued again, not made anew.</summary>
+    public MemberCard? MovedCard { get; init; }
     /// <summary>A sign-up's code for the steps after it (NAVAME01 business type 01).</summary>
     public string? OneTimeCode { get; init; }
     public bool Issued { get; set; }
@@ -179,7 +185,8 @@ public partial class ServerState
 
     /// <summary>
     /// Issues the registration's card: a sign-up's member joins the members, the card joins the
-    /// member's cards with its first balance, and waits for the chip to show its IDm.
+    /// member's cards with its first balance (a moved card keeps its number and balance), and
+    /// waits for the chip to show its IDm.
     /// </summary>
     public (Member member, MemberCard card) IssueCard(TempRegistration registration)
     {
@@ -189,6 +196,16 @@ public partial class ServerState
             member.GroupUserNumber = Account.NextGroupUserNumber++;
             Data.Members.Add(member);
             registration.Member = member;
+        }
+        if (registration.MovedCard is { } moved)
+        {
+            // The old phone's copy stops counting: the card waits for the new chip's IDm and CID.
+            moved.IDm = "";
+            moved.Cid = "";
+            moved.Optimist++;
+            registration.Issued = true;
+            _issuedCards.Add((member, moved, null));
+            return (member, moved);
         }
         var userNumber = Account.NextUserNumber++;
         var card = new MemberCard
@@ -202,6 +219,7 @@ public partial class ServerState
         member.Cards.Add(card);
         registration.Issued = true;
         _issuedCards.Add((member, card, registration.CreditCard));
+        if (registration.Pass != null) AwaitIssuedCardPass(card, registration.Pass);
         return (member, card);
     }
 
@@ -222,6 +240,7 @@ public partial class ServerState
             _issuedCards.RemoveAt(index);
             card.IDm = chip.IDm;
             card.Cid = chip.Cid;
+            DeliverIssuedCardPass(card);
             if (creditCard != null)
             {
                 creditCard.IDm = chip.IDm;

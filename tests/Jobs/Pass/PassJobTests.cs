@@ -1,4 +1,8 @@
 using ApiServer;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Exceptions;
 using Suica.ViewModel;
 using Xunit;
 
@@ -44,5 +48,257 @@ public class PassJobTests
         Assert.Equal("creditCard", refund.RefundType);
         // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
         Assert.Equal(12_360, refund.RefundAmount);
+    }
+
+    [Fact]
+    public async Task J17_ThePassOnTheCard_IsChangedToAnotherRoute_AndTheOldOneRefunded()
+    {
+        using var app = await PassApp.StartAsync();
+        var today = DateTime.Today;
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterMiddle2Button_Click");
+        Assert.IsType<SelectPassTypeWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RbCommuterPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run GoDepartureStationSearch");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run GoArrivalStationSearch");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run GetPassRoute");
+        Assert.IsType<SelectPassRouteWhenChangeSectionViewModel>(app.Runner.Current);
+
+        // The card's pass runs via Ochanomizu (R0001): change to the route via Shinagawa and Shibuya.
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<SelectPassPeriodWhenChangeSectionViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run RadioButtonOneMonth_Click");
+        await app.RunAsync($"set SelectedUsingStartDate {today:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ChangePassSectionConfirmViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run PayByGPayButton_Click", ("ExecuteChangeSectionConfirmation", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0002", 1, 7_400, today, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+        var refund = Assert.Single(app.Card.Refunds);
+        Assert.Equal(("R0001", 12_360, true), (refund.Pass.PassRouteInfo, refund.RefundAmount, refund.Completed));
+        Assert.Empty(app.Card.PendingWrites);
+    }
+
+    [Fact]
+    public async Task J15_ANewPass_IsBoughtOnTheRouteChosen_AndWrittenToTheCard()
+    {
+        using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
+        var start = DateTime.Today.AddDays(1);
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassNewPurchaseViewModel>();
+        await app.RunAsync("run RbCommuterPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassInputStationViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run Cmd_ArrivalStation_EditText_Click");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run Cmd_FooterButton_Click");
+        Assert.IsType<CommuterPassSelectRouteViewModel>(app.Runner.Current);
+
+        // Two routes join the stations: take the second (via Shinagawa and Shibuya).
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_rbPassPeriodThreeMonth_Click");
+        await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0002", 3, 21_090, start), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate));
+        Assert.Equal(PassDelivery.OnCard, pass.Delivery);
+        Assert.Empty(app.Card.PendingWrites);
+    }
+
+    [Fact]
+    public async Task J16_ThePassEndingSoon_IsContinued_FromTheDayAfterItEnds()
+    {
+        using var app = await PassApp.StartAsync(state =>
+        {
+            var pass = state.PassesOf(PassApp.IDm).Pass!;
+            pass.StartDate = DateTime.Today.AddMonths(-3).AddDays(5);
+            pass.EndDate = pass.StartDate.AddMonths(3).AddDays(-1);
+        });
+        var next = app.Card.Pass!.EndDate.AddDays(1);
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassMainViewModel>();
+        await app.RunAsync("run Cmd_FooterMiddleButton_Click");
+        Assert.IsType<ContinuousCommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("set SelectedPeriod 1");
+        await app.RunAsync("set SelectedFare 6800");
+        await app.RunAsync($"set UsingStartDate {next:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseContinueCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0001", next, next.AddMonths(1).AddDays(-1)), (pass.PassRouteInfo, pass.StartDate, pass.EndDate));
+        Assert.Equal(PassDelivery.OnCard, pass.Delivery);
+        Assert.Single(app.Card.Purchases);
+    }
+
+    [Fact]
+    public async Task J20_AnApprovedReservation_IsBought_AndWrittenToTheCard()
+    {
+        using var app = await PassApp.StartAsync(ReserveTheSeedPass);
+        var start = DateTime.Today.AddDays(2);
+
+        await app.OpenPassMenuAsync();
+        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        await app.RunAsync("run FooterMainButton_Click");
+        Assert.IsType<ReservationCommuterPassSelectPeriodViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_rbPassPeriodSixMonth_Click");
+        await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<ConfirmPurchaseReservationCommuterPassViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        Assert.Null(app.Card.Reservation);
+        var pass = app.Card.Pass!;
+        Assert.Equal(("R0001", 6, 36_720, start, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+    }
+
+    /// <summary>The seed card's pass, taken off the card and approved as a reservation instead.</summary>
+    private static void ReserveTheSeedPass(ServerState state)
+    {
+        var passes = state.PassesOf(PassApp.IDm);
+        passes.Reservation = new PassReservation { Pass = passes.Pass!, Status = PassReservation.Approved };
+        passes.Pass = null;
+    }
+
+    [Fact]
+    public async Task J20_AnApprovedReservation_IsCancelled_FromThePassMenuNotice()
+    {
+        using var app = await PassApp.StartAsync(ReserveTheSeedPass);
+
+        await app.OpenPassMenuAsync();
+        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        Assert.IsType<ReservationCommuterPassConfirmRouteViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_FooterLinkButton_Click", ("ShowCancelDialog", "true"));
+        Assert.Null(app.Card.Reservation);
+    }
+
+    [Fact]
+    public async Task J19_AStudentPass_IsAppliedFor_WithTheSchoolAndTheStudentIDPhotos()
+    {
+        using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
+        var graduation = DateTime.Today.Year + 2;
+
+        await app.OpenPassMenuAsync();
+        app.Show<CommuterPassNewPurchaseViewModel>();
+        await app.RunAsync("run RbStudentPass_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run ReservateButton_Click");
+        await app.RunAsync("run RbDaigakusei_Click");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
+        await app.PickStationAsync("東京");
+        await app.RunAsync("run Cmd_ArrivalStation_EditText_Click");
+        await app.PickStationAsync("新宿");
+        await app.RunAsync("run Cmd_FooterButton_Click");
+        await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 0");
+        await app.RunAsync("run Cmd_Adapter_ItemSelected");
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run Cmd_rbPassPeriodOneMonth_Click");
+        await app.RunAsync($"set UsingStartDate {DateTime.Today:yyyy-MM-dd}");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassStudentInputSchoolInfoViewModel>(app.Runner.Current);
+
+        foreach (var (name, value) in new[] { ("SchoolName", "東都大学"), ("SchoolAddress", "東京都新宿区1-1"), ("SchoolNearestStation", "新宿"), ("CustomerAddress", "東京都千代田区1-1"), ("CustomerNearestStation", "東京") })
+        {
+            await app.RunAsync($"set {name} {value}");
+        }
+        await app.RunAsync($"set YearSelectedIndex {graduation - DateTime.Today.Year + 1}");
+        // The first press only arms the checks of fields never left; the second sends them (NAKHTK08 20).
+        await app.RunAsync("run FooterButton_Click");
+        await app.RunAsync("run FooterButton_Click");
+        Assert.IsType<CommuterPassStudentGuideViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_StartTakingPicture");
+        ((CommuterPassStudentTakePictureViewModel)app.Runner.Current!).FrontCardData = new byte[] { 1, 2, 3 };
+        await app.RunAsync("run Cmd_NextScreen");
+        await app.RunAsync("run Cmd_TakeBackCard");
+        ((CommuterPassStudentTakePictureViewModel)app.Runner.Current!).BackCardData = new byte[] { 4, 5, 6 };
+        await app.RunAsync("run Cmd_NextScreen");
+        await app.RunAsync("run Cmd_CompleteTakingPicture");
+        Assert.IsType<CommuterPassStudentConfirmReservationViewModel>(app.Runner.Current);
+
+        await app.RunAsync("run Cmd_FooterMainButton", ("ConvertCardImageToBase64Interaction", "AQID"));
+        var reservation = app.Card.Reservation!;
+        Assert.Equal((PassReservation.UnApproved, 13, "R0001", "東都大学", $"{graduation}03", true),
+            (reservation.Status, reservation.Pass.PassType, reservation.Pass.PassRouteInfo, reservation.SchoolName, reservation.GraduationYM, reservation.StudentCardReceived));
+        Assert.Null(app.Card.Pass);
+    }
+
+    [Fact]
+    public async Task TheServerRefuses_ANewPassWhileOneIsValid_AFareNoLongerDue_AStartDayNotOnOffer_AndNoWayToPay()
+    {
+        using var app = await PassApp.StartAsync();
+        var webApi = app.App.Resolve<IWebAPI>();
+        var today = DateTime.Today;
+        Task<RequestPassPurchaseResponse> Buy(int fare, DateTime start, eSettlementInfoMode mode)
+        {
+            var request = new RequestPassPurchaseRequest();
+            request.Header.BusinessType = RequestPassPurchaseRequest.BusinessType_01;
+            request.AddCard(PassApp.IDm, app.Cid, null,
+                new RequestPassPurchaseRequest.TicketFace { DepartureStationName1 = "東京", ArrivalStationName1 = "新宿", PassType = 10, TermOfValidity = 1, StartDate = start, Fare = fare },
+                new List<string> { "R0001" }, new RequestPassPurchaseRequest.SettlementInfo { Mode = mode, Token = PassApp.PaymentToken }, null, null);
+            return webApi.RequestPassPurchaseAsync(request);
+        }
+
+        Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today, eSettlementInfoMode.GooglePay)).Header.ResultCode);
+        app.Card.Pass = null;
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_000, today, eSettlementInfoMode.GooglePay))).ResultCode);
+        Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today.AddDays(15), eSettlementInfoMode.GooglePay)).Header.ResultCode);
+        // The member has no credit card registered.
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_800, today, eSettlementInfoMode.creditCard))).ResultCode);
+        Assert.Null(app.Card.Pass);
+        Assert.Empty(app.Card.Purchases);
+    }
+
+    [Fact]
+    public async Task TheServerRefuses_AChangeToTheSameRoute_AStaleRefund_ARefundToABankWithNoAccount_AndNoPassToChange()
+    {
+        using var app = await PassApp.StartAsync();
+        var webApi = app.App.Resolve<IWebAPI>();
+        Task<RequestPassPurchaseResponse> Change(string route, int refundAmount, eRefundType refundType)
+        {
+            var request = new RequestPassPurchaseRequest();
+            request.Header.BusinessType = RequestPassPurchaseRequest.BusinessType_04;
+            request.AddCard(PassApp.IDm, app.Cid, null,
+                new RequestPassPurchaseRequest.TicketFace { DepartureStationName1 = "東京", ArrivalStationName1 = "新宿", PassType = 10, TermOfValidity = 1, StartDate = DateTime.Today, Fare = route == "R0001" ? 6_800 : 7_400 },
+                new List<string> { route }, new RequestPassPurchaseRequest.SettlementInfo { Mode = eSettlementInfoMode.GooglePay, Token = PassApp.PaymentToken },
+                new RequestPassPurchaseRequest.RefundInfoContents { RefundType = refundType, RefundAmount = refundAmount, RefundFee = 220 }, null);
+            return webApi.RequestPassPurchaseAsync(request);
+        }
+
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0001", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_000, eRefundType.CreditCard))).ResultCode);
+        app.Card.Pass!.PaidBy = "bankAccount";
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_360, eRefundType.BankAccount))).ResultCode);
+        app.Card.Pass = null;
+        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0002", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Empty(app.Card.Refunds);
+        Assert.Empty(app.Card.Purchases);
     }
 }
