@@ -65,7 +65,7 @@ public class ScreenResolutionTests
                 {
                     unwired.Add($"{type.Name}: {missing}");
                 }
-                _output.WriteLine($"{type.Name}: {(missing != null ? "no class for " + missing : Chain(ex).Last().Message)}");
+                _output.WriteLine($"{type.Name}: {(missing != null ? "nothing registered for " + missing : Chain(ex).Last().Message)}");
             }
         }
 

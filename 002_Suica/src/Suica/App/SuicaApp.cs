@@ -11,6 +11,7 @@ using Suica.Debug.Utility;
 using Suica.Model.ApplicationPreferences;
 using Suica.Model.ApplicationStates;
 using Suica.Model.AutoLoginSettings;
+using Suica.Model.ChangeCommuterPass;
 using Suica.Model.DAO;
 using Suica.Model.Interfaces;
 using Suica.Model.SearchBank;
@@ -84,7 +85,7 @@ namespace Suica.App
 
             RegisterPlatform(options);
             RegisterSessionProviders();
-            RegisterSearches();
+            RegisterCurrentFlows();
             RegisterByConvention();
             ShareSessionServices();
             RegisterViewModels(SigningCertificateFingerprint(options.AssetDirectory));
@@ -172,41 +173,39 @@ namespace Suica.App
         }
 
         /// <summary>
-        /// The searchables that several flows' services implement: a search screen serves the flow
-        /// that started or last asked for a search (each flow sets its station side, or its bank
-        /// screen clears the decided bank, before it opens the search), and its search service is
-        /// made for that searchable by the session's factory.
+        /// The interfaces that several flows' services implement, for the screens that take no flow
+        /// service of their own: such a screen serves the flow that started or last asked for it
+        /// (each green flow sets its station side, and each bank account screen clears the decided
+        /// bank, before it opens the search; each pass flow learns whether a transition needs
+        /// confirming before it opens that screen); the bank search service is made for that flow
+        /// by the session's factory.
         /// </summary>
-        private void RegisterSearches()
+        private void RegisterCurrentFlows()
         {
             RegisterCurrentFlow<IGreenStationSearchable>(s => s.SearchStationSide.Select(_ => Unit.Default));
-            RegisterCurrentFlow<ICommuterPassSearchable>(s => s.SearchStationSide.Select(_ => Unit.Default));
             RegisterCurrentFlow<IBankSearchable>(s => s.DecideBankInfo.Select(_ => Unit.Default));
+            RegisterCurrentFlow<ITransitionConfirmationCheckable>(s => s.TransitionConfirmationFlag.Select(_ => Unit.Default));
 
             var topMenu = (ITopMenuSessionProvider)_sessionProviders[typeof(ITopMenuSessionProvider)];
-            Container.Register(() => topMenu.GetGreenStationSearchServiceFactory()
-                .SearchGreenTicketServiceFactory(Container.GetInstance<IGreenStationSearchable>()));
-            Container.Register(() => topMenu.GetCommuterPassStationSearchServiceFactory()
-                .SearchCommuterPassStationServiceFactory(Container.GetInstance<ICommuterPassSearchable>()));
             Container.Register(() => topMenu.GetSearchBankServiceFactory()
                 .SearchBankServiceFactory(Container.GetInstance<IBankSearchable>()));
         }
 
-        /// <summary>The last made, or the last to ask through <paramref name="asks"/>, of the services that implement the searchable.</summary>
-        private void RegisterCurrentFlow<TSearchable>(Func<TSearchable, IObservable<Unit>> asks) where TSearchable : class
+        /// <summary>The last made, or the last to ask through <paramref name="asks"/>, of the services that implement the interface.</summary>
+        private void RegisterCurrentFlow<TShared>(Func<TShared, IObservable<Unit>> asks) where TShared : class
         {
-            TSearchable? current = null;
-            Container.RegisterInitializer<TSearchable>(searchable =>
+            TShared? current = null;
+            Container.RegisterInitializer<TShared>(service =>
             {
-                if (ReferenceEquals(searchable, current))
+                if (ReferenceEquals(service, current))
                 {
                     return;
                 }
-                current = searchable;
-                asks(searchable).Subscribe(_ => current = searchable);
+                current = service;
+                asks(service).Subscribe(_ => current = service);
             });
             Container.Register(() => current
-                ?? throw new InvalidOperationException($"No flow has started that searches with {typeof(TSearchable).Name}."));
+                ?? throw new InvalidOperationException($"No flow has started that uses {typeof(TShared).Name}."));
         }
 
         /// <summary>
@@ -297,28 +296,38 @@ namespace Suica.App
             // No stored password hash: the login screen keeps whatever the login service holds.
             Container.Register(() => (LoginViewModel)Construct(typeof(LoginViewModel), new Dictionary<string, object>()));
 
-            // A station search screen (S5) searches for the pass service it edits: its search
-            // service is made by the factory over that service.
+            // A station search screen (S5) searches for the pass or green ticket service it edits
+            // (a green search screen that takes only the searchable: the current green flow's): its
+            // search service is made by the factory over that service.
+            var stationSearches = new (Type Search, Type Searchable, Func<object, object> Make)[]
+            {
+                (typeof(ICommuterPassStationSearchService), typeof(ICommuterPassSearchable), edited =>
+                    Container.GetInstance<ICommuterPassStationSearchServiceFactory>().SearchCommuterPassStationServiceFactory((ICommuterPassSearchable)edited)),
+                (typeof(IGreenTicketStationSearchService), typeof(IGreenStationSearchable), edited =>
+                    Container.GetInstance<IGreenStationSearchServiceFactory>().SearchGreenTicketServiceFactory((IGreenStationSearchable)edited)),
+            };
             foreach (var viewModel in typeof(SuicaApp).Assembly.GetTypes()
                          .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic))
             {
                 var parameters = viewModel.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First().GetParameters();
-                var search = parameters.FirstOrDefault(p => p.ParameterType == typeof(Suica.Model.SearchStation.ICommuterPassStationSearchService));
-                var searchable = parameters.FirstOrDefault(p => typeof(Suica.Model.SearchStation.ICommuterPassSearchable).IsAssignableFrom(p.ParameterType));
-                if (search == null || searchable == null)
+                foreach (var (searchType, searchableType, make) in stationSearches)
                 {
-                    continue;
-                }
-                Container.Register(viewModel, () =>
-                {
-                    var edited = _sessionServices.TryGetValue(searchable.ParameterType, out var session) ? session.GetInstance() : Resolve(searchable.ParameterType);
-                    var factory = Container.GetInstance<Suica.Model.SearchStation.ICommuterPassStationSearchServiceFactory>();
-                    return Construct(viewModel, new Dictionary<string, object>
+                    var search = parameters.FirstOrDefault(p => p.ParameterType == searchType);
+                    var searchable = parameters.FirstOrDefault(p => searchableType.IsAssignableFrom(p.ParameterType));
+                    if (search == null || searchable == null)
                     {
-                        [searchable.Name!] = edited,
-                        [search.Name!] = factory.SearchCommuterPassStationServiceFactory((Suica.Model.SearchStation.ICommuterPassSearchable)edited),
-                    });
-                }, Lifestyle.Transient);
+                        continue;
+                    }
+                    Container.Register(viewModel, () =>
+                    {
+                        var edited = _sessionServices.TryGetValue(searchable.ParameterType, out var session) ? session.GetInstance() : Resolve(searchable.ParameterType);
+                        return Construct(viewModel, new Dictionary<string, object>
+                        {
+                            [searchable.Name!] = edited,
+                            [search.Name!] = make(edited),
+                        });
+                    }, Lifestyle.Transient);
+                }
             }
 
             var registered = Container.GetCurrentRegistrations().Select(r => r.ServiceType).ToHashSet();
