@@ -14,15 +14,17 @@ public class ApiServerLoginTests
 {
     private const string MemberIDm = "0123456789ABCDEF";
 
-    /// <summary>The stand-in server on a free port, seeded from its shipped data file.</summary>
-    internal static ApiServerHost StartServer()
+    /// <summary>The server's state seeded from its shipped data file.</summary>
+    internal static ServerState SeedState() => ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
+
+    /// <summary>The stand-in server on a free port, over the given state (by default seeded from its shipped data file).</summary>
+    internal static ApiServerHost StartServer(ServerState? state = null)
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         var port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
-        var host = new ApiServerHost(ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json")),
-            port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
+        var host = new ApiServerHost(state ?? SeedState(), port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
         host.Start();
         return host;
     }

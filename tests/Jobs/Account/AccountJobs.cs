@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using ApiServer;
 using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.Client;
@@ -25,13 +23,8 @@ internal sealed class AccountJobs : IDisposable
 
     public AccountJobs(string? walletJson = null)
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        State = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
-        Server = new ApiServerHost(State, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
-        Server.Start();
+        State = Suica.Tests.Start.ApiServerLoginTests.SeedState();
+        Server = Suica.Tests.Start.ApiServerLoginTests.StartServer(State);
 
         var assets = Directory.CreateTempSubdirectory("suica-assets").FullName;
         foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")))

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using ApiServer;
 using MobileSuicaNGAPI.API.NAKALG;
 using MobileSuicaNGAPI.Client;
@@ -37,13 +35,8 @@ internal sealed class MoneyApp : IDisposable
     /// <param name="chipHistory">History blocks the phone's chip holds for the card (newest first).</param>
     public static async Task<MoneyApp> StartAsync(params string[] chipHistory)
     {
-        var state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var server = new ApiServerHost(state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
-        server.Start();
+        var state = Suica.Tests.Start.ApiServerLoginTests.SeedState();
+        var server = Suica.Tests.Start.ApiServerLoginTests.StartServer(state);
 
         var assets = Directory.CreateTempSubdirectory("suica-assets").FullName;
         foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")))

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using ApiServer;
 using MobileSuicaNGAPI.Client;
 using Suica.App;
@@ -45,12 +43,7 @@ internal sealed class PassApp : IDisposable
     {
         var state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
         arrange?.Invoke(state);
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var server = new ApiServerHost(state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
-        server.Start();
+        var server = Suica.Tests.Start.ApiServerLoginTests.StartServer(state);
 
         var app = new PassApp(state, server);
         await app.App.Resolve<IPreferencesManager>().LoadPreferences();

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using System.Reactive.Linq;
 using ApiServer;
 using MFCCommonLibrary.Interfaces;
@@ -36,13 +34,8 @@ public sealed class PocketJobTests : IDisposable
 
     public PocketJobTests()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        _state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
-        _server = new ApiServerHost(_state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
-        _server.Start();
+        _state = Suica.Tests.Start.ApiServerLoginTests.SeedState();
+        _server = Suica.Tests.Start.ApiServerLoginTests.StartServer(_state);
         _app = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"),
             Directory.CreateTempSubdirectory("suica-data").FullName));
     }

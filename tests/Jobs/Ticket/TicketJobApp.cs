@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using ApiServer;
 using MobileSuicaNGAPI.Client;
 using Suica.App;
@@ -36,13 +34,8 @@ internal sealed class TicketJobApp : IDisposable
 
     public static async Task<TicketJobApp> StartAsync()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        var state = ServerState.Load(Path.Combine(AppContext.BaseDirectory, "data", "seed.json"));
-        var server = new ApiServerHost(state, port, Path.Combine(AppContext.BaseDirectory, "data", "files"));
-        server.Start();
+        var state = Suica.Tests.Start.ApiServerLoginTests.SeedState();
+        var server = Suica.Tests.Start.ApiServerLoginTests.StartServer(state);
 
         var app = new SuicaApp(new SuicaAppOptions(Path.Combine(AppContext.BaseDirectory, "Assets"), Directory.CreateTempSubdirectory("suica-data").FullName));
         ((WebAPIClient)app.Resolve<IWebAPI>()).BaseUrl = server.BaseUrl + "api";
