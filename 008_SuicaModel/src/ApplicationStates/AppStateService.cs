@@ -189,11 +189,12 @@ namespace Suica.Model.ApplicationStates
         }
 
         /// <summary>
-        /// Reads the chip: this service's cards and their properties (balance), and whether the chip
-        /// holds any data for the app (a card, or a card an older app left to be moved).
+        /// Reads the chip: this service's cards and their properties (balance). ChipDataExists tells
+        /// that the chip's data was read, also when it holds no card yet (a new phone).
         /// </summary>
         public async Task InitializeChip()
         {
+            ChipDataExists = false;
             var cards = await _felicaProvider.GetCardList(false) ?? new List<ICard>();
             _suicaCardInfoList.Clear();
             foreach (var card in cards)
@@ -202,14 +203,7 @@ namespace Suica.Model.ApplicationStates
             }
 
             await ReadCardPropertiesAsync();
-
-            var hasLocalCards = false;
-            if (cards.Count == 0)
-            {
-                var localCards = await _felicaProvider.GetLocalPartialCardInfoList(_serviceId);
-                hasLocalCards = localCards?.Count > 0;
-            }
-            ChipDataExists = cards.Count > 0 || hasLocalCards;
+            ChipDataExists = true;
 
             // The main card is the active one in front; the first card when none is.
             var main = cards.FirstOrDefault(c => c.CardInfo.CardPosition == CardPositionForeground && c.CardInfo.CardStatus == CardStatusActive)

@@ -530,7 +530,8 @@ public partial class ApiHandlers
                     ["walletLinkStatus"] = "apiLinkage",
                     ["suicaType"] = c.SuicaType,
                     ["sfBalance"] = c.Balance,
-                    ["sfBalanceFlg"] = true,
+                    // false: the balance is the one the server holds (true shows it as undecided).
+                    ["sfBalanceFlg"] = false,
                 },
             }));
         return Reply(Succeeded, new JObject { ["cardList"] = list });

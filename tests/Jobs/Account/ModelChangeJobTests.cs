@@ -2,32 +2,43 @@ using MobileSuicaNGAPI.Exceptions;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Extensions;
 using Suica.Model.UseCaseSessionProviders;
+using Suica.ViewModel;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Account;
 
-/// <summary>J34: cards moved from an old phone onto this chip, by the app's model-change service over the web API client and the chip.</summary>
+/// <summary>J34: cards moved from an old phone onto this chip, through the screens from the splash and by the app's model-change service.</summary>
 [Collection(AccountJobsCollection.Name)]
 public class ModelChangeJobTests
 {
     [Fact]
-    public async Task J34_ModelChange_ReissuesTheOldPhonesCardOntoThisChip_WithItsBalance()
+    public async Task J34_ModelChange_FromTheSplashOnAnEmptyChip_MovesTheChosenOldPhoneCardWithItsBalance()
     {
         using var jobs = new AccountJobs(walletJson: "[]");
-        await jobs.StartAsync();
-        var modelChange = jobs.Resolve<ITopMenuSessionProvider>().GetModelChangeService();
+        var runner = jobs.Screens();
+        runner.Show(jobs.App.Start());
+        // A new phone: the splash asks the server, which sends a chip with no card to first login.
+        foreach (var line in new[] { "run LaunchView", "run FinishOnboarding", "run LaunchView" })
+        {
+            await runner.ExecuteAsync(line);
+        }
+        Assert.IsType<FirstLoginViewModel>(runner.Current);
 
-        Assert.Equal("0000", (await modelChange.ModelChangeLoginAsync("member@example.jp", AccountJobs.MemberPassword)).Header.ResultCode);
-        Assert.True(await modelChange.GetImportableSuicaObservable());
-        var oldCard = Assert.Single(modelChange.ImportableCardList);
-        Assert.True(await modelChange.ImportSuicaObservable(oldCard));
+        foreach (var line in new[]
+        {
+            "run ModelChangeButton_Click", "run FooterButton_Click", "run IPhoneButton_Click", "run btInitializeTerminal_Click",
+            "set MailAddress oldphone@example.jp", "set Password Kishu5678", "run LoginButton_Click",
+            "set LastSelectedSuicaIndex 1", "run FooterMainButton_Click",
+        })
+        {
+            await runner.ExecuteAsync(line);
+        }
+        Assert.IsType<ModelChangeCompleteViewModel>(runner.Current);
 
-        var card = Assert.Single(jobs.State.FindMemberByMail("member@example.jp")!.Cards);
+        var cards = jobs.State.FindMemberByMail("oldphone@example.jp")!.Cards;
         var chipCard = Assert.Single(jobs.Resolve<IAppStateService>().SuicaCardInfoList);
-        Assert.Equal((chipCard.GetIDm(), chipCard.GetCid(), 20000001, 1000), (card.IDm, card.Cid, card.UserNumber, card.Balance));
-        Assert.Equal(chipCard.GetCid(), modelChange.LatestImportedCardCid.Value);
-        Assert.True(await modelChange.GetImportableSuicaObservable());
-        Assert.Empty(modelChange.ImportableCardList);
+        Assert.Equal((chipCard.GetIDm(), chipCard.GetCid(), 450), (cards[1].IDm, cards[1].Cid, cards[1].Balance));
+        Assert.Equal("1111222233334444", cards[0].IDm);
     }
 
     [Fact]

@@ -257,6 +257,8 @@ namespace Suica.ViewModel
             await this._autoLoginSettingsManager.LoadAsync();
             await this._appProperties.LoadAsync();
             await this.InitializeWebAPIClient();
+            // The screens from here on read their texts: the bundled ones, then the served ones.
+            await this._textResourceProvider.UpdateTextResourceAsync();
 
             // 起動引数をセット
             var launchParam = LaunchParameter.CreateFrom(this._launchAppService.LunchParameterQuery);
