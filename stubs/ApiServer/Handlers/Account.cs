@@ -67,6 +67,10 @@ public partial class ApiHandlers
             return Reply(ServiceWarning, null, "MNAKAMDW0002", "入力された情報が登録内容と一致しません。");
         }
         var (nextCode, oneTimeKey) = _state.ConfirmCode(oneTimeCode!, entry);
+        if ((string?)request.SelectToken("header.businessType") == "07" && entry.Member != null)
+        {
+            _state.CommonIdLinkStarted.Add(entry.Member);
+        }
         return Reply(Succeeded, new JObject
         {
             ["authentication"] = new JObject

@@ -111,6 +111,8 @@ public partial class ServerState
     private readonly Dictionary<int, TempRegistration> _tempRegistrations = new();
     /// <summary>Cards the server issued whose chip card has not shown itself yet.</summary>
     private readonly List<(Member member, MemberCard card, RegisteredCreditCard? creditCard)> _issuedCards = new();
+    /// <summary>Members who checked the code for the common-ID link page (NAKAMD05 type 07) and have not started the app since.</summary>
+    public HashSet<Member> CommonIdLinkStarted { get; } = new();
 
     /// <summary>The account group's data, read from data/account.json beside the program on first use.</summary>
     public AccountData Account => _account ??= LoadAccount(Path.Combine(AppContext.BaseDirectory, "data", "account.json"));

@@ -10,7 +10,7 @@ using Xunit;
 namespace Suica.Tests.Jobs.Account;
 
 /// <summary>
-/// J32 login method and logout, J33 common-ID link (up to the common ID's own page), J39 tutorials:
+/// J32 login method and logout, J33 common-ID link (up to the common ID's own page, then the inquiry code the next start shows), J39 tutorials:
 /// the app's screens through the program's screen runner. J38 updated terms through the launch
 /// service: the terms screen takes its AgreementInfo from the screen before it, which the start
 /// does not hand over.
@@ -100,5 +100,16 @@ public class AppJobTests
         // The browser returns at once, so the screen's busy guard (shared by every screen) is freed.
         await runner.ExecuteAsync("answer LaunchGoogleCustomTabs");
         Assert.Matches("StartCommonIdAssociate\\.aspx\\?session=[A-Za-z0-9_-]+$", linkPage);
+
+        // Back at the splash, still logged in: the server's start is the inquiry code, once.
+        foreach (var line in new[] { "run GoSplashCmd", "run LaunchView", "run FinishOnboarding", "run LaunchView" })
+        {
+            await runner.ExecuteAsync(line);
+        }
+        Assert.IsType<Suica.ViewModel.ADSC_11.InquiryCodeIssueViewModel>(runner.Current);
+        await runner.ExecuteAsync("run FooterButton_Click");
+        await runner.ExecuteAsync("answer ExtarnalWebInteraction");
+        await runner.ExecuteAsync("run LaunchView");
+        Assert.IsType<SuicaMainParentViewModel>(runner.Current);
     }
 }
