@@ -37,7 +37,6 @@ public class ChangeMembershipService : IChangeMembershipService
 	private readonly ReplaySubject<string> _maskedMailAddress = new(1);
 	private readonly ReplaySubject<string> _maskedSubMailAddress = new(1);
 	private readonly ReplaySubject<string> _idm = new(1);
-	private readonly ReplaySubject<string> _cid = new(1);
 	/// <summary>The one-time code of the last mailed confirm code; the check replaces it with the one the update sends.</summary>
 	private string _oneTimeCode;
 	/// <summary>The main address as the server last gave it.</summary>
@@ -78,7 +77,8 @@ public class ChangeMembershipService : IChangeMembershipService
 	public IObservable<bool> IsGenderInput => InputGender.Select(g => g != null).Publish().RefCount();
 	/// <summary>The card the member's record was last read for; completes after one value, so it can be awaited.</summary>
 	public IObservable<string> IdmValueObsevable => _idm.Take(1);
-	public IObservable<string> CidValueObsevable => _cid.Take(1);
+	/// <summary>The current card's CID, known from login on; completes after one value.</summary>
+	public IObservable<string> CidValueObsevable => _appStateService.CurrentSuicaCardCidSubject.Take(1);
 
 	public Task<bool> GetMembershipInfoAsync() => LoadUserInfoAsync();
 
@@ -250,7 +250,6 @@ public class ChangeMembershipService : IChangeMembershipService
 		}
 
 		_idm.OnNext(card.IDm);
-		_cid.OnNext(card.Cid);
 		_canChangeGeneralInfo.OnNext(card.UserInfo.Status?.GeneralInfoPermit ?? false);
 		_lastName.OnNext(personal.LastNameKana);
 		_firstName.OnNext(personal.FirstNameKana);

@@ -108,9 +108,9 @@ namespace Suica.ViewModel
 
             await CompleteLoginMethodDialog.Handle(System.Reactive.Unit.Default);
 
-            // Only the auto-login manager is saved here; the preferences flag is set but not
-            // explicitly saved in this method.
+            // Both the auto-login settings and the preferences flag are saved.
             await _autoLoginSettingsManager.SaveAsync();
+            await _preferencesManager.SavePreferences();
 
             _mainViewModelParam.MainViewDisplayType = MainViewDisplayType.Membership;
             

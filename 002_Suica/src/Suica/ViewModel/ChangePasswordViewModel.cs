@@ -267,11 +267,11 @@ namespace Suica.ViewModel
             BeforeValidationCheckImp();
             AfterValidationCheckImp();
             ConfirmValidationCheckImp();
-            // NoRequiredError is the only passing result; any other result on any of the three
+            // Success is the only passing result; any other result on any of the three
             // fields blocks the update and shows the error state.
-            IsError = BeforeValidationResult != MSValidationCheckResult.NoRequiredError ||
-                      AfterValidationResult != MSValidationCheckResult.NoRequiredError ||
-                      ConfirmValidationResult != MSValidationCheckResult.NoRequiredError;
+            IsError = BeforeValidationResult != MSValidationCheckResult.Success ||
+                      AfterValidationResult != MSValidationCheckResult.Success ||
+                      ConfirmValidationResult != MSValidationCheckResult.Success;
             if (IsError)
                 return;
             // The mismatch check comes after the per-field rules, so two values that each break

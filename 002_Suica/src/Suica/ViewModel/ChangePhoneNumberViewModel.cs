@@ -155,7 +155,7 @@ namespace Suica.ViewModel
         private async Task FooterButton_ClickImpl()
         {
             ValidationCheckImp();
-            IsError = ValidationResult != MSValidationCheckResult.NoRequiredError;
+            IsError = ValidationResult != MSValidationCheckResult.Success;
             if (IsError)
                 return;
             // The update call takes no arguments, so the number has to be pushed to the service

@@ -64,6 +64,9 @@ namespace Suica.ViewModel
             // subscription time.
             _newCid = _appStateService.CurrentSuicaCardCidSubject.ToProperty(this, vm => vm.NewCid).DisposeWith(_disposeBag);
             _issuedCid = _newIssueSuicaService.IssuedSuicaCardCid.ToProperty(this, vm => vm.IssuedCid).DisposeWith(_disposeBag);
+            // CreateMSAsyncCommand wraps the async click handler; the button works for a card
+            // with or without a pass.
+            this.FooterButton_Click = CreateMSAsyncCommand(() => FooterButton_ClickImpl());
 
             if (NewCid == null)
             {
@@ -95,10 +98,6 @@ namespace Suica.ViewModel
             // <half-width first>".
             name = $"{_japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(ticket.LastNameKana)} {_japaneseCharacterConverter.FullWidthKanaToHalfWidthKana(ticket.FirstNameKana)}";
             _name = this.WhenAnyValue(vm => vm.name).ToProperty(this, vm => vm.Name).DisposeWith(_disposeBag);
-
-
-            // CreateMSAsyncCommand wraps the async click handler.
-            this.FooterButton_Click = CreateMSAsyncCommand(() => FooterButton_ClickImpl());
         }
 
         readonly ObservableAsPropertyHelper<string> _newCid;

@@ -252,6 +252,7 @@ namespace Suica.ViewModel
 
             Cmd_TicketListAdapter_ItemClick = CreateMSAsyncCommand(() => StartRedemptionProcess());
 
+            Cmd_FooterButton_Click = CreateMSAsyncCommand(() => ShowTicketDialog());
 
             Cmd_ExecuteCharge = CreateMSAsyncCommand(() => ExecuteChargeConfirmAndExecuteChargeAsync());
 
@@ -420,6 +421,43 @@ namespace Suica.ViewModel
 
         private readonly object _bannerInfoListLock = new object();
 
+        /// <summary>
+        /// The order of these checks matters. The empty-list check must come first.
+        /// </summary>
+        private async Task ShowTicketDialog()
+        {
+            //定期券および通勤通学者用看板が未登録 → 「定期券を登録しよう」ダイアログを表示
+            if (SuicaCardFaceInfoList.Count is 0)
+            {
+                await ShowGreenTicketDialog.Handle(Unit.Default);
+                _showGreenTicketDialogSubject.OnNext(Unit.Default);
+                return;
+            }
+
+            // With no ticket faces on the current card, the event ticket dialog is shown instead
+            // of the ticket details.
+            if (CurrentCardTicketFaces.Count is 0)
+            {
+                //乗車券がない場合、乗車券を登録するダイアログを表示する
+                await ShowEventTicketDialog.Handle(Unit.Default);
+                _showCommuterTicketObservable.OnNext(Unit.Default);
+                return;
+            }
+
+            //払い戻し申請済みの定期であればエラーダイアログを表示して終了
+            if (IsRefund)
+            {
+                // A card with a refund reservation only gets the "not available" dialog; the
+                // ticket dialog is never opened for it.
+                await ShowUnavailableReservationNewPassDialogInterction.Handle(Unit.Default);
+                return;
+            }
+
+            //単券情報が存在するため、単券情報画面を表示する
+            await ShowCardDetailDialog();
+            return;
+
+        }
 
     }
 

@@ -1,8 +1,11 @@
 // Members and constructor lines of SuicaMainViewModel from another version, kept out of the build
 // (Compile Remove in Suica.csproj): each reaches only classes or members no file holds
 // (LogActionEvents, UpdateSuicaCardsCommand, CommonLog, CardType, BannerInfoOperationType, ...)
-// and no job reaches it (RechargeResult.CompleteChoudoCharge and UnfinishedRecoveryEventArgs are
-// never sent; the footer ticket dialog is opened from TicketMenuDialog instead). Also out: the
+// and no job reaches it (a charge's completion, which SendChargeResult also announces as
+// RechargeResult.CompleteChoudoCharge, runs through HandleChargeCompleteAsync;
+// UnfinishedRecoveryEventArgs is never sent).
+// The footer's ShowTicketDialog is built in SuicaMainViewModel.2.cs without its checks on
+// CardType, IsGreenTickets and IsStoppedView, which no file declares. Also out: the
 // charge start over deposit managers and indicators (ExecuteChargeImpl; the charge runs through
 // ExecuteChargeConfirmAndExecuteChargeAsync), the ticket face dialogs behind FlagManager and
 // ShowMessageDialog (the ticket list runs through StartRedemptionProcess), the banner steps to
@@ -49,9 +52,6 @@ namespace Suica.ViewModel
 
     // from SuicaMainViewModel.2.cs
             Cmd_ExecuteChargeComplete = CreateMSAsyncCommand(() => ExecuteChargeCompleteImpl());
-
-    // from SuicaMainViewModel.2.cs
-            Cmd_FooterButton_Click = CreateMSAsyncCommand(() => ShowTicketDialog());
 
     // from SuicaMainViewModel.2.cs
         private async Task ExecuteChargeCompleteImpl()
@@ -104,20 +104,9 @@ namespace Suica.ViewModel
 
         }
 
-    // from SuicaMainViewModel.2.cs
-        /// <summary>
-        /// The order of these checks matters. The empty-list check must come first, because the
-        /// card type checks below call ElementAt on the selected position.
-        /// </summary>
-        private async Task ShowTicketDialog()
-        {
-            //定期券および通勤通学者用看板が未登録 → 「定期券を登録しよう」ダイアログを表示
+    // from SuicaMainViewModel.2.cs (ShowTicketDialog: the checks on card types, the green
+    // ticket flag and the stopped view, and the ticket step's name, of another version)
             if (SuicaCardFaceInfoList.Count is 0 || _greenTicketViewParam.IsGreenTickets is true)
-            {
-                await ShowGreenTicketDialog.Handle(Unit.Default);
-                _showGreenTicketDialogSubject.OnNext(Unit.Default);
-                return;
-            }
 
             // The SuicaChange, SuicaSaleStop, Desatsu and SuicaSimplePay card types, and a stopped
             // view, all lead to the commuter pass dialog.
@@ -155,30 +144,7 @@ namespace Suica.ViewModel
                 return;
             }
 
-            // With no ticket faces on the current card, the event ticket dialog is shown instead
-            // of the ticket details.
-            if (CurrentCardTicketFaces.Count is 0)
-            {
-                //乗車券がない場合、乗車券を登録するダイアログを表示する
-                await ShowEventTicketDialog.Handle(Unit.Default);
-                _showCommuterTicketObservable.OnNext(Unit.Default);
-                return;
-            }
-
-            //払い戻し申請済みの定期であればエラーダイアログを表示して終了
-            if (IsRefund)
-            {
-                // A card with a refund reservation only gets the "not available" dialog; the
-                // ticket dialog is never opened for it.
-                await ShowUnavailableReservationNewPassDialogInterction.Handle(Unit.Default);
-                return;
-            }
-
-            //単券情報が存在するため、単券情報画面を表示する
             await ShowCommuterTicketDialog_Impl();
-            return;
-
-        }
 
     // from SuicaMainViewModel.2.cs
         public ReactiveCommand<Unit, Unit> Cmd_ExecuteChargeComplete { get; }
