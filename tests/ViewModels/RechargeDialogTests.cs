@@ -30,4 +30,18 @@ public class RechargeDialogTests
         Assert.True(dialog.Yen1000ButtonSelected);
         Assert.False(dialog.OtherChargeButtonSelected);
     }
+
+    [Fact]
+    public async Task OnTheCardTab_TheDialogReadsTheCurrentCardsBalance_SoItsAmountButtonsWork()
+    {
+        using var jobs = new Suica.Tests.Jobs.Account.AccountJobs();
+        await jobs.LoginAsync();
+        var runner = jobs.Screens();
+
+        await Suica.Tests.Jobs.Account.AccountJobs.Type(runner, "open SuicaMainViewModel", "open RechargeDialogViewModel", "run Cmd_GetCurrentBalance");
+
+        var dialog = Assert.IsType<RechargeDialogViewModel>(runner.Current);
+        Assert.Equal(1000, dialog.CurrentAmount);
+        Assert.True(await dialog.Yen1000ButtonClicked.CanExecute.FirstAsync());
+    }
 }

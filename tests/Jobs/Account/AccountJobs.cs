@@ -46,6 +46,15 @@ internal sealed class AccountJobs : IDisposable
     public ScreenRunner Screens(TextWriter? output = null) =>
         new(App.Resolve, new[] { typeof(SuicaApp).Assembly }, output ?? TextWriter.Null) { Timeout = TimeSpan.FromSeconds(10) };
 
+    /// <summary>Types the lines into the runner one after another, as the user does at the console.</summary>
+    public static async Task Type(ScreenRunner runner, params string[] lines)
+    {
+        foreach (var line in lines)
+        {
+            await runner.ExecuteAsync(line);
+        }
+    }
+
     public Member Member => State.FindCardByIDm(MemberIDm)!.Value.member;
 
     /// <summary>What the splash screen does before any request: the settings, the web API client's URL, the chip.</summary>

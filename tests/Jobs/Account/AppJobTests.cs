@@ -26,6 +26,9 @@ public class AppJobTests
         var autoLogin = jobs.Resolve<IAutoLoginSettingsManager>();
         autoLogin.IsAutoLoginEnabled = true;
         await autoLogin.SaveAsync();
+        var preferences = jobs.Resolve<IPreferencesManager>();
+        preferences.IsUseFingerprintLoginEnabled = true;
+        await preferences.SavePreferences();
         var runner = jobs.Screens();
 
         await runner.ExecuteAsync("open ChangeLoginMethodViewModel");
@@ -38,6 +41,10 @@ public class AppJobTests
         var saved = new AutoLoginSettingsManager(jobs.Resolve<IJsonDao>(), Path.Combine(jobs.DataDirectory, "auto-login.json"));
         Assert.True(await saved.LoadAsync());
         Assert.False(saved.IsAutoLoginEnabled);
+        // The splash reads the login method from the phone's preferences file.
+        var savedPreferences = new JsonPreferenceManager(jobs.Resolve<IJsonDao>(), Path.Combine(jobs.DataDirectory, "preferences.json"));
+        Assert.True(await savedPreferences.LoadPreferences());
+        Assert.False(savedPreferences.IsUseFingerprintLoginEnabled);
         Assert.IsType<SplashViewModel>(runner.Current);
         Assert.False(jobs.Resolve<IAppStateService>().IsLogin);
     }

@@ -7,6 +7,7 @@ using System.Reactive.Linq;
 using Suica.Model.Charge;
 using Suica.Model.Extensions;
 using Suica.Model.NewIssueSuica;
+using Suica.ViewModel;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Account;
@@ -40,6 +41,39 @@ public class NewCardJobTests
         var card = Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm && c.Cid == newCid);
         Assert.Equal(("通勤用", 3000), (card.SuicaCardName, card.Balance));
         Assert.Contains(jobs.Resolve<IAppStateService>().CardList, c => c.IDm == newIdm && c.Cid == newCid);
+    }
+
+    [Fact]
+    public async Task J12_TheWalletButton_WithTheShippedSettings_PaysByTheTokenTheWalletsPaymentSheetGives()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        var runner = jobs.Screens();
+
+        await AccountJobs.Type(runner, "open RegisterNameNewIssueMySuicaViewModel", "set SuicaName 通勤用", "run FooterButton_Click",
+            "set Mode Cancel", "run FooterButtonClick", "run ThreeThousandYen_Click", "run GPayButton_Click", "answer ChargeConfirmInteraction true");
+        Assert.Equal("GooglePaymentInteraction", Assert.Single(runner.Pending).Name);
+        await AccountJobs.Type(runner, "answer GooglePaymentInteraction wallet-token", "answer IssueSuccessInteraction", "answer NotifyWalletAppSettingInteraction false");
+
+        Assert.Contains(jobs.Member.Cards, c => c.SuicaCardName == "通勤用" && c.Balance == 3000);
+    }
+
+    [Fact]
+    public async Task J13_ThePlasticCardsNumberTyped_IsImported_AndTheCompletionButtonLeadsBackToTheMainScreen()
+    {
+        using var jobs = new AccountJobs();
+        jobs.State.Account.PhysicalCards.Add(new() { SuicaID = "JE801234567890123", EndDate = "2035-03-31", Balance = 2500 });
+        await jobs.LoginAsync();
+        var runner = jobs.Screens();
+
+        await AccountJobs.Type(runner, "open RegisterNameNewIssueImportCardViewModel", "set SuicaName 取込", "run FooterButton_Click",
+            "set Mode Cancel", "run FooterButtonClick", "answer PopupCautionInteraction true", "set SuicaNumber1 8012", "set SuicaNumber2 3456",
+            "set SuicaNumber3 7890", "set SuicaNumber4 123", "set ExpiredYear 2035", "set ExpiredMonth 3", "set ExpiredDay 31", "run FooterButton_Click",
+            "run MainButton_Click", "answer InputConfirmInteraction true");
+        Assert.IsType<CompleteImportingSuicaCardWhenNewIssueSuicaViewModel>(runner.Current);
+        await AccountJobs.Type(runner, "run FooterButton_Click", "answer IssueSuccessInteraction", "answer NotifyWalletAppSettingInteraction false");
+
+        Assert.IsType<SuicaMainParentViewModel>(runner.Current);
     }
 
     [Fact]

@@ -41,6 +41,21 @@ public class ProfileJobTests
     }
 
     [Fact]
+    public async Task J31_AValidPhoneNumberAndPassword_AreSentFromTheirDialogs()
+    {
+        using var jobs = new AccountJobs();
+        await jobs.LoginAsync();
+        await jobs.Resolve<IAppStateService>().GetSuicaCardInfoAsync(true);
+
+        await AccountJobs.Type(jobs.Screens(),
+            "open ChangePhoneNumberViewModel", "set PhoneNumber 09087654321", "run FooterRightButton_Click", "answer ShowUpdateSuccessDialog",
+            "open ChangePasswordViewModel", "set BeforeText Suica1234", "set AfterText Changed789", "set ConfirmText Changed789",
+            "run RightButton_Click", "answer ShowUpdateSuccessDialog", "answer SetUpdateSuccessResponse");
+
+        Assert.Equal(("09087654321", "Changed789"), (jobs.Member.PhoneNumber, jobs.Member.Password));
+    }
+
+    [Fact]
     public async Task ChangeMail_AnAddressWithoutItsConfirmedCode_OrAWrongOldPassword_IsRefused()
     {
         using var jobs = new AccountJobs();

@@ -90,6 +90,19 @@ public class PassJobTests
     }
 
     [Fact]
+    public async Task J15_TheCardTabsTicketButton_OpensTheTicketMenu_WhosePassEntryOpensThePassMenu()
+    {
+        using var app = await PassApp.StartAsync();
+
+        app.Show<SuicaMainViewModel>();
+        await app.RunAsync("run Cmd_FooterButton_Click");
+        Assert.Contains("SuicaMainViewModel.ShowTicketDialogInteraction(", app.Screen.ToString());
+        await app.RunAsync("open TicketMenuDialogViewModel");
+        await app.RunAsync("run Cmd_PurchaseCommuterPass_Click");
+        Assert.IsType<CommuterPassMainParentViewModel>(app.Runner.Current);
+    }
+
+    [Fact]
     public async Task J15_ANewPass_IsBoughtOnTheRouteChosen_AndWrittenToTheCard()
     {
         using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass = null);
