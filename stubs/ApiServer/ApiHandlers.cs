@@ -128,7 +128,7 @@ public partial class ApiHandlers
         }
         return Reply(Succeeded, new JObject
         {
-            ["issueData"] = new JObject { ["judgeCardResult"] = result, ["linkageData"] = LinkageData(idm, found?.card) },
+            ["issueData"] = new JObject { ["judgeCardResult"] = result, ["linkageData"] = LinkageData(idm, found?.card.Cid, found?.card.Balance ?? 0) },
         });
     }
 
@@ -146,16 +146,16 @@ public partial class ApiHandlers
         {
             ["issueData"] = new JObject
             {
-                ["linkageData"] = LinkageData(idm, found.card),
+                ["linkageData"] = LinkageData(idm, found.card.Cid, found.card.Balance),
                 ["otp"] = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8)),
                 ["cardNumber"] = found.card.SuicaCardID,
             },
         }, optimist: found.card.Optimist);
     }
 
-    /// <summary>The data the chip needs to write the card: which card, and the balance the server holds.</summary>
-    private static string LinkageData(string? idm, MemberCard? card) =>
-        new JObject { ["idm"] = idm, ["cid"] = card?.Cid, ["balance"] = card?.Balance ?? 0 }.ToString(Newtonsoft.Json.Formatting.None);
+    /// <summary>The linkage data the chip issues a card from (format in the README): its IDm, CID and balance.</summary>
+    private static string LinkageData(string? idm, string? cid, int balance) =>
+        new JObject { ["idm"] = idm, ["cid"] = cid, ["balance"] = balance }.ToString(Newtonsoft.Json.Formatting.None);
 
     #endregion
 

@@ -55,8 +55,7 @@ public sealed class FelicaProviderTests : IDisposable
         var before = (await provider.GetCardProperties(new List<string> { Cid })).Single();
         Assert.Equal(1000M, before.TransitBalance);
 
-        await provider.UpdateBalance(Cid, 1500);
-        await provider.CardAccess(Cid, "linkage-data");
+        await provider.CardAccess(Cid, "{\"idm\":\"0123456789ABCDEF\",\"cid\":\"" + Cid + "\",\"balance\":1500}");
 
         var after = (await provider.GetCardProperties(new List<string> { Cid })).Single();
         Assert.Equal(1500M, after.TransitBalance);

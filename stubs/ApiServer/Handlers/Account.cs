@@ -421,12 +421,12 @@ public partial class ApiHandlers
         {
             return Reply(ServiceError, null, "MNAVASPE0004", "取り込むSuicaの確認が済んでいません。");
         }
-        var (_, card) = _state.IssueCard(registration);
+        var (_, card, chip) = _state.IssueCard(registration);
         return Reply(Succeeded, new JObject
         {
             ["issueData"] = new JObject
             {
-                ["linkageData"] = LinkageData(null, card),
+                ["linkageData"] = LinkageData(chip.IDm, chip.Cid, card.Balance),
                 ["otp"] = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8)),
                 ["cardNumber"] = card.SuicaCardID,
             },

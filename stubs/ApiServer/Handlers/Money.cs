@@ -28,9 +28,9 @@ public partial class ApiHandlers
 
     /// <summary>
     /// Opens a chip write (confirmed by NACMSB10) that applies change then; the card's entry of the
-    /// reply, with the linkage data the chip writes.
+    /// reply, with the linkage data the chip writes: the balance (null: unchanged) and the chip values given.
     /// </summary>
-    private JObject ChipWrite(MemberCard card, int balance, string operation, Action change)
+    private JObject ChipWrite(MemberCard card, int? balance, string operation, Action change, JObject? chip = null)
     {
         var businessID = _state.StartBusiness(() =>
         {
@@ -38,7 +38,7 @@ public partial class ApiHandlers
             card.Optimist++;
             return (card, new JObject());
         });
-        return ChipAccess(card, businessID, ChipLinkage(card, balance, operation));
+        return ChipAccess(card, businessID, ChipLinkage(card, balance, operation, chip));
     }
 
     #region NAKHSF チャージ
@@ -191,7 +191,7 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceWarning, null, "MNAKHOCW0001", "オートチャージのご利用にはクレジットカードの登録が必要です。");
             }
-            list.Add(ChipWrite(card, card.Balance, "autoChargeApply", () =>
+            list.Add(ChipWrite(card, null, "autoChargeApply", () =>
             {
                 card.AutoChargeStatus = true;
                 money.AutoChargeJudgementAmount = judgement;
@@ -217,7 +217,7 @@ public partial class ApiHandlers
             {
                 return Reply(ServiceWarning, null, "MNAKHOCW0002", "オートチャージは設定されていません。");
             }
-            list.Add(ChipWrite(card, card.Balance, "autoChargeStop", () => card.AutoChargeStatus = false));
+            list.Add(ChipWrite(card, null, "autoChargeStop", () => card.AutoChargeStatus = false));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
@@ -537,11 +537,17 @@ public partial class ApiHandlers
             var sfUsable = (bool?)chip["sfUsable"] ?? money.SfUsable;
             var voiceGuidance = (bool?)chip["voiceGuidance"] ?? money.VoiceGuidance;
             var shinkansen = (bool?)chip["shinkansenBySF"] ?? money.ShinkansenBySF;
-            list.Add(ChipWrite(card, card.Balance, "servInfoChange", () =>
+            list.Add(ChipWrite(card, null, "servInfoChange", () =>
             {
                 money.SfUsable = sfUsable;
                 money.VoiceGuidance = voiceGuidance;
                 money.ShinkansenBySF = shinkansen;
+            }, new JObject
+            {
+                // The chip's switches read back as the app's (SuicaOtherSettingsService).
+                ["isBalanceAllowedForCommute"] = sfUsable,
+                ["isLowBalanceGateNotificationEnabled"] = voiceGuidance,
+                ["isTouchDeGoShinkansenEnabled"] = shinkansen,
             }));
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });

@@ -26,10 +26,17 @@ public partial class ApiHandlers
 
     private static ApiReply UnknownCard() => Reply(ServiceError, null, "MNACMSBE0001", "対象のSuicaが見つかりません。");
 
-    /// <summary>The data the chip needs to write the card: which card and its balance afterwards.</summary>
-    private static string ChipLinkage(MemberCard card, int balance, string operation) =>
-        new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, ["balance"] = balance, ["operation"] = operation }
-            .ToString(Newtonsoft.Json.Formatting.None);
+    /// <summary>
+    /// The linkage data of a chip write (format in the README): which card, the business, and what
+    /// the chip holds afterwards: its balance when the business changes it, and the chip values given.
+    /// </summary>
+    private static string ChipLinkage(MemberCard card, int? balance, string operation, JObject? chip = null)
+    {
+        var linkage = new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, ["operation"] = operation };
+        if (balance != null) linkage["balance"] = balance;
+        if (chip != null) linkage.Merge(chip);
+        return linkage.ToString(Newtonsoft.Json.Formatting.None);
+    }
 
     private static JObject ChipAccess(MemberCard card, int businessID, string linkageData) => new()
     {
@@ -619,7 +626,7 @@ public partial class ApiHandlers
         found.member.Cards.Remove(found.card);
         return Reply(Succeeded, new JObject
         {
-            ["issueData"] = new JObject { ["linkageData"] = ChipLinkage(found.card, 0, "delete") },
+            ["issueData"] = new JObject { ["linkageData"] = ChipLinkage(found.card, null, "delete") },
         });
     }
 

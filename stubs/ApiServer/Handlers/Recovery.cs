@@ -112,7 +112,7 @@ public partial class ApiHandlers
             }
             return (card, new JObject());
         });
-        return ChipAccessReply(card, businessID, ChipLinkage(card, card.Balance, "useDateRenew"));
+        return ChipAccessReply(card, businessID, ChipLinkage(card, null, "useDateRenew"));
     }
 
     /// <summary>

@@ -673,9 +673,38 @@ public partial class ApiHandlers
         });
     }
 
-    /// <summary>What the chip is to hold: the card, and the ticket of that kind (null: none).</summary>
-    private static string TicketLinkageData(MemberCard card, string kind, JObject? ticket) =>
-        new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, [kind] = ticket ?? (JToken)JValue.CreateNull() }.ToString(Newtonsoft.Json.Formatting.None);
+    /// <summary>
+    /// What the chip is to hold (format in the README): the card, and the ticket of that kind (null:
+    /// none). A green ticket is also written into the chip's green ticket block, unused.
+    /// </summary>
+    private static string TicketLinkageData(MemberCard card, string kind, JObject? ticket)
+    {
+        var linkage = new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, [kind] = ticket ?? (JToken)JValue.CreateNull() };
+        if (kind == "greenTicket")
+        {
+            linkage["greenSaleInfo"] = GreenSaleInfo(ticket);
+            linkage["punchingStateGreen"] = false;
+        }
+        return linkage.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    /// <summary>
+    /// The chip's green sale information (10 bytes in hex): bytes 0-1 the purchase date (7 bits
+    /// year since 2000, 4 month, 5 day, as in the history blocks), 2-3 the fare (little-endian),
+    /// the rest 0; all zeros when the card holds no green ticket.
+    /// </summary>
+    private static string GreenSaleInfo(JObject? ticket)
+    {
+        var block = new byte[10];
+        if (ticket != null)
+        {
+            var date = (DateTime)ticket["purchaseDate"]!;
+            var fare = (int)ticket["fare"]!;
+            var packed = ((date.Year - 2000) << 9) | (date.Month << 5) | date.Day;
+            (block[0], block[1], block[2], block[3]) = ((byte)(packed >> 8), (byte)packed, (byte)fare, (byte)(fare >> 8));
+        }
+        return Convert.ToHexString(block);
+    }
 
     /// <summary>The card's green and event tickets as NAIQCI01 shows them.</summary>
     partial void AddCardTickets(JObject item, MemberCard card)

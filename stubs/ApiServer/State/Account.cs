@@ -109,8 +109,8 @@ public partial class ServerState
     private readonly Dictionary<string, ConfirmCodeEntry> _confirmCodes = new();
     private readonly Dictionary<string, Member> _oneTimeKeys = new();
     private readonly Dictionary<int, TempRegistration> _tempRegistrations = new();
-    /// <summary>Cards the server issued whose chip card has not shown itself yet.</summary>
-    private readonly List<(Member member, MemberCard card, RegisteredCreditCard? creditCard)> _issuedCards = new();
+    /// <summary>Cards the server issued whose chip card (the IDm and CID it was issued under) has not shown itself yet.</summary>
+    private readonly List<(Member member, MemberCard card, CardKey chip, RegisteredCreditCard? creditCard)> _issuedCards = new();
 
     /// <summary>The account group's data, read from data/account.json beside the program on first use.</summary>
     public AccountData Account => _account ??= LoadAccount(Path.Combine(AppContext.BaseDirectory, "data", "account.json"));
@@ -186,9 +186,9 @@ public partial class ServerState
     /// <summary>
     /// Issues the registration's card: a sign-up's member joins the members, the card joins the
     /// member's cards with its first balance (a moved card keeps its number and balance), and
-    /// waits for the chip to show its IDm.
+    /// waits for the chip to show the new IDm and CID it is issued under (NAVASP03's linkage data).
     /// </summary>
-    public (Member member, MemberCard card) IssueCard(TempRegistration registration)
+    public (Member member, MemberCard card, CardKey chip) IssueCard(TempRegistration registration)
     {
         var member = registration.Member ?? registration.NewMember!;
         if (registration.Member == null)
@@ -204,8 +204,9 @@ public partial class ServerState
             moved.Cid = "";
             moved.Optimist++;
             registration.Issued = true;
-            _issuedCards.Add((member, moved, null));
-            return (member, moved);
+            var movedChip = NewChipCard(moved.UserNumber);
+            _issuedCards.Add((member, moved, movedChip, null));
+            return (member, moved, movedChip);
         }
         var userNumber = Account.NextUserNumber++;
         var card = new MemberCard
@@ -218,25 +219,30 @@ public partial class ServerState
         };
         member.Cards.Add(card);
         registration.Issued = true;
-        _issuedCards.Add((member, card, registration.CreditCard));
+        var chip = NewChipCard(userNumber);
+        _issuedCards.Add((member, card, chip, registration.CreditCard));
         if (registration.Pass != null) AwaitIssuedCardPass(card, registration.Pass);
-        return (member, card);
+        return (member, card, chip);
+    }
+
+    /// <summary>The IDm and CID a card is issued under on the chip: a fresh IDm, and a CID of 16 characters before it.</summary>
+    private CardKey NewChipCard(int userNumber)
+    {
+        var idm = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8));
+        return new CardKey { IDm = idm, Cid = Account.SuicaCardIdPrefix + userNumber.ToString("D14") + idm };
     }
 
     /// <summary>
     /// The chip reports the cards it holds: a card the server issued to this member takes the
-    /// IDm and CID of the first chip card no member holds yet (the chip, not the server, gives
-    /// both when it writes the card, whatever the linkage data asked for).
+    /// IDm and CID it was issued under once the chip shows that card.
     /// </summary>
     public void BindIssuedCards(Member member, IEnumerable<CardKey> chipCards)
     {
-        bool Held(CardKey chip) => Data.Members.Any(m => m.Cards.Any(c =>
-            string.Equals(c.IDm, chip.IDm, StringComparison.OrdinalIgnoreCase) && c.Cid == chip.Cid && !_issuedCards.Any(i => i.card == c)));
-        foreach (var chip in chipCards.Where(c => !Held(c)).ToList())
+        foreach (var chip in chipCards)
         {
-            var index = _issuedCards.FindIndex(issued => issued.member == member);
-            if (index < 0) return;
-            var (_, card, creditCard) = _issuedCards[index];
+            var index = _issuedCards.FindIndex(issued => issued.member == member && SameIDm(issued.chip.IDm, chip.IDm) && issued.chip.Cid == chip.Cid);
+            if (index < 0) continue;
+            var (_, card, _, creditCard) = _issuedCards[index];
             _issuedCards.RemoveAt(index);
             card.IDm = chip.IDm;
             card.Cid = chip.Cid;

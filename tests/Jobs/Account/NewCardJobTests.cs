@@ -40,6 +40,11 @@ public class NewCardJobTests
         var card = Assert.Single(jobs.Member.Cards, c => c.IDm == newIdm && c.Cid == newCid);
         Assert.Equal(("通勤用", 3000), (card.SuicaCardName, card.Balance));
         Assert.Contains(jobs.Resolve<IAppStateService>().CardList, c => c.IDm == newIdm && c.Cid == newCid);
+        // The chip holds the new card under its own IDm and CID, with its first charge.
+        Assert.NotEqual(AccountJobs.MemberIDm, newIdm);
+        Assert.EndsWith(newIdm, newCid);
+        var chipCard = (await jobs.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { newCid })).Single();
+        Assert.Equal(3000M, chipCard.TransitBalance);
     }
 
     [Fact]

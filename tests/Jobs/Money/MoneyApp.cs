@@ -1,4 +1,6 @@
 using ApiServer;
+using MFCCommonLibrary.Interfaces;
+using System.Reactive.Linq;
 using MobileSuicaNGAPI.API.NAKALG;
 using MobileSuicaNGAPI.Client;
 using Newtonsoft.Json.Linq;
@@ -64,6 +66,10 @@ internal sealed class MoneyApp : IDisposable
         appState.CurrentSuicaCardCidSubject.OnNext(Cid);
         return moneyApp;
     }
+
+    /// <summary>The balance the phone's chip holds for the card.</summary>
+    public async Task<int> ChipBalance() =>
+        (int)(await App.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { Cid })).Single().TransitBalance;
 
     /// <summary>Gives the card a registered payment card, as a finished J03 leaves it.</summary>
     public void RegisterCreditCard(string number = "4111110000001111", string type = "VISA")

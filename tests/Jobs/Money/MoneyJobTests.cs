@@ -29,10 +29,11 @@ public class MoneyJobTests
         public CheckCreditCardInfoDataRequest.Personal CreatePersonal(IPersonalEntity personalEntity) => personalEntity.ExportPersonal();
     }
 
-    private static IChargeService ChargeOf(MoneyApp app, int amount, eSettlementInfoMode mode = eSettlementInfoMode.creditCard)
+    /// <param name="balance">The balance the card face shows (the server's when not given).</param>
+    private static IChargeService ChargeOf(MoneyApp app, int amount, eSettlementInfoMode mode = eSettlementInfoMode.creditCard, int? balance = null)
     {
         var charge = app.App.Resolve<IChargeSessionProvider>().GetChargeService(true);
-        charge.SelectedCardFaceInfoSubject.OnNext(new SuicaCardFaceInfo("マイSuica", app.Card.Balance, IDm, Cid, new List<TicketFace>(),
+        charge.SelectedCardFaceInfoSubject.OnNext(new SuicaCardFaceInfo("マイSuica", balance ?? app.Card.Balance, IDm, Cid, new List<TicketFace>(),
             GetSuicaCardInfoResponse.eUnfinishedState.normal, GetSuicaCardInfoResponse.eCardCondition.available, eCreditCardType.VISA, 0, false));
         charge.SelectSettlementSubject.OnNext(mode);
         charge.ChargeAmountAndType.OnNext(new ChargeAmountAndType(amount, SelectableChargeType._1000));
@@ -40,7 +41,7 @@ public class MoneyJobTests
     }
 
     [Fact]
-    public async Task J01_Charge_ByTheRegisteredCard_RaisesTheBalanceOnTheServer_OnceTheChipWriteIsConfirmed()
+    public async Task J01_Charge_ByTheRegisteredCard_RaisesTheBalanceOnTheChipAndTheServer_OnceTheChipWriteIsConfirmed()
     {
         using var app = await StartAsync();
         app.RegisterCreditCard();
@@ -51,9 +52,13 @@ public class MoneyJobTests
         var result = await charge.ExecuteCharge(false);
 
         Assert.Equal(2000, result.AfterChargeAmount);
-        Assert.Equal(2000, app.Card.Balance);
+        Assert.Equal((2000, 2000), (app.Card.Balance, await app.ChipBalance()));
         var record = app.State.MoneyCardOf(app.Card).History.Last();
         Assert.Equal(("チャージ", 1000, 2000), (record.Type1, record.Amount, record.Balance));
+
+        // The next charge starts from the balance the chip now holds, counted once.
+        var second = await ChargeOf(app, 500, balance: await app.ChipBalance()).ExecuteCharge(false);
+        Assert.Equal((2500, 2500, 2500), (second!.AfterChargeAmount, app.Card.Balance, await app.ChipBalance()));
     }
 
     [Fact]
@@ -216,6 +221,9 @@ public class MoneyJobTests
         Assert.True(Suica.Model.Enum.BusinessResultCodeConstants.IsSuccessCode(code));
         var money = app.State.MoneyCardOf(app.Card);
         Assert.Equal((false, false, true), (money.SfUsable, money.VoiceGuidance, money.ShinkansenBySF));
+        // The chip holds the switches too, so they read back as set.
+        Assert.True(await settings.GetOtherSettingsInfoObservable(new() { new SuicaOtherSettingsCard { IDm = IDm, Cid = Cid } }));
+        Assert.Equal((false, false, true), (settings.IsSfUsableEnabled.Value, settings.IsVoiceGuidanceEnabled.Value, settings.IsTouchDeGoShinkansenEnabled.Value));
     }
 
     [Fact]

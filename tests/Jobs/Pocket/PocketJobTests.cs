@@ -182,6 +182,7 @@ public sealed class PocketJobTests : IDisposable
         var webApi = _app.Resolve<IWebAPI>();
         var access = quit.CardList.Single();
         await chip.CardAccess(Cid, access.LinkageData);
+        Assert.Equal(0M, (await chip.GetCardProperties(new List<string> { Cid })).Single().TransitBalance);
         var check = new global::MobileSuicaNGAPI.API.NACMSB.CheckSSSResultProcessRequest();
         check.AddCard(IDm, Cid, access.BusinessID);
         Assert.Equal(ApiHandlers.Succeeded, (await webApi.CheckSSSResultProcessAsync(check)).Header.ResultCode);
@@ -190,6 +191,7 @@ public sealed class PocketJobTests : IDisposable
         var deleted = await webApi.DeleteCardAsync(deleteCard);
         await chip.CardDelete(Cid, deleted.IssueData.LinkageData);
 
+        Assert.Empty(await chip.GetAllCardList(false));
         Assert.Empty(_state.Data.Members[0].Cards);
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.True(refund.Done);

@@ -120,9 +120,9 @@ namespace Suica.ViewModel
                 AddInfoVisibility = string.IsNullOrEmpty(completeInfo?.AddInfo) ? false : true;
 
                 ChargePrice = completeInfo?.Amount ?? 0;
-                // Adds the received amount to the stored balance: a stored 500 plus an amount of
-                // 1000 shows 1500.
-                TransitBalanceAfterReceived = _receiveSuicaPocketService.TransitBalance + ChargePrice;
+                // The recovery read the balance after the chip's write, so it already holds the
+                // received amount.
+                TransitBalanceAfterReceived = _receiveSuicaPocketService.TransitBalance;
             }
         }
 

@@ -45,7 +45,7 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : SuicaBa
         _memberStoreService = memberStoreService;
 
         // Seeds the shared price with the recovered amount, or 0 when no recovered info exists, so
-        // Price and NetPaymentBalanceAfterPayment read it from the start.
+        // Price reads it from the start.
         _netPaymentService.Price.OnNext(_netPaymentService?.SfSettlementCompleteInfoWhenRecovered?.Amount ?? 0);
 
         FooterTopButtonClickCommand = CreateMSCommand(FooterTopButtonClickCommandoImpl);
@@ -74,9 +74,10 @@ public class NetPaymentPaymentCompleteWhenRecoveredNetPaymentViewModel : SuicaBa
     //SF決済で行った決済の決済先店舗
     public string UseShopName => _netPaymentService?.SfSettlementCompleteInfoWhenRecovered?.ShopName;
     /// <summary>
-    /// Derived from the current balance minus the price, for example 1,500 - 300 = 1,200.
+    /// The recovery read the balance after the chip's write, so it is already the balance after
+    /// the payment.
     /// </summary>
-    public decimal NetPaymentBalanceAfterPayment => TransitBalance - Price;
+    public decimal NetPaymentBalanceAfterPayment => TransitBalance;
     //決済完了日時
     public string NetPaymentPaymentCompletedDate => _netPaymentService?.SfSettlementCompleteInfoWhenRecovered?.CompleteDate?.ToString("yyyy/MM/dd HH:mm");
     //追加情報

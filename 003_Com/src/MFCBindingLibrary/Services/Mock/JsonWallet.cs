@@ -175,6 +175,29 @@ public class JsonWallet
         return exist;
     }
 
+    /// <summary>
+    /// Writes onto the card the values the issuer's server gave, named by the wallet file's keys;
+    /// what they leave out, and the card's own idm and cid, stay. Null when no card has the cid.
+    /// The change stays in memory until SaveAsync runs.
+    /// </summary>
+    public async Task<Card?> WriteCardAsync(string? cid, JObject values)
+    {
+        var exist = await FindCardAsync(cid);
+        if (exist == null)
+        {
+            return null;
+        }
+
+        var json = CardToJson(exist);
+        json.Merge(values);
+        json["idm"] = exist.IDm;
+        json["cid"] = exist.Cid;
+        var card = ParseCard(json) ?? throw new ArgumentException($"The card cannot hold the values written. (cid:{cid})");
+        card.WalletAppId = exist.WalletAppId;
+        _cardList[_cardList.IndexOf(exist)] = card;
+        return card;
+    }
+
     private async Task<bool> LoadPropertyJsonAsync()
     {
         if (!string.IsNullOrEmpty(PropertyJsonFilePath) && File.Exists(PropertyJsonFilePath))

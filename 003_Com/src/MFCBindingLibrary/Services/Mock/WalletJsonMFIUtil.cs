@@ -817,13 +817,15 @@ namespace MFCBindingLibrary.Services.Mock
                 {
                     if (CheckMfiClientStarted(observer))
                     {
-                        // Fixed IDm, so every issued card gets the same IDm and an empty Cid.
-                        var idm = "0123456789000001";
+                        // The issuer's server names the new card in the linkage data: its IDm, Cid
+                        // and first balance (the format is in the README). Data that is not a
+                        // JSON object fails the issue.
+                        var linkage = JObject.Parse(linkageData!);
 
                         // This awaits the first value of the IssueNewCard observable. Its state
                         // checks run again there, and a save failure there surfaces as an error
                         // from this await.
-                        var targetCard = await IssueNewCard(idm, "", 0);
+                        var targetCard = await IssueNewCard((string?)linkage["idm"], (string?)linkage["cid"], (int?)linkage["balance"] ?? 0);
 
                         OutputLog($"IssueCard - Succeeded. (cid:{targetCard.CardInfo.Cid})");
                         observer.OnNext(targetCard);
@@ -1407,7 +1409,25 @@ namespace MFCBindingLibrary.Services.Mock
         
         private ICard CreateCard(JsonWallet.Card card)
         {
-            return new _Card(card, logger: MfiLogger);
+            return new _Card(card, logger: MfiLogger, this);
+        }
+
+        /// <summary>
+        /// Writes the card as the issuer's server asks: the values its linkage data gives, or the
+        /// card's removal; then saves the wallet. A card no longer in the wallet gives 1/9, as
+        /// Select(string) does.
+        /// </summary>
+        private async System.Threading.Tasks.Task WriteCardAsync(string cid, string? linkageData, bool delete)
+        {
+            var card = delete ? await Wallet!.RemoveCardAsync(cid) : await Wallet!.WriteCardAsync(cid, JObject.Parse(linkageData!));
+            if (card == null)
+            {
+                throw new FelicaException(1, 9);
+            }
+            if (!await Wallet.SaveAsync())
+            {
+                throw new IOException("JsonWallet#SaveAsync() failed.");
+            }
         }
 
         private ICardInfo CreateCardInfo(JsonWallet.Card card)
@@ -1473,11 +1493,13 @@ namespace MFCBindingLibrary.Services.Mock
         {
             private const string TAG = "MFIUtil";
             private IMFILogger? _logger;
+            private WalletJsonMFIUtil _util;
             
-            public _Card(JsonWallet.Card card, IMFILogger? logger)
+            public _Card(JsonWallet.Card card, IMFILogger? logger, WalletJsonMFIUtil util)
             {
                 CardInfo = new _CardInfo(card);
                 _logger = logger;
+                _util = util;
             }
 
             #region interface ICard
@@ -1485,22 +1507,29 @@ namespace MFCBindingLibrary.Services.Mock
             public ICardInfo CardInfo { get; }
 
             /// <summary>
-            /// Card operations always succeed after 5 seconds and change no wallet state.
+            /// Card operations write what the issuer's server asks in the linkage data (Access) or
+            /// remove the card (Delete), save the wallet, and complete after 5 seconds.
             /// </summary>
             public IObservable<System.Reactive.Unit> Access(string? linkageData)
             {
                 var cid = CardInfo.Cid;
-                OutputLog($"CardAccess - Succeeded (cid:{cid}, linkageData:{linkageData})");
-                
-                return System.Reactive.Linq.Observable.Return(System.Reactive.Unit.Default).Delay(TimeSpan.FromSeconds(5));
+                return System.Reactive.Linq.Observable.FromAsync(async () =>
+                {
+                    await _util.WriteCardAsync(cid, linkageData, delete: false);
+                    OutputLog($"CardAccess - Succeeded (cid:{cid}, linkageData:{linkageData})");
+                    return System.Reactive.Unit.Default;
+                }).Delay(TimeSpan.FromSeconds(5));
             }
 
             public IObservable<System.Reactive.Unit> Delete(string? linkageData)
             {
                 var cid = CardInfo.Cid;
-                OutputLog($"CardDelete - Succeeded (cid:{cid}, linkageData:{linkageData})");
-                
-                return System.Reactive.Linq.Observable.Return(System.Reactive.Unit.Default).Delay(TimeSpan.FromSeconds(5));
+                return System.Reactive.Linq.Observable.FromAsync(async () =>
+                {
+                    await _util.WriteCardAsync(cid, linkageData, delete: true);
+                    OutputLog($"CardDelete - Succeeded (cid:{cid}, linkageData:{linkageData})");
+                    return System.Reactive.Unit.Default;
+                }).Delay(TimeSpan.FromSeconds(5));
             }
 
             #endregion
