@@ -1,4 +1,6 @@
+using MFCCommonLibrary.Interfaces;
 using MobileSuicaNGAPI.API.NAKHGR;
+using System.Reactive.Linq;
 using MobileSuicaNGAPI.Util;
 using Suica.Model.Enum;
 using Suica.Model.GreenTicket;
@@ -35,6 +37,9 @@ public class GreenTicketJobTests
         Assert.Equal(("東京", "横浜", quoted!.Fare), (held.DepartureStation, held.ArrivalStation, (int?)held.Fare));
         Assert.Equal(DateTime.Today, held.PurchaseDate.Date);
         Assert.Contains(job.Tickets.GreenHistory, h => h.ArrivalStation == "横浜" && h.PurchasedDateTime.Date == DateTime.Today);
+        // The chip's green block holds the ticket, unused, so the screens offer its refund.
+        var chip = (await job.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { job.Card.Cid })).Single();
+        Assert.Equal((false, false), (chip.GreenSaleInfo == "00000000000000000000", chip.IsGreenCarTicketUsed));
     }
 
     [Fact]
