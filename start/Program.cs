@@ -26,7 +26,7 @@ var log = new StreamWriter(Path.Combine(data, "app.log"), append: true) { AutoFl
 Console.SetOut(TextWriter.Synchronized(log));
 
 using var app = new SuicaApp(new SuicaAppOptions(assets, data));
-var runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, screen);
+var runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, screen) { Launch = app.Launch };
 runner.Show(app.Start());
 await runner.WaitUntilQuietAsync();
 runner.Print();

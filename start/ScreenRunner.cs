@@ -4,21 +4,48 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Reflection;
 using System.Windows.Input;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using ReactiveUI;
+using Suica.App;
 
 namespace Suica.Start;
 
 /// <summary>
 /// Does the phone's part for any view model, with no code per screen: shows the current screen as
 /// text, sets properties, runs commands, answers interactions as a dialog would, and follows each
-/// view model's TransitionStream to the next view model, resolved from the app's container.
+/// view model's TransitionStream to the next view model, resolved from the app's container. As on
+/// the phone, screens are shown and their commands run on the one UI thread.
 /// </summary>
 public sealed class ScreenRunner
 {
     private const string GoBackKey = "GoBackKey";
 
-    private readonly Func<Type, object> _resolve;
+    /// <summary>
+    /// Where each return key a screen sends pops back to (its name and the flows that send it): the
+    /// newest of the named screens open; with none open, the first is opened.
+    /// </summary>
+    private static readonly Dictionary<string, string[]> ReturnKeys = new()
+    {
+        ["RedisplayTutoril"] = new[] { "TutorialListViewModel" },
+        ["StartRegisterCreditCardKey"] = new[] { "SuicaControlCreditCardTopViewModel", "SuicaManagementTopViewModel", "SuicaMainViewModel" },
+        ["StartRegisterCreditCardKeyWhenRegisterMembership"] = new[] { "SelectRegisterCreditCardViewModel" },
+        ["StartChangeMembershipInfo"] = new[] { "ChangeMemberInfoViewModel" },
+        ["StartReceiveSuicaPocket"] = new[] { "SuicaPocketUnreceivedViewModel", "SuicaPocketTabViewModel" },
+        ["ReturnNetPaymentTop"] = new[] { "NetPaymentUnPaidViewModel", "NetPaymentTabViewModel" },
+        ["CancelNewIssueSuica"] = new[] { "SuicaMembershipInfoViewModel" },
+        ["CancelAutoChargeSetting"] = new[] { "AutoChargeSettingViewModel" },
+        ["StudentPassGuide"] = new[] { "CommuterPassStudentGuideViewModel" },
+        ["UpdateMailAddress"] = new[] { "RegisterSubMailAddressViewModel" },
+        ["ReturnFirstLogin"] = new[] { "FirstLoginViewModel" },
+        ["ReturnNormalLogin"] = new[] { "LoginViewModel" },
+        ["FirstMembershipLogin"] = new[] { "FirstMembershipLoginViewModel" },
+        ["ReturnGreenTicketParentKey"] = new[] { "GreenTicketParentViewModel" },
+    };
+
+    private readonly UiThread _ui = UiThread.Instance;
+    private readonly Browser _browser = new();
+    private readonly Func<Type, object?, object> _resolve;
     private readonly IReadOnlyList<Assembly> _viewModelAssemblies;
     private readonly TextWriter _out;
     private readonly object _gate = new();
@@ -27,6 +54,7 @@ public sealed class ScreenRunner
     private readonly List<Task> _running = new();
     private readonly HashSet<object> _attached = new(ReferenceEqualityComparer.Instance);
     private readonly List<string> _events = new();
+    private readonly Dictionary<(object vm, string name), object?> _streamRows = new();
     private TaskCompletionSource _changed = NewSignal();
 
     /// <summary>How long a line may keep running before the prompt comes back anyway.</summary>
@@ -40,12 +68,22 @@ public sealed class ScreenRunner
 
     private DateTime _popupShownAt = DateTime.MinValue;
 
-    public ScreenRunner(Func<Type, object> resolve, IEnumerable<Assembly> viewModelAssemblies, TextWriter output)
+    /// <param name="resolve">Makes a view model, given the screen that asks for it.</param>
+    public ScreenRunner(Func<Type, object?, object> resolve, IEnumerable<Assembly> viewModelAssemblies, TextWriter output)
     {
         _resolve = resolve;
         _viewModelAssemblies = viewModelAssemblies.ToList();
         _out = output;
+        _ui.Crashed += ex =>
+        {
+            // The whole exception goes to the app's log, as the phone's logcat would show it.
+            Console.WriteLine(ex);
+            lock (_gate) _events.Add($"! the app stopped on its UI thread: {ex.GetBaseException().GetType().Name}: {ex.GetBaseException().Message}");
+        };
     }
+
+    /// <summary>Hands the app a URL that opens it and gives the splash that starts with it.</summary>
+    public Func<string, object>? Launch { get; init; }
 
     /// <summary>The view model on screen.</summary>
     public object? Current { get { lock (_gate) return _stack.LastOrDefault(); } }
@@ -65,7 +103,9 @@ public sealed class ScreenRunner
     }
 
     /// <summary>Puts a view model on screen, as the app's first screen or through `open`.</summary>
-    public void Show(object viewModel)
+    public void Show(object viewModel) => _ui.Invoke(() => ShowHere(viewModel));
+
+    private void ShowHere(object viewModel)
     {
         object? previous;
         lock (_gate)
@@ -84,45 +124,29 @@ public sealed class ScreenRunner
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith('#')) return true;
         var (verb, rest) = Split(line);
+        if (verb is "quit" or "exit") return false;
         try
         {
             switch (verb)
             {
-                case "quit":
-                case "exit":
-                    return false;
-                case "show":
+                case "run":
+                    var popupLeft = _popupShownAt + PopupTime - DateTime.UtcNow;
+                    if (popupLeft > TimeSpan.Zero) await Task.Delay(popupLeft);
                     break;
                 case "set":
-                    {
-                        var (name, value) = Split(rest);
-                        Set(name, value);
-                        break;
-                    }
-                case "run":
-                    {
-                        var (name, arg) = Split(rest);
-                        var popupLeft = _popupShownAt + PopupTime - DateTime.UtcNow;
-                        if (popupLeft > TimeSpan.Zero) await Task.Delay(popupLeft);
-                        Track(Run(name, arg));
-                        break;
-                    }
-                case "answer":
-                    {
-                        var (name, value) = Split(rest);
-                        Answer(name, value);
-                        break;
-                    }
-                case "open":
-                    Show(_resolve(FindViewModelType(rest) ?? throw new ArgumentException($"No view model named {rest}")));
+                    await WaitForRowsAsync(rest);
                     break;
-                case "back":
-                    Back();
+                case "browse":
+                    await ShowPageAsync(await _browser.OpenAsync(ScreenValue(rest) ?? rest));
                     break;
-                default:
-                    _out.WriteLine($"? unknown command '{verb}'. Commands: show, set Prop value, run Command [arg], answer Interaction value, open ViewModel, back, quit");
-                    return true;
+                case "submit":
+                    await SubmitAsync(_browser.Last?.Forms.FirstOrDefault() ?? throw new InvalidOperationException("The page has no form."), rest);
+                    break;
+                case "launch":
+                    LaunchApp(rest);
+                    break;
             }
+            if (!await _ui.RunAsync(() => Execute(verb, rest))) return true;
         }
         catch (Exception ex)
         {
@@ -134,28 +158,65 @@ public sealed class ScreenRunner
         return true;
     }
 
-    /// <summary>Waits until nothing runs, or an interaction waits for its answer.</summary>
+    /// <summary>The line's work on the UI thread; false for an unknown line.</summary>
+    private bool Execute(string verb, string rest)
+    {
+        var (name, value) = Split(rest);
+        switch (verb)
+        {
+            case "show":
+            case "browse":
+            case "submit":
+            case "launch":
+                break;
+            case "set":
+                Set(name, value);
+                break;
+            case "run":
+                Track(Run(name, value));
+                break;
+            case "answer":
+                Answer(name, value);
+                break;
+            case "open":
+                ShowHere(_resolve(FindViewModelType(rest) ?? throw new ArgumentException($"No view model named {rest}"), Current));
+                break;
+            case "back":
+                Back();
+                break;
+            default:
+                _out.WriteLine($"? unknown command '{verb}'. Commands: show, set Prop value, set Prop List[i], set List[i].Member value, run Command|Method [arg], "
+                               + "answer Interaction value, open ViewModel, back, launch url, browse url|Prop, submit [name=value&...], quit");
+                return false;
+        }
+        return true;
+    }
+
+    /// <summary>Waits until the UI thread is idle and nothing runs, or an interaction waits for its answer.</summary>
     public async Task WaitUntilQuietAsync()
     {
         var deadline = DateTime.UtcNow + Timeout;
-        while (DateTime.UtcNow < deadline)
+        var quietChecks = 0;
+        while (DateTime.UtcNow < deadline && quietChecks < 2)
         {
             Task signal;
             lock (_gate)
             {
                 _running.RemoveAll(t => t.IsCompleted);
-                if (_running.Count == 0 || _pending.Count > 0) break;
-                signal = _changed.Task;
+                var quiet = _ui.IsIdle && (_running.Count == 0 || _pending.Count > 0);
+                quietChecks = quiet ? quietChecks + 1 : 0;
+                signal = quiet ? Task.Delay(50) : _changed.Task;
             }
-            await Task.WhenAny(signal, Task.Delay(200));
+            // Work just scheduled (a transition right after a command) lands before the second check.
+            await Task.WhenAny(signal, Task.Delay(50));
         }
-        // Lets continuations that were already scheduled (a transition right after a command) land.
-        await Task.Delay(50);
     }
 
     #region screen text
 
-    public void Print()
+    public void Print() => _ui.Invoke(PrintHere);
+
+    private void PrintHere()
     {
         foreach (var e in TakeEvents()) _out.WriteLine(e);
         var vm = Current;
@@ -169,8 +230,16 @@ public sealed class ScreenRunner
         {
             _out.WriteLine($"   {name} = {value}");
         }
+        foreach (var (name, get) in Lists(vm))
+        {
+            var rows = ListRows.Of(SafeValue(get));
+            _out.WriteLine($"   {name}: {rows.Count} row{(rows.Count == 1 ? "" : "s")}");
+            for (var i = 0; i < Math.Min(rows.Count, 30); i++) _out.WriteLine($"     [{i}] {Format(rows[i], 1, records: true)}");
+        }
         var commands = Members(vm).Where(m => IsCommand(m.type)).Select(m => m.name).ToList();
         if (commands.Count > 0) _out.WriteLine($"   commands: {string.Join(", ", commands)}");
+        var methods = ScreenMethods(vm).Where(m => m.DeclaringType == vm.GetType()).Select(m => m.Name).Distinct().ToList();
+        if (methods.Count > 0) _out.WriteLine($"   methods: {string.Join(", ", methods)}");
         var interactions = Members(vm).Where(m => InteractionTypes(m.type) != null).Select(m => m.name).ToList();
         if (interactions.Count > 0) _out.WriteLine($"   interactions: {string.Join(", ", interactions)}");
         foreach (var p in Pending)
@@ -185,7 +254,7 @@ public sealed class ScreenRunner
         foreach (var property in vm.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
         {
             if (property.GetIndexParameters().Length > 0 || property.GetMethod?.IsPublic != true) continue;
-            if (property.DeclaringType == typeof(ReactiveObject) || !IsReadable(property.PropertyType)) continue;
+            if (property.DeclaringType == typeof(ReactiveObject) || !IsReadable(property.PropertyType) || ListRows.RowType(property.PropertyType) != null) continue;
             string text;
             try
             {
@@ -199,9 +268,10 @@ public sealed class ScreenRunner
         }
     }
 
-    private static bool IsReadable(Type type) =>
+    /// <summary>Values, lists and records; with lists, also a list that is disposable (a DynamicData list).</summary>
+    private static bool IsReadable(Type type, bool lists = false) =>
         !typeof(Delegate).IsAssignableFrom(type) && !IsCommand(type) && InteractionTypes(type) == null
-        && ObservableElement(type) == null && type != typeof(ViewModelActivator) && !typeof(IDisposable).IsAssignableFrom(type);
+        && ObservableElement(type) == null && type != typeof(ViewModelActivator) && (lists || !typeof(IDisposable).IsAssignableFrom(type));
 
     private static bool IsScalar(Type type)
     {
@@ -213,7 +283,8 @@ public sealed class ScreenRunner
     /// <summary>A value as text; a record shows its plain members, one level down.</summary>
     private static string Format(object? value) => Format(value, 0);
 
-    private static string Format(object? value, int depth) => value switch
+    /// <param name="records">A view model shows its plain members too, as a list's row.</param>
+    private static string Format(object? value, int depth, bool records = false) => value switch
     {
         null => "null",
         string s => $"\"{s}\"",
@@ -221,12 +292,24 @@ public sealed class ScreenRunner
         IFormattable f when IsScalar(value.GetType()) => f.ToString(null, CultureInfo.InvariantCulture),
         _ when IsScalar(value.GetType()) => value.ToString() ?? "",
         IEnumerable items => $"[{string.Join(", ", items.Cast<object?>().Take(10).Select(i => Format(i, depth + 1)))}]",
-        ReactiveObject => $"<{value.GetType().Name}>",
+        ReactiveObject when !records => $"<{value.GetType().Name}>",
         _ when depth < 2 => "{" + string.Join(", ", value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && IsReadable(p.PropertyType) && (IsScalar(p.PropertyType) || depth == 0))
+            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(ReactiveObject) && IsReadable(p.PropertyType) && (IsScalar(p.PropertyType) || depth == 0))
             .Select(p => $"{p.Name}={SafeGet(p, value, depth)}")) + "}",
         _ => $"<{value.GetType().Name}>",
     };
+
+    private static object? SafeValue(Func<object?> get)
+    {
+        try
+        {
+            return get();
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
 
     private static string SafeGet(PropertyInfo property, object owner, int depth)
     {
@@ -244,34 +327,100 @@ public sealed class ScreenRunner
 
     #region set / run / answer
 
+    /// <summary>
+    /// Sets a property or field of the screen (`Prop`) or of a row of its list (`List[i].Member`), as
+    /// a text box, a switch or a tap on the row would; the value may be a row the screen lists (`List[i]`).
+    /// </summary>
     private void Set(string name, string value)
     {
         var vm = Current ?? throw new InvalidOperationException("No screen.");
-        var property = vm.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)
-                       ?? throw new ArgumentException($"{vm.GetType().Name} has no property {name}");
-        if (property.SetMethod?.IsPublic != true) throw new ArgumentException($"{name} cannot be set");
-        property.SetValue(vm, Convert(value, property.PropertyType));
+        var target = RowReference.Match(name) is { Success: true, Groups: var g } && g[3].Success ? Row(vm, g[1].Value, g[2].Value)! : vm;
+        var memberName = name[(name.LastIndexOf('.') + 1)..];
+        var property = target.GetType().GetProperty(memberName, BindingFlags.Public | BindingFlags.Instance);
+        var field = target.GetType().GetField(memberName, BindingFlags.Public | BindingFlags.Instance);
+        var type = property?.PropertyType ?? field?.FieldType ?? throw new ArgumentException($"{target.GetType().Name} has no property {memberName}");
+        if (property != null ? property.SetMethod?.IsPublic != true : field!.IsInitOnly) throw new ArgumentException($"{memberName} cannot be set");
+
+        var row = RowReference.Match(value) is { Success: true, Groups: var v } && !v[3].Success ? Row(vm, v[1].Value, v[2].Value) : null;
+        if (row != null && !type.IsInstanceOfType(row)) throw new ArgumentException($"{value} is a {row.GetType().Name}, not a {type.Name}");
+        var converted = row ?? Convert(value, type);
+        if (property != null) property.SetValue(target, converted);
+        else field!.SetValue(target, converted);
     }
 
+    private static readonly Regex RowReference = new(@"^(\w+)\[(\d+)\](\.\w+)?$");
+
+    /// <summary>Row i of the screen's list.</summary>
+    private object? Row(object vm, string list, string index)
+    {
+        var member = Lists(vm).FirstOrDefault(m => m.name == list);
+        if (member.name == null) throw new ArgumentException($"{vm.GetType().Name} has no list {list}");
+        var rows = ListRows.Of(member.get());
+        var i = int.Parse(index, CultureInfo.InvariantCulture);
+        return i < rows.Count ? rows[i] : throw new ArgumentException($"{list} has {rows.Count} rows");
+    }
+
+    /// <summary>Waits (a few seconds at most), as a user waits for a list to fill, until the rows the line names are listed.</summary>
+    private async Task WaitForRowsAsync(string line)
+    {
+        var deadline = DateTime.UtcNow + TimeSpan.FromSeconds(5);
+        foreach (var word in line.Split(' ', 2))
+        {
+            if (RowReference.Match(word) is not { Success: true } row) continue;
+            var index = int.Parse(row.Groups[2].Value, CultureInfo.InvariantCulture);
+            while (DateTime.UtcNow < deadline && _ui.Invoke(() => Current is { } vm
+                       && Lists(vm).FirstOrDefault(l => l.name == row.Groups[1].Value).get is { } get ? ListRows.Of(SafeValue(get)).Count : 0) <= index)
+            {
+                await Task.Delay(50);
+            }
+        }
+    }
+
+    /// <summary>The screen's lists: its list members, and the streams of lists it shows (the last list each gave).</summary>
+    private IEnumerable<(string name, Func<object?> get)> Lists(object vm)
+    {
+        foreach (var (name, _, get) in Members(vm).Where(m => ListRows.RowType(m.type) != null && IsReadable(m.type, lists: true))) yield return (name, get);
+        lock (_gate)
+        {
+            foreach (var ((_, name), rows) in _streamRows.Where(r => r.Key.vm == vm).ToList()) yield return (name, () => rows);
+        }
+    }
+
+    /// <summary>Runs a command as a tap would (refused while it is disabled, as a greyed-out button), or a public method the screen's view calls.</summary>
     private Task Run(string name, string arg)
     {
         var vm = Current ?? throw new InvalidOperationException("No screen.");
         var member = Members(vm).FirstOrDefault(m => m.name == name && IsCommand(m.type));
-        if (member.name == null) throw new ArgumentException($"{vm.GetType().Name} has no command {name}");
+        if (member.name == null)
+        {
+            return ScreenMethods(vm).FirstOrDefault(m => m.Name == name) is { } method
+                ? Call(vm, method, arg)
+                : throw new ArgumentException($"{vm.GetType().Name} has no command {name}");
+        }
         var command = member.get() ?? throw new InvalidOperationException($"{name} is not set");
+        var parameterType = ParameterType(command.GetType());
+        var parameter = parameterType != null ? Convert(arg, parameterType) : arg.Length == 0 ? null : arg;
+        if (!((ICommand)command).CanExecute(parameter)) throw new InvalidOperationException($"{name} is disabled now (greyed out)");
 
         // A ReactiveCommand<TParam, TResult> runs through Execute(param) and is awaited to its end.
-        var execute = command.GetType().GetMethod("Execute", BindingFlags.Public | BindingFlags.Instance, new[] { ParameterType(command.GetType()) ?? typeof(object) });
-        if (execute != null && ParameterType(command.GetType()) is { } parameterType)
+        var execute = command.GetType().GetMethod("Execute", BindingFlags.Public | BindingFlags.Instance, new[] { parameterType ?? typeof(object) });
+        if (execute != null && parameterType != null)
         {
-            var observable = execute.Invoke(command, new[] { Convert(arg, parameterType) })!;
-            return AwaitObservable(observable);
+            return AwaitObservable(execute.Invoke(command, new[] { parameter })!);
         }
-        var plain = (ICommand)command;
-        var parameter = arg.Length == 0 ? null : arg;
-        if (!plain.CanExecute(parameter)) throw new InvalidOperationException($"{name} cannot run now");
-        plain.Execute(parameter);
+        ((ICommand)command).Execute(parameter);
         return Task.CompletedTask;
+    }
+
+    /// <summary>The public methods of the screen's own classes that take at most one value.</summary>
+    private IEnumerable<MethodInfo> ScreenMethods(object vm) =>
+        vm.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+            .Where(m => !m.IsSpecialName && m.GetParameters().Length <= 1 && m.Name != "Dispose" && _viewModelAssemblies.Contains(m.DeclaringType!.Assembly));
+
+    private static Task Call(object vm, MethodInfo method, string arg)
+    {
+        var parameters = method.GetParameters().Select(p => Convert(arg, p.ParameterType)).ToArray();
+        return method.Invoke(vm, parameters) as Task ?? Task.CompletedTask;
     }
 
     private static Type? ParameterType(Type commandType)
@@ -327,43 +476,82 @@ public sealed class ScreenRunner
 
     private void Back()
     {
-        object? left, shown;
         lock (_gate)
         {
             if (_stack.Count < 2) throw new InvalidOperationException("Nothing to go back to.");
+        }
+        PopTo(_stack.Count - 2);
+    }
+
+    /// <summary>Closes the screens above the one at the index, which shows again.</summary>
+    private void PopTo(int index)
+    {
+        object left, shown;
+        lock (_gate)
+        {
             left = _stack[^1];
-            _stack.RemoveAt(_stack.Count - 1);
+            _stack.RemoveRange(index + 1, _stack.Count - index - 1);
             shown = _stack[^1];
         }
         Deactivate(left);
         Activate(shown);
     }
 
+    /// <summary>
+    /// The phone moves to the next screen on its UI thread after the work that asked for it (so
+    /// the next screen is built after the command that asked has returned): a view model by its
+    /// name, back one screen for GoBackKey, back to the screen a return key names.
+    /// </summary>
     private void OnTransition(object from, string tag)
     {
         lock (_gate) _events.Add($"-> {tag}");
-        if (!ReferenceEquals(Current, from)) return;
-        if (FindViewModelType(tag) is { } type)
+        _ui.Post(_ =>
         {
-            Show(ResolveOutsideCommand(type));
-        }
-        else
-        {
-            // GoBackKey and the other pop-stack keys go back to the screen before.
-            if (tag != GoBackKey) lock (_gate) _events.Add($"   ({tag} is no view model: going back)");
-            if (_stack.Count > 1) Back();
-        }
-        Signal();
+            if (!ReferenceEquals(Current, from)) return;
+            if (FindViewModelType(tag) is { } type)
+            {
+                ShowHere(_resolve(type, from));
+            }
+            else if (tag != GoBackKey && ReturnKeys.TryGetValue(tag, out var targets))
+            {
+                var index = _stack.FindLastIndex(s => targets.Contains(s.GetType().Name));
+                if (index >= 0) PopTo(index);
+                else ShowHere(_resolve(FindViewModelType(targets[0])!, from));
+            }
+            else
+            {
+                if (tag != GoBackKey) lock (_gate) _events.Add($"   ({tag} is no view model: going back)");
+                if (_stack.Count > 1) Back();
+            }
+            Signal();
+        }, null);
     }
 
-    /// <summary>
-    /// The phone builds the next screen after the command that asked for it has returned. A synchronous
-    /// command runs inside Rx's current-thread queue, where values the command has just pushed are not
-    /// delivered yet, so the screen is built on another thread there; the command waits for it.
-    /// </summary>
-    private object ResolveOutsideCommand(Type type) =>
-        System.Reactive.Concurrency.CurrentThreadScheduler.IsScheduleRequired ? _resolve(type)
-            : Task.Factory.StartNew(() => _resolve(type), CancellationToken.None, TaskCreationOptions.LongRunning, TaskScheduler.Default).GetAwaiter().GetResult();
+    private void Close(object vm)
+    {
+        var index = _stack.IndexOf(vm);
+        if (index > 0 && index == _stack.Count - 1) PopTo(index - 1);
+        else if (index > 0) lock (_gate) _stack.RemoveAt(index);
+    }
+
+    /// <summary>The phone opens the app with a URL (its scheme's link): the splash starts anew with it.</summary>
+    private void LaunchApp(string url)
+    {
+        var launch = Launch ?? throw new InvalidOperationException("No app to hand the URL to.");
+        _ui.Invoke(() =>
+        {
+            var splash = launch(url);
+            object? left;
+            lock (_gate)
+            {
+                left = _stack.LastOrDefault();
+                _stack.Clear();
+                _events.Add($"-> the app opens with {url}");
+            }
+            if (left != null) Deactivate(left);
+            ShowHere(splash);
+        });
+    }
 
     private Type? FindViewModelType(string name) =>
         _viewModelAssemblies.SelectMany(SafeTypes)
@@ -463,12 +651,68 @@ public sealed class ScreenRunner
                 var message = name.StartsWith("ShowCmnPopup", StringComparison.Ordinal) ? GetMember(vm, "suicaMessageString") : null;
                 lock (_gate)
                 {
-                    _events.Add($"!! {name}({Format(value)}){(message != null ? ": " + message : "")}");
+                    // A stream of lists feeds the list the screen shows: its rows are listed with the screen.
+                    if (ListRows.RowType(typeof(T)) != null) _streamRows[(vm, name)] = value;
+                    else _events.Add($"!! {name}({Format(value)}){(message != null ? ": " + message : "")}");
                     if (message != null) _popupShownAt = DateTime.UtcNow;
                 }
+                // A dialog that dismisses itself closes.
+                if (name == "DismissStream") _ui.Post(_ => Close(vm), null);
                 Signal();
             },
             _ => { });
+    }
+
+    #endregion
+
+    #region pages
+
+    /// <summary>A text value of the screen's by its name (a URL the screen holds), or null.</summary>
+    private string? ScreenValue(string name) => _ui.Invoke(() =>
+        Current is { } vm ? Members(vm).FirstOrDefault(m => m.name == name && m.type == typeof(string)).get?.Invoke() as string : null);
+
+    /// <summary>
+    /// Shows a page the phone's browser or web view opened. A page that leads to the app's own
+    /// scheme opens the app with that URL. In a web view, a form the screen's values fill (same
+    /// names) is filled and sent, and the page's script calls of the screen's methods are made.
+    /// </summary>
+    private async Task ShowPageAsync(WebPage page)
+    {
+        _out.WriteLine($"[page {page.Status} {page.Url}]");
+        foreach (var line in page.Text) _out.WriteLine($"   | {line}");
+        foreach (var form in page.Forms) _out.WriteLine($"   form {form.Method} {form.Action}: {string.Join(", ", form.Inputs.Select(i => i.Type == "hidden" ? i.Name + "=" + i.Value : i.Name))}");
+        foreach (var (text, url) in page.Links) _out.WriteLine($"   link {text}: {url}");
+        if (page.AppUrl != null)
+        {
+            LaunchApp(page.AppUrl);
+            return;
+        }
+        foreach (var (method, argument) in page.ScriptCalls)
+        {
+            if (Current is { } vm && ScreenMethods(vm).FirstOrDefault(m => m.Name == method && m.GetParameters().Length == 1) is { } call)
+            {
+                _out.WriteLine($"   (the page calls {vm.GetType().Name}.{method})");
+                _ui.Invoke(() => Track(Call(vm, call, argument)));
+            }
+        }
+        var visible = page.Forms.FirstOrDefault()?.Inputs.Where(i => i.Type != "hidden").ToList();
+        if (visible is { Count: > 0 } && visible.All(i => ScreenValue(i.Name) != null))
+        {
+            _out.WriteLine("   (the web view fills the form from the screen and sends it)");
+            await SubmitAsync(page.Forms[0], "");
+        }
+    }
+
+    /// <summary>Sends a form: its own values, the screen's of the same names, then the typed ones (name=value&amp;...).</summary>
+    private async Task SubmitAsync(WebForm form, string typed)
+    {
+        var values = form.Inputs.ToDictionary(i => i.Name, i => ScreenValue(i.Name) ?? i.Value);
+        foreach (var pair in typed.Split('&', StringSplitOptions.RemoveEmptyEntries))
+        {
+            var equals = pair.IndexOf('=');
+            values[equals < 0 ? pair : pair[..equals]] = equals < 0 ? "" : Uri.UnescapeDataString(pair[(equals + 1)..]);
+        }
+        await ShowPageAsync(await _browser.OpenAsync(form.Action.ToString(), form.Method, values));
     }
 
     #endregion

@@ -14,6 +14,7 @@ using Suica.Model.AutoLoginSettings;
 using Suica.Model.ChangeCommuterPass;
 using Suica.Model.DAO;
 using Suica.Model.Interfaces;
+using Suica.Model.LaunchApplication;
 using Suica.Model.SearchBank;
 using Suica.Model.SearchStation;
 using Suica.Model.Services;
@@ -70,6 +71,9 @@ namespace Suica.App
         /// <summary>The screens made so far, oldest first.</summary>
         private readonly List<WeakReference<ReactiveUI.ReactiveObject>> _screens = new();
 
+        /// <summary>The screen that asked for the screen being made (by a transition, or as the one a tab or dialog opens over).</summary>
+        private object? _askedBy;
+
         /// <summary>The host view model, open for the life of the app.</summary>
         public MainActivityViewModel MainActivity { get; private set; }
 
@@ -77,6 +81,7 @@ namespace Suica.App
         {
             Directory.CreateDirectory(options.DataDirectory);
             Logger.Initialize("Suica", options.DataDirectory);
+            ReactiveUI.RxApp.MainThreadScheduler = UiThread.Instance.Scheduler;
 
             // Screens are made when they are shown; nothing is built or checked up front.
             Container.Options.EnableAutoVerification = false;
@@ -96,14 +101,52 @@ namespace Suica.App
         /// <summary>Opens the main activity, then the splash screen, which the caller shows.</summary>
         public SplashViewModel Start()
         {
-            MainActivity = Container.GetInstance<MainActivityViewModel>();
-            return Container.GetInstance<SplashViewModel>();
+            MainActivity = Resolve<MainActivityViewModel>();
+            return Resolve<SplashViewModel>();
+        }
+
+        /// <summary>
+        /// The phone hands the app a URL that opens it (a merchant's link, the common-ID site's
+        /// return), as its activity does: the splash starts with the URL's query.
+        /// </summary>
+        public SplashViewModel Launch(string url)
+        {
+            var query = url.Split('#')[0];
+            Resolve<ILaunchAppService>().LunchParameterQuery = query.Contains('?') ? query[(query.IndexOf('?') + 1)..] : "";
+            return Resolve<SplashViewModel>();
         }
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
 
-        /// <summary>A registered type from the container; any other class built with its parameters resolved from it.</summary>
-        public object Resolve(Type type)
+        public object Resolve(Type type) => Resolve(type, null);
+
+        /// <summary>
+        /// A registered type from the container; any other class built with its parameters resolved
+        /// from it. Screens are made on the UI thread; one asked for by a screen gets the item that
+        /// screen has chosen.
+        /// </summary>
+        public object Resolve(Type type, object? askedBy)
+        {
+            if (!typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(type))
+            {
+                return ResolveHere(type);
+            }
+            return UiThread.Instance.Invoke(() =>
+            {
+                var outer = _askedBy;
+                _askedBy = askedBy ?? outer;
+                try
+                {
+                    return ResolveHere(type);
+                }
+                finally
+                {
+                    _askedBy = outer;
+                }
+            });
+        }
+
+        private object ResolveHere(Type type)
         {
             if (Container.GetRegistration(type) != null)
             {
@@ -284,8 +327,8 @@ namespace Suica.App
 
         /// <summary>
         /// Every screen's view model, made anew each time it is shown. A screen that takes an item
-        /// (an agreement, a notice) gets the one the newest screen holding such an item has chosen,
-        /// as the screen that opens it hands it over.
+        /// (an agreement, a notice, a card of the card carousel) gets the one the screen that asked
+        /// for it has chosen, as the screen that opens it hands it over.
         /// </summary>
         private void RegisterViewModels(string signatureFingerprint)
         {
@@ -333,11 +376,11 @@ namespace Suica.App
             var registered = Container.GetCurrentRegistrations().Select(r => r.ServiceType).ToHashSet();
             foreach (var viewModel in typeof(SuicaApp).Assembly.GetTypes()
                          .Where(t => typeof(ReactiveUI.ReactiveObject).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsPublic
-                                     && !t.IsGenericTypeDefinition && !registered.Contains(t) && IsInjectable(t)))
+                                     && !t.IsGenericTypeDefinition && !registered.Contains(t) && IsInjectable(t, optionalAllowed: true)))
             {
-                var items = viewModel.GetConstructors()[0].GetParameters()
-                    .Where(p => p.ParameterType.IsClass && !registered.Contains(p.ParameterType)).ToList();
-                if (items.Count == 0)
+                var parameters = viewModel.GetConstructors()[0].GetParameters();
+                var items = parameters.Where(p => p.ParameterType.IsClass && !registered.Contains(p.ParameterType)).ToList();
+                if (items.Count == 0 && !parameters.Any(p => p.HasDefaultValue))
                 {
                     Container.Register(viewModel, viewModel, Lifestyle.Transient);
                     continue;
@@ -346,27 +389,49 @@ namespace Suica.App
             }
         }
 
-        /// <summary>The item of the given type that the newest screen holding one has chosen.</summary>
+        /// <summary>
+        /// The item of the given type that the screen asking has chosen; made outside the screens (or
+        /// asked by a screen that holds none), the one the newest screen holding one has chosen.
+        /// </summary>
         private object ChosenItem(Type itemType)
         {
-            for (var i = _screens.Count - 1; i >= 0; i--)
-            {
-                if (_screens[i].TryGetTarget(out var screen)
-                    && screen.GetType().GetProperties().FirstOrDefault(p => p.PropertyType == itemType && p.CanRead)?.GetValue(screen) is { } item)
-                {
-                    return item;
-                }
-            }
-            throw new InvalidOperationException($"No screen has chosen a {itemType.Name}.");
+            var screens = _screens.Select(s => s.TryGetTarget(out var screen) ? screen : null).Reverse();
+            return (_askedBy == null ? null : ItemOf(_askedBy, itemType))
+                   ?? screens.Select(s => s == null ? null : ItemOf(s, itemType)).FirstOrDefault(i => i != null)
+                   ?? throw new InvalidOperationException($"No screen has chosen a {itemType.Name}.");
         }
 
-        /// <summary>One public constructor, whose parameters are all services (no text or numbers to give).</summary>
-        private static bool IsInjectable(Type type)
+        /// <summary>
+        /// The item a screen holds, or the row of its list of such items at its selected position (a
+        /// carousel's current cell: list SuicaCardFaceInfoList, position SelectedSuicaCardFacePosition).
+        /// </summary>
+        private static object? ItemOf(object screen, Type itemType)
+        {
+            var properties = screen.GetType().GetProperties().Where(p => p.CanRead && p.GetIndexParameters().Length == 0).ToList();
+            if (properties.FirstOrDefault(p => p.PropertyType == itemType)?.GetValue(screen) is { } item)
+            {
+                return item;
+            }
+            foreach (var list in properties.Where(p => ListRows.RowType(p.PropertyType) == itemType))
+            {
+                var position = properties.FirstOrDefault(p => p.PropertyType == typeof(int)
+                    && System.Text.RegularExpressions.Regex.Match(p.Name, "^Selected(.+)(Position|Index)$") is { Success: true } name
+                    && list.Name.StartsWith(name.Groups[1].Value, StringComparison.Ordinal));
+                if (position != null && ListRows.Of(list.GetValue(screen)).ElementAtOrDefault((int)position.GetValue(screen)!) is { } row)
+                {
+                    return row;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>One public constructor, whose parameters are all services (no text or numbers to give); a screen's may be optional.</summary>
+        private static bool IsInjectable(Type type, bool optionalAllowed = false)
         {
             var constructors = type.GetConstructors();
             return constructors.Length == 1 && constructors[0].GetParameters().All(p =>
                 !p.ParameterType.IsValueType && p.ParameterType != typeof(string) && !p.ParameterType.IsArray
-                && !p.ParameterType.IsGenericType && !p.HasDefaultValue);
+                && !p.ParameterType.IsGenericType && (optionalAllowed || !p.HasDefaultValue));
         }
 
         /// <summary>Builds a class through its longest public constructor: given values by name, services from the container, defaults for the rest.</summary>
