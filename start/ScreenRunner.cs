@@ -293,9 +293,9 @@ public sealed class ScreenRunner
         _ when IsScalar(value.GetType()) => value.ToString() ?? "",
         IEnumerable items => $"[{string.Join(", ", items.Cast<object?>().Take(10).Select(i => Format(i, depth + 1)))}]",
         ReactiveObject when !records => $"<{value.GetType().Name}>",
-        _ when depth < 2 => "{" + string.Join(", ", value.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-            .Where(p => p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(ReactiveObject) && IsReadable(p.PropertyType) && (IsScalar(p.PropertyType) || depth == 0))
-            .Select(p => $"{p.Name}={SafeGet(p, value, depth)}")) + "}",
+        _ when depth < 2 => "{" + string.Join(", ", Members(value)
+            .Where(m => IsReadable(m.type) && (IsScalar(m.type) || depth == 0))
+            .Select(m => $"{m.name}={SafeGet(m.get, depth)}")) + "}",
         _ => $"<{value.GetType().Name}>",
     };
 
@@ -311,11 +311,11 @@ public sealed class ScreenRunner
         }
     }
 
-    private static string SafeGet(PropertyInfo property, object owner, int depth)
+    private static string SafeGet(Func<object?> get, int depth)
     {
         try
         {
-            return Format(property.GetValue(owner), depth + 1);
+            return Format(get(), depth + 1);
         }
         catch (Exception ex)
         {
@@ -400,7 +400,11 @@ public sealed class ScreenRunner
         var command = member.get() ?? throw new InvalidOperationException($"{name} is not set");
         var parameterType = ParameterType(command.GetType());
         var parameter = parameterType != null ? Convert(arg, parameterType) : arg.Length == 0 ? null : arg;
-        if (!((ICommand)command).CanExecute(parameter)) throw new InvalidOperationException($"{name} is disabled now (greyed out)");
+        // A greyed-out button: its command cannot execute, or the screen's Is<Button>Enabled says no (FooterButton_Click: IsFooterButtonEnabled).
+        if (!((ICommand)command).CanExecute(parameter) || GetMember(vm, "Is" + Regex.Replace(name, "^Cmd_|_?Click$", "") + "Enabled") is false)
+        {
+            throw new InvalidOperationException($"{name} is disabled now (greyed out)");
+        }
 
         // A ReactiveCommand<TParam, TResult> runs through Execute(param) and is awaited to its end.
         var execute = command.GetType().GetMethod("Execute", BindingFlags.Public | BindingFlags.Instance, new[] { parameterType ?? typeof(object) });
@@ -454,6 +458,8 @@ public sealed class ScreenRunner
             if (pending != null) _pending.Remove(pending);
         }
         if (pending == null) throw new ArgumentException($"No interaction {name} is waiting");
+        // The dialog shown for it (opened above the screen that asks) closes with its answer.
+        if (_stack.IndexOf(pending.ViewModel) is var asking and >= 0 && asking < _stack.Count - 1) PopTo(asking);
         pending.Answer.TrySetResult(Convert(value, pending.OutputType));
         Signal();
     }

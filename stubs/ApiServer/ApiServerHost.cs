@@ -55,6 +55,11 @@ public sealed class ApiServerHost : IDisposable
         var response = context.Response;
         try
         {
+            if (context.Request.Url!.AbsolutePath == ApiHandlers.CardTokenPagePath)
+            {
+                await _handlers.AnswerCardTokenPage(context);
+                return;
+            }
             switch (context.Request.HttpMethod)
             {
                 case "POST":

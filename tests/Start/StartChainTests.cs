@@ -19,7 +19,7 @@ public class AppScreensCollection
 public class StartChainTests
 {
     /// <summary>The start's shipped assets, with the web API and file URLs pointed at the given server.</summary>
-    private static string AssetsFor(string serverBaseUrl)
+    internal static string AssetsFor(string serverBaseUrl)
     {
         var assets = Directory.CreateTempSubdirectory("suica-assets").FullName;
         foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Assets")))

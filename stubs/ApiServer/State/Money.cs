@@ -65,6 +65,7 @@ public partial class ServerState
 {
     private MoneyData? _money;
     private readonly HashSet<string> _tdsrTransIds = new();
+    private readonly HashSet<string> _tokenOneTimePasswords = new();
 
     /// <summary>The money state, read from data/money.json beside the program on first use.</summary>
     public MoneyData Money => _money ??= LoadMoney(Path.Combine(AppContext.BaseDirectory, "data", "money.json"));
@@ -87,7 +88,15 @@ public partial class ServerState
     }
 
     /// <summary>A one-time password for the card-number tokenizer (NACMSB11).</summary>
-    public string IssueTokenOneTimePassword() => Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8));
+    public string IssueTokenOneTimePassword()
+    {
+        var password = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8));
+        _tokenOneTimePasswords.Add(password);
+        return password;
+    }
+
+    /// <summary>Whether the tokenizer was given a password NACMSB11 issued; each works once.</summary>
+    public bool UseTokenOneTimePassword(string? password) => password != null && _tokenOneTimePasswords.Remove(password);
 
     /// <summary>A 3-D Secure transaction the card holder authenticates in (NACMSB17).</summary>
     public string StartThreeDSecure()

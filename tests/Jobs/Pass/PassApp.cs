@@ -86,7 +86,7 @@ internal sealed class PassApp : IDisposable
 
     /// <summary>
     /// The station search screen (S5) on screen: types the name, waits for the master's answer,
-    /// picks the station so named and decides it (back to the screen before).
+    /// taps the row of the station so named and decides it (back to the screen before).
     /// </summary>
     public async Task PickStationAsync(string name)
     {
@@ -97,7 +97,8 @@ internal sealed class PassApp : IDisposable
         {
             await Task.Delay(50);
         }
-        search.SelectedStationEntity = search.SearchStationResult.Items.First(s => s.DisplayName == name);
+        var row = search.SearchStationResult.Items.ToList().FindIndex(s => s.DisplayName == name);
+        await RunAsync($"set SelectedStationEntity SearchStationResult[{row}]");
         await RunAsync("run DecideStation");
     }
 

@@ -81,7 +81,8 @@ namespace Suica.App
         {
             Directory.CreateDirectory(options.DataDirectory);
             Logger.Initialize("Suica", options.DataDirectory);
-            ReactiveUI.RxApp.MainThreadScheduler = UiThread.Instance.Scheduler;
+            // Set on the UI thread itself: under a test runner, ReactiveUI keeps this scheduler per thread.
+            UiThread.Instance.Invoke(() => ReactiveUI.RxApp.MainThreadScheduler = UiThread.Instance.Scheduler);
 
             // Screens are made when they are shown; nothing is built or checked up front.
             Container.Options.EnableAutoVerification = false;

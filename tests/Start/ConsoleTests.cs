@@ -1,0 +1,186 @@
+using System.Reactive.Linq;
+using ApiServer;
+using Suica.App;
+using Suica.Model.Charge;
+using Suica.Model.UseCaseSessionProviders;
+using Suica.Start;
+using Suica.ViewModel;
+using Suica.ViewModel.ADSC_10;
+using Suica.ViewModel.ADSC_12;
+using Xunit;
+
+namespace Suica.Tests.Start;
+
+/// <summary>
+/// The console's part of the phone, through its runner over the app as start/run.sh joins them:
+/// each test starts at the splash and goes on with the lines a user types.
+/// </summary>
+[Collection(AppScreensCollection.Name)]
+public class ConsoleTests
+{
+    /// <summary>The stand-in server, the app and the runner, logged in from the splash.</summary>
+    private sealed class Phone : IDisposable
+    {
+        public ServerState State { get; } = ApiServerLoginTests.SeedState();
+        public StringWriter Screen { get; } = new();
+        public SuicaApp App { get; }
+        public ScreenRunner Runner { get; }
+        private readonly ApiServerHost _server;
+
+        public Phone(Action<ServerState>? arrange)
+        {
+            arrange?.Invoke(State);
+            _server = ApiServerLoginTests.StartServer(State);
+            App = new SuicaApp(new SuicaAppOptions(StartChainTests.AssetsFor(_server.BaseUrl), Directory.CreateTempSubdirectory("suica-data").FullName));
+            Runner = new ScreenRunner(App.Resolve, new[] { typeof(SuicaApp).Assembly }, Screen) { Timeout = TimeSpan.FromSeconds(15), Launch = App.Launch };
+            Runner.Show(App.Start());
+        }
+
+        public static async Task<Phone> LoginAsync(Action<ServerState>? arrange = null)
+        {
+            var phone = new Phone(arrange);
+            await phone.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click");
+            return phone;
+        }
+
+        public async Task Type(params string[] lines)
+        {
+            foreach (var line in lines) await Runner.ExecuteAsync(line);
+        }
+
+        public void Dispose()
+        {
+            App.Dispose();
+            _server.Dispose();
+        }
+    }
+
+    [Fact]
+    public async Task ARowTheScreenLists_IsChosenByIndex_IntoAPropertyOfTheRowsBaseType()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMembershipInfoViewModel", "run MemberStoreSettingButton_Click", "set SelectedMemberStore LinkageCardList[1]",
+            "run MemberStore_ItemClick", "answer ShowConfirmInteraction true");
+
+        Assert.Contains("[1] {storeName=\"カフェ・ステーション\"", phone.Screen.ToString());
+        Assert.Empty(phone.State.Pocket.StoreLinks);
+    }
+
+    [Fact]
+    public async Task AMemberOfARow_IsSetAsATapOnTheRowSetsIt()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open TicketMenuDialogViewModel", "run Cmd_GreenTicketFavoriteSection_Click", "run DeleteButton_Click",
+            "set FavoriteSectionList[0].Checked true", "run FavoriteSectionList_Click", "run Footer_RightButton_Click");
+
+        Assert.IsType<DisplayFavoriteGreenTicketSectionViewModel>(phone.Runner.Current);
+        Assert.Empty(phone.State.TicketsOf(phone.State.FindCardByIDm("0123456789ABCDEF")!.Value.card).FavoriteSections);
+    }
+
+    [Fact]
+    public async Task AGreyedOutButton_IsRefused_UntilTheScreenEnablesIt()
+    {
+        using var phone = await Phone.LoginAsync(state => state.Data.Articles[0].UpdateDate = new DateTime(2025, 4, 1));
+
+        await phone.Type("set SelectedItemIndex 0", "run Cmd_Adapter_ItemSelected", "run FooterButton_Click");
+        Assert.Contains("! FooterButton_Click is disabled now (greyed out)", phone.Screen.ToString());
+        Assert.NotEqual(new DateTime(2025, 4, 1), phone.State.Data.Members[0].AgreedArticles[1]);
+
+        await phone.Type("run ScrollEnd", "run FooterButton_Click");
+        Assert.Equal(new DateTime(2025, 4, 1), phone.State.Data.Members[0].AgreedArticles[1]);
+    }
+
+    [Fact]
+    public async Task AScreensSubscriptionOnTheMainThread_RunsAfterItsConstructor()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        // The green ticket menu knows the card's last purchase, which the new-section screen's
+        // constructor subscribes to on the main thread before it sets the fields the handler reads.
+        await phone.Type("open TicketMenuDialogViewModel", "run Cmd_PurchaseNewGreenTicket_Click", "open BuyNewGreenTicketViewModel");
+
+        Assert.IsType<BuyNewGreenTicketViewModel>(phone.Runner.Current);
+        Assert.DoesNotContain("\n! ", phone.Screen.ToString());
+    }
+
+    [Fact]
+    public async Task AnItemScreen_GetsTheItemChosenOnTheScreenThatAskedForIt_NotOnAClosedOne()
+    {
+        using var phone = await Phone.LoginAsync(state =>
+        {
+            state.Data.Articles[0].UpdateDate = new DateTime(2025, 4, 1);
+            state.Data.Articles.Add(new Article { ArticlesId = 2, ArticlesTitle = "個人情報の取扱い", UpdateDate = new DateTime(2025, 4, 1) });
+        });
+
+        await phone.Type("set SelectedItemIndex 1", "run Cmd_Adapter_ItemSelected", "run ScrollEnd", "run FooterButton_Click",
+            "set SelectedItemIndex 0", "run Cmd_Adapter_ItemSelected");
+
+        Assert.Equal(1, Assert.IsType<AgreementDetailViewModel>(phone.Runner.Current).AgreementInfoDetail.Id);
+    }
+
+    [Fact]
+    public async Task TheCardCarouselsCell_IsTheCardAtTheSelectedPosition_AndItsChargeButtonChargesThatCard()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMainViewModel", "open CardFaceViewModel", "run Cmd_RechargeButton_Click");
+
+        Assert.Equal("ShowRechargeDialog", Assert.Single(phone.Runner.Pending).Name);
+        var card = await phone.App.Resolve<IChargeSessionProvider>().GetChargeService(false).SelectedCardFaceInfoSubject.FirstAsync();
+        Assert.Equal(("JE000000000000010123456789ABCDEF", 1000), (card.Cid, card.ChargedBalance));
+        // The dialog closes: the app's screens share one busy guard, which the waiting tap holds.
+        await phone.Type("answer ShowRechargeDialog");
+    }
+
+    [Fact]
+    public async Task AReturnKey_GoesBackToTheScreenItNames()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMembershipInfoViewModel", "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick",
+            "run SuicaPocketArea_Click", "run AgreeButton_Click", "open SuicaPocketUnreceivedViewModel", "set SelectedItemIndex 0", "run ItemSelected",
+            "run ReceiveButton_Click", "answer ShowConfirmPopupInteraction true", "run FooterBottomButtonClickCommand");
+
+        Assert.Contains("-> StartReceiveSuicaPocket", phone.Screen.ToString());
+        Assert.False(Assert.IsType<SuicaPocketUnreceivedViewModel>(phone.Runner.Current).IsExists);
+    }
+
+    [Fact]
+    public async Task ALaunchUrl_StartsTheSplashWithItsQuery()
+    {
+        using var phone = new Phone(null);
+
+        await phone.Type("run LaunchView", "run FinishOnboarding", "launch suicaapp://launch?state=evdenex-state-0001", "run LaunchView");
+
+        Assert.Equal("hanako@example.jp", Assert.IsType<RegisterMemberInfoViewModel>(phone.Runner.Current).MailAddress);
+    }
+
+    [Fact]
+    public async Task APublicMethodTheViewCalls_RunsAsACommand()
+    {
+        using var phone = new Phone(null);
+
+        await phone.Type("open SuicaStatusDiagnosisResultsViewModel", "run TransitionLogin");
+
+        Assert.IsType<FirstMembershipLoginViewModel>(phone.Runner.Current);
+    }
+
+    [Fact]
+    public async Task J03_TheCardNumberPage_InTheWebView_TokenizesTheTypedNumber_ForTheSecurityCodeScreen()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMembershipInfoViewModel", "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick",
+            "run CreditCardSettingButton_Click", "set InputCreditCardNumber 4111111111111111", "set InputCreditHolderName TARO YAMADA",
+            "set CreditCardExpiryMonthSelectedIndex 12", "run CreditCardExpiry_PullDownLeftItemSelected",
+            "set CreditCardExpiryYearSelectedIndex 5", "run CreditCardExpiry_PullDownRightItemSelected", "run BtGoNext_Click",
+            "open CreditCardNumberTokenizationViewModel", "browse TokenizationURL", "answer ToTokenedNumberInteraction");
+
+        Assert.IsType<InputSecurityCodeWhenRegisterFromSuicaManagementViewModel>(phone.Runner.Current);
+        var token = await phone.App.Resolve<ITopMenuSessionProvider>().GetRegisterCreditCardService(false).TokenedCreditCardNumber.FirstAsync();
+        Assert.Matches("^411111[0-9]{6}1111$", token);
+        Assert.NotEqual("4111111111111111", token);
+    }
+}
