@@ -76,8 +76,6 @@ public sealed class ScreenRunner
         _out = output;
         _ui.Crashed += ex =>
         {
-            // The whole exception goes to the app's log, as the phone's logcat would show it.
-            Console.WriteLine(ex);
             lock (_gate) _events.Add($"! the app stopped on its UI thread: {ex.GetBaseException().GetType().Name}: {ex.GetBaseException().Message}");
         };
     }
@@ -380,10 +378,9 @@ public sealed class ScreenRunner
     private IEnumerable<(string name, Func<object?> get)> Lists(object vm)
     {
         foreach (var (name, _, get) in Members(vm).Where(m => ListRows.RowType(m.type) != null && IsReadable(m.type, lists: true))) yield return (name, get);
-        lock (_gate)
-        {
-            foreach (var ((_, name), rows) in _streamRows.Where(r => r.Key.vm == vm).ToList()) yield return (name, () => rows);
-        }
+        List<KeyValuePair<(object vm, string name), object?>> streams;
+        lock (_gate) streams = _streamRows.Where(r => r.Key.vm == vm).ToList();
+        foreach (var ((_, name), rows) in streams) yield return (name, () => rows);
     }
 
     /// <summary>Runs a command as a tap would (refused while it is disabled, as a greyed-out button), or a public method the screen's view calls.</summary>

@@ -78,6 +78,7 @@ namespace Suica.App
                 }
                 catch (Exception ex)
                 {
+                    Suica.Debug.Utility.Logger.Error(ex, "Unhandled on the UI thread");
                     Crashed?.Invoke(ex);
                 }
                 finally
