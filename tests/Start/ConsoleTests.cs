@@ -130,6 +130,9 @@ public class ConsoleTests
         Assert.Equal("ShowRechargeDialog", Assert.Single(phone.Runner.Pending).Name);
         var card = await phone.App.Resolve<IChargeSessionProvider>().GetChargeService(false).SelectedCardFaceInfoSubject.FirstAsync();
         Assert.Equal(("JE000000000000010123456789ABCDEF", 1000), (card.Cid, card.ChargedBalance));
+        // While its dialog is asked for, the button's command still runs: it is greyed out.
+        await phone.Type("run Cmd_RechargeButton_Click");
+        Assert.Contains("! Cmd_RechargeButton_Click is disabled now (greyed out)", phone.Screen.ToString());
         // The dialog closes: the app's screens share one busy guard, which the waiting tap holds.
         await phone.Type("answer ShowRechargeDialog");
     }
