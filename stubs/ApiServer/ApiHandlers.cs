@@ -353,6 +353,7 @@ public partial class ApiHandlers
                 item["bannerList"] = new JArray(_state.BannersOf(card).Concat(_state.RecoveryBannersOf(card)));
             }
             AddCardTickets(item, card);
+            AddCardFaces(item, card);
             list.Add(item);
         }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
@@ -360,6 +361,9 @@ public partial class ApiHandlers
 
     /// <summary>The card's tickets, for the partial file that keeps them.</summary>
     partial void AddCardTickets(JObject item, MemberCard card);
+
+    /// <summary>The card face designs offered and the card's own, for the partial file that keeps them.</summary>
+    partial void AddCardFaces(JObject item, MemberCard card);
 
     #endregion
 

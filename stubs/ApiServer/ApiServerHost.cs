@@ -1,6 +1,6 @@
 // Stand-in for the app's web API server: the HTTP side. POSTs to <base>/<apiID> carry the API
 // requests (answered by header.apiID; the access token comes as "Authorization: Bearer"), GETs fetch the files the app downloads (notices, station master, text resources),
-// with Last-Modified and If-Modified-Since.
+// with Last-Modified and If-Modified-Since, or the pages of SitePages.
 using System.Net;
 using System.Text;
 using Newtonsoft.Json.Linq;
@@ -10,6 +10,7 @@ namespace ApiServer;
 public sealed class ApiServerHost : IDisposable
 {
     private readonly HttpListener _listener = new();
+    private readonly ServerState _state;
     private readonly ApiHandlers _handlers;
     private readonly string _filesDirectory;
     private Task? _loop;
@@ -21,6 +22,7 @@ public sealed class ApiServerHost : IDisposable
 
     public ApiServerHost(ServerState state, int port, string filesDirectory)
     {
+        _state = state;
         _handlers = new ApiHandlers(state);
         _filesDirectory = Path.GetFullPath(filesDirectory);
         Port = port;
@@ -61,7 +63,7 @@ public sealed class ApiServerHost : IDisposable
                     await AnswerApi(context);
                     break;
                 case "GET":
-                    await AnswerFile(context);
+                    if (!SitePages.Answer(_state, context)) await AnswerFile(context);
                     break;
                 default:
                     response.StatusCode = 405;
@@ -150,7 +152,8 @@ public sealed class ApiServerHost : IDisposable
 
         var bytes = await File.ReadAllBytesAsync(path);
         context.Response.StatusCode = 200;
-        context.Response.ContentType = path.EndsWith(".json", StringComparison.OrdinalIgnoreCase) ? "application/json; charset=utf-8" : "application/octet-stream";
+        context.Response.ContentType = path.EndsWith(".json", StringComparison.OrdinalIgnoreCase) ? "application/json; charset=utf-8"
+            : path.EndsWith(".html", StringComparison.OrdinalIgnoreCase) ? "text/html; charset=utf-8" : "application/octet-stream";
         context.Response.ContentLength64 = bytes.Length;
         await context.Response.OutputStream.WriteAsync(bytes);
     }

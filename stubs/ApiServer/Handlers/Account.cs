@@ -26,7 +26,7 @@ public partial class ApiHandlers
             }
             mailAddress = member.MailAddress;
         }
-        var oneTimeCode = _state.SendConfirmCode(mailAddress, member);
+        var oneTimeCode = _state.SendConfirmCode(mailAddress, member, (string?)request.SelectToken("header.businessType"));
         var profile = member != null ? _state.Profile(member) : null;
         return Reply(Succeeded, new JObject
         {

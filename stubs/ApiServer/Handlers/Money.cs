@@ -410,14 +410,14 @@ public partial class ApiHandlers
 
     #region NACMSB21 券面
 
-    /// <summary>NACMSB21: the card face design the member chose.</summary>
+    /// <summary>NACMSB21: the card face design the member chose, one of those offered.</summary>
     [Api("NACMSB21")]
     private ApiReply UpdateCardFace(JObject request, string? accessToken)
     {
         var member = _state.MemberOfAccessToken(accessToken);
         if (member == null) return new ApiReply(401, null);
         var campaignCode = (string?)request.SelectToken("payload.cardFaceInformation.campaignCode");
-        if (string.IsNullOrEmpty(campaignCode))
+        if (!_state.Money.CardFaces.Any(f => f.CampaignCode == campaignCode))
         {
             return Reply(ServiceParameterError, null, "MNACMSBE0021", "券面デザインが選ばれていません。");
         }
@@ -435,6 +435,14 @@ public partial class ApiHandlers
             card.Optimist++;
         }
         return Reply(Succeeded, null);
+    }
+
+    partial void AddCardFaces(JObject item, MemberCard card)
+    {
+        var faces = _state.Money.CardFaces;
+        item["cardFaceInfoCandidate"] = JArray.FromObject(faces);
+        var shown = faces.FirstOrDefault(f => f.CampaignCode == _state.MoneyCardOf(card).CampaignCode) ?? faces.FirstOrDefault();
+        item["cardFaceInfo"] = new JObject { ["displayCampaignCode"] = shown?.CampaignCode, ["displayCampaignName"] = shown?.CampaignName };
     }
 
     #endregion

@@ -22,6 +22,10 @@ public class AccountData
     [JsonProperty("physicalCards")] public List<PhysicalCard> PhysicalCards { get; set; } = new();
     /// <summary>Accounts of the common ID, by the state the external login page hands back (NAKAEN02).</summary>
     [JsonProperty("evdenexAccounts")] public List<EvdenexAccount> EvdenexAccounts { get; set; } = new();
+    /// <summary>The app's launch URL, where the common-ID site sends the browser back.</summary>
+    [JsonProperty("appLaunchUrl")] public string AppLaunchUrl { get; set; } = "";
+    /// <summary>Seconds sign-ups stay paused (the member-limit check answers 503); 0 lets them through.</summary>
+    [JsonProperty("signUpPausedSeconds")] public int SignUpPausedSeconds { get; set; }
     /// <summary>Credit cards members registered, by the card they pay for.</summary>
     [JsonProperty("creditCards")] public List<RegisteredCreditCard> CreditCards { get; set; } = new();
     /// <summary>Profile parts the seed's members do not hold, by group user number.</summary>
@@ -45,6 +49,8 @@ public class EvdenexAccount
     [JsonProperty("birthday")] public DateTime? Birthday { get; set; }
     [JsonProperty("phoneNumber")] public string? PhoneNumber { get; set; }
     [JsonProperty("mailAddress")] public string? MailAddress { get; set; }
+    /// <summary>The member linked to the account; without one, the member who signed up with its mail address.</summary>
+    [JsonProperty("groupUserNumber")] public int? GroupUserNumber { get; set; }
 }
 
 public class RegisteredCreditCard
@@ -76,6 +82,8 @@ public class ConfirmCodeEntry
     public string ConfirmCode { get; init; } = "";
     /// <summary>The member the code was sent for; null for a sign-up.</summary>
     public Member? Member { get; init; }
+    /// <summary>NAKAMD04's business type: what the code is for (07 links the common ID).</summary>
+    public string? BusinessType { get; init; }
     /// <summary>True once the member typed the code right (NAKAMD05).</summary>
     public bool Confirmed { get; set; }
 }
@@ -122,11 +130,11 @@ public partial class ServerState
         File.Exists(path) ? JsonConvert.DeserializeObject<AccountData>(File.ReadAllText(path)) ?? new AccountData() : new AccountData();
 
     /// <summary>Sends a fresh confirm code to the address; the client gets back the one-time code that names it.</summary>
-    public string SendConfirmCode(string mailAddress, Member? member)
+    public string SendConfirmCode(string mailAddress, Member? member, string? businessType = null)
     {
         var confirmCode = System.Security.Cryptography.RandomNumberGenerator.GetInt32(0, 1_000_000).ToString("D6");
         var oneTimeCode = NewToken();
-        _confirmCodes[oneTimeCode] = new ConfirmCodeEntry { MailAddress = mailAddress, ConfirmCode = confirmCode, Member = member };
+        _confirmCodes[oneTimeCode] = new ConfirmCodeEntry { MailAddress = mailAddress, ConfirmCode = confirmCode, Member = member, BusinessType = businessType };
         SentMails.Add(new SentMail(mailAddress, "確認コードのお知らせ", $"確認コード: {confirmCode}"));
         Console.WriteLine($"[ApiServer] mail to {mailAddress}: confirm code {confirmCode}");
         return oneTimeCode;

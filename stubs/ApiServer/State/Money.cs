@@ -19,8 +19,20 @@ public class MoneyData
     [JsonProperty("threeDSecureCardTypes")] public List<string> ThreeDSecureCardTypes { get; set; } = new();
     /// <summary>Station names by "line-station" code (two hex bytes each), for the history records.</summary>
     [JsonProperty("stations")] public Dictionary<string, string> Stations { get; set; } = new();
+    /// <summary>Card face designs a member may choose (NAIQCI01 cardFaceInfoCandidate); the first is a card's own until one is chosen.</summary>
+    [JsonProperty("cardFaces")] public List<CardFace> CardFaces { get; set; } = new();
     /// <summary>Per card (by IDm) what the money APIs keep.</summary>
     [JsonProperty("cards")] public List<MoneyCard> Cards { get; set; } = new();
+}
+
+public class CardFace
+{
+    [JsonProperty("campaignCode")] public string CampaignCode { get; set; } = "";
+    [JsonProperty("campaignName")] public string CampaignName { get; set; } = "";
+    /// <summary>The image's URL, which the app downloads.</summary>
+    [JsonProperty("cardFaceImage")] public string CardFaceImage { get; set; } = "";
+    /// <summary>The last day the design may be chosen; empty for no end.</summary>
+    [JsonProperty("displayPeriod")] public string DisplayPeriod { get; set; } = "";
 }
 
 public class AmountRange

@@ -67,8 +67,8 @@ public class MembershipJobTests
 
         Assert.True((await reset.GetAuthenticationCodeObservable()).IsSuccessCode());
         reset.ConfirmCode.OnNext(jobs.LastConfirmCode("member@example.jp"));
-        reset.LastName.OnNext("ﾔﾏﾀﾞ");
-        reset.FirstName.OnNext("ﾀﾛｳ");
+        reset.LastName.OnNext("ヤマダ");
+        reset.FirstName.OnNext("タロウ");
         reset.BirthYear.OnNext(1990);
         reset.BirthMonth.OnNext(4);
         reset.BirthDay.OnNext(1);
@@ -90,8 +90,8 @@ public class MembershipJobTests
 
         await reset.GetAuthenticationCodeObservable();
         reset.ConfirmCode.OnNext(jobs.LastConfirmCode("member@example.jp"));
-        reset.LastName.OnNext("ﾔﾏﾀﾞ");
-        reset.FirstName.OnNext("ﾀﾛｳ");
+        reset.LastName.OnNext("ヤマダ");
+        reset.FirstName.OnNext("タロウ");
         reset.BirthYear.OnNext(1991);
         reset.BirthMonth.OnNext(4);
         reset.BirthDay.OnNext(1);

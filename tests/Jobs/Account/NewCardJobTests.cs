@@ -51,12 +51,12 @@ public class NewCardJobTests
         issue.InputSuicaName.OnNext("取込");
         var expiry = new DateTime(2035, 3, 31);
 
-        Assert.True(await issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
+        Assert.True(await issue.ExecuteImportCardObservable("JE801234567890123", expiry, null!));
 
         var newCid = await issue.IssuedSuicaCardCid.Take(1);
         Assert.Equal(2500, Assert.Single(jobs.Member.Cards, c => c.Cid == newCid).Balance);
         // The plastic card's value has moved: a second import of it is refused.
-        var again = await Assert.ThrowsAsync<WebApiWarningException>(() => IssueService(jobs).issue.ExecuteImportCardObservable("JE8012345678901", expiry, null!));
+        var again = await Assert.ThrowsAsync<WebApiWarningException>(() => IssueService(jobs).issue.ExecuteImportCardObservable("JE801234567890123", expiry, null!));
         Assert.Equal("2300", again.ResultCode);
     }
 }
