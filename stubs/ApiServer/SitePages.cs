@@ -9,9 +9,11 @@ namespace ApiServer;
 public partial class ServerState
 {
     /// <summary>
-    /// Where the common-ID site sends the browser back to the app, or an error text. The app's
-    /// session is encrypted for that system alone, so the site's user is the file's first account,
-    /// and a link goes to the member whose link code (NAKAMD05 business type 07) was confirmed last.
+    /// Where the common-ID site sends the browser back to the app, or an error text: a link (the
+    /// member whose link code, NAKAMD05 business type 07, was confirmed last) and a logout return
+    /// to a plain start; a login returns a one-time key (otp) of the account's member, a sign-up
+    /// the account's state. The app's session is encrypted for that system alone, so the site's
+    /// user is the file's first account.
     /// </summary>
     public (string? location, string? error) CommonIdReturn(string page)
     {
@@ -29,7 +31,7 @@ public partial class ServerState
             if (owner != null && owner != link.Value.Member) return (null, "この共通IDは他の会員と連携しています。");
             _confirmCodes.Remove(link.Key);
             account.GroupUserNumber = link.Value.Member!.GroupUserNumber;
-            return ($"{launch}?otp={NewOneTimeKey(link.Value.Member)}", null);
+            return (launch, null);
         }
         if (page != "RequestIdpAuthentication.aspx") return (null, "連携の確認コードが確認されていません。");
         return OwnerOf(account) is { } member
