@@ -278,7 +278,8 @@ public partial class ApiHandlers
                 }
                 var password = (string?)personal?["suicaPasswordAfter"];
                 DateTime? birthday = DateTime.TryParseExact((string?)personal?["birthday"], "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out var date) ? date : null;
-                if (string.IsNullOrEmpty(password) || birthday == null)
+                // A sign-up through the common ID signs in there, so it needs no password of its own.
+                if ((string.IsNullOrEmpty(password) && string.IsNullOrEmpty(state)) || birthday == null)
                 {
                     return Reply(ServiceParameterError, null, "MNAKAENE0002", "会員情報が足りません。");
                 }
@@ -288,7 +289,8 @@ public partial class ApiHandlers
                 var newMember = new Member
                 {
                     MailAddress = mailAddress,
-                    Password = password,
+                    Password = password ?? "",
+                    NonPasswordFlg = string.IsNullOrEmpty(password),
                     LastNameKana = (string?)personal?["lastNameKana"],
                     FirstNameKana = (string?)personal?["firstNameKana"],
                     Birthday = birthday,
