@@ -437,8 +437,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAVAME01: a plastic card to move into the phone, by number and expiry. Business type 03
-    /// only checks it; 01 (sign-up, with its one-time code) and 02 bind its value to the temporary
-    /// registration, once.
+    /// only checks it; 01 (sign-up, with its one-time code) and 02 bind its value, and the pass it
+    /// carries (now in the member's name), to the temporary registration, once.
     /// </summary>
     [Api("NAVAME01")]
     private ApiReply RequestMEChange(JObject request, string? accessToken)
@@ -463,6 +463,12 @@ public partial class ApiHandlers
         }
         physical.MovedToUserNumberTemp = registration.UserNumberTemp;
         registration.ImportedCard = physical;
+        if (physical.Pass is { } pass)
+        {
+            var holder = registration.Member ?? registration.NewMember!;
+            (pass.LastNameKana, pass.FirstNameKana) = (holder.LastNameKana, holder.FirstNameKana);
+            registration.Pass = pass;
+        }
         return Reply(Succeeded, null);
     }
 

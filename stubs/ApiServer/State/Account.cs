@@ -37,6 +37,8 @@ public class PhysicalCard
     [JsonProperty("suicaID")] public string SuicaID { get; set; } = "";
     [JsonProperty("endDate")] public string EndDate { get; set; } = "";
     [JsonProperty("balance")] public int Balance { get; set; }
+    /// <summary>The commuter pass the card carries, which moves with its value; its holder becomes the importing member.</summary>
+    [JsonProperty("pass")] public CommuterPass? Pass { get; set; }
     /// <summary>Set once the card's value has been bound to a registration: it moves only once.</summary>
     [JsonProperty("movedToUserNumberTemp")] public int? MovedToUserNumberTemp { get; set; }
 }
@@ -101,7 +103,7 @@ public class TempRegistration
     /// <summary>The plastic card whose value the new card takes over (NAVAME01).</summary>
     public PhysicalCard? ImportedCard { get; set; }
     /// <summary>The commuter pass the card is issued with (NAKAEN01 12), paid for with the registration.</summary>
-    public CommuterPass? Pass { get; init; }
+    public CommuterPass? Pass { get; set; }
     /// <summary>True for an import (NAKAEN01 13), which needs its plastic card before the card is fetched.</summary>
     public bool IsImport { get; init; }
     /// <summary>The member's card that moves to a new phone (NAVAMC02): it is issued again, not made anew.</summary>
@@ -126,8 +128,12 @@ public partial class ServerState
     /// <summary>Every mail the server sent, oldest first.</summary>
     public List<SentMail> SentMails { get; } = new();
 
-    private static AccountData LoadAccount(string path) =>
-        File.Exists(path) ? JsonConvert.DeserializeObject<AccountData>(File.ReadAllText(path)) ?? new AccountData() : new AccountData();
+    private static AccountData LoadAccount(string path)
+    {
+        var data = File.Exists(path) ? JsonConvert.DeserializeObject<AccountData>(File.ReadAllText(path)) ?? new AccountData() : new AccountData();
+        DateSeedPasses(data.PhysicalCards.Select(c => c.Pass));
+        return data;
+    }
 
     /// <summary>Sends a fresh confirm code to the address; the client gets back the one-time code that names it.</summary>
     public string SendConfirmCode(string mailAddress, Member? member, string? businessType = null)

@@ -130,13 +130,19 @@ public partial class ServerState
         var data = File.Exists(path)
             ? JsonConvert.DeserializeObject<PassData>(File.ReadAllText(path)) ?? new PassData()
             : new PassData();
-        foreach (var pass in data.Cards.Select(c => c.Pass).Where(p => p?.StartInDays != null))
+        DateSeedPasses(data.Cards.Select(c => c.Pass));
+        return data;
+    }
+
+    /// <summary>Dates the seed's passes given in days from today.</summary>
+    private static void DateSeedPasses(IEnumerable<CommuterPass?> passes)
+    {
+        foreach (var pass in passes.Where(p => p?.StartInDays != null))
         {
             pass!.StartDate = DateTime.Today.AddDays(pass.StartInDays!.Value);
             pass.EndDate = pass.StartDate.AddMonths(pass.TermOfValidity).AddDays(-1);
             pass.StartInDays = null;
         }
-        return data;
     }
 
     /// <summary>Passes sold with a card the server issued, until the chip shows the card's IDm.</summary>

@@ -54,7 +54,10 @@ public class NewCardJobTests
         Assert.True(await issue.ExecuteImportCardObservable("JE801234567890123", expiry, null!));
 
         var newCid = await issue.IssuedSuicaCardCid.Take(1);
-        Assert.Equal(2500, Assert.Single(jobs.Member.Cards, c => c.Cid == newCid).Balance);
+        var card = Assert.Single(jobs.Member.Cards, c => c.Cid == newCid);
+        Assert.Equal(2500, card.Balance);
+        // The commuter pass it carried is now the new card's, in the member's name.
+        Assert.Equal(("新宿", "ヤマダ"), (jobs.State.PassesOf(card.IDm).Pass?.Arrival, jobs.State.PassesOf(card.IDm).Pass?.LastNameKana));
         // The plastic card's value has moved: a second import of it is refused.
         var again = await Assert.ThrowsAsync<WebApiWarningException>(() => IssueService(jobs).issue.ExecuteImportCardObservable("JE801234567890123", expiry, null!));
         Assert.Equal("2300", again.ResultCode);
