@@ -1,6 +1,7 @@
 // Stand-in for the web pages the app opens or GETs outside the API: the common-ID site (a sign-in
 // service; its plain stand-in sends the browser straight back to the app with the launch URL the
-// app expects for the flow) and the check whether sign-ups are open (MemberLimitURL).
+// app expects for the flow; its inquiry page, OKBizBaseURL, shows the account) and the check
+// whether sign-ups are open (MemberLimitURL).
 using System.Net;
 using System.Text;
 
@@ -57,6 +58,14 @@ public static class SitePages
             if (wait > 0) response.Headers["Retry-After"] = wait.ToString();
             return true;
         }
+        if (path == "/okbiz/frjida/ka/kc/RequestCommonIdInquiryInfo.aspx")
+        {
+            // The site's user's account, as its inquiry page shows it.
+            var account = state.Locked(() => state.Account.EvdenexAccounts.FirstOrDefault());
+            Html(response, 200, account == null ? "共通IDのアカウントがありません。"
+                : $"共通ID: {account.MailAddress}（{account.LastNameKana} {account.FirstNameKana}）");
+            return true;
+        }
         var page = path.StartsWith(CommonIdPages, StringComparison.Ordinal) ? path.Substring(CommonIdPages.Length) : "";
         if (page is not ("RequestIdpAuthentication.aspx" or "StartCommonIdAssociate.aspx" or "RequestCommonIdLogout.aspx")) return false;
         var (location, error) = state.Locked(() => state.CommonIdReturn(page));
@@ -66,10 +75,14 @@ public static class SitePages
             response.Redirect(location);
             return true;
         }
-        var bytes = Encoding.UTF8.GetBytes($"<html><body><p>{error}</p></body></html>");
-        response.StatusCode = 409;
-        response.ContentType = "text/html; charset=utf-8";
-        response.OutputStream.Write(bytes);
+        Html(response, 409, error!);
         return true;
+    }
+
+    private static void Html(HttpListenerResponse response, int status, string text)
+    {
+        response.StatusCode = status;
+        response.ContentType = "text/html; charset=utf-8";
+        response.OutputStream.Write(Encoding.UTF8.GetBytes($"<html><body><p>{WebUtility.HtmlEncode(text)}</p></body></html>"));
     }
 }
