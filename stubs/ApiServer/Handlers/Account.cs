@@ -26,7 +26,7 @@ public partial class ApiHandlers
             }
             mailAddress = member.MailAddress;
         }
-        var oneTimeCode = _state.SendConfirmCode(mailAddress, member);
+        var oneTimeCode = _state.SendConfirmCode(mailAddress, member, (string?)request.SelectToken("header.businessType"));
         var profile = member != null ? _state.Profile(member) : null;
         return Reply(Succeeded, new JObject
         {
@@ -282,7 +282,8 @@ public partial class ApiHandlers
                 }
                 var password = (string?)personal?["suicaPasswordAfter"];
                 DateTime? birthday = DateTime.TryParseExact((string?)personal?["birthday"], "yyyyMMdd", null, System.Globalization.DateTimeStyles.None, out var date) ? date : null;
-                if (string.IsNullOrEmpty(password) || birthday == null)
+                // A sign-up through the common ID signs in there, so it needs no password of its own.
+                if ((string.IsNullOrEmpty(password) && string.IsNullOrEmpty(state)) || birthday == null)
                 {
                     return Reply(ServiceParameterError, null, "MNAKAENE0002", "会員情報が足りません。");
                 }
@@ -292,7 +293,8 @@ public partial class ApiHandlers
                 var newMember = new Member
                 {
                     MailAddress = mailAddress,
-                    Password = password,
+                    Password = password ?? "",
+                    NonPasswordFlg = string.IsNullOrEmpty(password),
                     LastNameKana = (string?)personal?["lastNameKana"],
                     FirstNameKana = (string?)personal?["firstNameKana"],
                     Birthday = birthday,
@@ -439,8 +441,8 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAVAME01: a plastic card to move into the phone, by number and expiry. Business type 03
-    /// only checks it; 01 (sign-up, with its one-time code) and 02 bind its value to the temporary
-    /// registration, once.
+    /// only checks it; 01 (sign-up, with its one-time code) and 02 bind its value, and the pass it
+    /// carries (now in the member's name), to the temporary registration, once.
     /// </summary>
     [Api("NAVAME01")]
     private ApiReply RequestMEChange(JObject request, string? accessToken)
@@ -465,6 +467,12 @@ public partial class ApiHandlers
         }
         physical.MovedToUserNumberTemp = registration.UserNumberTemp;
         registration.ImportedCard = physical;
+        if (physical.Pass is { } pass)
+        {
+            var holder = registration.Member ?? registration.NewMember!;
+            (pass.LastNameKana, pass.FirstNameKana) = (holder.LastNameKana, holder.FirstNameKana);
+            registration.Pass = pass;
+        }
         return Reply(Succeeded, null);
     }
 
