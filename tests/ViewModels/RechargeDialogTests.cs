@@ -17,14 +17,16 @@ public class RechargeDialogTests
     public async Task AnAmountButton_SelectsThatAmount_OnlyWhileTheBalanceStaysWithinTheLimit()
     {
         using var app = NewApp();
-        var dialog = app.Resolve<RechargeDialogViewModel>();
+        var runner = new Suica.Start.ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, TextWriter.Null);
+        await runner.ExecuteAsync("open RechargeDialogViewModel");
+        var dialog = Assert.IsType<RechargeDialogViewModel>(runner.Current);
 
-        dialog.CurrentAmount = 19_500;
+        await runner.ExecuteAsync("set CurrentAmount 19500");
         Assert.False(await dialog.Yen1000ButtonClicked.CanExecute.FirstAsync());
         Assert.True(await dialog.JustChargeClicked.CanExecute.FirstAsync());
 
-        dialog.CurrentAmount = 1_980;
-        await dialog.Yen1000ButtonClicked.Execute();
+        await runner.ExecuteAsync("set CurrentAmount 1980");
+        await runner.ExecuteAsync("run Yen1000ButtonClicked");
         Assert.Equal(1000, dialog.SelectedChargeAmount.Amount);
         Assert.Equal(SelectableChargeType._1000, dialog.SelectedChargeAmount.ChargeType);
         Assert.True(dialog.Yen1000ButtonSelected);
