@@ -19,7 +19,7 @@ namespace Suica.Tests.Start;
 public class ConsoleTests
 {
     /// <summary>The stand-in server, the app and the runner, logged in from the splash.</summary>
-    private sealed class Phone : IDisposable
+    internal sealed class Phone : IDisposable
     {
         public ServerState State { get; } = ApiServerLoginTests.SeedState();
         public StringWriter Screen { get; } = new();

@@ -17,7 +17,9 @@ using Suica.Debug.Utility;
 using Suica.Model.AutoLoginSettings;
 using Suica.Model.Extensions;
 using Suica.Model.Infomations;
+using Suica.Model.Interfaces;
 using Suica.Model.SearchStation;
+using Suica.Model.SuicaCardFace;
 using Suica.Model.TextResourceProvider;
 
 namespace Suica.Model.ApplicationStates
@@ -41,6 +43,8 @@ namespace Suica.Model.ApplicationStates
         private readonly ISearchStationInfoDownloader _searchStationInfoDownloader;
         private readonly ITextResourceProvider _textResourceProvider;
         private readonly ISuicaInfomationProvider _suicaInfomationProvider;
+        private readonly IRealmAccessService _realmAccessService;
+        private readonly IAppProperties _appProperties;
 
         private readonly ObservableCollection<ICard> _suicaCardInfoList = new();
         private readonly ObservableCollection<CardProperty> _suicaPassProperties = new();
@@ -60,7 +64,9 @@ namespace Suica.Model.ApplicationStates
                                IAutoLoginSettingsManager autoLoginSettingsManager,
                                ISearchStationInfoDownloader searchStationInfoDownloader,
                                ITextResourceProvider textResourceProvider,
-                               ISuicaInfomationProvider suicaInfomationProvider)
+                               ISuicaInfomationProvider suicaInfomationProvider,
+                               IRealmAccessService realmAccessService,
+                               IAppProperties appProperties)
         {
             _webAPI = webAPI;
             _felicaProvider = felicaProvider;
@@ -69,6 +75,8 @@ namespace Suica.Model.ApplicationStates
             _searchStationInfoDownloader = searchStationInfoDownloader;
             _textResourceProvider = textResourceProvider;
             _suicaInfomationProvider = suicaInfomationProvider;
+            _realmAccessService = realmAccessService;
+            _appProperties = appProperties;
 
             SuicaCardInfoList = new ReadOnlyObservableCollection<ICard>(_suicaCardInfoList);
             SuicaPassProperties = new ReadOnlyObservableCollection<CardProperty>(_suicaPassProperties);
@@ -295,35 +303,48 @@ namespace Suica.Model.ApplicationStates
         }
 
         /// <summary>
-        /// Fetches the current card's face image (the candidate the server shows for it) into
-        /// NormalImgBitmap, and records whether that worked.
+        /// Downloads the image of each card face design the server offers (NAIQCI01
+        /// cardFaceInfoCandidate: a file name under the resource root) that the local table does not
+        /// hold yet, into that table (SuicaCardFaceRealm, which the card cells and the design change
+        /// read by campaign code), and records whether that worked.
         /// </summary>
         public async Task GetSuicaCardFaceInfoImpl()
         {
             DownloadSuccessCardFaceImg = false;
             DownloadErrorCardFaceImg = false;
-            var cid = _currentCid;
-            var code = _cardList.FirstOrDefault(c => c.Cid == cid)?.CardFaceInfo?.DisplayCampaignCode;
-            var image = CardFaceInfoCandidateList.FirstOrDefault(c => c.CampaignCode == code)?.CardFaceImage;
-            if (string.IsNullOrEmpty(image) || !Uri.TryCreate(image, UriKind.Absolute, out var uri))
+            List<GetSuicaCardInfoResponse.CardFaceInfoCandidate> missing;
+            using (var realm = _realmAccessService.GetInstance())
+            {
+                missing = CardFaceInfoCandidateList.GroupBy(c => c.CampaignCode).Select(g => g.First())
+                    .Where(c => realm.Find<SuicaCardFaceRealm>(c.CampaignCode)?.cardFaceImageURL != c.CardFaceImage).ToList();
+            }
+            var downloaded = new List<SuicaCardFaceRealm>();
+            foreach (var face in missing)
+            {
+                try
+                {
+                    using var response = await _webAPI.GetAsync(new Uri(new Uri(_appProperties.Environment.ResourceRootURL), face.CardFaceImage));
+                    if (response.IsSuccessStatusCode)
+                    {
+                        downloaded.Add(new SuicaCardFaceRealm { campaignCode = face.CampaignCode, campaignName = face.CampaignName, cardFaceImageURL = face.CardFaceImage, displayPeriod = face.DisplayPeriod, ImageBody = await response.Content.ReadAsByteArrayAsync() });
+                        continue;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex, "Card face image download failed");
+                }
+                DownloadErrorCardFaceImg = true;
+            }
+            if (downloaded.Count == 0)
             {
                 return;
             }
-            try
+            using (var realm = _realmAccessService.GetInstance())
             {
-                using var response = await _webAPI.GetAsync(uri);
-                if (response.IsSuccessStatusCode)
-                {
-                    NormalImgBitmap = await response.Content.ReadAsByteArrayAsync();
-                    DownloadSuccessCardFaceImg = true;
-                    return;
-                }
+                await realm.WriteAsync(() => downloaded.ForEach(face => realm.Add(face, true)));
             }
-            catch (Exception ex)
-            {
-                Logger.Error(ex, "Card face image download failed");
-            }
-            DownloadErrorCardFaceImg = true;
+            DownloadSuccessCardFaceImg = true;
         }
 
         /// <summary>

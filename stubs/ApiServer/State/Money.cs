@@ -29,7 +29,7 @@ public class CardFace
 {
     [JsonProperty("campaignCode")] public string CampaignCode { get; set; } = "";
     [JsonProperty("campaignName")] public string CampaignName { get; set; } = "";
-    /// <summary>The image's URL, which the app downloads.</summary>
+    /// <summary>The image's file name under the resource root (data/files), which the app downloads.</summary>
     [JsonProperty("cardFaceImage")] public string CardFaceImage { get; set; } = "";
     /// <summary>The last day the design may be chosen; empty for no end.</summary>
     [JsonProperty("displayPeriod")] public string DisplayPeriod { get; set; } = "";

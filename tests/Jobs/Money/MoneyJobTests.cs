@@ -11,6 +11,8 @@ using Suica.Model.SuicaNameChange;
 using Suica.Model.SuicaOtherSettings;
 using Suica.Model.UseCaseSessionProviders;
 using Suica.Model.ViewExpress;
+using Suica.ViewModel;
+using Suica.ViewModel.ADSC_10;
 using System.Reactive.Linq;
 using Xunit;
 using static Suica.Tests.Jobs.Money.MoneyApp;
@@ -196,7 +198,7 @@ public class MoneyJobTests
     }
 
     [Fact]
-    public async Task J05_NameFaceAndServiceSwitches_AreChangedOnTheServer()
+    public async Task J05_NameAndServiceSwitches_AreChangedOnTheServer()
     {
         using var app = await StartAsync();
         var manage = app.App.Resolve<ISuicaManageTopSessionProvider>();
@@ -208,9 +210,6 @@ public class MoneyJobTests
         await names.UpdateUserInfoObservable(new() { new UpdateUserInfoCard { IDm = card.IDm, Cid = card.Cid, SuicaCardName = "通勤用" } });
         Assert.True(await names.GetSuicaCardInfoObservable(new() { new GetSuicaCardInfoCard { IDm = card.IDm, Cid = card.Cid } }));
         Assert.Equal(("通勤用", "通勤用"), (app.Card.SuicaCardName, names.CurrentSuicaCardName.Value));
-
-        await app.App.Resolve<ITopMenuSessionProvider>().GetMembershipMenuSelectedSuicaCardService().UpdateCradFaceSelectInfo(IDm, Cid, "CAMPAIGN01");
-        Assert.Equal("CAMPAIGN01", app.State.MoneyCardOf(app.Card).CampaignCode);
 
         var settings = manage.GetSuicaOtherSettingsService();
         Assert.True(await settings.GetOtherSettingsInfoObservable(new() { new SuicaOtherSettingsCard { IDm = IDm, Cid = Cid } }));
@@ -224,6 +223,23 @@ public class MoneyJobTests
         // The chip holds the switches too, so they read back as set.
         Assert.True(await settings.GetOtherSettingsInfoObservable(new() { new SuicaOtherSettingsCard { IDm = IDm, Cid = Cid } }));
         Assert.Equal((false, false, true), (settings.IsSfUsableEnabled.Value, settings.IsVoiceGuidanceEnabled.Value, settings.IsTouchDeGoShinkansenEnabled.Value));
+    }
+
+    [Fact]
+    public async Task J05_ADesignChosenOnTheDesignScreen_IsSentAndTheCardTabShowsIt_OnceTheRefreshHasStoredTheOfferedDesigns()
+    {
+        using var phone = await Suica.Tests.Start.ConsoleTests.Phone.LoginAsync();
+
+        // The card tab's refresh stores the designs NAIQCI01 offers, which the management screen checks for.
+        await phone.Type("run RefreshCardData", "answer SuccessDownloadNewSuicaImgInteraction", "open SuicaMembershipInfoViewModel",
+            "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick", "run SuicaDesignChangeButton_Click");
+        Assert.IsType<SuicaDesignChangeViewModel>(phone.Runner.Current);
+        await phone.Type("set LastSelectedSuicaIndex 1", "run btChange_Click", "answer NoticeChangeConfirm",
+            "run RefreshCardData", "open SuicaMainViewModel", "open CardFaceViewModel");
+
+        Assert.Equal("CAMPAIGN02", phone.State.MoneyCardOf(phone.State.FindCardByIDm(IDm)!.Value.card).CampaignCode);
+        var image = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "files", "cardface", "CAMPAIGN02.png"));
+        Assert.Equal(image, Assert.IsType<CardFaceViewModel>(phone.Runner.Current).CardFaceImg);
     }
 
     [Fact]
