@@ -384,9 +384,9 @@ public sealed class ScreenRunner
     }
 
     /// <summary>Runs a command as a tap would (refused while it is disabled, as a greyed-out button), or a public method the screen's view calls.</summary>
-    private Task Run(string name, string arg)
+    private Task Run(string name, string arg, object? screen = null)
     {
-        var vm = Current ?? throw new InvalidOperationException("No screen.");
+        var vm = screen ?? Current ?? throw new InvalidOperationException("No screen.");
         var member = Members(vm).FirstOrDefault(m => m.name == name && IsCommand(m.type));
         if (member.name == null)
         {
@@ -455,8 +455,8 @@ public sealed class ScreenRunner
             if (pending != null) _pending.Remove(pending);
         }
         if (pending == null) throw new ArgumentException($"No interaction {name} is waiting");
-        // The dialog shown for it (opened above the screen that asks) closes with its answer.
-        if (_stack.IndexOf(pending.ViewModel) is var asking and >= 0 && asking < _stack.Count - 1) PopTo(asking);
+        // The dialogs shown for it (opened since it was raised) close with its answer.
+        if (_stack.Contains(pending.ViewModel) && _stack.Count > pending.Depth && _stack.Skip(pending.Depth).All(s => s is Suica.ViewModel.SuicaDialogBaseViewModel)) PopTo(pending.Depth - 1);
         pending.Answer.TrySetResult(Convert(value, pending.OutputType));
         Signal();
     }
@@ -574,7 +574,7 @@ public sealed class ScreenRunner
         }
     }
 
-    /// <summary>What a screen does when it appears: activates the view model and runs its saved callback.</summary>
+    /// <summary>What a screen does when it appears: activates the view model, runs its saved callback and its resume command.</summary>
     private void Activate(object vm)
     {
         SetMember(vm, "IsActiveated", true);
@@ -584,6 +584,20 @@ public sealed class ScreenRunner
         {
             Track(callback);
         }
+        // The view runs its resume command (Cmd_OnResume, ShowOnResume ...) each time the screen appears.
+        Task[] showing;
+        lock (_gate) showing = _running.ToArray();
+        foreach (var resume in Members(vm).Where(m => IsCommand(m.type) && m.name.Contains("OnResume", StringComparison.Ordinal)))
+        {
+            Track(ResumeAsync(vm, resume.name, showing));
+        }
+    }
+
+    /// <summary>Runs a resume command once the work that showed the screen is done, as the phone resumes a screen after the tap that opened it.</summary>
+    private async Task ResumeAsync(object vm, string name, Task[] showing)
+    {
+        await Task.WhenAny(Task.WhenAll(showing));
+        await await _ui.RunAsync(() => GetMember(vm, name) is ICommand command && command.CanExecute(null) ? Run(name, "", vm) : Task.CompletedTask);
     }
 
     private void Deactivate(object vm)
@@ -636,6 +650,7 @@ public sealed class ScreenRunner
             var pending = new PendingInteraction(vm, name, context.Input, typeof(TOutput));
             lock (_gate)
             {
+                pending.Depth = _stack.Count;
                 _pending.Add(pending);
                 _events.Add($"?? {vm.GetType().Name}.{name}({Format(context.Input)})  -> answer {name} <{typeof(TOutput).Name}>");
             }
@@ -804,4 +819,7 @@ public sealed class ScreenRunner
 public sealed record PendingInteraction(object ViewModel, string Name, object? Input, Type OutputType)
 {
     public TaskCompletionSource<object?> Answer { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+    /// <summary>How many screens were open when it was raised.</summary>
+    public int Depth { get; set; }
 }

@@ -296,7 +296,7 @@ namespace Suica.Model.ApplicationStates
 
         /// <summary>
         /// Fetches the current card's face image (the candidate the server shows for it) into
-        /// NormalImgBitmap, and records whether that worked.
+        /// NormalImgBitmap, and records whether that worked and brought a new image in place of the one shown.
         /// </summary>
         public async Task GetSuicaCardFaceInfoImpl()
         {
@@ -314,8 +314,9 @@ namespace Suica.Model.ApplicationStates
                 using var response = await _webAPI.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
-                    NormalImgBitmap = await response.Content.ReadAsByteArrayAsync();
-                    DownloadSuccessCardFaceImg = true;
+                    var bytes = await response.Content.ReadAsByteArrayAsync();
+                    DownloadSuccessCardFaceImg = NormalImgBitmap != null && !bytes.AsSpan().SequenceEqual(NormalImgBitmap);
+                    NormalImgBitmap = bytes;
                     return;
                 }
             }

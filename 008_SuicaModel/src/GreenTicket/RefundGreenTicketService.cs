@@ -148,6 +148,8 @@ namespace Suica.Model.GreenTicket
                 return BusinessResultCode.Default;
             }
             await _felicaProvider.CardAccess(cid, card.LinkageData);
+            // The screens read the ticket from the chip and the card list: both are read again.
+            await _appStateService.GetSuicaCardInfoAsync(true);
             return code;
         }
     }

@@ -155,6 +155,8 @@ namespace Suica.Model.GreenTicketPresentReceive
                 return false;
             }
             await _felicaProvider.CardAccess(cid, linkageData);
+            // The screens read the ticket from the chip and the card list: both are read again.
+            await _appStateService.GetSuicaCardInfoAsync(true);
             return true;
         }
     }

@@ -14,7 +14,7 @@ namespace Suica.Model.BusinessEntity.Tickets
         /// 券面情報一覧を取得する（定期券・グリーン券・おトクなきっぷの順）
         /// </summary>
         /// <param name="card">カード情報</param>
-        /// <param name="greenSaleInfo">ICチップのグリーン券発売情報（サーバー未反映のグリーン券）</param>
+        /// <param name="greenSaleInfo">ICチップのグリーン券発売情報（サーバー未反映のグリーン券。全て0なら無し）</param>
         public static IList<TicketFace> GetTicketFaces(this GetSuicaCardInfoResponse.Card card, string greenSaleInfo)
         {
             var faces = new List<TicketFace>();
@@ -41,7 +41,7 @@ namespace Suica.Model.BusinessEntity.Tickets
                     ExpirationEnd = green.PurchaseDate?.ToString(DateFormat),
                 });
             }
-            else if (!string.IsNullOrEmpty(greenSaleInfo))
+            else if (!string.IsNullOrEmpty(greenSaleInfo) && greenSaleInfo.Trim('0').Length > 0)
             {
                 faces.Add(new TicketFace
                 {
