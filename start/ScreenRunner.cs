@@ -455,8 +455,8 @@ public sealed class ScreenRunner
             if (pending != null) _pending.Remove(pending);
         }
         if (pending == null) throw new ArgumentException($"No interaction {name} is waiting");
-        // The dialogs shown for it (opened since it was raised) close with its answer.
-        if (_stack.Contains(pending.ViewModel) && _stack.Count > pending.Depth && _stack.Skip(pending.Depth).All(s => s is Suica.ViewModel.SuicaDialogBaseViewModel)) PopTo(pending.Depth - 1);
+        // The dialog shown for it (opened above the screen that asks) closes with its answer.
+        if (_stack.IndexOf(pending.ViewModel) is var asking and >= 0 && asking < _stack.Count - 1) PopTo(asking);
         pending.Answer.TrySetResult(Convert(value, pending.OutputType));
         Signal();
     }
@@ -650,7 +650,6 @@ public sealed class ScreenRunner
             var pending = new PendingInteraction(vm, name, context.Input, typeof(TOutput));
             lock (_gate)
             {
-                pending.Depth = _stack.Count;
                 _pending.Add(pending);
                 _events.Add($"?? {vm.GetType().Name}.{name}({Format(context.Input)})  -> answer {name} <{typeof(TOutput).Name}>");
             }
@@ -819,7 +818,4 @@ public sealed class ScreenRunner
 public sealed record PendingInteraction(object ViewModel, string Name, object? Input, Type OutputType)
 {
     public TaskCompletionSource<object?> Answer { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
-
-    /// <summary>How many screens were open when it was raised.</summary>
-    public int Depth { get; set; }
 }

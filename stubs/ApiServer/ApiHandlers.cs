@@ -347,6 +347,12 @@ public partial class ApiHandlers
                         ["autoChargeStatus"] = card.AutoChargeStatus,
                     },
                 };
+                if (_state.CreditCardOf(card) is { } creditCard)
+                {
+                    // The card's credit card, its number masked to the last four digits.
+                    item["userInfo"]!["creditCard"] = CreditCardJson(creditCard);
+                    item["userInfo"]!["creditCard"]!["cardNumber"] = creditCard.CardNumber?[^Math.Min(4, creditCard.CardNumber.Length)..];
+                }
             }
             if (Wants("commuterPass"))
             {

@@ -1,45 +1,41 @@
 using MFCCommonLibrary.Interfaces;
-using MobileSuicaNGAPI.API.NAKHGR;
 using System.Reactive.Linq;
 using MobileSuicaNGAPI.Util;
 using Suica.Model.Enum;
 using Suica.Model.GreenTicket;
 using Suica.Model.GreenTicketPresentReceive;
-using Suica.Model.Utils;
+using Suica.Model.BusinessEntity.Tickets;
+using Suica.ViewModel;
+using ApiServer;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Ticket;
 
-/// <summary>J22-J25: green tickets through the app's own services over the real web API client.</summary>
+/// <summary>J22-J25: green tickets, J22 on its screens through the console's runner, the others through the app's own services over the real web API client.</summary>
 [Collection(TicketJobApp.Collection)]
 public class GreenTicketJobTests
 {
-    private static async Task BuyAsync(IBuyNewGreenTicketService buy, string departure, string arrival)
-    {
-        buy.DecidedDeparture.OnNext(departure);
-        buy.DecidedArrival.OnNext(arrival);
-        buy.PurchaseGreenWay.OnNext(PurchaseGreenWay.New);
-        Assert.Equal(BusinessResultCode.Succeeded, await buy.GetGreenFareAsync());
-        buy.SettlementInfoMode.OnNext(RequestGreenPurchaseRequest.eSettlementInfoMode.googlePay);
-        Assert.Equal(BusinessResultCode.Succeeded, await buy.PurchaseGreenTicket("wallet-token", null!));
-    }
-
     [Fact]
-    public async Task J22_BuyingASection_PutsTodaysTicketOnTheCard_AtTheQuotedFare()
+    public async Task J22_ASectionFoundByItsReadings_BoughtWithTheCardsCreditCard_IsOnTheChip_AndOnTheCardTab()
     {
-        using var job = await TicketJobApp.StartAsync();
-        var buy = job.Resolve<IBuyNewGreenTicketService>();
+        using var job = await TicketJobApp.LoginOnScreensAsync(state =>
+        {
+            state.Account.CreditCards.Add(new RegisteredCreditCard { IDm = TicketJobApp.CardIDm, BrandType = "01", CardType = "VISA", TokenVersion = "1", CardNumber = "4111110000001111", CardPeriod = "209912" });
+            state.FindCardByIDm(TicketJobApp.CardIDm)!.Value.card.CreditCardRegistered = true;
+        });
+        Assert.DoesNotContain(Assert.IsType<SuicaMainViewModel>(job.Runner.Current).CurrentCardTicketFaces.Items, f => f.TicketType == TicketType.Green);
 
-        await BuyAsync(buy, "東京", "横浜");
+        await job.Type("run Cmd_FooterButton_Click", "answer ShowTicketDialogInteraction", "open TicketMenuDialogViewModel", "run Cmd_PurchaseNewGreenTicket_Click",
+            "run SelectBuyNewGreenTicketView", "run Departure_Click", "set EnterStationText とうきょう", "run EnteraingStation_TextChanged",
+            "set SelectedStation SearchResultObservable[0]", "run SearchStationAdapter_StationSelected", "run Arrival_Click", "set EnterStationText おだ",
+            "run EnteraingStation_TextChanged", "set SelectedStation SearchResultObservable[0]", "run SearchStationAdapter_StationSelected",
+            "run FooterButton_Click", "run PayByCreditButton_Click", "answer PurchaseConfirm true", "answer PurchaseSuccess", "open SuicaMainViewModel");
 
-        var quoted = await buy.TicketFaceSubject.GetValueOrDefault();
         var held = job.Tickets.GreenTicket!;
-        Assert.Equal(("東京", "横浜", quoted!.Fare), (held.DepartureStation, held.ArrivalStation, (int?)held.Fare));
-        Assert.Equal(DateTime.Today, held.PurchaseDate.Date);
-        Assert.Contains(job.Tickets.GreenHistory, h => h.ArrivalStation == "横浜" && h.PurchasedDateTime.Date == DateTime.Today);
-        // The chip's green block holds the ticket, unused, so the screens offer its refund.
+        Assert.Equal(("東京", "小田原", DateTime.Today), (held.DepartureStation, held.ArrivalStation, held.PurchaseDate.Date));
         var chip = (await job.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { job.Card.Cid })).Single();
         Assert.Equal((false, false), (chip.GreenSaleInfo == "00000000000000000000", chip.IsGreenCarTicketUsed));
+        Assert.Contains(Assert.IsType<SuicaMainViewModel>(job.Runner.Current).CurrentCardTicketFaces.Items, f => f.TicketType == TicketType.Green && f.TicketDisplay == "東京～小田原");
     }
 
     [Fact]

@@ -3,6 +3,8 @@ using MobileSuicaNGAPI.Client;
 using Suica.App;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Login;
+using Suica.Start;
+using Suica.Tests.Start;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Ticket;
@@ -44,6 +46,27 @@ internal sealed class TicketJobApp : IDisposable
         await app.Resolve<ILoginService>().MobileSuicaLoginAsync("Suica1234");
         await appState.RefleshChip();
         return new TicketJobApp(state, server, app);
+    }
+
+    /// <summary>The console's runner over the app, for a job run on its screens.</summary>
+    public ScreenRunner Runner { get; private init; } = null!;
+
+    /// <summary>The app on the console's runner, logged in from the splash with the lines a user types, on the card tab.</summary>
+    public static async Task<TicketJobApp> LoginOnScreensAsync(Action<ServerState> arrange)
+    {
+        var state = ApiServerLoginTests.SeedState();
+        arrange(state);
+        var server = ApiServerLoginTests.StartServer(state);
+        var app = new SuicaApp(new SuicaAppOptions(StartChainTests.AssetsFor(server.BaseUrl), Directory.CreateTempSubdirectory("suica-data").FullName));
+        var job = new TicketJobApp(state, server, app) { Runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, new StringWriter()) { Timeout = TimeSpan.FromSeconds(30) } };
+        job.Runner.Show(app.Start());
+        await job.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "open SuicaMainViewModel");
+        return job;
+    }
+
+    public async Task Type(params string[] lines)
+    {
+        foreach (var line in lines) await Runner.ExecuteAsync(line);
     }
 
     public T Resolve<T>() where T : class => App.Resolve<T>();

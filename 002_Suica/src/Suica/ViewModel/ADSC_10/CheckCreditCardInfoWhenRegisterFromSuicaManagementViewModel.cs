@@ -76,7 +76,7 @@ public class CheckCreditCardInfoWhenRegisterFromSuicaManagementViewModel : Check
     private IObservable<string> GetRegisterdCardNumber()
     {
         return _registerCreditCardService.RegisteredCreditCard
-            .Select(card => card.CardNumber);
+            .Select(card => card?.CardNumber);
     }
 
     /// <summary>
