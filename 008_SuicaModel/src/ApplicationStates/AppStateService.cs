@@ -306,17 +306,20 @@ namespace Suica.Model.ApplicationStates
         /// Downloads the image of each card face design the server offers (NAIQCI01
         /// cardFaceInfoCandidate: a file name under the resource root) that the local table does not
         /// hold yet, into that table (SuicaCardFaceRealm, which the card cells and the design change
-        /// read by campaign code), and records whether that worked.
+        /// read by campaign code), and records whether that worked and brought a new image in place of
+        /// one held before.
         /// </summary>
         public async Task GetSuicaCardFaceInfoImpl()
         {
             DownloadSuccessCardFaceImg = false;
             DownloadErrorCardFaceImg = false;
             List<GetSuicaCardInfoResponse.CardFaceInfoCandidate> missing;
+            bool replacing;
             using (var realm = _realmAccessService.GetInstance())
             {
                 missing = CardFaceInfoCandidateList.GroupBy(c => c.CampaignCode).Select(g => g.First())
                     .Where(c => realm.Find<SuicaCardFaceRealm>(c.CampaignCode)?.cardFaceImageURL != c.CardFaceImage).ToList();
+                replacing = missing.Any(c => realm.Find<SuicaCardFaceRealm>(c.CampaignCode) != null);
             }
             var downloaded = new List<SuicaCardFaceRealm>();
             foreach (var face in missing)
@@ -344,7 +347,7 @@ namespace Suica.Model.ApplicationStates
             {
                 await realm.WriteAsync(() => downloaded.ForEach(face => realm.Add(face, true)));
             }
-            DownloadSuccessCardFaceImg = true;
+            DownloadSuccessCardFaceImg = replacing;
         }
 
         /// <summary>

@@ -226,12 +226,12 @@ public class MoneyJobTests
     }
 
     [Fact]
-    public async Task J05_ADesignChosenOnTheDesignScreen_IsSentAndTheCardTabShowsIt_OnceTheRefreshHasStoredTheOfferedDesigns()
+    public async Task J05_ADesignChosenOnTheDesignScreen_IsSentAndTheCardTabShowsIt_OnceTheMainScreenHasStoredTheOfferedDesigns()
     {
         using var phone = await Suica.Tests.Start.ConsoleTests.Phone.LoginAsync();
 
-        // The card tab's refresh stores the designs NAIQCI01 offers, which the management screen checks for.
-        await phone.Type("run RefreshCardData", "answer SuccessDownloadNewSuicaImgInteraction", "open SuicaMembershipInfoViewModel",
+        // The main screen's resume stores the designs NAIQCI01 offers, which the management screen checks for.
+        await phone.Type("open SuicaMembershipInfoViewModel",
             "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick", "run SuicaDesignChangeButton_Click");
         Assert.IsType<SuicaDesignChangeViewModel>(phone.Runner.Current);
         await phone.Type("set LastSelectedSuicaIndex 1", "run btChange_Click", "answer NoticeChangeConfirm",
