@@ -52,6 +52,7 @@ public sealed class ScreenRunner
     private readonly List<object> _stack = new();
     private readonly List<PendingInteraction> _pending = new();
     private readonly List<Task> _running = new();
+    private readonly HashSet<object> _executing = new(ReferenceEqualityComparer.Instance);
     private readonly HashSet<object> _attached = new(ReferenceEqualityComparer.Instance);
     private readonly List<string> _events = new();
     private readonly Dictionary<(object vm, string name), object?> _streamRows = new();
@@ -190,7 +191,7 @@ public sealed class ScreenRunner
         return true;
     }
 
-    /// <summary>Waits until the UI thread is idle and nothing runs, or an interaction waits for its answer.</summary>
+    /// <summary>Waits until the UI thread is idle and nothing runs (no command either), or an interaction waits for its answer.</summary>
     public async Task WaitUntilQuietAsync()
     {
         var deadline = DateTime.UtcNow + Timeout;
@@ -201,7 +202,7 @@ public sealed class ScreenRunner
             lock (_gate)
             {
                 _running.RemoveAll(t => t.IsCompleted);
-                var quiet = _ui.IsIdle && (_running.Count == 0 || _pending.Count > 0);
+                var quiet = _ui.IsIdle && (_running.Count + _executing.Count == 0 || _pending.Count > 0);
                 quietChecks = quiet ? quietChecks + 1 : 0;
                 signal = quiet ? Task.Delay(50) : _changed.Task;
             }
@@ -616,6 +617,15 @@ public sealed class ScreenRunner
             {
                 typeof(ScreenRunner).GetMethod(nameof(HandleInteraction), BindingFlags.NonPublic | BindingFlags.Instance)!
                     .MakeGenericMethod(io).Invoke(this, new[] { vm, name, value });
+            }
+            else if (value is IReactiveCommand command)
+            {
+                // A command the app runs itself (from a message, or going on after an answered dialog) is waited for as one `run` starts.
+                command.IsExecuting.Subscribe(executing =>
+                {
+                    lock (_gate) _ = executing ? _executing.Add(command) : _executing.Remove(command);
+                    Signal();
+                });
             }
             else if (name == "TransitionStream" && value is IObservable<string> transitions)
             {

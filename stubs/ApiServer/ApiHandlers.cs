@@ -83,13 +83,14 @@ public partial class ApiHandlers
 
         var startupInfo = new JObject
         {
-            // A card a member holds starts at login, or once, after the member went to link the
+            // A card a member holds starts at login (at the main screen when the app asks in that
+            // member's session), or once, after the member went to link the
             // account to the common ID, at the inquiry code; a phone with no card of ours (a new
             // phone, or only other issuers' cards) at the first-login screen (sign up, log in or
             // move cards); a card no member holds (left by an older app, or moved to another
             // phone) cannot be used: the splash moves or deletes a card an older app left.
             ["screenID"] = owner is { } linking && _state.CommonIdLinkStarted.Remove(linking.member) ? "AccountRestoreMF"
-                : owner != null ? "Login" : cards.Count == others.Count ? "NotSuicaCard" : "NotAvailable",
+                : owner != null ? (_state.MemberOfAccessToken(accessToken) == owner.Value.member ? "Main" : "Login") : cards.Count == others.Count ? "NotSuicaCard" : "NotAvailable",
             ["evdeNexLinkState"] = 0,
             ["cardAddDeterFlag"] = false,
         };

@@ -138,6 +138,44 @@ public class ConsoleTests
     }
 
     [Fact]
+    public async Task J01_WorkTheAppGoesOnWithAfterAnAnsweredDialog_IsWaitedFor_AsARunCommandIs()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMainViewModel", "open CardFaceViewModel", "run Cmd_RechargeButton_Click", "answer ShowRechargeDialog",
+            "open RechargeDialogViewModel", "run Cmd_GetCurrentBalance", "run Yen2000ButtonClicked", "run GooglePayButtonClicked",
+            "answer ExecuteChargeConfirmation true", "answer ShowChargeProgressDialog", "answer GooglePaymentInteraction wallet-token");
+
+        // The charge (the chip's write takes seconds) has ended before the prompt comes back.
+        Assert.Equal("DismissChargeProgressDialog", Assert.Single(phone.Runner.Pending).Name);
+        Assert.Equal(3000, phone.State.FindCardByIDm("0123456789ABCDEF")!.Value.card.Balance);
+    }
+
+    [Fact]
+    public async Task J11_TheCardTappedInTheMemberMenu_IsManagedAndCancelled_AndTheAppGoesOnAtTheMainScreen()
+    {
+        using var phone = await Phone.LoginAsync();
+        await phone.Type("open SuicaMembershipInfoViewModel", "run NewSuicaIssueButton_Click", "set IssueMode MySuica", "run FooterButton_Click",
+            "set SuicaName カード2", "run FooterButton_Click", "set Mode Cancel", "run FooterButtonClick", "run OneThousandYen_Click", "run GPayButton_Click",
+            "answer ChargeConfirmInteraction true", "answer GooglePaymentInteraction wallet-token", "answer IssueSuccessInteraction",
+            "answer NotifyWalletAppSettingInteraction false");
+
+        // The card tab shows the first card; the member menu's second is tapped.
+        await phone.Type("open SuicaMainViewModel", "set SelectedSuicaCardFacePosition 0", "open SuicaMembershipInfoViewModel",
+            "set SelectedSuicaCard SuicaCardFaceInfoList[1]", "run SuicaCard_ItemClick");
+        Assert.Equal("カード2", Assert.IsType<SuicaManagementTopViewModel>(phone.Runner.Current).SuicaName);
+        await phone.Type("run RefundSuicaButton_Click", "run GetQuitRefundCommand", "run FooterButton_Click",
+            "run BankNameEditText_Click", "set UserInput みずなみ", "set SelectedBankInfo BankSearchResult[0]", "run DecideBankInfo", "answer AfterDecideBankInfoTransition", "back",
+            "run BranchNameEditText_Click", "set UserInput 東京", "set SelectedBankInfo BankSearchResult[0]", "run DecideBankInfo", "answer AfterDecideBankInfoTransition", "back",
+            "set AccountNumber 1234567", "set AccountLastName ヤマダ", "set AccountFirstName タロウ", "run CheckAccount",
+            "run FooterMainButton_Click", "answer ShowDeleteSuicaCardConfirmDialog true", "answer ShowDeleteSuicaCardCompletedDialog");
+
+        Assert.IsType<SuicaMainParentViewModel>(phone.Runner.Current);
+        var left = await phone.App.Resolve<global::MFCCommonLibrary.Interfaces.IFelicaProvider>().GetAllCardList(false);
+        Assert.Equal("JE000000000000010123456789ABCDEF", Assert.Single(left).CardInfo.Cid);
+    }
+
+    [Fact]
     public async Task AReturnKey_GoesBackToTheScreenItNames()
     {
         using var phone = await Phone.LoginAsync();

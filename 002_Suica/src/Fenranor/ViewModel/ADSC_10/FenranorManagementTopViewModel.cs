@@ -95,28 +95,30 @@ namespace Suica.ViewModel.ADSC_10
             _fenranorManageTopSessionProvider = suicaManageTopSessionProvider;
             _realmAccessService = realmAccessService;
 
-            // The selected card follows the app-state subjects; every card-scoped value below is
-            // recomputed when the current Cid changes.
-            _selectedSuicaCardIDm = _appStateService.CurrentSuicaCardIdmSubject
+            // The selected card is the one chosen in the membership menu, which the delete, credit
+            // card and design services read too; every card-scoped value below is recomputed when
+            // its Cid changes.
+            var menuCard = topMenuSessionProvider.GetMembershipMenuSelectedSuicaCardService();
+            _selectedSuicaCardIDm = menuCard.SelectedSuicaIDm
                 .ToProperty(this, x => x.SelectedSuicaCardIDm)
                 .DisposeWith(_disposeBag);
-            _selectedSuicaCardCid = _appStateService.CurrentSuicaCardCidSubject
+            _selectedSuicaCardCid = menuCard.SelectedSuicaCid
                 .ToProperty(this, x => x.SelectedSuicaCardCid)
                 .DisposeWith(_disposeBag);
-            _campaignCode = _appStateService.CurrentSuicaCardCidSubject
+            _campaignCode = menuCard.SelectedSuicaCid
                 .Select(GetCardFaceDisplayCampaignCode)
                 .ToProperty(this, x => x.CampaignCode)
                 .DisposeWith(_disposeBag);
-            _Balance = _appStateService.CurrentSuicaCardCidSubject
+            _Balance = menuCard.SelectedSuicaCid
                 .Select(GetCardProperty)
                 .ToProperty(this, x => x.Balance)
                 .DisposeWith(_disposeBag);
-            _creditCardAlreadyRegistered = _appStateService.CurrentSuicaCardCidSubject
+            _creditCardAlreadyRegistered = menuCard.SelectedSuicaCid
                 .Select(GetUserInfoCreditCardStatus)
                 .ToProperty(this, x => x.CreditCardAlreadyRegistered)
                 .DisposeWith(_disposeBag);
 
-            var selectedCard = _appStateService.CurrentSuicaCardCidSubject
+            var selectedCard = menuCard.SelectedSuicaCid
                 .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid));
             _SuicaCardInfo = selectedCard.ToProperty(this, x => x.SuicaCardInfo).DisposeWith(_disposeBag);
             _SuicaName = selectedCard.Select(getSuicaNameText).ToProperty(this, x => x.SuicaName).DisposeWith(_disposeBag);
