@@ -149,6 +149,8 @@ public class ConsoleTests
         // The charge (the chip's write takes seconds) has ended before the prompt comes back.
         Assert.Equal("DismissChargeProgressDialog", Assert.Single(phone.Runner.Pending).Name);
         Assert.Equal(3000, phone.State.FindCardByIDm("0123456789ABCDEF")!.Value.card.Balance);
+        // The charge's dialogs close, so the busy guard the app's screens share is freed.
+        await phone.Type("answer DismissChargeProgressDialog", "answer ExecuteChargeCompleteInteraction");
     }
 
     [Fact]
