@@ -69,6 +69,9 @@ public sealed class ScreenRunner
 
     private DateTime _popupShownAt = DateTime.MinValue;
 
+    /// <summary>The last web page the app asked the phone to open (an interaction given its URL).</summary>
+    private string? _pageAsked;
+
     /// <param name="resolve">Makes a view model, given the screen that asks for it.</param>
     public ScreenRunner(Func<Type, object?, object> resolve, IEnumerable<Assembly> viewModelAssemblies, TextWriter output)
     {
@@ -136,7 +139,9 @@ public sealed class ScreenRunner
                     await WaitForRowsAsync(rest);
                     break;
                 case "browse":
-                    await ShowPageAsync(await _browser.OpenAsync(ScreenValue(rest) ?? rest));
+                    await ShowPageAsync(await _browser.OpenAsync(rest.Length == 0
+                        ? _pageAsked ?? throw new InvalidOperationException("The app has asked for no page.")
+                        : ScreenValue(rest) ?? rest));
                     break;
                 case "submit":
                     await SubmitAsync(_browser.Last?.Forms.FirstOrDefault() ?? throw new InvalidOperationException("The page has no form."), rest);
@@ -661,6 +666,7 @@ public sealed class ScreenRunner
             lock (_gate)
             {
                 _pending.Add(pending);
+                if (context.Input is string url && Uri.TryCreate(url, UriKind.Absolute, out var page) && page.Scheme.StartsWith("http")) _pageAsked = url;
                 _events.Add($"?? {vm.GetType().Name}.{name}({Format(context.Input)})  -> answer {name} <{typeof(TOutput).Name}>");
             }
             Signal();

@@ -27,11 +27,14 @@ public class ConsoleTests
         public ScreenRunner Runner { get; }
         private readonly ApiServerHost _server;
 
-        public Phone(Action<ServerState>? arrange)
+        /// <param name="wallet">The chip's wallet file (the shipped one when not given).</param>
+        public Phone(Action<ServerState>? arrange, string? wallet = null)
         {
             arrange?.Invoke(State);
             _server = ApiServerLoginTests.StartServer(State);
-            App = new SuicaApp(new SuicaAppOptions(StartChainTests.AssetsFor(_server.BaseUrl), Directory.CreateTempSubdirectory("suica-data").FullName));
+            var data = Directory.CreateTempSubdirectory("suica-data").FullName;
+            if (wallet != null) File.WriteAllText(Path.Combine(data, "Wallet.json"), wallet);
+            App = new SuicaApp(new SuicaAppOptions(StartChainTests.AssetsFor(_server.BaseUrl), data));
             Runner = new ScreenRunner(App.Resolve, new[] { typeof(SuicaApp).Assembly }, Screen) { Timeout = TimeSpan.FromSeconds(15), Launch = App.Launch };
             Runner.Show(App.Start());
         }
@@ -191,12 +194,15 @@ public class ConsoleTests
     }
 
     [Fact]
-    public async Task ALaunchUrl_StartsTheSplashWithItsQuery()
+    public async Task J28_ANewPhonesSignUp_GoesThroughTheCommonIdPageTheAppOpened_AndBackToTheAppsSignUpForm()
     {
-        using var phone = new Phone(null);
+        using var phone = new Phone(null, wallet: "[]");
 
-        await phone.Type("run LaunchView", "run FinishOnboarding", "launch suicaapp://launch?state=evdenex-state-0001", "run LaunchView");
+        await phone.Type("run LaunchView", "run FinishOnboarding", "run LaunchView");
+        Assert.IsType<FirstLoginViewModel>(phone.Runner.Current);
+        await phone.Type("run RegisterButton_Click", "run EvdenexRegistButton_Click", "answer LaunchGoogleCustomTabs", "browse", "run LaunchView");
 
+        Assert.Contains("-> the app opens with suica://launch?state=", phone.Screen.ToString());
         Assert.Equal("hanako@example.jp", Assert.IsType<RegisterMemberInfoViewModel>(phone.Runner.Current).MailAddress);
     }
 
