@@ -94,6 +94,12 @@ public partial class ApiHandlers
             ["evdeNexLinkState"] = 0,
             ["cardAddDeterFlag"] = false,
         };
+        if ((string?)startupInfo["screenID"] == "Main" && MerchantStart(request, owner!.Value.member) is { } merchant)
+        {
+            // A merchant's link opens the app in the member's session: its start, with the ID it names.
+            startupInfo["screenID"] = merchant.screenID;
+            startupInfo["screenParam"] = merchant.screenParam;
+        }
         if (owner is { } o)
         {
             var pending = _state.PendingArticles(o.member);

@@ -207,6 +207,20 @@ public class ConsoleTests
     }
 
     [Fact]
+    public async Task J07_J08_AMerchantsLink_OpensTheItemItNames_OnTheCardChosen()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("launch suica://launch?suicaPocketID=301", "run LaunchView", "set SelectedCard UseForPaymentCardList[0]",
+            "run SuicaCard_ItemClick", "run AgreeButton_Click");
+        Assert.Equal(301, Assert.IsType<SuicaPocketUnreceivedDetailViewModel>(phone.Runner.Current).SuicaPocketID);
+
+        await phone.Type("launch suica://launch?settlementID=401", "run LaunchView", "set SelectedCard UseForPaymentCardList[0]",
+            "run SuicaCard_ItemClick");
+        Assert.Equal(401, Assert.IsType<NetPaymentUnPaidDetailViewModel>(phone.Runner.Current).SettlementID);
+    }
+
+    [Fact]
     public async Task APublicMethodTheViewCalls_RunsAsACommand()
     {
         using var phone = new Phone(null);

@@ -69,6 +69,26 @@ public partial class ApiHandlers
 
     #region NASPPR Suicaポケット
 
+    /// <summary>
+    /// NAVASP01: the start a merchant's link asks for by its startupInfoList (the launch URL's query):
+    /// `suicaPocketID` pocket value sent to one of the member's cards (NS2001, to receive it), or
+    /// `settlementID` an online order of one of them (NS2006, to pay it); the ID goes back as screenParam.
+    /// Null when the link names neither, or one that no card of the member has.
+    /// </summary>
+    private (string screenID, string screenParam)? MerchantStart(JObject request, Member member)
+    {
+        string? Asked(string key) => (string?)request.SelectTokens("payload.startupInfoList[*]").LastOrDefault(i => (string?)i["key"] == key)?["value"];
+        if (int.TryParse(Asked("suicaPocketID"), out var pocketID) && _state.Pocket.SuicaPockets.Any(p => p.SuicaPocketID == pocketID && _state.CardOf(member, p.IDm) != null))
+        {
+            return ("NS2001", pocketID.ToString());
+        }
+        if (int.TryParse(Asked("settlementID"), out var settlementID) && _state.Pocket.Settlements.Any(s => s.SettlementID == settlementID && _state.CardOf(member, s.IDm) != null))
+        {
+            return ("NS2006", settlementID.ToString());
+        }
+        return null;
+    }
+
     private static JObject PocketItem(SuicaPocket p)
     {
         var item = new JObject

@@ -63,18 +63,22 @@ namespace Suica.ViewModel
             {
                 case eScreenID.LoginNetworkPayment:
                 case eScreenID.CancelNetworkPayment:
+                case eScreenID.NS2006:
                     RegisterCallBack(() => ToNetworkPaymentCallback());
                     break;
                 case eScreenID.LoginSuicaPocket:
                 case eScreenID.CancelSuicaPocket:
+                case eScreenID.NS2001:
                     RegisterCallBack(() => ToSuicaPocketCallback());
                     break;
                 case eScreenID.LCR:
                 case eScreenID.loginCID_after5LCR_Warning:
+                case eScreenID.NS2010:
                     RegisterCallBack(() => ToIssuePocketTransactionIDCallback());
                     break;
                 case eScreenID.LOR:
                 case eScreenID.loginCID_after5:
+                case eScreenID.NS2009:
                     RegisterCallBack(() => ToIssueSettlementTransactionIDCallback());
                     break;
                 case eScreenID.cont_assentToUseSuica:
