@@ -590,10 +590,10 @@ public sealed class ScreenRunner
         {
             Track(callback);
         }
-        // The view runs its resume command (Cmd_OnResume, ShowOnResume ...) each time the screen appears.
+        // The view runs its resume command (Cmd_OnResume, ShowOnResume ...) and its notices (ShowNoticesSequeintial) each time the screen appears.
         Task[] showing;
         lock (_gate) showing = _running.ToArray();
-        foreach (var resume in Members(vm).Where(m => IsCommand(m.type) && m.name.Contains("OnResume", StringComparison.Ordinal)))
+        foreach (var resume in Members(vm).Where(m => IsCommand(m.type) && (m.name.Contains("OnResume", StringComparison.Ordinal) || m.name.StartsWith("ShowNotices", StringComparison.Ordinal))))
         {
             Track(ResumeAsync(vm, resume.name, showing));
         }

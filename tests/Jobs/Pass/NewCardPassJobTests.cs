@@ -41,7 +41,7 @@ public class NewCardPassJobTests
         await app.RunAsync("run FooterButton_Click");
         Assert.IsType<ConfirmPurchaseCommuterPass_WhenIssueNewSuicaViewModel>(app.Runner.Current);
 
-        await app.RunAsync("run GPayButton_Click", ("PaymentConfirmInteraction", "true"), ("NotifyWalletAppSettingInteraction", "false"));
+        await app.RunAsync("run GPayButton_Click", ("PaymentConfirmInteraction", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("NotifyWalletAppSettingInteraction", "false"));
         // The member's new card, as the chip reported it once written, carries the pass.
         var card = Assert.Single(app.State.FindCardByIDm(PassApp.IDm)!.Value.member.Cards, c => c.SuicaCardName == "通勤定期");
         var pass = app.State.PassesOf(card.IDm).Pass!;

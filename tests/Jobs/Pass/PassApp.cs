@@ -23,7 +23,7 @@ internal sealed class PassApp : IDisposable
     public SuicaApp App { get; }
     public ScreenRunner Runner { get; }
     public StringWriter Screen { get; } = new();
-    /// <summary>The wallet payment token the app's settings give (Property.json PaymentToken), paid with instead of asking the wallet.</summary>
+    /// <summary>The token the wallet's payment sheet answers (GooglePaymentInteraction).</summary>
     public const string PaymentToken = "pass-test-wallet-token";
 
     private readonly ApiServerHost _server;
@@ -47,12 +47,9 @@ internal sealed class PassApp : IDisposable
 
         var app = new PassApp(state, server);
         await app.App.Resolve<IPreferencesManager>().LoadPreferences();
-        // The settings the splash screen loads: the shipped ones, with a payment token to pay with.
-        var settings = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Property.json"))
+        // The settings the splash screen loads: the shipped ones (a wallet payment asks the wallet's payment sheet).
+        File.WriteAllText(Path.Combine(app._dataDirectory, "Property.json"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets", "Property.json"))
             .Replace("http://127.0.0.1:50180/", server.BaseUrl));
-        settings["PaymentToken"] = PaymentToken;
-        settings["UsePaymentToken"] = true;
-        File.WriteAllText(Path.Combine(app._dataDirectory, "Property.json"), settings.ToString());
         await app.App.Resolve<Suica.Model.ApplicationStates.IAppProperties>().LoadAsync();
         app.App.Resolve<IWebAPI>().BaseUrl = server.BaseUrl + "api";
         await app.App.Resolve<Suica.Model.TextResourceProvider.ITextResourceProvider>().UpdateTextResourceAsync();
@@ -74,12 +71,14 @@ internal sealed class PassApp : IDisposable
 
     /// <summary>
     /// What the ticket menu does before opening the pass hub (its other entries, such as the event
-    /// ticket service it also needs, are not this group's): fetch the pass menu into the session, open the hub.
+    /// ticket service it also needs, are not this group's): fetch the pass menu into the session, open the hub,
+    /// and answer the notices it shows as it appears.
     /// </summary>
-    public async Task<CommuterPassMainParentViewModel> OpenPassMenuAsync()
+    public async Task OpenPassMenuAsync(params (string name, string value)[] notices)
     {
         Assert.True(await App.Resolve<ITopMenuSessionProvider>().GetCommuterPassStateProvider(true).GetPassMenuObservable(IDm, Cid));
-        return Show<CommuterPassMainParentViewModel>();
+        Show<CommuterPassMainParentViewModel>();
+        await RunAsync("show", notices);
     }
 
     public string Cid => App.Resolve<IAppStateService>().DefaultSuicaCardCid;

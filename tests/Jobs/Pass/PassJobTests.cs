@@ -18,9 +18,8 @@ public class PassJobTests
     {
         using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass!.Delivery = PassDelivery.AwaitingDelivery);
 
-        await app.OpenPassMenuAsync();
-
-        await app.RunAsync("run ShowNoticesSequeintial", ("ShowRedeliveryPassDialogInterction", "true"));
+        // The hub's notices run as it appears, ending with the waiting pass.
+        await app.OpenPassMenuAsync(("ShowRedeliveryPassDialogInterction", "true"));
         Assert.IsType<ConfirmRedeliveryCommuterPassViewModel>(app.Runner.Current);
 
         // The waiting pass is already within its validity, so the screen asks before writing it.
@@ -81,7 +80,7 @@ public class PassJobTests
         await app.RunAsync("run FooterButton_Click");
         Assert.IsType<ChangePassSectionConfirmViewModel>(app.Runner.Current);
 
-        await app.RunAsync("run PayByGPayButton_Click", ("ExecuteChangeSectionConfirmation", "true"), ("LaunchWalletAppConfirmation", "false"));
+        await app.RunAsync("run PayByGPayButton_Click", ("ExecuteChangeSectionConfirmation", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         var pass = app.Card.Pass!;
         Assert.Equal(("R0002", 1, 7_400, today, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
         var refund = Assert.Single(app.Card.Refunds);
@@ -130,9 +129,10 @@ public class PassJobTests
         await app.RunAsync("run Cmd_rbPassPeriodThreeMonth_Click");
         await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<ConfirmPurchaseCommuterPassViewModel>(app.Runner.Current);
+        // The wallet button is on with the shipped settings, which ask the wallet's payment sheet.
+        Assert.True(Assert.IsType<ConfirmPurchaseCommuterPassViewModel>(app.Runner.Current).CanPurchaseByGPay);
 
-        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         var pass = app.Card.Pass!;
         Assert.Equal(("R0002", 3, 21_090, start), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
@@ -159,9 +159,9 @@ public class PassJobTests
         await app.RunAsync("set SelectedFare 6800");
         await app.RunAsync($"set UsingStartDate {next:yyyy-MM-dd}");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<ConfirmPurchaseContinueCommuterPassViewModel>(app.Runner.Current);
+        Assert.True(Assert.IsType<ConfirmPurchaseContinueCommuterPassViewModel>(app.Runner.Current).CanPurchaseByGPay);
 
-        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         var pass = app.Card.Pass!;
         Assert.Equal(("R0001", next, next.AddMonths(1).AddDays(-1)), (pass.PassRouteInfo, pass.StartDate, pass.EndDate));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
@@ -174,17 +174,16 @@ public class PassJobTests
         using var app = await PassApp.StartAsync(ReserveTheSeedPass);
         var start = DateTime.Today.AddDays(2);
 
-        await app.OpenPassMenuAsync();
-        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        await app.OpenPassMenuAsync(("ShowReservationPassDialogInteraction", "true"));
         await app.RunAsync("run FooterMainButton_Click");
         Assert.IsType<ReservationCommuterPassSelectPeriodViewModel>(app.Runner.Current);
 
         await app.RunAsync("run Cmd_rbPassPeriodSixMonth_Click");
         await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<ConfirmPurchaseReservationCommuterPassViewModel>(app.Runner.Current);
+        Assert.True(Assert.IsType<ConfirmPurchaseReservationCommuterPassViewModel>(app.Runner.Current).CanPurchaseByGPay);
 
-        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("LaunchWalletAppConfirmation", "false"));
+        await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         Assert.Null(app.Card.Reservation);
         var pass = app.Card.Pass!;
         Assert.Equal(("R0001", 6, 36_720, start, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
@@ -203,8 +202,7 @@ public class PassJobTests
     {
         using var app = await PassApp.StartAsync(ReserveTheSeedPass);
 
-        await app.OpenPassMenuAsync();
-        await app.RunAsync("run ShowNoticesSequeintial", ("ShowReservationPassDialogInteraction", "true"));
+        await app.OpenPassMenuAsync(("ShowReservationPassDialogInteraction", "true"));
         Assert.IsType<ReservationCommuterPassConfirmRouteViewModel>(app.Runner.Current);
 
         await app.RunAsync("run Cmd_FooterLinkButton_Click", ("ShowCancelDialog", "true"));
