@@ -58,8 +58,8 @@ namespace Suica.Model.GreenTicket
 
         public IObservable<bool> CanPurchaseByCreditCard => SelectedSuicaRegisteringCreditCard.Select(creditCard => creditCard != null);
 
-        /// <summary>A wallet payment needs the payment token the app is set up with, or asks the wallet's payment sheet for one.</summary>
-        public IObservable<bool> CanPurchaseByGPay => Observable.Return(!_appProperties.UsePaymentToken || !string.IsNullOrEmpty(_appProperties.PaymentToken));
+        /// <summary>A wallet payment is offered when the app is set up with its payment token, as on the other confirm screens.</summary>
+        public IObservable<bool> CanPurchaseByGPay => Observable.Return(!string.IsNullOrEmpty(_appProperties.PaymentToken));
 
         /// <summary>
         /// NAKHGR03 for the decided section. The business type follows the purchase flow (01 new,

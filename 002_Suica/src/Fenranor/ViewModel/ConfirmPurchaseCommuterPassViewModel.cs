@@ -76,9 +76,9 @@ namespace Suica.ViewModel
                 RegisteredCreditCardType = cardType;
             }
 
-            // Google Pay is offered when a payment token is stored in the app properties, or when
-            // the app asks the wallet's payment sheet for one.
-            CanPurchaseByGPay = !appProperties.UsePaymentToken || !string.IsNullOrEmpty(appProperties.PaymentToken);
+            // Google Pay is offered only when a payment token is already stored in the app
+            // properties.
+            CanPurchaseByGPay = !string.IsNullOrEmpty(appProperties.PaymentToken);
         }
         /// <summary>
         /// 自局エリア

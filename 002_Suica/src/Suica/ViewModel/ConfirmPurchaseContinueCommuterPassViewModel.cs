@@ -53,7 +53,7 @@ namespace Suica.ViewModel
             }
 
             // Google Payの登録情報を初期化
-            this.CanPurchaseByGPay = !appProperties.UsePaymentToken || !string.IsNullOrEmpty(appProperties.PaymentToken);
+            this.CanPurchaseByGPay = !string.IsNullOrEmpty(appProperties.PaymentToken);
         }
 
         /// <summary>

@@ -93,8 +93,8 @@ namespace Suica.ViewModel
                 RegisteredCreditCardType = creditCardType;
             }
 
-            // Phone wallet payment is offered when a stored payment token exists, or the wallet's payment sheet is asked.
-            CanPurchaseByGPay = !appProperties.UsePaymentToken || !string.IsNullOrEmpty(appProperties.PaymentToken);
+            // Phone wallet payment is offered only when a stored payment token exists.
+            CanPurchaseByGPay = !string.IsNullOrEmpty(appProperties.PaymentToken);
         }
 
         /// <summary>
