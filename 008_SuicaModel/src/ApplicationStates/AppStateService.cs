@@ -313,16 +313,15 @@ namespace Suica.Model.ApplicationStates
         {
             DownloadSuccessCardFaceImg = false;
             DownloadErrorCardFaceImg = false;
-            List<GetSuicaCardInfoResponse.CardFaceInfoCandidate> missing;
-            bool replacing;
+            List<(GetSuicaCardInfoResponse.CardFaceInfoCandidate face, SuicaCardFaceRealm? held)> missing;
             using (var realm = _realmAccessService.GetInstance())
             {
-                missing = CardFaceInfoCandidateList.GroupBy(c => c.CampaignCode).Select(g => g.First())
-                    .Where(c => realm.Find<SuicaCardFaceRealm>(c.CampaignCode)?.cardFaceImageURL != c.CardFaceImage).ToList();
-                replacing = missing.Any(c => realm.Find<SuicaCardFaceRealm>(c.CampaignCode) != null);
+                missing = CardFaceInfoCandidateList.GroupBy(c => c.CampaignCode).Select(g => (face: g.First(), held: realm.Find<SuicaCardFaceRealm>(g.Key)))
+                    .Where(c => c.held?.cardFaceImageURL != c.face.CardFaceImage).ToList();
             }
+            var replacing = missing.Any(c => c.held != null);
             var downloaded = new List<SuicaCardFaceRealm>();
-            foreach (var face in missing)
+            foreach (var (face, _) in missing)
             {
                 try
                 {
