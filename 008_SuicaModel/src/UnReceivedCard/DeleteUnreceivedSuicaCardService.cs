@@ -166,12 +166,8 @@ namespace Suica.Model.UnReceivedCard
             var request = new RequestQuitRefundInfoUploadRequest();
             request.AddCard(idm, cid, UserNumberOf(cid), null, refundInfo, bankAccount);
             var response = await _webAPI.RequestQuitRefundInfoUploadAsync(request);
-            var result = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
-            if (BusinessResultCodeConstants.IsSuccessCode(result))
-            {
-                Initialize();
-            }
-            return result;
+            // The flow's screens stay subscribed to the values held here; a new flow takes a new instance (withInit).
+            return BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
         });
 
         /// <summary>

@@ -213,6 +213,8 @@ public sealed class PocketJobTests : IDisposable
 
         EnterAccount(service);
         Assert.Equal(BusinessResultCode.Succeeded, await service.RequestQuitRefundInfoUpload());
+        // The flow's screens, open until the completion dialog closes, still read what they show.
+        Assert.NotNull(await service.RefundCardUserInfoStatus.FirstAsync());
 
         Assert.Equal("quit", unreceived.CardCondition);
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
