@@ -61,6 +61,8 @@ public class GreenTicketJobTests
         var refund = job.Resolve<IRefundGreenTicketService>();
 
         Assert.Equal(BusinessResultCode.Succeeded, await refund.GetGreenRefundInfo());
+        // The refund screen's fare-type label, as the purchase screen shows it.
+        Assert.Equal("（平日料金）", ValueConverters.PriceTypeConverter((await refund.TicketFace.FirstAsync()).FareType?.ToString()));
         Assert.Equal(BusinessResultCode.Succeeded, await refund.RequestGreenRefund());
 
         Assert.Null(job.Tickets.GreenTicket);

@@ -95,12 +95,11 @@ namespace MobileSuicaNGAPI.API.NAKHGR
             public int? Fare { get; set; }
 
             /// <summary>
-            /// This eFareType is resolved from the imported constants namespace, not from
-            /// GetGreenFareResponse's nested enum.
+            /// GetGreenFareResponse's fare type (weekday, holiday, ...), as the other green responses use.
             /// </summary>
             [JsonProperty(PropertyName = "fareType")]
             [JsonConverter(typeof(StringEnumConverter))]
-            public eFareType? FareType { get; set; }
+            public GetGreenFareResponse.eFareType? FareType { get; set; }
         }
 
         public class Contents
