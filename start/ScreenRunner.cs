@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using ReactiveUI;
 using Suica.App;
+using Suica.ViewModel;
 
 namespace Suica.Start;
 
@@ -56,6 +57,9 @@ public sealed class ScreenRunner
     private readonly HashSet<object> _attached = new(ReferenceEqualityComparer.Instance);
     private readonly List<string> _events = new();
     private readonly Dictionary<(object vm, string name), object?> _streamRows = new();
+    /// <summary>A dialog open for a waiting interaction, the screen that asked, and what waits on it (the interaction, the tap's work).</summary>
+    private (object dialog, SuicaBaseViewModel asking)? _suspension;
+    private readonly HashSet<object> _suspended = new(ReferenceEqualityComparer.Instance);
     private TaskCompletionSource _changed = NewSignal();
 
     /// <summary>How long a line may keep running before the prompt comes back anyway.</summary>
@@ -183,7 +187,9 @@ public sealed class ScreenRunner
                 Answer(name, value);
                 break;
             case "open":
-                ShowHere(_resolve(FindViewModelType(rest) ?? throw new ArgumentException($"No view model named {rest}"), Current));
+                var asking = Current;
+                ShowHere(_resolve(FindViewModelType(rest) ?? throw new ArgumentException($"No view model named {rest}"), asking));
+                Suspend(asking);
                 break;
             case "back":
                 Back();
@@ -207,7 +213,7 @@ public sealed class ScreenRunner
             lock (_gate)
             {
                 _running.RemoveAll(t => t.IsCompleted);
-                var quiet = _ui.IsIdle && (_running.Count + _executing.Count == 0 || _pending.Count > 0);
+                var quiet = _ui.IsIdle && (_running.Concat<object>(_executing).All(_suspended.Contains) || _pending.Any(p => !_suspended.Contains(p)));
                 quietChecks = quiet ? quietChecks + 1 : 0;
                 signal = quiet ? Task.Delay(50) : _changed.Task;
             }
@@ -499,6 +505,7 @@ public sealed class ScreenRunner
         lock (_gate)
         {
             left = _stack[^1];
+            if (_suspension is { } suspension && _stack.IndexOf(suspension.dialog) > index) Resume();
             _stack.RemoveRange(index + 1, _stack.Count - index - 1);
             shown = _stack[^1];
         }
@@ -540,7 +547,36 @@ public sealed class ScreenRunner
     {
         var index = _stack.IndexOf(vm);
         if (index > 0 && index == _stack.Count - 1) PopTo(index - 1);
-        else if (index > 0) lock (_gate) _stack.RemoveAt(index);
+        else if (index > 0) lock (_gate)
+        {
+            if (vm == _suspension?.dialog) Resume();
+            _stack.RemoveAt(index);
+        }
+    }
+
+    /// <summary>
+    /// As the phone's dialog host: a dialog opened over a screen whose interaction waits is a
+    /// fragment, and the screen's operation is suspended so the dialog's own buttons run.
+    /// </summary>
+    private void Suspend(object? asking)
+    {
+        lock (_gate)
+        {
+            if (Current is not SuicaDialogBaseViewModel dialog || asking is not SuicaBaseViewModel screen
+                || _pending.FirstOrDefault(p => p.ViewModel == asking) is not { } waiting) return;
+            dialog.IsDialogFragment = true;
+            screen.SuspendMethodForIntaraction();
+            _suspension = (dialog, screen);
+            _suspended.UnionWith(_running.Concat<object>(_executing).Append(waiting));
+        }
+    }
+
+    /// <summary>The dialog closes: the screen's operation goes on (its interaction still waits for the dialog's answer).</summary>
+    private void Resume()
+    {
+        _suspension!.Value.asking.ResumeMethodForIntaraction();
+        _suspension = null;
+        _suspended.Clear();
     }
 
     /// <summary>The phone opens the app with a URL (its scheme's link): the splash starts anew with it.</summary>

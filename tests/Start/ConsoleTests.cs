@@ -157,6 +157,19 @@ public class ConsoleTests
     }
 
     [Fact]
+    public async Task J31_ADialogOpenedForAWaitingInteraction_RunsItsOwnButtons_ThenTheAskingScreenGoesOn()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type("open SuicaMembershipInfoViewModel", "run ChangePasswordButton_Click", "open ChangePasswordViewModel",
+            "set BeforeText Suica1234", "set AfterText Changed789", "set ConfirmText Changed789", "run RightButton_Click",
+            "answer ShowUpdateSuccessDialog", "answer SetUpdateSuccessResponse", "answer ShowUpdatePasswordDialogInteraction true");
+
+        Assert.Equal("Changed789", phone.State.Data.Members[0].Password);
+        Assert.Empty(phone.Runner.Pending);
+    }
+
+    [Fact]
     public async Task J11_TheCardTappedInTheMemberMenu_IsManagedAndCancelled_AndTheAppGoesOnAtTheMainScreen()
     {
         using var phone = await Phone.LoginAsync();
