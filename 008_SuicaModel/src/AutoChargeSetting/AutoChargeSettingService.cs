@@ -94,12 +94,14 @@ namespace Suica.Model.AutoChargeSetting
             await _felicaProvider.CardAccess(cid, linkageData);
 
             //SSS照合処理API（NACMSB）はブラックカードで実行できないので、ここでブラックカードロックを解除する
-            await _appStateService.RefleshChip(false);
+            await _appStateService.InitializeChip();
 
             var request = new CheckSSSResultProcessRequest();
             request.AddCard(idm, cid, businessID);
             var response = await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
             WebApiUtil.ThrowIfError(response?.Header);
+            // The server applies the setting at NACMSB10: the cards are read after it.
+            await _appStateService.GetSuicaCardInfoAsync(false);
             Logger.Debug($"auto-charge setting written to the chip (cid:{cid}, businessID:{businessID})");
         }
 

@@ -268,6 +268,8 @@ namespace Suica.Model.EventTicket
                 return false;
             }
             await _felicaProvider.CardAccess(cid, linkageData);
+            // The screens read the ticket from the chip and the card list: both are read again.
+            await _appStateService.GetSuicaCardInfoAsync(true);
             return true;
         }
     }

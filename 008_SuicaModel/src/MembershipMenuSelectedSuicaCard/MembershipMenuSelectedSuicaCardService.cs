@@ -96,6 +96,8 @@ namespace Suica.Model.MembershipMenuSelectedSuicaCard
 
             // バックエンド顔変更データ選択情報更新
             await _webAPI.UpdateCardFaceAsync(request);
+            // The card tab shows the design from the cards read again.
+            await _appStateService.GetSuicaCardInfoAsync(false);
 
             // This is reached whatever the server returned, because the response is not read.
             // Callers get no result code from this method.

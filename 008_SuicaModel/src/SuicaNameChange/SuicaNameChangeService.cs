@@ -15,6 +15,7 @@ namespace Suica.Model.SuicaNameChange
     public class SuicaNameChangeService : ISuicaNameChangeService
     {
         private readonly IWebAPI _webAPI;
+        private readonly IAppStateService _appStateService;
 
         public ReplaySubject<string> CurrentSuicaNameChangeIDm { get; } = new(1);
         public ReplaySubject<string> CurrentSuicaNameChangeCid { get; } = new(1);
@@ -24,6 +25,7 @@ namespace Suica.Model.SuicaNameChange
         public SuicaNameChangeService(IWebAPI webAPI, IAppStateService appStateService)
         {
             _webAPI = webAPI;
+            _appStateService = appStateService;
             // The card follows the app's current card for as long as the service lives.
             appStateService.CurrentSuicaCardIdmSubject.Subscribe(CurrentSuicaNameChangeIDm.OnNext);
             appStateService.CurrentSuicaCardCidSubject.Subscribe(CurrentSuicaNameChangeCid.OnNext);
@@ -54,6 +56,8 @@ namespace Suica.Model.SuicaNameChange
             var response = await _webAPI.UpdateUserInfoAsync(request);
             WebApiUtil.ThrowIfError(response?.Header);
             CurrentSuicaCardName.OnNext(cardList.LastOrDefault()?.SuicaCardName ?? CurrentSuicaCardName.Value);
+            // The management screen shows the new name from the cards read again.
+            await _appStateService.GetSuicaCardInfoAsync(false);
             return true;
         }
 

@@ -21,6 +21,7 @@ namespace Suica.Model.ViewExpress
     public class ViewExpressService : IViewExpressService
     {
         private readonly IWebAPI _webAPI;
+        private readonly IAppStateService _appStateService;
 
         public ReplaySubject<string> CurrentViewExpressIDm { get; } = new(1);
         public ReplaySubject<string> CurrentViewExpressCid { get; } = new(1);
@@ -39,6 +40,7 @@ namespace Suica.Model.ViewExpress
         public ViewExpressService(IWebAPI webAPI, IAppStateService appStateService)
         {
             _webAPI = webAPI;
+            _appStateService = appStateService;
             // The card follows the app's current card for as long as the service lives.
             appStateService.CurrentSuicaCardIdmSubject.Subscribe(CurrentViewExpressIDm.OnNext);
             appStateService.CurrentSuicaCardCidSubject.Subscribe(CurrentViewExpressCid.OnNext);
@@ -75,6 +77,8 @@ namespace Suica.Model.ViewExpress
             cardList.ForEach(card => request.AddCard(card.IDm, card.Cid, card.Pin));
             var response = await _webAPI.RegistViewExEntryAsync(request);
             WebApiUtil.ThrowIfError(response?.Header);
+            // The management screen shows the express entry from the cards read again.
+            await _appStateService.GetSuicaCardInfoAsync(false);
             return true;
         }
 
@@ -84,6 +88,8 @@ namespace Suica.Model.ViewExpress
             cardList.ForEach(card => request.AddCard(card.IDm, card.Cid));
             var response = await _webAPI.RegistViewExCancelAsync(request);
             WebApiUtil.ThrowIfError(response?.Header);
+            // The management screen shows the express entry from the cards read again.
+            await _appStateService.GetSuicaCardInfoAsync(false);
             return true;
         }
     }

@@ -235,7 +235,7 @@ public class MoneyJobTests
             "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick", "run SuicaDesignChangeButton_Click");
         Assert.IsType<SuicaDesignChangeViewModel>(phone.Runner.Current);
         await phone.Type("set LastSelectedSuicaIndex 1", "run btChange_Click", "answer NoticeChangeConfirm",
-            "run RefreshCardData", "open SuicaMainViewModel", "open CardFaceViewModel");
+            "open SuicaMainViewModel", "open CardFaceViewModel");
 
         Assert.Equal("CAMPAIGN02", phone.State.MoneyCardOf(phone.State.FindCardByIDm(IDm)!.Value.card).CampaignCode);
         var image = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "files", "cardface", "CAMPAIGN02.png"));

@@ -92,6 +92,18 @@ public sealed class PocketJobTests : IDisposable
     }
 
     [Fact]
+    public async Task J07_TheCardManagementScreen_ShowsTheBalanceWithTheValueReceived_OnReturn()
+    {
+        using var phone = await Suica.Tests.Start.ConsoleTests.Phone.LoginAsync();
+
+        await phone.Type("open SuicaMembershipInfoViewModel", "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick",
+            "run SuicaPocketArea_Click", "run AgreeButton_Click", "open SuicaPocketUnreceivedViewModel", "set SelectedItemIndex 0", "run ItemSelected",
+            "run ReceiveButton_Click", "answer ShowConfirmPopupInteraction true", "run FooterBottomButtonClickCommand", "back", "back", "back");
+
+        Assert.Equal("1,500円", Assert.IsType<Suica.ViewModel.ADSC_10.SuicaManagementTopViewModel>(phone.Runner.Current).Balance);
+    }
+
+    [Fact]
     public async Task J08_PayingAnOrder_TakesItFromTheBalance_AndMarksItPaid_AndAnOrderAboveTheBalanceIsRefused()
     {
         await LoginAsync();

@@ -97,28 +97,29 @@ namespace Suica.ViewModel.ADSC_10
 
             // The selected card is the one chosen in the membership menu, which the delete, credit
             // card and design services read too; every card-scoped value below is recomputed when
-            // its Cid changes.
+            // its Cid changes and after each card read.
             var menuCard = topMenuSessionProvider.GetMembershipMenuSelectedSuicaCardService();
+            var cardCid = menuCard.SelectedSuicaCid.CombineLatest(_appStateService.GetSuicaCardInfoCompletedObservable.StartWith(Unit.Default), (cid, _) => cid);
             _selectedSuicaCardIDm = menuCard.SelectedSuicaIDm
                 .ToProperty(this, x => x.SelectedSuicaCardIDm)
                 .DisposeWith(_disposeBag);
             _selectedSuicaCardCid = menuCard.SelectedSuicaCid
                 .ToProperty(this, x => x.SelectedSuicaCardCid)
                 .DisposeWith(_disposeBag);
-            _campaignCode = menuCard.SelectedSuicaCid
+            _campaignCode = cardCid
                 .Select(GetCardFaceDisplayCampaignCode)
                 .ToProperty(this, x => x.CampaignCode)
                 .DisposeWith(_disposeBag);
-            _Balance = menuCard.SelectedSuicaCid
+            _Balance = cardCid
                 .Select(GetCardProperty)
                 .ToProperty(this, x => x.Balance)
                 .DisposeWith(_disposeBag);
-            _creditCardAlreadyRegistered = menuCard.SelectedSuicaCid
+            _creditCardAlreadyRegistered = cardCid
                 .Select(GetUserInfoCreditCardStatus)
                 .ToProperty(this, x => x.CreditCardAlreadyRegistered)
                 .DisposeWith(_disposeBag);
 
-            var selectedCard = menuCard.SelectedSuicaCid
+            var selectedCard = cardCid
                 .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid));
             _SuicaCardInfo = selectedCard.ToProperty(this, x => x.SuicaCardInfo).DisposeWith(_disposeBag);
             _SuicaName = selectedCard.Select(getSuicaNameText).ToProperty(this, x => x.SuicaName).DisposeWith(_disposeBag);

@@ -666,6 +666,7 @@ namespace Suica.ViewModel.ADSC_Main
                     await RegisterCallBack(async() =>
                     {
                         await ExecutionCompletedConfirm.Handle("SF（電子マネー）の受け取り手続きが完了しました。");
+                        await ExecuteBackGroundTask(_ => _appStateService.GetSuicaCardInfoAsync(true));
                         await GoMainImpl();
                     }, nameof(RequestNextDaySFChargeImpl));
                 } else {
