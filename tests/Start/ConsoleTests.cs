@@ -180,17 +180,53 @@ public class ConsoleTests
         Assert.Equal("JE000000000000010123456789ABCDEF", Assert.Single(left).CardInfo.Cid);
     }
 
+    /// <summary>The card tab's pocket value 301 received, up to its completion screen.</summary>
+    private static readonly string[] ReceivingPocketValue =
+    {
+        "open SuicaMembershipInfoViewModel", "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick",
+        "run SuicaPocketArea_Click", "run AgreeButton_Click", "open SuicaPocketUnreceivedViewModel", "set SelectedItemIndex 0", "run ItemSelected",
+        "run ReceiveButton_Click", "answer ShowConfirmPopupInteraction true",
+    };
+
     [Fact]
     public async Task AReturnKey_GoesBackToTheScreenItNames()
     {
         using var phone = await Phone.LoginAsync();
 
-        await phone.Type("open SuicaMembershipInfoViewModel", "set SelectedSuicaCard SuicaCardFaceInfoList[0]", "run SuicaCard_ItemClick",
-            "run SuicaPocketArea_Click", "run AgreeButton_Click", "open SuicaPocketUnreceivedViewModel", "set SelectedItemIndex 0", "run ItemSelected",
-            "run ReceiveButton_Click", "answer ShowConfirmPopupInteraction true", "run FooterBottomButtonClickCommand");
+        await phone.Type(ReceivingPocketValue);
+        await phone.Type("run FooterBottomButtonClickCommand");
 
         Assert.Contains("-> StartReceiveSuicaPocket", phone.Screen.ToString());
         Assert.False(Assert.IsType<SuicaPocketUnreceivedViewModel>(phone.Runner.Current).IsExists);
+    }
+
+    [Fact]
+    public async Task J09_APartnerStoreLink_IsAddedFromTheCompletionScreenOfAStoresPocketValue()
+    {
+        using var phone = await Phone.LoginAsync();
+
+        await phone.Type(ReceivingPocketValue);
+        await phone.Type("run FooterTopButton_Click", "run FooterTopButton_Click", "answer WebUrlInteraction");
+
+        // The store's page gets the new link's ID, as the app hands the phone back to it.
+        var link = phone.State.Pocket.StoreLinks.Single(l => l.LinkageName == "えきなかストア");
+        Assert.Contains($"WebUrlInteraction(\"https://ekinaka-store.example.jp/suica/return?ID={link.TransactionID}\")", phone.Screen.ToString());
+    }
+
+    [Fact]
+    public async Task J35_ACardNotOnThisPhone_IsARowToPickWithItsType_NotACancelledOne_AndWithNoneTheMemberIsTold()
+    {
+        using var phone = await Phone.LoginAsync();
+        await phone.Type("open SuicaMembershipInfoViewModel", "run UnreceivedSuicaButton_Click");
+        Assert.Contains("この端末で受け取れるSuicaはありません。", phone.Screen.ToString());
+
+        var cards = phone.State.Data.Members[0].Cards;
+        cards.Add(new MemberCard { IDm = "0114AAAABBBBCCCC", Cid = "000000000000000000000000000000000114AAAABBBBCCCC", UserNumber = 20000002 });
+        cards.Add(new MemberCard { IDm = "0114DDDDEEEEFFFF", Cid = "000000000000000000000000000000000114DDDDEEEEFFFF", UserNumber = 20000003, CardCondition = "quit" });
+        await phone.Type("run UnreceivedSuicaButton_Click");
+
+        var row = Assert.Single(Assert.IsType<SelectUnreceivedSuicaCardViewModel>(phone.Runner.Current).UnreceivedSuicaList.Items);
+        Assert.Equal(("0114AAAABBBBCCCC", true, "1"), (row.IDm, row.Enabled, row.SuicaTypeCode));
     }
 
     [Fact]

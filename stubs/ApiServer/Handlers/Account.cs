@@ -515,7 +515,9 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAVAMC01: the logged-in member's cards that can move to this phone, that is every card not
-    /// named in the request (those the phone holds already) and not already on its way.
+    /// named in the request (those the phone holds already), not cancelled and not already on its
+    /// way; each not downloaded here, to be received through the API (dontDownloadAPI). With none,
+    /// a warning tells the member so.
     /// </summary>
     [Api("NAVAMC01")]
     private ApiReply GetBeforeChgCardInfo(JObject request, string? accessToken)
@@ -525,7 +527,7 @@ public partial class ApiHandlers
 
         var here = Cards(request);
         var list = new JArray(member.Cards
-            .Where(c => !string.IsNullOrEmpty(c.IDm) && !here.Any(h => string.Equals(h.IDm, c.IDm, StringComparison.OrdinalIgnoreCase) && h.Cid == c.Cid))
+            .Where(c => !string.IsNullOrEmpty(c.IDm) && c.CardCondition != "quit" && !here.Any(h => string.Equals(h.IDm, c.IDm, StringComparison.OrdinalIgnoreCase) && h.Cid == c.Cid))
             .Select(c => new JObject
             {
                 ["idm"] = c.IDm,
@@ -539,15 +541,26 @@ public partial class ApiHandlers
                 {
                     ["firstTimeFlg"] = true,
                     ["cardStatusCode"] = c.CardCondition == "available" ? "0000" : "Z100",
-                    ["walletLinkStatus"] = "apiLinkage",
-                    ["suicaType"] = c.SuicaType,
+                    ["walletLinkStatus"] = "dontDownloadAPI",
+                    ["suicaType"] = SuicaTypeCode(c),
                     ["sfBalance"] = c.Balance,
                     // false: the balance is the one the server holds (true shows it as undecided).
                     ["sfBalanceFlg"] = false,
                 },
             }));
+        if (list.Count == 0)
+        {
+            return Reply(ServiceWarning, null, "MNAVAMCW0002", "この端末で受け取れるSuicaはありません。");
+        }
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
+
+    private static readonly string[] SuicaTypes =
+        { "anonymous", "personalized", "commuterPass1", "commuterPass2", "commuterPassGreen1", "commuterPassGreen2", "commuterPassShinkansen1", "commuterPassShinkansen2" };
+
+    /// <summary>NAVAMC01's card type code: the number of the card's type (NAIQCI01's names, in order), "2" for a personalized card holding a pass.</summary>
+    private string SuicaTypeCode(MemberCard card) =>
+        card.SuicaType == "personalized" && _state.PassesOf(card.IDm).Pass != null ? "2" : Array.IndexOf(SuicaTypes, card.SuicaType).ToString();
 
     /// <summary>
     /// NAVAMC02: starts moving the card the request flags as chosen (selectionCardFlg); it must be

@@ -65,6 +65,21 @@ public partial class ApiHandlers
         return Reply(Succeeded, new JObject { ["cardList"] = list });
     }
 
+    /// <summary>
+    /// A completion info's return to the store: its return URL, if it has one, and whether the
+    /// completion screen offers to link the card to the store (DisplayFirst) or, linked already,
+    /// only the way back (NonDisplay).
+    /// </summary>
+    private JObject LinkOffer(JObject completeInfo, MemberCard card, string shopName, string? returnUrl)
+    {
+        completeInfo["isLinkButtonDisplay"] = false;
+        if (returnUrl == null) return completeInfo;
+        completeInfo["returnUrl"] = returnUrl;
+        var linked = _state.Pocket.StoreLinks.Any(l => ServerState.SameIDm(l.IDm, card.IDm) && l.LinkageName == shopName);
+        completeInfo["createTransactionID"] = linked ? "NonDisplay" : "DisplayFirst";
+        return completeInfo;
+    }
+
     #endregion
 
     #region NASPPR Suicaポケット
@@ -154,8 +169,7 @@ public partial class ApiHandlers
             pocket.CompleteDate = DateTime.Now;
             card.Balance = sfBalance + pocket.Amount;
             card.Optimist++;
-            var completeInfo = PocketItem(pocket);
-            completeInfo["isLinkButtonDisplay"] = false;
+            var completeInfo = LinkOffer(PocketItem(pocket), card, pocket.ShopName, pocket.ReturnUrl);
             return (card, new JObject { ["suicaPocketInfo"] = new JObject { ["completeInfo"] = completeInfo } });
         });
         return Reply(Succeeded, new JObject
@@ -233,8 +247,7 @@ public partial class ApiHandlers
             order.CompleteDate = DateTime.Now;
             card.Balance = sfBalance - order.Amount;
             card.Optimist++;
-            var completeInfo = SettlementItem(order);
-            completeInfo["isLinkButtonDisplay"] = false;
+            var completeInfo = LinkOffer(SettlementItem(order), card, order.ShopName, order.ReturnUrl);
             return (card, new JObject { ["sfSettlementInfo"] = new JObject { ["completeInfo"] = completeInfo } });
         });
         return Reply(Succeeded, new JObject

@@ -35,6 +35,8 @@ public class SuicaPocket
     [JsonProperty("amount")] public int Amount { get; set; }
     [JsonProperty("limitDate")] public DateTime LimitDate { get; set; }
     [JsonProperty("addInfo")] public string? AddInfo { get; set; }
+    /// <summary>The store's page its completion screen returns to, offering to link the card to the store; none when null.</summary>
+    [JsonProperty("returnUrl")] public string? ReturnUrl { get; set; }
     /// <summary>Set when the value has been written to the card.</summary>
     [JsonProperty("completeDate")] public DateTime? CompleteDate { get; set; }
 }
@@ -49,6 +51,8 @@ public class Settlement
     [JsonProperty("amount")] public int Amount { get; set; }
     [JsonProperty("limitDate")] public DateTime LimitDate { get; set; }
     [JsonProperty("addInfo")] public string? AddInfo { get; set; }
+    /// <summary>The store's page its completion screen returns to, offering to link the card to the store; none when null.</summary>
+    [JsonProperty("returnUrl")] public string? ReturnUrl { get; set; }
     /// <summary>Set when the order has been paid from the card.</summary>
     [JsonProperty("completeDate")] public DateTime? CompleteDate { get; set; }
 }
