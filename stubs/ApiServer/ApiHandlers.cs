@@ -91,7 +91,8 @@ public partial class ApiHandlers
             // phone) cannot be used: the splash moves or deletes a card an older app left.
             ["screenID"] = owner is { } linking && _state.CommonIdLinkStarted.Remove(linking.member) ? "AccountRestoreMF"
                 : owner != null ? (_state.MemberOfAccessToken(accessToken) == owner.Value.member ? "Main" : "Login") : cards.Count == others.Count ? "NotSuicaCard" : "NotAvailable",
-            ["evdeNexLinkState"] = 0,
+            // 1 (切替済) when the member's common-ID account is linked to them, else 0 (not linked).
+            ["evdeNexLinkState"] = owner != null && _state.Account.EvdenexAccounts.Any(a => a.GroupUserNumber == owner.Value.member.GroupUserNumber) ? 1 : 0,
             ["cardAddDeterFlag"] = false,
         };
         if ((string?)startupInfo["screenID"] == "Main" && MerchantStart(request, owner!.Value.member) is { } merchant)
@@ -358,7 +359,7 @@ public partial class ApiHandlers
                 {
                     // The card's credit card, its number masked to the last four digits.
                     item["userInfo"]!["creditCard"] = CreditCardJson(creditCard);
-                    item["userInfo"]!["creditCard"]!["cardNumber"] = creditCard.CardNumber?[^Math.Min(4, creditCard.CardNumber.Length)..];
+                    item["userInfo"]!["creditCard"]!["cardNumber"] = MaskedCardNumber(creditCard);
                 }
             }
             if (Wants("commuterPass"))
@@ -383,6 +384,10 @@ public partial class ApiHandlers
     partial void AddCardFaces(JObject item, MemberCard card);
 
     #endregion
+
+    /// <summary>A credit card's number as the server shows it: its last four digits.</summary>
+    private static string? MaskedCardNumber(RegisteredCreditCard? creditCard) =>
+        creditCard?.CardNumber?[^Math.Min(4, creditCard.CardNumber.Length)..];
 
     private static List<CardKey> Cards(JObject request) =>
         (request.SelectToken("payload.cardList") as JArray)?

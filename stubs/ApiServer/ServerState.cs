@@ -47,7 +47,7 @@ public class MemberCard
     [JsonProperty("cid")] public string Cid { get; set; } = "";
     [JsonProperty("userNumber")] public int UserNumber { get; set; }
     [JsonProperty("suicaCardID")] public string SuicaCardID { get; set; } = "";
-    [JsonProperty("suicaCardName")] public string SuicaCardName { get; set; } = "";
+    [JsonProperty("suicaCardName")] public string? SuicaCardName { get; set; }
     [JsonProperty("suicaType")] public string SuicaType { get; set; } = "personalized";
     /// <summary>The stored-fare balance the server last recorded for the card.</summary>
     [JsonProperty("balance")] public int Balance { get; set; }

@@ -62,7 +62,11 @@ namespace Suica.Model.AutoChargeSetting
         {
             var request = new RequestAChargeApplyRequest();
             request.AddCard(idm, cid, judgementAmount, chargeAmount);
+            // A refusal (2xxx) of the amounts or the card shows as a plain popup, as the new-issue service's
+            // requests do; the screen's error handling clears the flag.
+            _appStateService.ResultCode2xxxErrorFromLinkageDataApi = true;
             var response = await _webAPI.RequestAChargeApplyAsync(request);
+            _appStateService.ResultCode2xxxErrorFromLinkageDataApi = false;
             WebApiUtil.ThrowIfError(response?.Header);
 
             var card = response.CardList?.FirstOrDefault(c => c.Cid == cid)

@@ -231,7 +231,7 @@ public partial class ApiHandlers
     {
         if (string.IsNullOrEmpty(password))
         {
-            return Reply(ServiceParameterError, null, "MNAKAMDE0006", "新しいパスワードを入力してください。");
+            return Reply(ServiceWarning, null, "MNAKAMDW0005", "新しいパスワードを入力してください。");
         }
         member.Password = password;
         member.NonPasswordFlg = false;
@@ -256,7 +256,7 @@ public partial class ApiHandlers
         var personal = item?.SelectToken("userInfo.personal");
         var creditCard = RegisteredCard(item?.SelectToken("userInfo.creditCard"));
         var checkMode = (bool?)request.SelectToken("payload.checkMode") == true;
-        var suicaCardName = (string?)item?.SelectToken("userInfo.group.suicaCardName") ?? "";
+        var suicaCardName = (string?)item?.SelectToken("userInfo.group.suicaCardName");
 
         switch ((string?)request.SelectToken("header.businessType"))
         {
@@ -285,7 +285,7 @@ public partial class ApiHandlers
                 // A sign-up through the common ID signs in there, so it needs no password of its own.
                 if ((string.IsNullOrEmpty(password) && string.IsNullOrEmpty(state)) || birthday == null)
                 {
-                    return Reply(ServiceParameterError, null, "MNAKAENE0002", "会員情報が足りません。");
+                    return Reply(ServiceWarning, null, "MNAKAENW0003", "会員情報が足りません。");
                 }
                 if (checkMode) return Reply(Succeeded, null);
                 if (string.IsNullOrEmpty(state)) _state.UseConfirmedCode(oneTimeCode);
@@ -599,13 +599,14 @@ public partial class ApiHandlers
         return local[..Math.Min(2, local.Length)] + "****" + (at < 0 ? "" : mailAddress[at..]);
     }
 
-    private static RegisteredCreditCard? RegisteredCard(JToken? creditCard) =>
+    private RegisteredCreditCard? RegisteredCard(JToken? creditCard) =>
         string.IsNullOrEmpty((string?)creditCard?["cardNumber"]) ? null : new RegisteredCreditCard
         {
             BrandType = (string?)creditCard!["brandType"],
             TokenVersion = (string?)creditCard["tokenVersion"],
             CardNumber = (string?)creditCard["cardNumber"],
             CardPeriod = (string?)creditCard["cardPeriod"],
+            CardType = CardTypeOf((string?)creditCard["cardNumber"]),
         };
 
     private static JObject CreditCardJson(RegisteredCreditCard creditCard) => new()

@@ -65,7 +65,7 @@ public partial class ApiHandlers
             var mode = (string?)entry.SelectToken("payInfo.mode") ?? "";
             if (amount <= 0)
             {
-                return Reply(ServiceParameterError, null, "MNAKHSFE0002", "チャージ金額が正しくありません。");
+                return Reply(ServiceWarning, null, "MNAKHSFW0004", "チャージ金額が正しくありません。");
             }
             if (balance + amount > MaxCardBalance)
             {
@@ -184,7 +184,7 @@ public partial class ApiHandlers
             var charge = (int?)entry.SelectToken("autoChargeInfo.setting.chargeAmount") ?? 0;
             if (!_state.Money.AutoChargeJudgement.Allows(judgement) || !_state.Money.AutoChargePayment.Allows(charge))
             {
-                return Reply(ServiceParameterError, null, "MNAKHOCE0002", "オートチャージの金額が正しくありません。");
+                return Reply(ServiceWarning, null, "MNAKHOCW0003", "オートチャージの金額が正しくありません。");
             }
             var money = _state.MoneyCardOf(card);
             if (_state.CreditCardOf(card) == null)

@@ -283,7 +283,7 @@ public partial class ApiHandlers
             var routes = _state.PassRoutesBetween(departure, arrival, (int?)face?["passType"], via);
             if (routes.Count == 0)
             {
-                return Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。");
+                return Reply(ServiceWarning, null, "MNAKHTKW0008", "この区間の定期券は発売していません。");
             }
             list.Add(new JObject
             {
@@ -536,13 +536,13 @@ public partial class ApiHandlers
                 var route = _state.FindPassRoute((string?)routeList?.FirstOrDefault()?["passRouteInfo"]);
                 if (route == null || !route.Joins(departure, arrival) || passType == null || !route.Fares.ContainsKey(passType.Value))
                 {
-                    return Refused(Reply(ServiceError, null, "MNAKHTKE0005", "この区間の定期券は発売していません。"));
+                    return Refused(Reply(ServiceWarning, null, "MNAKHTKW0008", "この区間の定期券は発売していません。"));
                 }
                 if (businessType == PassChange)
                 {
                     if (route.PassRouteInfo == current!.PassRouteInfo && passType == current.PassType)
                     {
-                        return Refused(Reply(ServiceError, null, "MNAKHTKE0014", "お持ちの定期券と同じ区間です。"));
+                        return Refused(Reply(ServiceWarning, null, "MNAKHTKW0009", "お持ちの定期券と同じ区間です。"));
                     }
                     return new PassOffer(route, departure, arrival, passType.Value, today, today, null);
                 }
@@ -589,11 +589,11 @@ public partial class ApiHandlers
         }
         if (term == null || start == null || offer.Route!.FareOf(passType, term.Value) is not { } due)
         {
-            return (null, Reply(ServiceParameterError, null, "MNAKHTKE0010", "有効期間と利用開始日を選んでください。"));
+            return (null, Reply(ServiceWarning, null, "MNAKHTKW0010", "有効期間と利用開始日を選んでください。"));
         }
         if (start.Value.Date < offer.Earliest || start.Value.Date > offer.Latest)
         {
-            return (null, Reply(ServiceError, null, "MNAKHTKE0010", "この日からは利用を開始できません。"));
+            return (null, Reply(ServiceWarning, null, "MNAKHTKW0010", "この日からは利用を開始できません。"));
         }
         if ((int?)face?["fare"] != due)
         {

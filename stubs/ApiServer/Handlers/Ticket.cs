@@ -514,7 +514,9 @@ public partial class ApiHandlers
         };
         if (!transfer)
         {
-            refund["creditCard"] = new JObject { ["refundName"] = "CreditCard" };
+            // The card's credit card, which paid: its number masked to the last four digits.
+            var paidBy = _state.CreditCardOf(card);
+            refund["creditCard"] = new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy), ["cardType"] = paidBy?.CardType };
         }
         return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["event"] = refund } });
     }

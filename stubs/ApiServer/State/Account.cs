@@ -97,7 +97,7 @@ public class TempRegistration
     /// <summary>The member who adds a card; null for a sign-up, whose member NewMember becomes.</summary>
     public Member? Member { get; set; }
     public Member? NewMember { get; init; }
-    public string SuicaCardName { get; init; } = "";
+    public string? SuicaCardName { get; init; }
     public int FirstCharge { get; init; }
     public RegisteredCreditCard? CreditCard { get; init; }
     /// <summary>The plastic card whose value the new card takes over (NAVAME01).</summary>

@@ -280,7 +280,7 @@ public class PassJobTests
         Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today, eSettlementInfoMode.GooglePay)).Header.ResultCode);
         app.Card.Pass = null;
         Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_000, today, eSettlementInfoMode.GooglePay))).ResultCode);
-        Assert.Equal(ApiHandlers.ServiceError, (await Buy(6_800, today.AddDays(15), eSettlementInfoMode.GooglePay)).Header.ResultCode);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_800, today.AddDays(15), eSettlementInfoMode.GooglePay))).ResultCode);
         // The member has no credit card registered.
         Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Buy(6_800, today, eSettlementInfoMode.creditCard))).ResultCode);
         Assert.Null(app.Card.Pass);
@@ -303,7 +303,7 @@ public class PassJobTests
             return webApi.RequestPassPurchaseAsync(request);
         }
 
-        Assert.Equal(ApiHandlers.ServiceError, (await Change("R0001", 12_360, eRefundType.CreditCard)).Header.ResultCode);
+        Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0001", 12_360, eRefundType.CreditCard))).ResultCode);
         Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_000, eRefundType.CreditCard))).ResultCode);
         app.Card.Pass!.PaidBy = "bankAccount";
         Assert.Equal(ApiHandlers.ServiceWarning, (await Assert.ThrowsAsync<WebApiWarningException>(() => Change("R0002", 12_360, eRefundType.BankAccount))).ResultCode);
