@@ -14,6 +14,8 @@ public sealed class ApiServerHost : IDisposable
     private readonly ApiHandlers _handlers;
     private readonly string _filesDirectory;
     private Task? _loop;
+    /// <summary>Set before the listener stops: its pending wait may fail before IsListening turns false.</summary>
+    private volatile bool _stopping;
 
     public int Port { get; }
 
@@ -44,7 +46,7 @@ public sealed class ApiServerHost : IDisposable
             {
                 context = await _listener.GetContextAsync();
             }
-            catch (Exception) when (!_listener.IsListening)
+            catch (Exception) when (_stopping || !_listener.IsListening)
             {
                 return;
             }
@@ -165,6 +167,7 @@ public sealed class ApiServerHost : IDisposable
 
     public void Dispose()
     {
+        _stopping = true;
         if (_listener.IsListening)
         {
             _listener.Stop();
