@@ -8,6 +8,7 @@ using MobileSuicaNGAPI.API.NACMSB;
 using MobileSuicaNGAPI.API.NAKAMD;
 using MobileSuicaNGAPI.Client;
 using MobileSuicaNGAPI.Constants;
+using Suica.Model.ApplicationStates;
 using WebApiUtil = MobileSuicaNGAPI.Util.WebApiUtil;
 using Suica.Model.Constants;
 using Suica.Model.MemberShips;
@@ -26,6 +27,7 @@ namespace Suica.Model.RegisterCreditCard
     {
         private readonly IWebAPI _webAPI;
         private readonly IPersonalEntity _personalEntity;
+        private readonly IAppStateService _appStateService;
 
         private readonly ReplaySubject<GetUserInfoDataResponse.CreditCard?> _registeredCreditCard = new(1);
 
@@ -43,10 +45,11 @@ namespace Suica.Model.RegisterCreditCard
         public ReplaySubject<eCreditCardType?> InputCreditCardNetwork { get; } = new(1);
         public ObservableCollection<GetUserInfoDataResponse.OtherCreditCard> OtherCreditCards { get; } = new();
 
-        public RegisterCreditCardService(IWebAPI webAPI, IPersonalEntity personalEntity)
+        public RegisterCreditCardService(IWebAPI webAPI, IPersonalEntity personalEntity, IAppStateService appStateService)
         {
             _webAPI = webAPI;
             _personalEntity = personalEntity;
+            _appStateService = appStateService;
 
             // Seeds the entry fields with null so their reads return at once. The brand, token
             // version and card network wait for their first value.
@@ -163,7 +166,9 @@ namespace Suica.Model.RegisterCreditCard
             request.AddCard(idm, cid, null);
             var response = await _webAPI.RegistCreditCardInfoAsync(request);
             WebApiUtil.ThrowIfError(response?.Header);
-            _registeredCreditCard.OnNext(null);
+            // The open credit-card screen keeps the card it shows; the management screen and the
+            // member menu show the cards read again.
+            await _appStateService.GetSuicaCardInfoAsync(false);
             return true;
         }
 

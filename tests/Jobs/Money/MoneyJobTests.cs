@@ -3,6 +3,7 @@ using MobileSuicaNGAPI.API.NAEXVI;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Exceptions;
+using Suica.Model.ApplicationStates;
 using Suica.Model.BusinessEntity.Tickets;
 using Suica.Model.Charge;
 using Suica.Model.MemberShips;
@@ -146,10 +147,17 @@ public class MoneyJobTests
         Assert.Equal(("MASTER", "5500000000000004"), (app.State.CreditCardOf(app.Card)?.CardType, app.State.CreditCardOf(app.Card)?.CardNumber));
         Assert.True(await service.AutoChargeSettingNotice.FirstAsync());
 
+        // What the management screen reads before it opens the credit-card screen.
+        var appState = app.App.Resolve<IAppStateService>();
+        await appState.GetSuicaCardInfoAsync(false);
+        await service.GetRegisteredCreditCards(IDm, Cid);
         await service.CheckChangingAsync(IDm, Cid, "22");
         await service.DeleteCreditCardAsync(IDm, Cid);
         Assert.Null(app.State.CreditCardOf(app.Card));
         Assert.False(app.Card.CreditCardRegistered);
+        // The open credit-card screen keeps a card it can show; the cards read again hold none.
+        Assert.NotNull(await service.RegisteredCreditCard.FirstAsync());
+        Assert.Equal((false, null), (appState.CardList.Single().UserInfo.Status.CreditCardRegistered, appState.CardList.Single().UserInfo.CreditCard));
     }
 
     [Fact]
