@@ -72,13 +72,20 @@ public class NewCardJobTests
         var runner = jobs.Screens();
 
         await AccountJobs.Type(runner, "open RegisterNameNewIssueImportCardViewModel", "set SuicaName 取込", "run FooterButton_Click",
-            "set Mode Cancel", "run FooterButtonClick", "answer PopupCautionInteraction true", "set SuicaNumber1 8012", "set SuicaNumber2 3456",
+            "set Mode AddCard", "run FooterButtonClick", "set InputCreditCardNumber 4242424242424242", "set InputCreditHolderName HANAKO SATO",
+            "set CreditCardExpiryMonthSelectedIndex 8", "run CreditCardExpiry_PullDownLeftItemSelected", "set CreditCardExpiryYearSelectedIndex 4",
+            "run CreditCardExpiry_PullDownRightItemSelected", "run BtGoNext_Click", "open CreditCardNumberTokenizationWhenNewIssueSuicaViewModel",
+            "browse TokenizationURL", "answer ToTokenedNumberInteraction", "set SecurityCode 123", "run btGoNext_Click", "run FooterButton_Click",
+            "answer PopupCautionInteraction true", "set SuicaNumber1 8012", "set SuicaNumber2 3456",
             "set SuicaNumber3 7890", "set SuicaNumber4 123", "set ExpiredYear 2035", "set ExpiredMonth 3", "set ExpiredDay 31", "run FooterButton_Click",
             "run MainButton_Click", "answer InputConfirmInteraction true");
         Assert.IsType<CompleteImportingSuicaCardWhenNewIssueSuicaViewModel>(runner.Current);
         await AccountJobs.Type(runner, "run FooterButton_Click", "answer IssueSuccessInteraction", "answer NotifyWalletAppSettingInteraction false");
 
         Assert.IsType<SuicaMainParentViewModel>(runner.Current);
+        // The new credit card chosen on the way is the imported card's.
+        var imported = Assert.Single(jobs.Member.Cards, c => c.SuicaCardName == "取込");
+        Assert.EndsWith("4242", jobs.State.CreditCardOf(imported)?.CardNumber);
     }
 
     [Fact]

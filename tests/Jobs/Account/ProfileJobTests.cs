@@ -53,6 +53,12 @@ public class ProfileJobTests
             "run RightButton_Click", "answer ShowUpdateSuccessDialog", "answer SetUpdateSuccessResponse");
 
         Assert.Equal(("09087654321", "Changed789"), (jobs.Member.PhoneNumber, jobs.Member.Password));
+        // The second-address dialog's "don't register" clears it for the current card, and the member info is read again.
+        jobs.State.Profile(jobs.Member).MailAddress2 = "sub@example.jp";
+        var change = jobs.Resolve<ITopMenuSessionProvider>().GetChangeMembershipService();
+        Assert.True(await change.GetMembershipInfoAsync());
+        await AccountJobs.Type(jobs.Screens(), "open RegisterSubMailAddressViewModel", "run MiddleButton_Click", "answer ShowUpdateSuccessDialog");
+        Assert.Equal(("", ""), (jobs.State.Profile(jobs.Member).MailAddress2, await change.SubMailAddress.FirstAsync()));
     }
 
     [Fact]

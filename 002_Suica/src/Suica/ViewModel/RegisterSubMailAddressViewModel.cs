@@ -62,6 +62,8 @@ namespace Suica.ViewModel
 			_changeMembershipService.SubMailAddress
 				.ToProperty(this, vm => vm.SubMailAddress, out _subMailAddress)
 				.DisposeWith(_disposeBag);
+			_currentCardIDm = appStateService.CurrentSuicaCardIdmSubject.ToProperty(this, vm => vm.CurrentCardIDm).DisposeWith(_disposeBag);
+			_currentCardCid = appStateService.CurrentSuicaCardCidSubject.ToProperty(this, vm => vm.CurrentCardCid).DisposeWith(_disposeBag);
 
 			// The top button only transitions to the confirmation-code screen and does not call
 			// the membership service.

@@ -99,9 +99,9 @@ namespace Suica.ViewModel
 
                 case NewIssueImportCardRegisterCreditCardMode.AddCard:
                     // Clears any earlier input before asking for a new card, and marks the issue
-                    // as New so the input screens know which flow they serve.
+                    // as ImportCard so the input screens know which flow they serve.
                     _newCreditCardInfoContainer.Initialize();
-                    _newCreditCardInfoContainer.IssueNewSuicaCardMode =  Suica.Model.NewIssueSuica.IssueNewSuicaCardMode.MySuica;
+                    _newCreditCardInfoContainer.IssueNewSuicaCardMode =  Suica.Model.NewIssueSuica.IssueNewSuicaCardMode.ImportCard;
                     this.Transition<InputCreditCardNumberWhenNewIssueSuicaViewModel>();
                     break;
             }
