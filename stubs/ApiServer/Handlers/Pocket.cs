@@ -466,6 +466,56 @@ public partial class ApiHandlers
         ["sfBalance"] = sfBalance,
     };
 
+    /// <summary>
+    /// What cancelling the card refunds (refundInfo): the balance, and the card's pass and green
+    /// ticket where it holds them, as their own refunds answer them (NAKHTK02 07, NAKHGR04).
+    /// </summary>
+    private JObject QuitRefundInfo(MemberCard card, int sfBalance, bool? greenPunched, string? accessToken)
+    {
+        var refundInfo = new JObject { ["sf"] = SfRefund(sfBalance) };
+        if (RefundablePass(_state.PassesOf(card.IDm)) is { } pass)
+        {
+            refundInfo["pass"] = PassRefundInfo(pass)["pass"];
+            refundInfo["pass"]!["passFare"] = pass.Fare;
+        }
+        var greenCard = new JObject { ["idm"] = card.IDm, ["ticketItem"] = new JObject { ["greenCarTicket"] = new JObject { ["punched"] = greenPunched } } };
+        var green = GetGreenRefundInfo(new JObject { ["payload"] = new JObject { ["cardList"] = new JArray(greenCard) } }, accessToken).Body;
+        if ((string?)green?.SelectToken("header.resultCode") == Succeeded) refundInfo["green"] = green!.SelectToken("payload.cardList[0].refundInfo.green");
+        return refundInfo;
+    }
+
+    /// <summary>Whether a refund (one part of refundInfo) is paid to a bank account.</summary>
+    private static bool ToBank(JToken? refund) => string.Equals((string?)refund?.SelectToken("contents.refundType"), "bankAccount", StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>Whether any of the refunds pays an amount to a bank account, which must then be given.</summary>
+    private static bool ToBankAccount(JObject refundInfo) => refundInfo.Properties().Any(p => ToBank(p.Value) && (int?)p.Value.SelectToken("contents.refundAmount") > 0);
+
+    /// <summary>
+    /// The refunds of the card's pass and green ticket in refundInfo, recorded as their own refunds
+    /// record them (NAKHTK06, NAKHGR10) and taken off the card when the returned action runs.
+    /// </summary>
+    private Action QuitTicketRefunds(MemberCard card, JObject refundInfo, JObject? bankAccount)
+    {
+        var passes = _state.PassesOf(card.IDm);
+        var asked = new JObject { ["pass"] = refundInfo["pass"] };
+        if (ToBank(refundInfo["pass"]) && bankAccount != null) asked["bankAccount"] = bankAccount;
+        var passRefund = refundInfo["pass"] != null && RefundablePass(passes) is { } pass ? PassRefundAsked(pass, asked).refund : null;
+        var green = refundInfo["green"];
+        return () =>
+        {
+            if (passRefund != null)
+            {
+                passRefund.Completed = true;
+                passes.Refunds.Add(passRefund);
+                passes.Pass = null;
+            }
+            if (green == null) return;
+            var tickets = _state.TicketsOf(card);
+            tickets.Refunds.Add(Refund("green", (int)green["contents"]!["refundAmount"]!, (int)green["contents"]!["refundFee"]!, ToBank(green), bankAccount, DateTime.Now));
+            tickets.GreenTicket = null;
+        };
+    }
+
     /// <summary>NAKAQT01: what cancelling the card would leave open.</summary>
     [Api("NAKAQT01")]
     private ApiReply CheckQuitRefundUserStatus(JObject request, string? accessToken)
@@ -488,21 +538,23 @@ public partial class ApiHandlers
     {
         if (SessionCard(request, accessToken) is not { } found) return _state.MemberOfAccessToken(accessToken) == null ? NoSession(accessToken) : UnknownCard();
         var sfBalance = (int?)found.entry.SelectToken("icSpecificReadContents.sf.balance") ?? found.card.Balance;
+        var refundInfo = QuitRefundInfo(found.card, sfBalance, (bool?)found.entry.SelectToken("icSpecificReadContents.greenLog.punched"), accessToken);
         return Reply(Succeeded, new JObject
         {
             ["cardList"] = new JArray(new JObject
             {
                 ["idm"] = found.card.IDm,
                 ["cid"] = found.card.Cid,
-                ["userInfo"] = new JObject { ["status"] = new JObject { ["bankAccountInput"] = sfBalance > _state.Pocket.QuitRefundFee } },
-                ["refundInfo"] = new JObject { ["sf"] = SfRefund(sfBalance) },
+                ["userInfo"] = new JObject { ["status"] = new JObject { ["bankAccountInput"] = ToBankAccount(refundInfo) } },
+                ["refundInfo"] = refundInfo,
             }),
         });
     }
 
     /// <summary>
-    /// NAKAQT03: starts cancelling the card with its refund. The chip takes the value off the card;
-    /// NACMSB10 then records the refund and marks the card cancelled (quit); NAVASP02 removes it.
+    /// NAKAQT03: starts cancelling the card with its refund (the balance, and its pass and green ticket).
+    /// The chip takes the value off the card; NACMSB10 then records the refunds and marks the card
+    /// cancelled (quit); NAVASP02 removes it.
     /// </summary>
     [Api("NAKAQT03")]
     private ApiReply RequestQuitRefundInfo(JObject request, string? accessToken)
@@ -512,13 +564,16 @@ public partial class ApiHandlers
         var sfBalance = (int?)found.entry.SelectToken("icChipInfo.sf.sfBalance") ?? card.Balance;
         var refundAmount = Math.Max(sfBalance - _state.Pocket.QuitRefundFee, 0);
         var bankAccount = found.entry.SelectToken("refundInfo.bankAccount") as JObject;
-        if (refundAmount > 0 && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
+        var refundInfo = QuitRefundInfo(card, sfBalance, (bool?)found.entry.SelectToken("icChipInfo.grn.greenPunched"), accessToken);
+        if (ToBankAccount(refundInfo) && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
 
         var refund = new QuitRefund { IDm = card.IDm, SfBalance = sfBalance, RefundAmount = refundAmount, BankAccount = bankAccount };
         _state.Pocket.QuitRefunds.Add(refund);
+        var ticketRefunds = QuitTicketRefunds(card, refundInfo, bankAccount);
         var businessID = _state.StartBusiness(() =>
         {
             refund.Done = true;
+            ticketRefunds();
             card.Balance = 0;
             card.CardCondition = "quit";
             card.Optimist++;
@@ -609,7 +664,8 @@ public partial class ApiHandlers
         var status = QuitStatus(found.member, found.card);
         status["hasTodayGreenTicket"] = false;
         status["sfValueDisplayStatus"] = "SfNotice";
-        status["bankAccountInput"] = found.card.Balance > _state.Pocket.QuitRefundFee;
+        var refundInfo = QuitRefundInfo(found.card, found.card.Balance, null, accessToken);
+        status["bankAccountInput"] = ToBankAccount(refundInfo);
         return Reply(Succeeded, new JObject
         {
             ["cardList"] = new JArray(new JObject
@@ -617,12 +673,12 @@ public partial class ApiHandlers
                 ["idm"] = found.card.IDm,
                 ["cid"] = found.card.Cid,
                 ["userInfo"] = new JObject { ["status"] = status },
-                ["refundInfo"] = new JObject { ["sf"] = SfRefund(found.card.Balance) },
+                ["refundInfo"] = refundInfo,
             }),
         });
     }
 
-    /// <summary>NAKAQT08: cancels a card this phone never received, refunding its balance (as the server holds it) to the account.</summary>
+    /// <summary>NAKAQT08: cancels a card this phone never received, refunding its balance (as the server holds it) to the account, and its pass and green ticket.</summary>
     [Api("NAKAQT08")]
     private ApiReply RequestQuitRefundInfoUpload(JObject request, string? accessToken)
     {
@@ -634,8 +690,10 @@ public partial class ApiHandlers
         }
         var refundAmount = Math.Max(card.Balance - _state.Pocket.QuitRefundFee, 0);
         var bankAccount = found.entry.SelectToken("refundInfo.bankAccount") as JObject;
-        if (refundAmount > 0 && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
+        var refundInfo = QuitRefundInfo(card, card.Balance, null, accessToken);
+        if (ToBankAccount(refundInfo) && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
 
+        QuitTicketRefunds(card, refundInfo, bankAccount)();
         _state.Pocket.QuitRefunds.Add(new QuitRefund { IDm = card.IDm, SfBalance = card.Balance, RefundAmount = refundAmount, BankAccount = bankAccount, Done = true });
         card.Balance = 0;
         card.CardCondition = "quit";

@@ -180,6 +180,9 @@ public sealed class PocketJobTests : IDisposable
         Assert.Equal(1000, delete.RefundSfBalance.Value);
         var sf = delete.GetQuitRefundInfo.Value.SfRefundInfo.Contents;
         Assert.Equal((220, 780), (sf.RefundFee, sf.RefundAmount));
+        // The card's pass (19,380 yen for 3 months, in its first month) is refunded by J18's rule.
+        var pass = delete.GetQuitRefundInfo.Value.PassRefundInfo.Contents;
+        Assert.Equal((220, 12360), (pass.RefundFee, pass.RefundAmount));
 
         EnterAccount(bank);
         Assert.Equal(BusinessResultCode.Succeeded, await bank.CheckAccountInput());
@@ -208,6 +211,8 @@ public sealed class PocketJobTests : IDisposable
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.True(refund.Done);
         Assert.Equal(780, refund.RefundAmount);
+        Assert.Null(_state.PassesOf(IDm).Pass);
+        Assert.Equal((12360, true), (Assert.Single(_state.PassesOf(IDm).Refunds).RefundAmount, _state.PassesOf(IDm).Refunds[0].Completed));
     }
 
     [Fact]
@@ -215,6 +220,7 @@ public sealed class PocketJobTests : IDisposable
     {
         var unreceived = new MemberCard { IDm = "0114AAAABBBBCCCC", Cid = "000000000000000000000000000000000114AAAABBBBCCCC", UserNumber = 20000002, Balance = 3000 };
         _state.Data.Members[0].Cards.Add(unreceived);
+        _state.PassesOf(unreceived.IDm).Pass = _state.PassesOf(IDm).Pass;
         await LoginAsync();
         var service = _app.Resolve<ITopMenuSessionProvider>().GetDeleteUnreceivedSuicaCardService(true);
 
@@ -222,6 +228,7 @@ public sealed class PocketJobTests : IDisposable
         Assert.True((await service.RefundCardUserInfoStatus.FirstAsync()).BankAccountInput);
         Assert.Equal(2780, (await service.RefundCardSfRefundInfo.FirstAsync()).Contents.RefundAmount);
         Assert.True(await service.IsShowSfRefund.FirstAsync());
+        Assert.Equal(12360, (await service.RefundCardPassRefundInfo.FirstAsync()).Contents.RefundAmount);
 
         EnterAccount(service);
         Assert.Equal(BusinessResultCode.Succeeded, await service.RequestQuitRefundInfoUpload());
@@ -232,6 +239,7 @@ public sealed class PocketJobTests : IDisposable
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.Equal((2780, "0001"), (refund.RefundAmount, (string?)refund.BankAccount?["bankCode"]));
         Assert.Equal(1000, ServerCard.Balance);
+        Assert.Equal(12360, Assert.Single(_state.PassesOf(unreceived.IDm).Refunds).RefundAmount);
     }
 
     [Fact]
