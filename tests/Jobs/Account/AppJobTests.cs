@@ -60,6 +60,9 @@ public class AppJobTests
 
         Assert.True((await launch.GetLaunchPatternAsync()).ArticlesDisplayFlag);
         var pending = Assert.Single(launch.AgreementListMst);
+        // The terms screen's web view shows the article's own page.
+        var page = await new Suica.Start.Browser().OpenAsync(pending.Url.Replace("http://127.0.0.1:50180/", jobs.Server.BaseUrl));
+        Assert.Equal((200, terms.ArticlesTitle), (page.Status, page.Text.FirstOrDefault()));
         await launch.UpdateAgreementToken(pending.Id, pending.UpdateDate.ToString("yyyy-MM-dd"));
 
         Assert.Equal(terms.UpdateDate, jobs.Member.AgreedArticles[terms.ArticlesId]);

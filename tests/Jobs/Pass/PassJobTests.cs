@@ -220,7 +220,8 @@ public class PassJobTests
         await app.RunAsync("run RbStudentPass_Click");
         await app.RunAsync("run FooterButton_Click");
         await app.RunAsync("run ReservateButton_Click");
-        await app.RunAsync("run RbDaigakusei_Click");
+        // A high-school pass, one of the types the screen offers besides the university one.
+        await app.RunAsync("run RbKoukousei_Click");
         await app.RunAsync("run FooterButton_Click");
         await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
         await app.PickStationAsync("東京");
@@ -235,7 +236,7 @@ public class PassJobTests
         await app.RunAsync("run FooterButton_Click");
         Assert.IsType<CommuterPassStudentInputSchoolInfoViewModel>(app.Runner.Current);
 
-        foreach (var (name, value) in new[] { ("SchoolName", "東都大学"), ("SchoolAddress", "東京都新宿区1-1"), ("SchoolNearestStation", "新宿"), ("CustomerAddress", "東京都千代田区1-1"), ("CustomerNearestStation", "東京") })
+        foreach (var (name, value) in new[] { ("SchoolName", "東都高校"), ("SchoolAddress", "東京都新宿区1-1"), ("SchoolNearestStation", "新宿"), ("CustomerAddress", "東京都千代田区1-1"), ("CustomerNearestStation", "東京") })
         {
             await app.RunAsync($"set {name} {value}");
         }
@@ -256,7 +257,7 @@ public class PassJobTests
 
         await app.RunAsync("run Cmd_FooterMainButton", ("ConvertCardImageToBase64Interaction", "AQID"));
         var reservation = app.Card.Reservation!;
-        Assert.Equal((PassReservation.UnApproved, 13, "R0001", "東都大学", $"{graduation}03", true),
+        Assert.Equal((PassReservation.UnApproved, 17, "R0001", "東都高校", $"{graduation}03", true),
             (reservation.Status, reservation.Pass.PassType, reservation.Pass.PassRouteInfo, reservation.SchoolName, reservation.GraduationYM, reservation.StudentCardReceived));
         Assert.Null(app.Card.Pass);
     }
