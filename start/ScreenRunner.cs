@@ -626,10 +626,10 @@ public sealed class ScreenRunner
         {
             Track(callback);
         }
-        // The view runs its resume command (Cmd_OnResume, ShowOnResume ...) and its notices (ShowNoticesSequeintial) each time the screen appears.
+        // The view runs its resume command (Cmd_OnResume, ShowOnResume ...) and its notices (ShowNoticesSequeintial, the main screen's onboarding Cmd_InitializeNotificationJson) each time the screen appears.
         Task[] showing;
         lock (_gate) showing = _running.ToArray();
-        foreach (var resume in Members(vm).Where(m => IsCommand(m.type) && (m.name.Contains("OnResume", StringComparison.Ordinal) || m.name.StartsWith("ShowNotices", StringComparison.Ordinal))))
+        foreach (var resume in Members(vm).Where(m => IsCommand(m.type) && (m.name.Contains("OnResume", StringComparison.Ordinal) || m.name.StartsWith("ShowNotices", StringComparison.Ordinal) || m.name == "Cmd_InitializeNotificationJson")))
         {
             Track(ResumeAsync(vm, resume.name, showing));
         }

@@ -42,7 +42,7 @@ public class ConsoleTests
         public static async Task<Phone> LoginAsync(Action<ServerState>? arrange = null)
         {
             var phone = new Phone(arrange);
-            await phone.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click");
+            await phone.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "answer OnbordingInteraction");
             return phone;
         }
 

@@ -57,6 +57,10 @@ public class StartChainTests
         await runner.ExecuteAsync("set MobileSuicaPassword Suica1234");
         await runner.ExecuteAsync("run MobileSuicaLogin_Click");
         Assert.IsType<SuicaMainParentViewModel>(runner.Current);
+        // The first entry to the main screen shows its onboarding, once.
+        Assert.Contains(runner.Pending, p => p.Name == "OnbordingInteraction");
+        await runner.ExecuteAsync("answer OnbordingInteraction");
+        Assert.False(app.Resolve<Suica.Model.ApplicationPreferences.IPreferencesManager>().IsFirstEnteringTopView);
 
         await runner.ExecuteAsync("open SuicaMainViewModel");
         var main = Assert.IsType<SuicaMainViewModel>(runner.Current);

@@ -86,6 +86,12 @@ public class AppJobTests
         Assert.IsType<WelcomeViewModel>(runner.Current);
         await runner.ExecuteAsync("run FinishOnboarding");
         Assert.IsType<TutorialListViewModel>(runner.Current);
+
+        // The top-page tutorial: the main screen's onboarding, shown again after its first entry's.
+        await AccountJobs.Type(runner, "back", "run LaunchView", $"set MobileSuicaPassword {AccountJobs.MemberPassword}", "run MobileSuicaLogin_Click",
+            "answer OnbordingInteraction", "open SuicaMembershipInfoViewModel", "run TutorialButton_Click", "run TopPageTutorialButton_Click");
+        Assert.IsType<SuicaMainParentViewModel>(runner.Current);
+        Assert.Contains(runner.Pending, p => p.Name == "OnbordingInteraction");
     }
 
     [Fact]

@@ -91,7 +91,7 @@ public sealed class RecoveryJobTests : IDisposable
         var app = StartApp();
         var runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, new StringWriter()) { Timeout = TimeSpan.FromSeconds(15) };
         runner.Show(app.Start());
-        foreach (var line in new[] { "run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "open SuicaMainViewModel" })
+        foreach (var line in new[] { "run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "answer OnbordingInteraction", "open SuicaMainViewModel" })
         {
             await runner.ExecuteAsync(line);
         }

@@ -60,7 +60,7 @@ internal sealed class TicketJobApp : IDisposable
         var app = new SuicaApp(new SuicaAppOptions(StartChainTests.AssetsFor(server.BaseUrl), Directory.CreateTempSubdirectory("suica-data").FullName));
         var job = new TicketJobApp(state, server, app) { Runner = new ScreenRunner(app.Resolve, new[] { typeof(SuicaApp).Assembly }, new StringWriter()) { Timeout = TimeSpan.FromSeconds(30) } };
         job.Runner.Show(app.Start());
-        await job.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "open SuicaMainViewModel");
+        await job.Type("run LaunchView", "run FinishOnboarding", "run LaunchView", "set MobileSuicaPassword Suica1234", "run MobileSuicaLogin_Click", "answer OnbordingInteraction", "open SuicaMainViewModel");
         return job;
     }
 

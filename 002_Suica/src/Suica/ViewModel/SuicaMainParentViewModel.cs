@@ -95,6 +95,9 @@ namespace Suica.ViewModel
             // 「画面に戻る」ボタン押下
             Cmd_OnResumeTopMenu = CreateMSAsyncCommand(Cmd_OnResumeTopMenuImpl, null, null, true, false);
 
+            // オンボーディング表示（再表示コマンドの実行中も動くよう、ビジーにしない）
+            Cmd_InitializeNotificationJson = CreateMSAsyncCommand(ShowInfomationsImpl, isBusyTask: false);
+
             // 左のボタン処理
             TabButtonLeft_Click = CreateMSAsyncCommand(TabButtonLeft_ClickImpl);
 
