@@ -355,6 +355,7 @@ public partial class ApiHandlers
                     {
                         return Reply(ServiceWarning, null, "MNAKAENW0002", "お支払い方法が正しくありません。");
                     }
+                    if (pass != null) RecordPayment(pass, settlement, null);
                 }
                 if (checkMode) return Reply(Succeeded, null);
                 var registration = _state.AddTempRegistration(number => new TempRegistration

@@ -206,6 +206,7 @@ public partial class ApiHandlers
                     if (PaymentRefusal(item["settlementInfo"], MemberCardOf(member, idm)!) is { } unpaid) return unpaid;
                     if (changeRefund != null) passes.Refunds.Add(changeRefund);
                     pass = sale!;
+                    RecordPayment(pass, item["settlementInfo"], _state.CreditCardOf(MemberCardOf(member, idm)!));
                     passes.Purchases.Add(pass);
                     if (businessType == PassReserved) passes.Reservation = null;
                     // A new, reserved or changed pass is the card's from now on, waiting to be
@@ -635,6 +636,15 @@ public partial class ApiHandlers
         return paid ? null : Reply(ServiceWarning, null, "MNAKHTKW0006", "お支払いに使えるカードがありません。");
     }
 
+    /// <summary>Records how a pass was paid: the wallet's mode, or the paying card's (one-time, else registered) last four digits and brand.</summary>
+    private void RecordPayment(CommuterPass pass, JToken? settlement, RegisteredCreditCard? registered)
+    {
+        var number = (string?)settlement?.SelectToken("creditCard.cardNumber") ?? registered?.CardNumber;
+        pass.PaidBy = (string?)settlement?["mode"] ?? "creditCard";
+        pass.CreditCardNumber = pass.PaidBy == "creditCard" ? number?[^Math.Min(4, number.Length)..] : null;
+        pass.CardType = pass.PaidBy == "creditCard" ? CardTypeOf(number) : null;
+    }
+
     /// <summary>The card's pass that may be continued: on the chip, ending within the continuation days, with no continuation being written.</summary>
     private static CommuterPass? ContinuablePass(CardPasses passes) =>
         RefundablePass(passes) is { } pass
@@ -683,11 +693,11 @@ public partial class ApiHandlers
         return (fee, Math.Max(0, pass.Fare - monthsBegun * monthly - fee));
     }
 
-    /// <summary>NAKHTK02 refundInfo: what refunding the pass pays back, and where (the way it was paid).</summary>
+    /// <summary>NAKHTK02 refundInfo: what refunding the pass pays back, and where: the way it was paid, a wallet's payment by bank transfer as NAKHEV03's.</summary>
     private JObject PassRefundInfo(CommuterPass pass)
     {
         var (fee, amount) = RefundOf(pass);
-        var refundType = pass.PaidBy == "bankAccount" ? "bankAccount" : "creditCard";
+        var refundType = pass.PaidBy == "creditCard" ? "creditCard" : "bankAccount";
         return new JObject
         {
             ["pass"] = new JObject
@@ -700,7 +710,7 @@ public partial class ApiHandlers
                     ["refundAmount"] = amount,
                 },
                 ["creditCard"] = refundType == "creditCard"
-                    ? new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = pass.CreditCardNumber }
+                    ? new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = pass.CreditCardNumber, ["cardType"] = pass.CardType }
                     : null,
                 ["lastDate"] = DateTime.Today,
                 ["transferAccountFlg"] = refundType == "bankAccount",

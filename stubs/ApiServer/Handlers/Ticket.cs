@@ -135,7 +135,8 @@ public partial class ApiHandlers
         {
             return Reply(ServiceParameterError, null, "MNAKHGRE0007", "発売額が変わりました。もう一度お試しください。");
         }
-        if (SettlementRefusal(card, cardRequest.SelectToken("settlementInfo")) is { } paymentRefusal)
+        var settlement = cardRequest.SelectToken("settlementInfo");
+        if (SettlementRefusal(card, settlement) is { } paymentRefusal)
         {
             return paymentRefusal;
         }
@@ -151,13 +152,19 @@ public partial class ApiHandlers
             PurchaseDate = now,
             Fare = fare.fare,
             FareType = fare.fareType,
+            SettlementMode = (string?)settlement?["mode"] ?? "creditCard",
         };
         tickets.GreenHistory.Add(new GreenHistory { DepartureStation = departure!, ArrivalStation = arrival!, PurchasedDateTime = now });
         tickets.LastGreenChange = now;
         return ChipWriteReply(card, "greenTicket", JObject.FromObject(tickets.GreenTicket));
     }
 
-    /// <summary>NAKHGR04: what refunding the card's green ticket returns: its fare less the refund fee.</summary>
+    /// <summary>
+    /// NAKHGR04: what refunding the card's green ticket returns (its fare less the refund fee) and,
+    /// for a credit-card payment, the card's credit card as NAKHEV03 gives it; a wallet's payment
+    /// names no card (it goes back to the wallet: the screens read a bank transfer only for a
+    /// refund reserved to one).
+    /// </summary>
     [Api("NAKHGR04")]
     private ApiReply GetGreenRefundInfo(JObject request, string? accessToken)
     {
@@ -180,16 +187,17 @@ public partial class ApiHandlers
             },
             ["contents"] = new JObject { ["refundFee"] = GreenRefundFee(ticket), ["refundAmount"] = ticket.Fare - GreenRefundFee(ticket) },
         };
-        if (!string.Equals(refundType, "BankAccount", StringComparison.OrdinalIgnoreCase))
+        if (!string.Equals(refundType, "BankAccount", StringComparison.OrdinalIgnoreCase) && string.Equals(ticket.SettlementMode, "creditCard", StringComparison.OrdinalIgnoreCase))
         {
-            green["creditCard"] = new JObject { ["refundName"] = "CreditCard" };
+            var paidBy = _state.CreditCardOf(card);
+            green["creditCard"] = new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy), ["cardType"] = paidBy?.CardType };
         }
         return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["green"] = green } });
     }
 
     /// <summary>
     /// NAKHGR10: refunds the card's green ticket, for the amounts NAKHGR04 gave, to the credit card
-    /// or (refund type bankAccount) to the account sent.
+    /// (a wallet's payment back to the wallet) or (refund type bankAccount) to the account sent.
     /// </summary>
     [Api("NAKHGR10")]
     private ApiReply RequestGreenRefund(JObject request, string? accessToken)
@@ -215,7 +223,9 @@ public partial class ApiHandlers
         }
 
         var now = DateTime.Now;
-        tickets.Refunds.Add(Refund("green", ticket.Fare - fee, fee, toBank, bankAccount, now));
+        var record = Refund("green", ticket.Fare - fee, fee, toBank, bankAccount, now);
+        if (!toBank && !string.Equals(ticket.SettlementMode, "creditCard", StringComparison.OrdinalIgnoreCase)) record.RefundType = ticket.SettlementMode;
+        tickets.Refunds.Add(record);
         tickets.GreenTicket = null;
         tickets.LastGreenChange = now;
         return ChipWriteReply(card, "greenTicket", null);

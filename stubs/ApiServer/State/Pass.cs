@@ -81,9 +81,11 @@ public class CommuterPass
     [JsonProperty("fare")] public int Fare { get; set; }
     [JsonProperty("lastNameKana")] public string? LastNameKana { get; set; }
     [JsonProperty("firstNameKana")] public string? FirstNameKana { get; set; }
-    /// <summary>creditCard or bankAccount: how it was paid, so how it is refunded.</summary>
+    /// <summary>creditCard, bankAccount or the wallet's mode (GooglePay, anyToken): how it was paid, so how it is refunded.</summary>
     [JsonProperty("paidBy")] public string PaidBy { get; set; } = "creditCard";
+    /// <summary>The paying credit card's last four digits and brand (VISA, MASTER, ...).</summary>
     [JsonProperty("creditCardNumber")] public string? CreditCardNumber { get; set; }
+    [JsonProperty("cardType")] public string? CardType { get; set; }
     /// <summary>onCard, or awaitingDelivery when paid but not (yet, or no longer) written to the chip.</summary>
     [JsonProperty("delivery")] public string Delivery { get; set; } = PassDelivery.OnCard;
 }

@@ -78,6 +78,8 @@ public class HeldGreenTicket
     [JsonProperty("fare")] public int Fare { get; set; }
     /// <summary>weekday, holiday, present or exchange.</summary>
     [JsonProperty("fareType")] public string FareType { get; set; } = "weekday";
+    /// <summary>creditCard (the card's registered credit card), googlePay or applePay: how it was paid.</summary>
+    [JsonProperty("settlementMode")] public string SettlementMode { get; set; } = "creditCard";
     /// <summary>none, creditCard or bankAccount: how a refund the member asked for is to be paid.</summary>
     [JsonProperty("refundReservationState")] public string RefundReservationState { get; set; } = "none";
 }
@@ -135,7 +137,7 @@ public class TicketRefund
     [JsonProperty("kind")] public string Kind { get; set; } = "";
     [JsonProperty("amount")] public int Amount { get; set; }
     [JsonProperty("fee")] public int Fee { get; set; }
-    /// <summary>CreditCard or BankAccount.</summary>
+    /// <summary>CreditCard, BankAccount, or the wallet's mode (a green ticket paid back to the wallet).</summary>
     [JsonProperty("refundType")] public string RefundType { get; set; } = "";
     [JsonProperty("bankCode")] public string? BankCode { get; set; }
     [JsonProperty("branchCode")] public string? BranchCode { get; set; }

@@ -37,7 +37,9 @@ public class PassJobTests
         await app.OpenPassMenuAsync();
         app.Show<CommuterPassMainViewModel>();
         await app.RunAsync("run Cmd_FooterBottomButton_Click");
-        Assert.IsType<ConfirmRefundCommuterPassViewModel>(app.Runner.Current);
+        var screen = Assert.IsType<ConfirmRefundCommuterPassViewModel>(app.Runner.Current);
+        // The screen names the card that paid: its brand and last four digits.
+        Assert.Equal((eCreditCardType.VISA, " ************ 1234"), (screen.CreditCardType, screen.AccountRefundingToCreditCardNumber_Text));
 
         await app.RunAsync("run Cmd_Footer_MainButtonClick", ("ShowRefundConfirmDialog", "true"));
         Assert.Contains(".ShowSucceededDialog(", app.Screen.ToString());
@@ -134,7 +136,7 @@ public class PassJobTests
 
         await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         var pass = app.Card.Pass!;
-        Assert.Equal(("R0002", 3, 21_090, start), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate));
+        Assert.Equal(("R0002", 3, 21_090, start, "GooglePay"), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.PaidBy));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Empty(app.Card.PendingWrites);
     }

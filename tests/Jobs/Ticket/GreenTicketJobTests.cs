@@ -1,5 +1,6 @@
 using MFCCommonLibrary.Interfaces;
 using System.Reactive.Linq;
+using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Util;
 using Suica.Model.Enum;
 using Suica.Model.GreenTicket;
@@ -58,9 +59,13 @@ public class GreenTicketJobTests
     {
         using var job = await TicketJobApp.StartAsync();
         job.HoldGreenTicket("東京", "大船", 750);
+        job.State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = TicketJobApp.CardIDm, CardType = "VISA", CardNumber = "4111110000001111" });
         var refund = job.Resolve<IRefundGreenTicketService>();
 
         Assert.Equal(BusinessResultCode.Succeeded, await refund.GetGreenRefundInfo());
+        // The refund names the card that paid: its brand and last four digits.
+        var card = await refund.CreditCard.FirstAsync();
+        Assert.Equal((eCreditCardType.VISA, "1111"), (card.CardType, card.CardNumber));
         // The refund screen's fare-type label, as the purchase screen shows it.
         Assert.Equal("（平日料金）", ValueConverters.PriceTypeConverter((await refund.TicketFace.FirstAsync()).FareType?.ToString()));
         Assert.Equal(BusinessResultCode.Succeeded, await refund.RequestGreenRefund());
