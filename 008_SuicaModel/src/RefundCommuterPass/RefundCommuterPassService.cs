@@ -125,7 +125,13 @@ namespace Suica.Model.RefundCommuterPass
             var check = new CheckSSSResultProcessRequest();
             check.AddCard(idm, cid, card.BusinessID);
             var checkResponse = await _webAPI.CheckSSSResultProcessWithRetryAsync(check, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
-            return BusinessResultCodeConverter.Convert(checkResponse?.Header?.ResultCode);
+            resultCode = BusinessResultCodeConverter.Convert(checkResponse?.Header?.ResultCode);
+            if (resultCode.IsSuccessCode())
+            {
+                // The card tab reads the pass from the chip and the card list: both are read again.
+                await _appStateService.GetSuicaCardInfoAsync(true);
+            }
+            return resultCode;
         }
 
         /// <summary>

@@ -186,7 +186,13 @@ namespace Suica.Model.Reservation
         {
             var request = new CheckSSSResultProcessRequest();
             request.AddCard(idm, cid, businessID);
-            return await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
+            var response = await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
+            if (BusinessResultCodeConverter.Convert(response?.Header?.ResultCode).IsSuccessCode())
+            {
+                // The card tab reads the pass from the chip and the card list: both are read again.
+                await _appStateService.GetSuicaCardInfoAsync(true);
+            }
+            return response;
         }
 
         public async Task<Unit> CardAccessAsync(string cid, string linkageData)

@@ -1,4 +1,5 @@
 using ApiServer;
+using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.Client;
 using Suica.App;
 using Suica.Model.ApplicationPreferences;
@@ -82,6 +83,10 @@ internal sealed class PassApp : IDisposable
     }
 
     public string Cid => App.Resolve<IAppStateService>().DefaultSuicaCardCid;
+
+    /// <summary>The pass the card tab shows: the card's in the card list the app last read (NAIQCI01).</summary>
+    public GetSuicaCardInfoResponse.CommuterPassInfoTicketFace? ShownPass =>
+        App.Resolve<IAppStateService>().CardList.Single(c => c.Cid == Cid).CommuterPassInfo?.TicketFace;
 
     /// <summary>
     /// The station search screen (S5) on screen: types the name, waits for the master's answer,

@@ -47,6 +47,8 @@ public class PassJobTests
         Assert.Equal("creditCard", refund.RefundType);
         // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
         Assert.Equal(12_360, refund.RefundAmount);
+        // The cards are read again, so the card tab's ticket list no longer shows the pass.
+        Assert.Null(app.ShownPass);
     }
 
     [Fact]
@@ -86,6 +88,7 @@ public class PassJobTests
         var refund = Assert.Single(app.Card.Refunds);
         Assert.Equal(("R0001", 12_360, true), (refund.Pass.PassRouteInfo, refund.RefundAmount, refund.Completed));
         Assert.Empty(app.Card.PendingWrites);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -137,6 +140,7 @@ public class PassJobTests
         Assert.Equal(("R0002", 3, 21_090, start), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Empty(app.Card.PendingWrites);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -166,6 +170,7 @@ public class PassJobTests
         Assert.Equal(("R0001", next, next.AddMonths(1).AddDays(-1)), (pass.PassRouteInfo, pass.StartDate, pass.EndDate));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Single(app.Card.Purchases);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -187,6 +192,7 @@ public class PassJobTests
         Assert.Null(app.Card.Reservation);
         var pass = app.Card.Pass!;
         Assert.Equal(("R0001", 6, 36_720, start, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     /// <summary>The seed card's pass, taken off the card and approved as a reservation instead.</summary>
