@@ -49,6 +49,8 @@ public class PassJobTests
         Assert.Equal("creditCard", refund.RefundType);
         // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
         Assert.Equal(12_360, refund.RefundAmount);
+        // The cards are read again, so the card tab's ticket list no longer shows the pass.
+        Assert.Null(app.ShownPass);
     }
 
     [Fact]
@@ -88,6 +90,7 @@ public class PassJobTests
         var refund = Assert.Single(app.Card.Refunds);
         Assert.Equal(("R0001", 12_360, true), (refund.Pass.PassRouteInfo, refund.RefundAmount, refund.Completed));
         Assert.Empty(app.Card.PendingWrites);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -139,6 +142,7 @@ public class PassJobTests
         Assert.Equal(("R0002", 3, 21_090, start, "GooglePay"), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.PaidBy));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Empty(app.Card.PendingWrites);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -168,6 +172,7 @@ public class PassJobTests
         Assert.Equal(("R0001", next, next.AddMonths(1).AddDays(-1)), (pass.PassRouteInfo, pass.StartDate, pass.EndDate));
         Assert.Equal(PassDelivery.OnCard, pass.Delivery);
         Assert.Single(app.Card.Purchases);
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     [Fact]
@@ -189,6 +194,7 @@ public class PassJobTests
         Assert.Null(app.Card.Reservation);
         var pass = app.Card.Pass!;
         Assert.Equal(("R0001", 6, 36_720, start, PassDelivery.OnCard), (pass.PassRouteInfo, pass.TermOfValidity, pass.Fare, pass.StartDate, pass.Delivery));
+        Assert.Equal(pass.EndDate, app.ShownPass?.EndDate);
     }
 
     /// <summary>The seed card's pass, taken off the card and approved as a reservation instead.</summary>
