@@ -79,13 +79,15 @@ public class NewCardJobTests
             "answer PopupCautionInteraction true", "set SuicaNumber1 8012", "set SuicaNumber2 3456",
             "set SuicaNumber3 7890", "set SuicaNumber4 123", "set ExpiredYear 2035", "set ExpiredMonth 3", "set ExpiredDay 31", "run FooterButton_Click",
             "run MainButton_Click", "answer InputConfirmInteraction true");
-        Assert.IsType<CompleteImportingSuicaCardWhenNewIssueSuicaViewModel>(runner.Current);
+        var complete = Assert.IsType<CompleteImportingSuicaCardWhenNewIssueSuicaViewModel>(runner.Current);
         await AccountJobs.Type(runner, "run FooterButton_Click", "answer IssueSuccessInteraction", "answer NotifyWalletAppSettingInteraction false");
 
         Assert.IsType<SuicaMainParentViewModel>(runner.Current);
         // The new credit card chosen on the way is the imported card's.
         var imported = Assert.Single(jobs.Member.Cards, c => c.SuicaCardName == "取込");
         Assert.EndsWith("4242", jobs.State.CreditCardOf(imported)?.CardNumber);
+        // The check screen's NewCid, handed on through the app state, names the imported card.
+        Assert.Equal(imported.Cid, complete.NewCid);
     }
 
     [Fact]

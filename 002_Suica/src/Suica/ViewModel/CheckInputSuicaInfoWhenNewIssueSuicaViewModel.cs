@@ -40,6 +40,8 @@ namespace Suica.ViewModel
             // Number and expiry are read once at construction and are not refreshed later.
             SuicaNumber = importSuicaCardService.SuicaID;
             ExpiredDate = importSuicaCardService.GetTime();
+            _newCid = _newIssueSuicaService.IssuedSuicaCardCid.ToProperty(this, vm => vm.NewCid).DisposeWith(_disposeBag);
+            _newIdm = _newIssueSuicaService.IssuedSuicaCardIdm.ToProperty(this, vm => vm.NewIdm).DisposeWith(_disposeBag);
 
             LinkButton_Click = CreateMSAsyncCommand(LinkButton_ClickImpl);
             MainButton_Click = CreateMSAsyncCommand(MainButton_ClickImpl);
@@ -109,15 +111,9 @@ namespace Suica.ViewModel
         //読み込んだSuica情報をCurrentSuicaCardCidSubjectを購読してるやつと共有する
         private void setCurrentNewSuica()
         {
-            // NewCid and NewIdm read these helpers, so they must be created here before the OnNext
-            // calls below. Reading either property before this method has run dereferences an
-            // unset helper.
-            _newCid = _newIssueSuicaService.IssuedSuicaCardCid.ToProperty(this, vm => vm.NewCid).DisposeWith(_disposeBag);
-            _newIdm = _newIssueSuicaService.IssuedSuicaCardIdm.ToProperty(this, vm => vm.NewIdm).DisposeWith(_disposeBag);
-            
             // Publishes the issued card's identifiers so subscribers of the app state switch to
-            // the new card. The CID is pushed before the IDM, and both are taken from whatever the
-            // issue service's observables held when the properties were bound.
+            // the new card. The CID is pushed before the IDM, and both are taken from the issue
+            // service's observables.
             _appStateService.CurrentSuicaCardCidSubject.OnNext(NewCid);
             _appStateService.CurrentSuicaCardIdmSubject.OnNext(NewIdm);
         }
