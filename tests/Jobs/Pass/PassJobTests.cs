@@ -77,7 +77,7 @@ public class PassJobTests
         await app.RunAsync("set RouteComponentListAdapter_SelectedPosition 1");
         await app.RunAsync("run Cmd_Adapter_ItemSelected");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<SelectPassPeriodWhenChangeSectionViewModel>(app.Runner.Current);
+        Assert.Equal("１箇月　7,400円", Assert.IsType<SelectPassPeriodWhenChangeSectionViewModel>(app.Runner.Current).RadioButtonOneMonthText);
 
         await app.RunAsync("run RadioButtonOneMonth_Click");
         await app.RunAsync($"set SelectedUsingStartDate {today:yyyy-MM-dd}");
@@ -116,7 +116,7 @@ public class PassJobTests
         app.Show<CommuterPassNewPurchaseViewModel>();
         await app.RunAsync("run RbCommuterPass_Click");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<CommuterPassInputStationViewModel>(app.Runner.Current);
+        Assert.True(Assert.IsType<CommuterPassInputStationViewModel>(app.Runner.Current).CanAddViaStation);
 
         await app.RunAsync("run Cmd_DepartureStation_EditText_Click");
         await app.PickStationAsync("東京");
@@ -189,6 +189,7 @@ public class PassJobTests
         await app.RunAsync($"set UsingStartDate {start:yyyy-MM-dd}");
         await app.RunAsync("run FooterButton_Click");
         Assert.True(Assert.IsType<ConfirmPurchaseReservationCommuterPassViewModel>(app.Runner.Current).CanPurchaseByGPay);
+        Assert.Equal(start, ((ConfirmPurchaseReservationCommuterPassViewModel)app.Runner.Current!).PeriodStartDate);
 
         await app.RunAsync("run Cmd_payByGPayButton_Click", ("PaymentConfirmPopup", "true"), ("GooglePaymentInteraction", PassApp.PaymentToken), ("LaunchWalletAppConfirmation", "false"));
         Assert.Null(app.Card.Reservation);

@@ -363,6 +363,12 @@ namespace Suica.ViewModel
                 .ToProperty(this, vm => vm.DisplayBankOwnerName)
                 .DisposeWith(_disposeBag);
 
+            // 返金口座の名義・銀行支店名（予約の区間変更確認画面と同じく銀行名と支店名を空白でつなぐ）
+            _refundingBankAccountName = this.WhenAnyValue(vm => vm.DisplayBankOwnerName).ToProperty(this, vm => vm.RefundingBankAccountName).DisposeWith(_disposeBag);
+            _refundingBankBranchName = changePassSectionService.DecideBankInfo.Select(bi => bi?.Name)
+                .CombineLatest(changePassSectionService.DecideBranchInfo.Select(bi => bi?.Name), (x, y) => x + " " + y)
+                .ToProperty(this, vm => vm.RefundingBankBranchName).DisposeWith(_disposeBag);
+
             // This overwrites the helper built from the same streams above. The earlier one stays
             // in _disposeBag until disposal.
             _displayBankAccountInfo = _changePassSectionService.SelectedAccountType

@@ -103,6 +103,7 @@ public class CommuterPassInputStationViewModel : SuicaBaseViewModel
         TvDescription_Visibility = !SelectedPassType.CanChooseTransitionStations();
         TvCommuterPassTypeText = SelectedPassType?.GetDisplayName(textResourceProvider) ?? "";
 
+        _canAddViaStation = canAddViaStation.ToProperty(this, x => x.CanAddViaStation).DisposeWith(_disposeBag);
         _btAddTransition_Visibility = canAddViaStation.ToProperty(this, x => x.BtAddTransition_Visibility).DisposeWith(_disposeBag);
         _tvAddTransition_Visibility = canAddViaStation.ToProperty(this, x => x.TvAddTransition_Visibility).DisposeWith(_disposeBag);
 

@@ -78,6 +78,14 @@ namespace Suica.ViewModel
             _reservationChangeSectionFlag = ((ITransitionConfirmationCheckable)_reservationCommuterPassService).ReservationChangeSectionFlag.ToProperty(this, vm => vm.ReservationChangeSectionFlag)
                 .DisposeWith(_disposeBag);
 
+            // 購入する予約定期の券面（種別・経由・期間）：新規発行時の購入確認画面と同じく購入時券面から
+            _commuterPassType = CommuterPassPurchasable.PurchaseTicketFace.Select(face => face.PassType.ConvertCommuterPassType()).Where(pt => pt.HasValue).Select(pt => pt.Value)
+                .ToProperty(this, vm => vm.CommuterPassType).DisposeWith(_disposeBag);
+            _viaStations = CommuterPassPurchasable.PurchaseTicketFace.Select(face => face.RoutedStationSummaryDisplay).ToProperty(this, vm => vm.ViaStations).DisposeWith(_disposeBag);
+            _period = CommuterPassPurchasable.PurchaseTicketFace.Select(face => face.TermOfValidity.Value).ToProperty(this, vm => vm.Period).DisposeWith(_disposeBag);
+            _periodStartDate = CommuterPassPurchasable.PurchaseTicketFace.Select(face => face.StartDate.Value).ToProperty(this, vm => vm.PeriodStartDate).DisposeWith(_disposeBag);
+            _periodEndDate = CommuterPassPurchasable.PurchaseTicketFace.Select(face => face.EndDate.Value).ToProperty(this, vm => vm.PeriodEndDate).DisposeWith(_disposeBag);
+
             // This reads ReservationCardCid, so it must stay after _reservationCardCid is
             // assigned. If no card in CardList has that Cid, or any link in the chain is null,
             // credit card purchase is turned off.

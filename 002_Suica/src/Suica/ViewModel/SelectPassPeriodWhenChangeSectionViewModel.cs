@@ -505,6 +505,13 @@ namespace Suica.ViewModel
             CanSelectOffpeakSixMonth = _changePassSectionService.OffpeakFareListCandidates?
                                     .Any(fare => (fare.TermOfValidity == "6")) ?? false;
 
+            // ラジオボタンの表示（継続購入の期間選択画面と同じ「１箇月　6,800円」）。選べない期間は空のまま
+            string PeriodText(bool offpeak, bool canSelect, string term, string label) => canSelect ? $"{label}　{(offpeak ? GetOffpeakFare(term) : GetFare(term)).ToString("#,0")}円" : null;
+            var isOffpeak = this.WhenAnyValue(vm => vm.IsOffpeak);
+            _radioButtonOneMonthText = isOffpeak.Select(o => PeriodText(o, o ? CanSelectOffpeakOneMonth : CanSelectOneMonth, "1", "１箇月")).ToProperty(this, vm => vm.RadioButtonOneMonthText).DisposeWith(_disposeBag);
+            _radioButtonThreeMonthText = isOffpeak.Select(o => PeriodText(o, o ? CanSelectOffpeakThreeMonth : CanSelectThreeMonth, "3", "３箇月")).ToProperty(this, vm => vm.RadioButtonThreeMonthText).DisposeWith(_disposeBag);
+            _radioButtonSixMonthText = isOffpeak.Select(o => PeriodText(o, o ? CanSelectOffpeakSixMonth : CanSelectSixMonth, "6", "６箇月")).ToProperty(this, vm => vm.RadioButtonSixMonthText).DisposeWith(_disposeBag);
+
             // Null pass types are filtered out, so CommuterPassType keeps its last real value
             // rather than resetting.
             _commuterPassType = _changePassSectionService.CommuterPassType
