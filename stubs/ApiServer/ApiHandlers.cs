@@ -359,7 +359,7 @@ public partial class ApiHandlers
                 {
                     // The card's credit card, its number masked to the last four digits.
                     item["userInfo"]!["creditCard"] = CreditCardJson(creditCard);
-                    item["userInfo"]!["creditCard"]!["cardNumber"] = MaskedCardNumber(creditCard);
+                    item["userInfo"]!["creditCard"]!["cardNumber"] = MaskedCardNumber(creditCard.CardNumber);
                 }
             }
             if (Wants("commuterPass"))
@@ -386,8 +386,7 @@ public partial class ApiHandlers
     #endregion
 
     /// <summary>A credit card's number as the server shows it: its last four digits.</summary>
-    private static string? MaskedCardNumber(RegisteredCreditCard? creditCard) =>
-        creditCard?.CardNumber?[^Math.Min(4, creditCard.CardNumber.Length)..];
+    private static string? MaskedCardNumber(string? cardNumber) => cardNumber?[^Math.Min(4, cardNumber.Length)..];
 
     private static List<CardKey> Cards(JObject request) =>
         (request.SelectToken("payload.cardList") as JArray)?

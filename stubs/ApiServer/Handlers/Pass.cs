@@ -641,7 +641,7 @@ public partial class ApiHandlers
     {
         var number = (string?)settlement?.SelectToken("creditCard.cardNumber") ?? registered?.CardNumber;
         pass.PaidBy = (string?)settlement?["mode"] ?? "creditCard";
-        pass.CreditCardNumber = pass.PaidBy == "creditCard" ? number?[^Math.Min(4, number.Length)..] : null;
+        pass.CreditCardNumber = pass.PaidBy == "creditCard" ? MaskedCardNumber(number) : null;
         pass.CardType = pass.PaidBy == "creditCard" ? CardTypeOf(number) : null;
     }
 

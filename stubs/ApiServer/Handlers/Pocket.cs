@@ -470,7 +470,7 @@ public partial class ApiHandlers
     /// What cancelling the card refunds (refundInfo): the balance, and the card's pass and green
     /// ticket where it holds them, as their own refunds answer them (NAKHTK02 07, NAKHGR04).
     /// </summary>
-    private JObject QuitRefundInfo(MemberCard card, int sfBalance, bool? greenPunched, string? accessToken)
+    private JObject QuitRefundInfo(MemberCard card, int sfBalance, bool? greenPunched)
     {
         var refundInfo = new JObject { ["sf"] = SfRefund(sfBalance) };
         if (RefundablePass(_state.PassesOf(card.IDm)) is { } pass)
@@ -478,9 +478,8 @@ public partial class ApiHandlers
             refundInfo["pass"] = PassRefundInfo(pass)["pass"];
             refundInfo["pass"]!["passFare"] = pass.Fare;
         }
-        var greenCard = new JObject { ["idm"] = card.IDm, ["ticketItem"] = new JObject { ["greenCarTicket"] = new JObject { ["punched"] = greenPunched } } };
-        var green = GetGreenRefundInfo(new JObject { ["payload"] = new JObject { ["cardList"] = new JArray(greenCard) } }, accessToken).Body;
-        if ((string?)green?.SelectToken("header.resultCode") == Succeeded) refundInfo["green"] = green!.SelectToken("payload.cardList[0].refundInfo.green");
+        var tickets = _state.TicketsOf(card);
+        if (GreenRefundRefusal(tickets, greenPunched) == null) refundInfo["green"] = GreenRefundInfo(card, tickets.GreenTicket!, null);
         return refundInfo;
     }
 
@@ -538,7 +537,7 @@ public partial class ApiHandlers
     {
         if (SessionCard(request, accessToken) is not { } found) return _state.MemberOfAccessToken(accessToken) == null ? NoSession(accessToken) : UnknownCard();
         var sfBalance = (int?)found.entry.SelectToken("icSpecificReadContents.sf.balance") ?? found.card.Balance;
-        var refundInfo = QuitRefundInfo(found.card, sfBalance, (bool?)found.entry.SelectToken("icSpecificReadContents.greenLog.punched"), accessToken);
+        var refundInfo = QuitRefundInfo(found.card, sfBalance, (bool?)found.entry.SelectToken("icSpecificReadContents.greenLog.punched"));
         return Reply(Succeeded, new JObject
         {
             ["cardList"] = new JArray(new JObject
@@ -564,7 +563,7 @@ public partial class ApiHandlers
         var sfBalance = (int?)found.entry.SelectToken("icChipInfo.sf.sfBalance") ?? card.Balance;
         var refundAmount = Math.Max(sfBalance - _state.Pocket.QuitRefundFee, 0);
         var bankAccount = found.entry.SelectToken("refundInfo.bankAccount") as JObject;
-        var refundInfo = QuitRefundInfo(card, sfBalance, (bool?)found.entry.SelectToken("icChipInfo.grn.greenPunched"), accessToken);
+        var refundInfo = QuitRefundInfo(card, sfBalance, (bool?)found.entry.SelectToken("icChipInfo.grn.greenPunched"));
         if (ToBankAccount(refundInfo) && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
 
         var refund = new QuitRefund { IDm = card.IDm, SfBalance = sfBalance, RefundAmount = refundAmount, BankAccount = bankAccount };
@@ -664,7 +663,7 @@ public partial class ApiHandlers
         var status = QuitStatus(found.member, found.card);
         status["hasTodayGreenTicket"] = false;
         status["sfValueDisplayStatus"] = "SfNotice";
-        var refundInfo = QuitRefundInfo(found.card, found.card.Balance, null, accessToken);
+        var refundInfo = QuitRefundInfo(found.card, found.card.Balance, null);
         status["bankAccountInput"] = ToBankAccount(refundInfo);
         return Reply(Succeeded, new JObject
         {
@@ -690,7 +689,7 @@ public partial class ApiHandlers
         }
         var refundAmount = Math.Max(card.Balance - _state.Pocket.QuitRefundFee, 0);
         var bankAccount = found.entry.SelectToken("refundInfo.bankAccount") as JObject;
-        var refundInfo = QuitRefundInfo(card, card.Balance, null, accessToken);
+        var refundInfo = QuitRefundInfo(card, card.Balance, null);
         if (ToBankAccount(refundInfo) && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
 
         QuitTicketRefunds(card, refundInfo, bankAccount)();

@@ -173,8 +173,13 @@ public partial class ApiHandlers
         {
             return notRefundable;
         }
-        var ticket = tickets.GreenTicket!;
-        var refundType = (string?)cardRequest.SelectToken("refundType.types.type");
+        var green = GreenRefundInfo(card, tickets.GreenTicket!, (string?)cardRequest.SelectToken("refundType.types.type"));
+        return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["green"] = green } });
+    }
+
+    /// <summary>NAKHGR04 refundInfo.green: the ticket, what its refund pays back and, paid by credit card and not to a bank, to which card.</summary>
+    private JObject GreenRefundInfo(MemberCard card, HeldGreenTicket ticket, string? refundType)
+    {
         var green = new JObject
         {
             ["ticketFace"] = new JObject
@@ -189,10 +194,16 @@ public partial class ApiHandlers
         };
         if (!string.Equals(refundType, "BankAccount", StringComparison.OrdinalIgnoreCase) && string.Equals(ticket.SettlementMode, "creditCard", StringComparison.OrdinalIgnoreCase))
         {
-            var paidBy = _state.CreditCardOf(card);
-            green["creditCard"] = new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy), ["cardType"] = paidBy?.CardType };
+            green["creditCard"] = CreditCardRefund(card);
         }
-        return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["green"] = green } });
+        return green;
+    }
+
+    /// <summary>A refund back to the card's credit card, which paid: its brand and its number masked to the last four digits.</summary>
+    private JObject CreditCardRefund(MemberCard card)
+    {
+        var paidBy = _state.CreditCardOf(card);
+        return new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy?.CardNumber), ["cardType"] = paidBy?.CardType };
     }
 
     /// <summary>
@@ -522,12 +533,7 @@ public partial class ApiHandlers
             ["ticketFace"] = new JObject { ["eventCommodityName"] = item.EventCommodityName, ["startDate"] = held.StartDate, ["amount"] = held.Amount },
             ["contents"] = new JObject { ["refundFee"] = EventRefundFee(held), ["refundAmount"] = held.Amount - EventRefundFee(held) },
         };
-        if (!transfer)
-        {
-            // The card's credit card, which paid: its number masked to the last four digits.
-            var paidBy = _state.CreditCardOf(card);
-            refund["creditCard"] = new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy), ["cardType"] = paidBy?.CardType };
-        }
+        if (!transfer) refund["creditCard"] = CreditCardRefund(card);
         return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["event"] = refund } });
     }
 
