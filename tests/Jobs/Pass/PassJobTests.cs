@@ -243,7 +243,11 @@ public class PassJobTests
         await app.RunAsync("run Cmd_rbPassPeriodOneMonth_Click");
         await app.RunAsync($"set UsingStartDate {DateTime.Today:yyyy-MM-dd}");
         await app.RunAsync("run FooterButton_Click");
-        Assert.IsType<CommuterPassStudentInputSchoolInfoViewModel>(app.Runner.Current);
+        var school = Assert.IsType<CommuterPassStudentInputSchoolInfoViewModel>(app.Runner.Current);
+        // A field focused and left twice untyped gets its own "required" result, not the Z003 popup.
+        await app.RunAsync("run CustomerNearestStationValidationCheck");
+        await app.RunAsync("run CustomerNearestStationValidationCheck");
+        Assert.Equal(MSValidationCheckResult.NoRequiredError, school.CustomerNearestStationValidationResult);
 
         foreach (var (name, value) in new[] { ("SchoolName", "東都高校"), ("SchoolAddress", "東京都新宿区1-1"), ("SchoolNearestStation", "新宿"), ("CustomerAddress", "東京都千代田区1-1"), ("CustomerNearestStation", "東京") })
         {

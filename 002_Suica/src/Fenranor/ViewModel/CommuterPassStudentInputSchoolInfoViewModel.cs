@@ -45,9 +45,7 @@ namespace Suica.ViewModel
         {
             if (_firstFocusChangeSchoolName)
             {
-                // Trim is called on SchoolName, so this throws if the service has never held a
-                // value and the getter returns null.
-                SchoolNameValidationResult = MSValidationCheck.JudgeRule29(SchoolName.Trim());
+                SchoolNameValidationResult = MSValidationCheck.JudgeRule29(SchoolName?.Trim());
             }
             else
             {
@@ -100,7 +98,7 @@ namespace Suica.ViewModel
         {
             if (_firstFocusChangeSchoolAddress)
             {
-                SchoolAddressValidationResult = MSValidationCheck.JudgeRule30(SchoolAddress.Trim());
+                SchoolAddressValidationResult = MSValidationCheck.JudgeRule30(SchoolAddress?.Trim());
                 return;
             }
 
@@ -145,7 +143,7 @@ namespace Suica.ViewModel
         {
             if (_firstFocusChangeSchoolNearestStation)
             {
-                SchoolNearestStationValidationResult = MSValidationCheck.JudgeRule31(SchoolNearestStation.Trim());
+                SchoolNearestStationValidationResult = MSValidationCheck.JudgeRule31(SchoolNearestStation?.Trim());
                 return;
             }
 
@@ -187,7 +185,7 @@ namespace Suica.ViewModel
         {
             if (_firstFocusChangeCustomerAddress)
             {
-                CustomerAddressValidationResult = MSValidationCheck.JudgeRule32(CustomerAddress.Trim());
+                CustomerAddressValidationResult = MSValidationCheck.JudgeRule32(CustomerAddress?.Trim());
                 return;
             }
 
@@ -233,7 +231,7 @@ namespace Suica.ViewModel
         {
             if (_firstFocusChangeCustomerNearestStation)
             {
-                CustomerNearestStationValidationResult = MSValidationCheck.JudgeRule33(CustomerNearestStation.Trim());
+                CustomerNearestStationValidationResult = MSValidationCheck.JudgeRule33(CustomerNearestStation?.Trim());
                 return;
             }
 
