@@ -267,6 +267,11 @@ public class ConsoleTests
         await phone.Type("launch suica://launch?settlementID=401", "run LaunchView", "set SelectedCard UseForPaymentCardList[0]",
             "run SuicaCard_ItemClick");
         Assert.Equal(401, Assert.IsType<NetPaymentUnPaidDetailViewModel>(phone.Runner.Current).SettlementID);
+
+        // The app saved its state as the link came, so the main screen does not show its onboarding again.
+        await phone.Type("run ExecutePayment", "answer PaymentConfirm true", "run TransitionMainView");
+        Assert.IsType<SuicaMainParentViewModel>(phone.Runner.Current);
+        Assert.DoesNotContain(phone.Runner.Pending, p => p.Name == "OnbordingInteraction");
     }
 
     [Fact]

@@ -108,10 +108,12 @@ namespace Suica.App
 
         /// <summary>
         /// The phone hands the app a URL that opens it (a merchant's link, the common-ID site's
-        /// return), as its activity does: the splash starts with the URL's query.
+        /// return), as its activity does: paused first, it has saved the app's state; the splash starts
+        /// with the URL's query.
         /// </summary>
         public SplashViewModel Launch(string url)
         {
+            MainActivity?.SaveAppState.Execute().Subscribe();
             var query = url.Split('#')[0];
             Resolve<ILaunchAppService>().LunchParameterQuery = query.Contains('?') ? query[(query.IndexOf('?') + 1)..] : "";
             return Resolve<SplashViewModel>();
