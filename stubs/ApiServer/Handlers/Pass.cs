@@ -636,8 +636,8 @@ public partial class ApiHandlers
         return paid ? null : Reply(ServiceWarning, null, "MNAKHTKW0006", "お支払いに使えるカードがありません。");
     }
 
-    /// <summary>Records how a pass was paid: the wallet's mode, or the paying card's (one-time, else registered) last four digits and brand.</summary>
-    private void RecordPayment(CommuterPass pass, JToken? settlement, RegisteredCreditCard? registered)
+    /// <summary>Records how a pass or ticket was paid: the wallet's mode, or the paying card's (one-time, else registered) last four digits and brand.</summary>
+    private void RecordPayment(IPaid pass, JToken? settlement, RegisteredCreditCard? registered)
     {
         var number = (string?)settlement?.SelectToken("creditCard.cardNumber") ?? registered?.CardNumber;
         pass.PaidBy = (string?)settlement?["mode"] ?? "creditCard";
@@ -709,9 +709,7 @@ public partial class ApiHandlers
                     ["refundFee"] = fee,
                     ["refundAmount"] = amount,
                 },
-                ["creditCard"] = refundType == "creditCard"
-                    ? new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = pass.CreditCardNumber, ["cardType"] = pass.CardType }
-                    : null,
+                ["creditCard"] = refundType == "creditCard" ? CreditCardRefund(pass) : null,
                 ["lastDate"] = DateTime.Today,
                 ["transferAccountFlg"] = refundType == "bankAccount",
             },

@@ -479,7 +479,7 @@ public partial class ApiHandlers
             refundInfo["pass"]!["passFare"] = pass.Fare;
         }
         var tickets = _state.TicketsOf(card);
-        if (GreenRefundRefusal(tickets, greenPunched) == null) refundInfo["green"] = GreenRefundInfo(card, tickets.GreenTicket!, null);
+        if (GreenRefundRefusal(tickets, greenPunched) == null) refundInfo["green"] = GreenRefundInfo(tickets.GreenTicket!, null);
         return refundInfo;
     }
 
@@ -573,6 +573,7 @@ public partial class ApiHandlers
         {
             refund.Done = true;
             ticketRefunds();
+            _state.CloseRepayments(card);
             card.Balance = 0;
             card.CardCondition = "quit";
             card.Optimist++;
@@ -693,6 +694,7 @@ public partial class ApiHandlers
         if (ToBankAccount(refundInfo) && BankAccountError(bankAccount, needBranch: true) is { } error) return error;
 
         QuitTicketRefunds(card, refundInfo, bankAccount)();
+        _state.CloseRepayments(card);
         _state.Pocket.QuitRefunds.Add(new QuitRefund { IDm = card.IDm, SfBalance = card.Balance, RefundAmount = refundAmount, BankAccount = bankAccount, Done = true });
         card.Balance = 0;
         card.CardCondition = "quit";

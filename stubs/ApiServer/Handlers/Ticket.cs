@@ -152,8 +152,8 @@ public partial class ApiHandlers
             PurchaseDate = now,
             Fare = fare.fare,
             FareType = fare.fareType,
-            SettlementMode = (string?)settlement?["mode"] ?? "creditCard",
         };
+        RecordPayment(tickets.GreenTicket, settlement, _state.CreditCardOf(card));
         tickets.GreenHistory.Add(new GreenHistory { DepartureStation = departure!, ArrivalStation = arrival!, PurchasedDateTime = now });
         tickets.LastGreenChange = now;
         return ChipWriteReply(card, "greenTicket", JObject.FromObject(tickets.GreenTicket));
@@ -161,7 +161,7 @@ public partial class ApiHandlers
 
     /// <summary>
     /// NAKHGR04: what refunding the card's green ticket returns (its fare less the refund fee) and,
-    /// for a credit-card payment, the card's credit card as NAKHEV03 gives it; a wallet's payment
+    /// for a credit-card payment, the paying credit card as NAKHEV03 gives it; a wallet's payment
     /// names no card (it goes back to the wallet: the screens read a bank transfer only for a
     /// refund reserved to one).
     /// </summary>
@@ -173,12 +173,12 @@ public partial class ApiHandlers
         {
             return notRefundable;
         }
-        var green = GreenRefundInfo(card, tickets.GreenTicket!, (string?)cardRequest.SelectToken("refundType.types.type"));
+        var green = GreenRefundInfo(tickets.GreenTicket!, (string?)cardRequest.SelectToken("refundType.types.type"));
         return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["green"] = green } });
     }
 
     /// <summary>NAKHGR04 refundInfo.green: the ticket, what its refund pays back and, paid by credit card and not to a bank, to which card.</summary>
-    private JObject GreenRefundInfo(MemberCard card, HeldGreenTicket ticket, string? refundType)
+    private JObject GreenRefundInfo(HeldGreenTicket ticket, string? refundType)
     {
         var green = new JObject
         {
@@ -194,17 +194,15 @@ public partial class ApiHandlers
         };
         if (!string.Equals(refundType, "BankAccount", StringComparison.OrdinalIgnoreCase) && string.Equals(ticket.SettlementMode, "creditCard", StringComparison.OrdinalIgnoreCase))
         {
-            green["creditCard"] = CreditCardRefund(card);
+            green["contents"]!["refundType"] = "creditCard";
+            green["creditCard"] = CreditCardRefund(ticket);
         }
         return green;
     }
 
-    /// <summary>A refund back to the card's credit card, which paid: its brand and its number masked to the last four digits.</summary>
-    private JObject CreditCardRefund(MemberCard card)
-    {
-        var paidBy = _state.CreditCardOf(card);
-        return new JObject { ["refundName"] = "CreditCard", ["cardNumber"] = MaskedCardNumber(paidBy?.CardNumber), ["cardType"] = paidBy?.CardType };
-    }
+    /// <summary>A refund back to the credit card that paid, as the purchase recorded it: its brand and last four digits.</summary>
+    private static JObject CreditCardRefund(IPaid paid) =>
+        new() { ["refundName"] = "CreditCard", ["cardNumber"] = paid.CreditCardNumber, ["cardType"] = paid.CardType };
 
     /// <summary>
     /// NAKHGR10: refunds the card's green ticket, for the amounts NAKHGR04 gave, to the credit card
@@ -510,8 +508,8 @@ public partial class ApiHandlers
             StartDate = now.Date,
             OriginalDate = now.ToString("yyyyMMddHHmmss"),
             Amount = item.Amount,
-            SettlementMode = (string?)settlement?["mode"] ?? "creditCard",
         };
+        RecordPayment(tickets.EventTicket, settlement, _state.CreditCardOf(card));
         return ChipWriteReply(card, "eventTicket", JObject.FromObject(tickets.EventTicket));
     }
 
@@ -533,7 +531,7 @@ public partial class ApiHandlers
             ["ticketFace"] = new JObject { ["eventCommodityName"] = item.EventCommodityName, ["startDate"] = held.StartDate, ["amount"] = held.Amount },
             ["contents"] = new JObject { ["refundFee"] = EventRefundFee(held), ["refundAmount"] = held.Amount - EventRefundFee(held) },
         };
-        if (!transfer) refund["creditCard"] = CreditCardRefund(card);
+        if (!transfer) refund["creditCard"] = CreditCardRefund(held);
         return CardReply(Succeeded, card, new JObject { ["refundInfo"] = new JObject { ["event"] = refund } });
     }
 

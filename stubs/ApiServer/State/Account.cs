@@ -215,12 +215,14 @@ public partial class ServerState
         }
         if (registration.MovedCard is { } moved)
         {
-            // The old phone's copy stops counting: the card waits for the new chip's IDm and CID.
+            // The old phone's copy stops counting: the card waits for the new chip's IDm and CID,
+            // under which what is kept by its IDm (pass, tickets, credit card) goes with it.
+            var movedChip = NewChipCard(moved.UserNumber);
+            MoveCardRecords(moved.IDm, movedChip.IDm);
             moved.IDm = "";
             moved.Cid = "";
             moved.Optimist++;
             registration.Issued = true;
-            var movedChip = NewChipCard(moved.UserNumber);
             _issuedCards.Add((member, moved, movedChip, null));
             return (member, moved, movedChip);
         }
@@ -239,6 +241,14 @@ public partial class ServerState
         _issuedCards.Add((member, card, chip, registration.CreditCard));
         if (registration.Pass != null) AwaitIssuedCardPass(card, registration.Pass);
         return (member, card, chip);
+    }
+
+    /// <summary>A moved card's pass, green and event tickets and registered credit card, kept by its IDm, go to its new IDm.</summary>
+    private void MoveCardRecords(string from, string to)
+    {
+        foreach (var passes in Passes.Cards.Where(c => SameIDm(c.IDm, from))) passes.IDm = to;
+        foreach (var tickets in Tickets.Cards.Where(c => SameIDm(c.IDm, from))) tickets.IDm = to;
+        foreach (var creditCard in Account.CreditCards.Where(c => SameIDm(c.IDm, from))) creditCard.IDm = to;
     }
 
     /// <summary>The IDm and CID a card is issued under on the chip: a fresh IDm, and a CID of 16 characters before it.</summary>

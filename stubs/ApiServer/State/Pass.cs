@@ -67,7 +67,15 @@ public class PassReservation
     [JsonProperty("studentCardReceived")] public bool StudentCardReceived { get; set; }
 }
 
-public class CommuterPass
+/// <summary>How a purchase was paid (RecordPayment): a pass, a green or an event ticket.</summary>
+public interface IPaid
+{
+    string PaidBy { get; set; }
+    string? CreditCardNumber { get; set; }
+    string? CardType { get; set; }
+}
+
+public class CommuterPass : IPaid
 {
     [JsonProperty("passType")] public int PassType { get; set; }
     [JsonProperty("passRouteInfo")] public string PassRouteInfo { get; set; } = "";

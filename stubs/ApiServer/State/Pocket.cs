@@ -69,7 +69,7 @@ public class Repayment
     [JsonProperty("idm")] public string IDm { get; set; } = "";
     [JsonProperty("requestKey")] public string RequestKey { get; set; } = "";
     [JsonProperty("refundAmount")] public int RefundAmount { get; set; }
-    /// <summary>bankAccount or none once the member has answered; null while the offer stands.</summary>
+    /// <summary>bankAccount or none once the member has answered (none too once the card's cancel closed it); null while the offer stands.</summary>
     [JsonProperty("repaymentType")] public string? RepaymentType { get; set; }
     [JsonProperty("bankAccount")] public JObject? BankAccount { get; set; }
 }
@@ -144,6 +144,10 @@ public partial class ServerState
                 ["bannerTitle"] = "残額の払いもどしのお知らせ",
                 ["requestKey"] = r.RequestKey,
             }).ToList();
+
+    /// <summary>Closes the card's open balance-refund offers: its cancel refunds the balance.</summary>
+    public void CloseRepayments(MemberCard card) =>
+        Pocket.Repayments.Where(r => r.RepaymentType == null && SameIDm(r.IDm, card.IDm)).ToList().ForEach(r => r.RepaymentType = "none");
 
     public static bool SameIDm(string? a, string? b) => string.Equals(a, b, StringComparison.OrdinalIgnoreCase);
 }

@@ -70,7 +70,18 @@ public class TicketCard
     [JsonProperty("refunds")] public List<TicketRefund> Refunds { get; set; } = new();
 }
 
-public class HeldGreenTicket
+/// <summary>How a ticket was paid, as RecordPayment records a pass's payment.</summary>
+public abstract class PaidTicket : IPaid
+{
+    /// <summary>creditCard or the wallet's mode (googlePay, applePay; an event ticket's GooglePay, anyToken): how it was paid.</summary>
+    [JsonProperty("settlementMode")] public string SettlementMode { get; set; } = "creditCard";
+    string IPaid.PaidBy { get => SettlementMode; set => SettlementMode = value; }
+    /// <summary>The paying credit card's last four digits and brand (VISA, MASTER, ...).</summary>
+    [JsonProperty("creditCardNumber")] public string? CreditCardNumber { get; set; }
+    [JsonProperty("cardType")] public string? CardType { get; set; }
+}
+
+public class HeldGreenTicket : PaidTicket
 {
     [JsonProperty("departureStation")] public string DepartureStation { get; set; } = "";
     [JsonProperty("arrivalStation")] public string ArrivalStation { get; set; } = "";
@@ -78,8 +89,6 @@ public class HeldGreenTicket
     [JsonProperty("fare")] public int Fare { get; set; }
     /// <summary>weekday, holiday, present or exchange.</summary>
     [JsonProperty("fareType")] public string FareType { get; set; } = "weekday";
-    /// <summary>creditCard (the card's registered credit card), googlePay or applePay: how it was paid.</summary>
-    [JsonProperty("settlementMode")] public string SettlementMode { get; set; } = "creditCard";
     /// <summary>none, creditCard or bankAccount: how a refund the member asked for is to be paid.</summary>
     [JsonProperty("refundReservationState")] public string RefundReservationState { get; set; } = "none";
 }
@@ -119,7 +128,7 @@ public class GreenPointExchange
     [JsonProperty("limitDateTime")] public DateTime LimitDateTime { get; set; }
 }
 
-public class HeldEventTicket
+public class HeldEventTicket : PaidTicket
 {
     [JsonProperty("eventCode")] public int EventCode { get; set; }
     /// <summary>The day the ticket is for (its day of purchase).</summary>
@@ -127,8 +136,6 @@ public class HeldEventTicket
     /// <summary>When it was bought; a purchase from history names it.</summary>
     [JsonProperty("originalDate")] public string OriginalDate { get; set; } = "";
     [JsonProperty("amount")] public int Amount { get; set; }
-    /// <summary>creditCard, GooglePay or anyToken: a ticket paid by token is refunded by bank transfer.</summary>
-    [JsonProperty("settlementMode")] public string SettlementMode { get; set; } = "creditCard";
 }
 
 public class TicketRefund

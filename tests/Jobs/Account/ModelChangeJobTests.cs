@@ -1,3 +1,4 @@
+using ApiServer;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Extensions;
@@ -15,6 +16,8 @@ public class ModelChangeJobTests
     public async Task J34_ModelChange_FromTheSplashOnAnEmptyChip_MovesTheChosenOldPhoneCardWithItsBalance()
     {
         using var jobs = new AccountJobs(walletJson: "[]");
+        jobs.State.PassesOf("5555666677778888").Pass = new CommuterPass { PassRouteInfo = "R0002" };
+        jobs.State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = "5555666677778888", CardNumber = "4111110000001111" });
         var runner = jobs.Screens();
         runner.Show(jobs.App.Start());
         // A new phone: the splash asks the server, which sends a chip with no card to first login.
@@ -39,6 +42,8 @@ public class ModelChangeJobTests
         var chipCard = Assert.Single(jobs.Resolve<IAppStateService>().SuicaCardInfoList);
         Assert.Equal((chipCard.GetIDm(), chipCard.GetCid(), 450), (cards[1].IDm, cards[1].Cid, cards[1].Balance));
         Assert.Equal("1111222233334444", cards[0].IDm);
+        // What the server keeps under the card's IDm moves with it.
+        Assert.Equal(("R0002", "4111110000001111"), (jobs.State.PassesOf(cards[1].IDm).Pass?.PassRouteInfo, jobs.State.CreditCardOf(cards[1])?.CardNumber));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Reactive.Linq;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.Model.ApplicationStates;
 using Suica.Model.UseCaseSessionProviders;
+using Suica.ViewModel;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Account;
@@ -21,6 +22,8 @@ public class ProfileJobTests
         var change = jobs.Resolve<ITopMenuSessionProvider>().GetChangeMembershipService();
 
         Assert.True(await change.GetMembershipInfoAsync());
+        // The seeded number is one the screens' own rule takes.
+        Assert.Equal(MSValidationCheckResult.Success, MSValidationCheck.JudgeRule9(await change.PhoneNumber.FirstAsync()));
         change.InputZipCode.OnNext("1500001");
         Assert.True(await change.UpdateZipCodeObservable());
         change.InputLastName.OnNext("ｻﾄｳ");

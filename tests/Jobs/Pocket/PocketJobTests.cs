@@ -5,6 +5,7 @@ using MobileSuicaNGAPI.API.NAKALG;
 using MobileSuicaNGAPI.API.NAKAQT;
 using MobileSuicaNGAPI.API.NASRRI;
 using MobileSuicaNGAPI.Client;
+using MobileSuicaNGAPI.Constants;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.App;
 using Suica.Model.ApplicationStates;
@@ -176,8 +177,10 @@ public sealed class PocketJobTests : IDisposable
         Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.LastSuicaFlg);
         Assert.True(delete.QuitRefundUserStatus.Value.UserInfoStatus.HasSuicaPocket); // pocket value 301 is still waiting
 
+        _state.TicketsOf(ServerCard).GreenTicket = new HeldGreenTicket { DepartureStation = "東京", ArrivalStation = "横浜", PurchaseDate = DateTime.Now, Fare = 750 };
         await delete.GetQuitRefundInfoAsync(new GetQuitRefundInfoCard { IDm = IDm, Cid = Cid, IcChipInfo = new() { SFBalance = 1000 } });
         Assert.Equal(1000, delete.RefundSfBalance.Value);
+        Assert.Equal(eRefundType.CreditCard, delete.GetQuitRefundInfo.Value.GreenRefundInfo.Contents.RefundType);
         var sf = delete.GetQuitRefundInfo.Value.SfRefundInfo.Contents;
         Assert.Equal((220, 780), (sf.RefundFee, sf.RefundAmount));
         // The card's pass (19,380 yen for 3 months, in its first month) is refunded by J18's rule.
@@ -211,6 +214,7 @@ public sealed class PocketJobTests : IDisposable
         var refund = Assert.Single(_state.Pocket.QuitRefunds);
         Assert.True(refund.Done);
         Assert.Equal(780, refund.RefundAmount);
+        Assert.NotNull(Assert.Single(_state.Pocket.Repayments).RepaymentType); // the cancel closed the balance-refund offer
         Assert.Null(_state.PassesOf(IDm).Pass);
         Assert.Equal((12360, true), (Assert.Single(_state.PassesOf(IDm).Refunds).RefundAmount, _state.PassesOf(IDm).Refunds[0].Completed));
     }
@@ -221,6 +225,7 @@ public sealed class PocketJobTests : IDisposable
         var unreceived = new MemberCard { IDm = "0114AAAABBBBCCCC", Cid = "000000000000000000000000000000000114AAAABBBBCCCC", UserNumber = 20000002, Balance = 3000 };
         _state.Data.Members[0].Cards.Add(unreceived);
         _state.PassesOf(unreceived.IDm).Pass = _state.PassesOf(IDm).Pass;
+        _state.Pocket.Repayments[0].IDm = unreceived.IDm;
         await LoginAsync();
         var service = _app.Resolve<ITopMenuSessionProvider>().GetDeleteUnreceivedSuicaCardService(true);
 
@@ -240,6 +245,7 @@ public sealed class PocketJobTests : IDisposable
         Assert.Equal((2780, "0001"), (refund.RefundAmount, (string?)refund.BankAccount?["bankCode"]));
         Assert.Equal(1000, ServerCard.Balance);
         Assert.Equal(12360, Assert.Single(_state.PassesOf(unreceived.IDm).Refunds).RefundAmount);
+        Assert.NotNull(_state.Pocket.Repayments[0].RepaymentType);
     }
 
     [Fact]

@@ -33,7 +33,7 @@ public class GreenTicketJobTests
             "run FooterButton_Click", "run PayByCreditButton_Click", "answer PurchaseConfirm true", "answer PurchaseSuccess", "open SuicaMainViewModel");
 
         var held = job.Tickets.GreenTicket!;
-        Assert.Equal(("東京", "小田原", DateTime.Today), (held.DepartureStation, held.ArrivalStation, held.PurchaseDate.Date));
+        Assert.Equal(("東京", "小田原", DateTime.Today, "VISA", "1111"), (held.DepartureStation, held.ArrivalStation, held.PurchaseDate.Date, held.CardType, held.CreditCardNumber));
         var chip = (await job.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { job.Card.Cid })).Single();
         Assert.Equal((false, false), (chip.GreenSaleInfo == "00000000000000000000", chip.IsGreenCarTicketUsed));
         Assert.Contains(Assert.IsType<SuicaMainViewModel>(job.Runner.Current).CurrentCardTicketFaces.Items, f => f.TicketType == TicketType.Green && f.TicketDisplay == "東京～小田原");
@@ -58,8 +58,10 @@ public class GreenTicketJobTests
     public async Task J24_RefundingTodaysTicket_RemovesIt_AndRefundsTheFareLessTheFee_ToTheCreditCard()
     {
         using var job = await TicketJobApp.StartAsync();
-        job.HoldGreenTicket("東京", "大船", 750);
-        job.State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = TicketJobApp.CardIDm, CardType = "VISA", CardNumber = "4111110000001111" });
+        var held = job.HoldGreenTicket("東京", "大船", 750);
+        (held.CardType, held.CreditCardNumber) = ("VISA", "1111");
+        // Bought with that card, and the Suica's credit card changed since (J03).
+        job.State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = TicketJobApp.CardIDm, CardType = "AX", CardNumber = "3782820000000005" });
         var refund = job.Resolve<IRefundGreenTicketService>();
 
         Assert.Equal(BusinessResultCode.Succeeded, await refund.GetGreenRefundInfo());
