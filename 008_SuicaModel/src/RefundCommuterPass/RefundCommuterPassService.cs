@@ -63,9 +63,9 @@ namespace Suica.Model.RefundCommuterPass
 
         public IObservable<GetPurchaseRefundPassInfoResponse.RefundInfo> RefundInfo => _refundInfo.AsObservable();
 
-        /// <summary>カレントカード（会員カード情報）の定期券券面.</summary>
+        /// <summary>カレントカード（会員カード情報）の定期券券面, never null: the refund screens keep it once the cards read again hold none.</summary>
         public IObservable<GetSuicaCardInfoResponse.CommuterPassInfoTicketFace?> RefundPassInfoTicketFace =>
-            _appStateService.CurrentSuicaCardCidSubject.Select(cid => CurrentCard(cid)?.CommuterPassInfo?.TicketFace);
+            _appStateService.CurrentSuicaCardCidSubject.Select(cid => CurrentCard(cid)?.CommuterPassInfo?.TicketFace).Where(face => face != null);
 
         /// <summary>カレントカードに登録された支払い元クレジットカード.</summary>
         public IObservable<GetSuicaCardInfoResponse.UserInfoCreditCard?> RefundCreditCard =>

@@ -27,26 +27,46 @@ public class PassJobTests
         Assert.Contains(".ShowIssueSuccessPopup(", app.Screen.ToString());
         Assert.Equal(PassDelivery.OnCard, app.Card.Pass!.Delivery);
         Assert.Empty(app.Card.PendingWrites);
+        // The cards are read again, so the card tab shows the pass with no pull-down refresh.
+        Assert.Equal(app.Card.Pass.EndDate, app.ShownPass?.EndDate);
     }
 
-    [Fact]
-    public async Task J18_ThePassOnTheCard_IsRefundedToThePayingCard_AndTakenOff()
+    [Theory]
+    [InlineData("creditCard")]
+    [InlineData("GooglePay")]
+    public async Task J18_ThePassOnTheCard_IsRefundedTheWayItWasPaid_AndTakenOff(string paidBy)
     {
-        using var app = await PassApp.StartAsync();
+        using var app = await PassApp.StartAsync(state => state.PassesOf(PassApp.IDm).Pass!.PaidBy = paidBy);
 
+        // The card tab stays open under the pass menu, as on the phone: it sets the current card again when the cards are read again.
+        app.Show<SuicaMainViewModel>();
         await app.OpenPassMenuAsync();
         app.Show<CommuterPassMainViewModel>();
         await app.RunAsync("run Cmd_FooterBottomButton_Click");
+        if (paidBy != "creditCard")
+        {
+            // Paid by the wallet: refunded by bank transfer, through the guide and the account entry.
+            Assert.IsType<GuideRegisterBankAccountForRefundPassViewModel>(app.Runner.Current);
+            foreach (var line in new[] { "run GoInputBankAccount", "run BankNameEditText_Click", "set UserInput みつば", "set SelectedBankInfo BankSearchResult[0]", "run DecideBankInfo", "back",
+                "run BranchNameEditText_Click", "set UserInput 上野", "set SelectedBankInfo BankSearchResult[0]", "run DecideBankInfo", "back",
+                "set SelectedAccountTypeIndex 1", "set AccountNumber 2718281", "set AccountLastName タナカ", "run CheckAccount" })
+            {
+                await app.RunAsync(line);
+            }
+        }
         var screen = Assert.IsType<ConfirmRefundCommuterPassViewModel>(app.Runner.Current);
-        // The screen names the card that paid: its brand and last four digits.
-        Assert.Equal((eCreditCardType.VISA, " ************ 1234"), (screen.CreditCardType, screen.AccountRefundingToCreditCardNumber_Text));
+        // The screen names the card that paid (its brand and last four digits), or the account.
+        var shown = paidBy == "creditCard" ? $"{screen.CreditCardType}{screen.AccountRefundingToCreditCardNumber_Text}" : screen.DisplayBankAccountInfo;
+        Assert.Equal(paidBy == "creditCard" ? "VISA ************ 1234" : "当座 2718281", shown);
 
         await app.RunAsync("run Cmd_Footer_MainButtonClick", ("ShowRefundConfirmDialog", "true"));
         Assert.Contains(".ShowSucceededDialog(", app.Screen.ToString());
+        // The refund screens still open read the refunded pass's face after the cards are read again.
+        Assert.DoesNotContain("the app stopped", app.Screen.ToString());
         Assert.Null(app.Card.Pass);
         var refund = Assert.Single(app.Card.Refunds);
         Assert.True(refund.Completed);
-        Assert.Equal("creditCard", refund.RefundType);
+        Assert.Equal(paidBy == "creditCard" ? "creditCard" : "bankAccount", refund.RefundType);
         // 3 months for 19,380 yen, begun 20 days ago: one month's fare (6,800) and the fee (220) are kept.
         Assert.Equal(12_360, refund.RefundAmount);
         // The cards are read again, so the card tab's ticket list no longer shows the pass.

@@ -156,8 +156,9 @@ public sealed class PocketJobTests : IDisposable
         var repayment = Assert.Single(_state.Pocket.Repayments);
         Assert.Equal("bankAccount", repayment.RepaymentType);
         Assert.Equal("1234567", (string?)repayment.BankAccount?["accountNumber"]);
-        // Answered: the banner is gone, so no second answer can be sent.
-        await _app.Resolve<IAppStateService>().GetSuicaCardInfoAsync(false);
+        // Answered: the cards are read again and the banner is gone, so no second answer can be sent.
+        var banners = _app.Resolve<IAppStateService>().CardList.Single(c => c.Cid == Cid).BannerList ?? new();
+        Assert.DoesNotContain(banners, b => b.NoticeContents == global::MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eNoticeContents.sfRepayment);
         Assert.False(await refund.RequestRepayRegisterObservable(RequestRepayRegistRequest.eRepaymentType.none));
     }
 

@@ -100,7 +100,13 @@ namespace Suica.Model.Redelivery
             // Confirmation is retried using the count and interval from WebAccessConstants, and
             // the server's final result code is returned as is.
             var response = await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
-            return BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
+            var businessResultCode = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
+            if (BusinessResultCodeConstants.IsSuccessCode(businessResultCode))
+            {
+                // The card tab reads the pass from the chip and the card list: both are read again.
+                await _appStateService.GetSuicaCardInfoAsync(true);
+            }
+            return businessResultCode;
         }
     }
 }

@@ -189,6 +189,8 @@ namespace Suica.Model.SFRefund
       // After a successful registration, all entered and fetched data is reset so a later refund
       // starts empty.
       Initialize();
+      // The card tab's banner of the answered offer comes from the card list: it is read again.
+      await _appStateService.GetSuicaCardInfoAsync(false);
 
       return true;
     }
