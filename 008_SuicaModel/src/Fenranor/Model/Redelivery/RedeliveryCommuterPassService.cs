@@ -101,7 +101,7 @@ namespace Suica.Model.Redelivery
             // the server's final result code is returned as is.
             var response = await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
             var businessResultCode = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
-            if (BusinessResultCodeConstants.IsSuccessCode(businessResultCode))
+            if (businessResultCode.IsSuccessCode())
             {
                 // The card tab reads the pass from the chip and the card list: both are read again.
                 await _appStateService.GetSuicaCardInfoAsync(true);
