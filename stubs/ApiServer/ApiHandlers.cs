@@ -165,9 +165,16 @@ public partial class ApiHandlers
         }, optimist: found.card.Optimist);
     }
 
-    /// <summary>The linkage data the chip issues a card from (format in the README): its IDm, CID and balance.</summary>
-    private static string LinkageData(string? idm, string? cid, int balance) =>
-        new JObject { ["idm"] = idm, ["cid"] = cid, ["balance"] = balance }.ToString(Newtonsoft.Json.Formatting.None);
+    /// <summary>
+    /// The linkage data the chip issues a card from (format in the README): its IDm, CID and
+    /// balance, and the green ticket block of the green ticket it holds, if given.
+    /// </summary>
+    private static string LinkageData(string? idm, string? cid, int balance, JObject? greenTicket = null)
+    {
+        var linkage = new JObject { ["idm"] = idm, ["cid"] = cid, ["balance"] = balance };
+        if (greenTicket != null) AddGreenBlock(linkage, greenTicket);
+        return linkage.ToString(Newtonsoft.Json.Formatting.None);
+    }
 
     #endregion
 

@@ -429,11 +429,13 @@ public partial class ApiHandlers
             return Reply(ServiceError, null, "MNAVASPE0004", "取り込むSuicaの確認が済んでいません。");
         }
         var (_, card, chip) = _state.IssueCard(registration);
+        // A moved card's green ticket, gone to its new IDm, goes onto the new chip's green ticket block too.
+        var movedGreen = registration.MovedCard == null ? null : _state.Tickets.Cards.FirstOrDefault(c => c.IDm == chip.IDm)?.GreenTicket;
         return Reply(Succeeded, new JObject
         {
             ["issueData"] = new JObject
             {
-                ["linkageData"] = LinkageData(chip.IDm, chip.Cid, card.Balance),
+                ["linkageData"] = LinkageData(chip.IDm, chip.Cid, card.Balance, movedGreen == null ? null : JObject.FromObject(movedGreen)),
                 ["otp"] = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(8)),
                 ["cardNumber"] = card.SuicaCardID,
             },

@@ -696,12 +696,15 @@ public partial class ApiHandlers
     private static string TicketLinkageData(MemberCard card, string kind, JObject? ticket)
     {
         var linkage = new JObject { ["idm"] = card.IDm, ["cid"] = card.Cid, [kind] = ticket ?? (JToken)JValue.CreateNull() };
-        if (kind == "greenTicket")
-        {
-            linkage["greenSaleInfo"] = GreenSaleInfo(ticket);
-            linkage["punchingStateGreen"] = false;
-        }
+        if (kind == "greenTicket") AddGreenBlock(linkage, ticket);
         return linkage.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    /// <summary>The chip's green ticket block for the ticket (null: none), unused.</summary>
+    private static void AddGreenBlock(JObject linkage, JObject? ticket)
+    {
+        linkage["greenSaleInfo"] = GreenSaleInfo(ticket);
+        linkage["punchingStateGreen"] = false;
     }
 
     /// <summary>

@@ -1,4 +1,6 @@
 using ApiServer;
+using MFCCommonLibrary.Interfaces;
+using System.Reactive.Linq;
 using MobileSuicaNGAPI.Exceptions;
 using Suica.Model.ApplicationStates;
 using Suica.Model.Extensions;
@@ -18,6 +20,8 @@ public class ModelChangeJobTests
         using var jobs = new AccountJobs(walletJson: "[]");
         jobs.State.PassesOf("5555666677778888").Pass = new CommuterPass { PassRouteInfo = "R0002" };
         jobs.State.Account.CreditCards.Add(new RegisteredCreditCard { IDm = "5555666677778888", CardNumber = "4111110000001111" });
+        jobs.State.TicketsOf(jobs.State.FindMemberByMail("oldphone@example.jp")!.Cards[1]).GreenTicket =
+            new HeldGreenTicket { DepartureStation = "新橋", ArrivalStation = "藤沢", PurchaseDate = new DateTime(2026, 12, 14), Fare = 750 };
         var runner = jobs.Screens();
         runner.Show(jobs.App.Start());
         // A new phone: the splash asks the server, which sends a chip with no card to first login.
@@ -44,6 +48,9 @@ public class ModelChangeJobTests
         Assert.Equal("1111222233334444", cards[0].IDm);
         // What the server keeps under the card's IDm moves with it.
         Assert.Equal(("R0002", "4111110000001111"), (jobs.State.PassesOf(cards[1].IDm).Pass?.PassRouteInfo, jobs.State.CreditCardOf(cards[1])?.CardNumber));
+        // Its green ticket is also written into the new chip's green ticket block, unused.
+        var chip = (await jobs.Resolve<IFelicaProvider>().GetCardProperties(new List<string> { chipCard.GetCid() })).Single();
+        Assert.Equal(("358EEE02000000000000", false), (chip.GreenSaleInfo, chip.IsGreenCarTicketUsed));
     }
 
     [Fact]

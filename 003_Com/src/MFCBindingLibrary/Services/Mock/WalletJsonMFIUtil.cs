@@ -818,14 +818,16 @@ namespace MFCBindingLibrary.Services.Mock
                     if (CheckMfiClientStarted(observer))
                     {
                         // The issuer's server names the new card in the linkage data: its IDm, Cid
-                        // and first balance (the format is in the README). Data that is not a
-                        // JSON object fails the issue.
+                        // and first balance, and any other values the card holds from the start,
+                        // written as CardAccess writes them (the format is in the README). Data
+                        // that is not a JSON object fails the issue.
                         var linkage = JObject.Parse(linkageData!);
 
                         // This awaits the first value of the IssueNewCard observable. Its state
                         // checks run again there, and a save failure there surfaces as an error
                         // from this await.
                         var targetCard = await IssueNewCard((string?)linkage["idm"], (string?)linkage["cid"], (int?)linkage["balance"] ?? 0);
+                        await WriteCardAsync(targetCard.CardInfo.Cid, linkageData, delete: false);
 
                         OutputLog($"IssueCard - Succeeded. (cid:{targetCard.CardInfo.Cid})");
                         observer.OnNext(targetCard);
