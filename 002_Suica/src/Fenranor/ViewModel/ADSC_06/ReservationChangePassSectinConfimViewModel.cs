@@ -682,9 +682,11 @@ namespace Suica.ViewModel.ADSC_06
               // card input screen reads it.
               this._oneShotCreditCardService.InitCreditCardInfo();
               this._oneShotCreditCardService.OneShotUseCaseSubject.OnNext(new OneShotUseCase?(OneShotUseCase.ReservationChangeSectionPass));
-              // Waits with a timeout argument of 1500 for the reservation card info. The next line
-              // dereferences the result without a null check.
+              // Waits with a timeout argument of 1500 for the reservation card info. Without a
+              // result, nothing further is done.
               CommuterPassInfo result = await this._reservationCommuterPassService.ReservationCardInfoObservable.GetValueOrDefault<CommuterPassInfo>(1500);
+              if (result == null)
+                break;
               // The fare of the reserved pass becomes the amount charged through the one-shot
               // card.
               this._oneShotCreditCardService.PurchaseGoodsFare.OnNext(result.TicketFace.Fare);
