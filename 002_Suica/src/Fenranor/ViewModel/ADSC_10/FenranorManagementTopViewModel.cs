@@ -721,6 +721,7 @@ namespace Suica.ViewModel.ADSC_10
                     
                 if (userInfoStatus == null)  {
                     Logger.Debug("required value UserInfoStatus is null");
+                    return false;
                 }
 
                 return userInfoStatus.HasGreenTicketExchange == true ||
