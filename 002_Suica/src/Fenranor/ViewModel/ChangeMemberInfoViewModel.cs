@@ -205,10 +205,10 @@ namespace Suica.ViewModel
                 .DisposeWith(_disposeBag);
 
             // The phone number is parsed the same way, so "09012345678" becomes "090-1234-5678". A
-            // number with a different digit count is still forced into 3-4-4 groups from the
-            // right.
+            // ten-digit number is shown as given; any other digit count is still forced into
+            // 3-4-4 groups from the right.
             _changeMembershipService.PhoneNumber
-                .Select(g => Convert.ToInt64(g).ToString("000-0000-0000"))
+                .Select(g => g?.Length == 10 ? g : Convert.ToInt64(g).ToString("000-0000-0000"))
                 .ObserveOn(RxApp.MainThreadScheduler)
                 .ToProperty(this, vm => vm.PhoneNumber, out _phoneNumber)
                 .DisposeWith(_disposeBag);
