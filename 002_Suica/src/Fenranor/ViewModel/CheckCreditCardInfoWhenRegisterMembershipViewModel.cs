@@ -42,7 +42,7 @@ public class CheckCreditCardInfoWhenRegisterMembershipViewModel : SuicaBaseViewM
     /// </summary>
     public bool ShowAutoChargeSettingDialog
     {
-        get => _showAutoChargeSettingDialog.Value;
+        get => _showAutoChargeSettingDialog?.Value ?? false;
         set => this.RaisePropertyChanged();
     }
 
