@@ -27,6 +27,7 @@ namespace Suica.ViewModel
     {
         private readonly IFelicaProvider _felicaProvider;
         private readonly IEventTicketService _eventTicketService;
+        private bool _cardUnavailable;
         public ReactiveCommand<Unit, Unit> Cmd_FooterButton_Click { get; private set; }
         private readonly ObservableAsPropertyHelper<string> _cid;
         public string Cid => _cid.Value;
@@ -153,9 +154,14 @@ namespace Suica.ViewModel
 
         private async Task<TicketGateStatus> GetTicketGateStatus()
         {
-           // FirstOrDefault yields null when no card properties come back, and the property reads
-           // below would then throw.
+           // FirstOrDefault yields null when no card properties come back; that case is flagged
+           // so the caller can show an error.
            var card = (await _felicaProvider.GetCardProperties(new List<string> { Cid })).FirstOrDefault();
+           _cardUnavailable = card is null;
+           if (card is null)
+           {
+               return TicketGateStatus.outside;
+           }
 
             if(card.IsInStation && card.IsInBulletTrainStation)
             {
@@ -181,6 +187,12 @@ namespace Suica.ViewModel
             {
                 return await GetTicketGateStatus();
             });
+
+            if (_cardUnavailable)
+            {
+                await RegisterCallBack(ErrorCallback);
+                return;
+            }
 
             // Any gate state other than the three handled cases falls through to the server check.
             switch (yama)
