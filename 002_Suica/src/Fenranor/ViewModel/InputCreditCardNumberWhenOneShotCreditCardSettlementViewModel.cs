@@ -308,6 +308,7 @@ public class InputCreditCardNumberWhenOneShotCreditCardSettlementViewModel : Sui
                 // 3Dセキュア非対応の画面
                 CheckCreditCardInfoDataResponse checkCreditCardInfoDataResponse =
                     await _oneShotCreditCardService.CheckCreditCardAsync().ConfigureAwait(false);
+                WebApiUtil.ThrowIfError(checkCreditCardInfoDataResponse?.Header);
 
                 if (checkCreditCardInfoDataResponse?.CardList?.FirstOrDefault()?.RequireSecurityCode == true)
                 {
