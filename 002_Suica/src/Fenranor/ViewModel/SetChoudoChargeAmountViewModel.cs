@@ -89,8 +89,9 @@ namespace Suica.ViewModel
 
                         return dispList;
                     });
-                    // Items are appended without clearing, so running this command again adds a
-                    // second copy of every amount.
+                    // The previous entries are cleared first, so running this command again
+                    // replaces the list.
+                    _chargeAmountList.Clear();
                     foreach (var dispListItem in dispList)
                     {
                         _chargeAmountList.Add(dispListItem);
