@@ -156,12 +156,13 @@ namespace Suica.ViewModel.ADSC_10
             }
             set
             {
-                // The transition check runs even when RaiseAndSetIfChanged found no change, so
-                // setting true again while the default is false opens the consent screen again.
+                // The transition check runs only when the value actually changes, so setting
+                // true again does not open the consent screen again.
+                var changed = _isAutoChargeEnabled != value;
                 this.RaiseAndSetIfChanged(ref _isAutoChargeEnabled, value);
 
                 // デフォルト値がFalse、入力値がTrueの場合に同意画面に遷移する。
-                if (IsAutoChargeEnabledDefaultValue == false && value == true)
+                if (changed && IsAutoChargeEnabledDefaultValue == false && value == true)
                 {
                     // Viewに対し、同意画面への遷移をRequestする。
                     Transition<AutoChargeSettingApplicationViewModel>();
