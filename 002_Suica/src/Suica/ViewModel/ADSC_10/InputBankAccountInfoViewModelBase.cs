@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
@@ -253,8 +254,8 @@ public abstract class InputBankAccountInfoViewModelBase : SuicaBaseViewModel
         }
 
         // Only the first account in the returned list is used. If the response or its list is
-        // null, the names and display info published below are null.
-        var first = response?.BankAccountList?.First();
+        // null or empty, the names and display info published below are null.
+        var first = response?.BankAccountList?.FirstOrDefault();
 
         // These values are published only after the server call and any confirmation. The names
         // come from the server's account record, not the typed input, while the number and type
