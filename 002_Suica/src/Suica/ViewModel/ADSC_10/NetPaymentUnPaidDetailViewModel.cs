@@ -169,6 +169,7 @@ namespace Suica.ViewModel.ADSC_10
                     SettlementID = SettlementID,
                     SfBalance = SfBalance,
                 };
+                var paymentSucceeded = false;
                 await ExecuteBackGroundTask(async (cancellationToken) =>
                 {
                     //処理中パネル表示
@@ -215,11 +216,14 @@ namespace Suica.ViewModel.ADSC_10
                     _netPaymentService.SSSResultProcessCardList.Clear();
                     //決済状態確認情報のカードリストを追加
                     _netPaymentService.SSSResultProcessCardList.AddRange(responseResult.CardList);
+                    paymentSucceeded = true;
                 }, "");
-                // Registered after the background task has finished, whatever its outcome, so a
-                // failed step can register the failure callback first and both callbacks may be
-                // queued. This call is not awaited, unlike the failure registrations.
-                RegisterCallBack(PaymentCompletedCallback, nameof(ExecutePayment_ClickImpl));
+                // Registered after the background task has finished, and only when every step
+                // succeeded. This call is not awaited, unlike the failure registrations.
+                if (paymentSucceeded)
+                {
+                    RegisterCallBack(PaymentCompletedCallback, nameof(ExecutePayment_ClickImpl));
+                }
             }
         }
 
