@@ -48,10 +48,10 @@ namespace Suica.ViewModel.ADSC_10
 
             CancelRefund = CreateMSAsyncCommand(CancelRefundImpl);
 
-            // A null status hides the area. Here UserInfoStatus is dereferenced without "?.",
-            // unlike the other three areas, so a null UserInfoStatus would throw.
+            // A null status hides the area. As with the other three areas, a null
+            // UserInfoStatus also hides it.
             _llSfSettlementArea_Visible = _suicaDeleteService.QuitRefundUserStatus
-                .Select(i => i == null ? false : i.UserInfoStatus.HasSFSettlementInfo is true)
+                .Select(i => i == null ? false : i.UserInfoStatus?.HasSFSettlementInfo is true)
                 .ToProperty(this, vm => vm.llSfSettlementArea_Visible)
                 .DisposeWith(_disposeBag);
 
