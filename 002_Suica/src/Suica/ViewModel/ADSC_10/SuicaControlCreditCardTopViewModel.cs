@@ -169,8 +169,8 @@ public class SuicaControlCreditCardTopViewModel : SuicaBaseViewModel
             // in number or expiry. If none differs, including when the list is empty, the flow
             // goes straight to entering a new number.
             if (_registerCreditCardService.OtherCreditCards.Any(item =>
-                    item.CreditCard.CardNumber != currentCreditCard.CardNumber ||
-                    item.CreditCard.CardPeriod != currentCreditCard.CardPeriod))
+                    item.CreditCard.CardNumber != currentCreditCard?.CardNumber ||
+                    item.CreditCard.CardPeriod != currentCreditCard?.CardPeriod))
             {
                 Transition<SuicaControlCreditCardChangeViewModel>();
             }
