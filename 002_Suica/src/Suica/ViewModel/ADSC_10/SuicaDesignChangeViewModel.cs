@@ -109,7 +109,7 @@ namespace Suica.ViewModel.ADSC_10
             }
         }
 
-        public bool CanChange => _canChange.Value;
+        public bool CanChange => _canChange?.Value ?? false;
 
         public ReactiveCommand<Unit, Unit> btChange_Click
         {
