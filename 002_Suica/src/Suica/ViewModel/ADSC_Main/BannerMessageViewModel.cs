@@ -704,7 +704,10 @@ namespace Suica.ViewModel.ADSC_Main
                 var userInfoStatus = cardList.FirstOrDefault(c => c.IDm == CurrentIDm && c.Cid == CurrentCid)
                   ?.UserInfoStatus;
                 if (userInfoStatus == null)
+                {
                     Logger.Debug("required value UserInfoStatus is null");
+                    return false;
+                }
 
                 return
                   userInfoStatus.HasGreenTicketExchange == true ||
