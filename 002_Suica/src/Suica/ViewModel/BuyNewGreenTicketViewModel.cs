@@ -201,11 +201,12 @@ public class BuyNewGreenTicketViewModel : CheckGreenPurchasableViewModelBase
 
     private void SwitchDepartureAndArrivalImpl()
     {
-        // Both OnNext calls read the OAPH values, and the first write updates
-        // SearchingDepartureStation synchronously only if the subject notifies inline; the second
-        // line therefore may read the already-swapped departure.
-        _buyNewGreenTicketService.SearchingDepartureStationEntity.OnNext(SearchingArrivalStation);
-        _buyNewGreenTicketService.SearchingArrivalStationEntity.OnNext(SearchingDepartureStation);
+        // Both OAPH values are read before either OnNext, because the first write updates
+        // SearchingDepartureStation synchronously if the subject notifies inline.
+        var departure = SearchingDepartureStation;
+        var arrival = SearchingArrivalStation;
+        _buyNewGreenTicketService.SearchingDepartureStationEntity.OnNext(arrival);
+        _buyNewGreenTicketService.SearchingArrivalStationEntity.OnNext(departure);
     }
 
     private async Task<Unit> TransitionToPurchaseConfirmImpl()
