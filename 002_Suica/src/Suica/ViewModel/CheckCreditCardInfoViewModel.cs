@@ -211,13 +211,13 @@ namespace Suica.ViewModel
             await RegisterSucceededInteraction.Handle(Unit.Default);
 
             // Only the first card whose Cid equals Cid decides which notice is shown, and
-            // re-setting wins over setting. If no card matches, FirstOrDefault yields null and the
-            // property access throws before either notice appears.
-            if (_response?.CardList.FirstOrDefault(c => c.Cid == Cid).AutoChargeReSettingNotice ?? false)
+            // re-setting wins over setting. If no card matches, FirstOrDefault yields null and
+            // neither notice appears.
+            if (_response?.CardList?.FirstOrDefault(c => c.Cid == Cid)?.AutoChargeReSettingNotice ?? false)
             {
                 await AutoChargeResettingNotice.Handle(Unit.Default);
             }
-            else if (_response?.CardList?.FirstOrDefault(c => c.Cid == Cid).AutoChargeSettingNotice == true)
+            else if (_response?.CardList?.FirstOrDefault(c => c.Cid == Cid)?.AutoChargeSettingNotice == true)
             {
                 await AutoChargeSettingNotice.Handle(Unit.Default);
             }
