@@ -174,7 +174,7 @@ namespace Suica.ViewModel
                 CanChargeByGPay = true;
             }
 
-            CreditCardRegistered = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid).UserInfo.Status.CreditCardRegistered ?? false;
+            CreditCardRegistered = _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.UserInfo?.Status?.CreditCardRegistered ?? false;
 
             var isEnabledCmd_ExecuteCreditCardObservable = this.WhenAnyValue((vm) => vm.SelectedChoudoChargeTargetAmount, (vm) => vm.CreditCardRegistered,
                 (x, y) =>
@@ -239,7 +239,7 @@ namespace Suica.ViewModel
                 .Select(_ => _appStateService.CardList.FirstOrDefault(c => c.Cid == Cid)?.UserInfo)
                 .Subscribe(userInfo =>
                 {
-                    CreditCardRegistered = userInfo.Status.CreditCardRegistered ?? false;
+                    CreditCardRegistered = userInfo?.Status?.CreditCardRegistered ?? false;
                     this.RegisteredCreditCardType = userInfo?.CreditCard?.CardType;
                 })
                 .DisposeWith(_disposeBag);
@@ -506,6 +506,7 @@ namespace Suica.ViewModel
                 {
                     return;
                 }
+                _result = result;
 
                 await RegisterCallBack(ChargeCallback, nameof(Cmd_ExecuteCreditCardImpl));
             }
@@ -651,9 +652,9 @@ namespace Suica.ViewModel
                 CardPeriod = cardPeriod,
                 TdsrTransID = tdsrTransID,
             };
-            // The true flag marks this charge as one-shot. The result is not kept, so
-            // ChargeCallback sends whatever _result last held.
-            await ExecuteBackGroundTask((cancellationToken) => this.ExecuteCharge(true, creditCard));
+            // The true flag marks this charge as one-shot. The result is kept so that
+            // ChargeCallback can broadcast it.
+            _result = await ExecuteBackGroundTask((cancellationToken) => this.ExecuteCharge(true, creditCard));
 
             await RegisterCallBack(ChargeCallback, nameof(OnetimeCreditCardButtonClickedImpl));
         }
