@@ -294,7 +294,7 @@ namespace Suica.ViewModel
                 // entry whose Cid matches the current pass.
                 var ticketFace = response?.CardList?.FirstOrDefault(x => x.Cid == Cid)?.CommuterPassInfo?.FareInfo?.TicketFace;
 
-                var passType = ticketFace.PassType.ConvertCommuterPassType();
+                var passType = (ticketFace?.PassType).ConvertCommuterPassType();
                 // The off-peak notice is shown for the commuter and off-peak types, single and
                 // double section. It is awaited before the transition is queued, so the user
                 // sees it first.
