@@ -351,7 +351,11 @@ namespace Suica.ViewModel
                 }
             }
             //「一度払い戻しを予約した状態で 予約購入開始を行うと、当該パスの払戻しがキャンセルされます」の確認ダイアログを表示
-            else if( ExistsResevationRefund && await ShowRefundPassDialogInteraction.Handle( Unit.Default ) )
+            else if( ExistsResevationRefund && !await ShowRefundPassDialogInteraction.Handle( Unit.Default ) )
+            {
+                await GoMainImpl(); // メインへ
+            }
+            else if( ExistsResevationRefund )
             {
                 //　OKの場合はリクエスト開始
                 var gateStatus = await GetTicketGateStatus();
