@@ -42,7 +42,7 @@ public class DeleteSuicaGuideWhenUnreceivedSuicaViewModel : SuicaBaseViewModel
         FooterButton_Click = CreateMSCommand(FooterButton_ClickImpl);
         TvLink_Click = CreateMSCommand(TvLink_ClickImpl);
         _needBankAccountInput = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
-            .Select(i => i.BankAccountInput)
+            .Select(i => i?.BankAccountInput)
             .ToProperty(this, x => x.NeedBankAccountInput)
             .DisposeWith(_disposeBag);
 
@@ -60,7 +60,7 @@ public class DeleteSuicaGuideWhenUnreceivedSuicaViewModel : SuicaBaseViewModel
             .DisposeWith(_disposeBag);
 
         _needBankAccountInput = _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus
-            .Select(i => i.BankAccountInput)
+            .Select(i => i?.BankAccountInput)
             .ToProperty(this, x => x.NeedBankAccountInput)
             .DisposeWith(_disposeBag);
 
