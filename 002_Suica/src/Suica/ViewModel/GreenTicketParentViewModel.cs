@@ -103,13 +103,13 @@ public class GreenTicketParentViewModel : SuicaBaseViewModel
 
     /// <summary>
     /// Rebuilt on every access, so each ToProperty subscribes to its own chain. Each emitted cid is
-    /// looked up in CardList; if no card matches, currentCard is null and the next Select throws,
-    /// because only GreenTicketInfo and Condition are null-guarded.
+    /// looked up in CardList; if no card matches, currentCard is null and the emitted state is null,
+    /// as when GreenTicketInfo or Condition is missing.
     /// </summary>
     private IObservable<GetSuicaCardInfoResponse.eRefundReservationState?> _refundReservationState =>
         _appStateService.CurrentSuicaCardCidSubject
             .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid))
-            .Select(currentCard => currentCard.GreenTicketInfo?.Condition?.RefundReservationState);
+            .Select(currentCard => currentCard?.GreenTicketInfo?.Condition?.RefundReservationState);
 
 
     /// <summary>
