@@ -147,13 +147,15 @@ public class InputReceiveGreenTicketSectionViewModel : SuicaBaseViewModel
     }
 
     /// <summary>
-    /// The right-hand sides read the cached property values, which only refresh after each OnNext,
-    /// so the second line still sees the old departure. Arrival becomes the old departure, not the
+    /// Both cached property values are captured before either OnNext, since they may refresh as
+    /// each OnNext runs. Arrival becomes the old departure, not the
     /// new one.
     /// </summary>
     void SwitchDepartureAndArrivalImpl()
     {
-        _greenTicketPresentService.SearchingDepartureStationEntity.OnNext(SearchingArrivalStation);
-        _greenTicketPresentService.SearchingArrivalStationEntity.OnNext(SearchingDepartureStation);
+        var oldDeparture = SearchingDepartureStation;
+        var oldArrival = SearchingArrivalStation;
+        _greenTicketPresentService.SearchingDepartureStationEntity.OnNext(oldArrival);
+        _greenTicketPresentService.SearchingArrivalStationEntity.OnNext(oldDeparture);
     }
 }
