@@ -45,7 +45,7 @@ namespace Suica.ViewModel
                     SuicaCardName = TextUtil.ReplaceBackSlashToYen(suica.UserInfo.Group.SuicaCardName),
                     IsBalanceDecided = !(suica?.ModelChangeInfo?.SfBalanceFlg ?? false),
                     BalanceText = !(suica?.ModelChangeInfo?.SfBalanceFlg ?? false) == false ? "未確定" : (suica?.ModelChangeInfo?.SfBalance ?? 0).ToString("#,0"),
-                    SuicaType = suica.ModelChangeInfo.SuicaType,
+                    SuicaType = suica?.ModelChangeInfo?.SuicaType ?? default,
                     IDm=suica.IDm,
                     Cid =suica.Cid
                 }).
