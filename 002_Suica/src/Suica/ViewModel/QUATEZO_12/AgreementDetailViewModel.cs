@@ -90,9 +90,10 @@ namespace Suica.ViewModel.ADSC_12
 
             ScrollEnd = CreateMSAsyncCommand(ScrollEndImpl);
 
-            // Throws if AddCheckList is null, so the null check further down is only reached with
-            // a non-null list.
-            OptionalCheckList = AgreementInfoDetail.AddCheckList.AsObservableChangeSet().Transform(x => x).AsObservableList();
+            // A null AddCheckList yields an empty list, so the null check further down still applies.
+            OptionalCheckList = AgreementInfoDetail.AddCheckList == null
+                ? new SourceList<string>().AsObservableList()
+                : AgreementInfoDetail.AddCheckList.AsObservableChangeSet().Transform(x => x).AsObservableList();
 
             IsAllScrolled = false;
             // With no optional checkboxes there is nothing to tick, so only scrolling is still
