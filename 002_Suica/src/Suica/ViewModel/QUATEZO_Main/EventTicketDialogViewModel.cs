@@ -121,11 +121,13 @@ namespace Suica.ViewModel.ADSC_Main
         {
             // The menu info must be fetched before the callback is registered, so the transition
             // runs only after the background task has been awaited.
+            bool success = false;
             await ExecuteBackGroundTask(async (cancellationToken) =>
             {
-                bool success = await _eventTicketService.GetEventMenuInfo();
+                success = await _eventTicketService.GetEventMenuInfo();
                 return success;
             });
+            if (!success) return;
             RegisterCallBack(() =>
             {
                 // The string key identifies this callback registration; it matches the method
