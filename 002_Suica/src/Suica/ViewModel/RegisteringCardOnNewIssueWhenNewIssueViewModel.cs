@@ -57,7 +57,8 @@ namespace Suica.ViewModel
             // Mode and falls through the switch doing nothing only for unknown values.
             FooterButtonClick = CreateMSAsyncCommand(
                 GoNextImpl,
-                this.WhenAnyValue(vm => vm.Mode).Select(mode => mode != null));
+                this.WhenAnyValue(vm => vm.Mode, vm => vm.SelectedCreditCard,
+                    (mode, card) => mode != null && (mode != NewIssueImportCardRegisterCreditCardMode.ChangeCard || card != null)));
         }
 
         public bool IsShowCreditCardSentence { get; }
@@ -85,8 +86,8 @@ namespace Suica.ViewModel
                 case NewIssueImportCardRegisterCreditCardMode.ChangeCard:
                     if (await PopupCautionInteraction.Handle(Unit.Default))
                     {
-                        // Needs SelectedCreditCard to be set when this mode is chosen; a null
-                        // selection throws here because the command does not check it.
+                        // Needs SelectedCreditCard to be set when this mode is chosen; the
+                        // command stays disabled in this mode until a card is selected.
                         _newCreditCardInfoContainer.CreditCardInfoSubject.OnNext(ConvertUserInfoCreditCard(_selectedCreditCard!));
                         // The import flow passes the stored card number unchanged as the masked
                         // number, unlike the phone issue flow, which builds it from the last
@@ -171,7 +172,8 @@ namespace Suica.ViewModel
             // once a mode is selected.
             FooterButtonClick = CreateMSCommand(
                 GoNextImpl,
-                this.WhenAnyValue(vm => vm.Mode).Select(mode => mode != null));
+                this.WhenAnyValue(vm => vm.Mode, vm => vm.SelectedCreditCard,
+                    (mode, card) => mode != null && (mode != NewIssueMySuicaRegisterCreditCardMode.ChangeCard || card != null)));
         }
 
         public bool IsShowCreditCardSentence { get; }
@@ -190,7 +192,7 @@ namespace Suica.ViewModel
                     break;
 
                 case NewIssueMySuicaRegisterCreditCardMode.ChangeCard:
-                    // Needs a selected card; with none chosen the null-forgiving access throws.
+                    // Needs a selected card; the command stays disabled in this mode until one is chosen.
                     _chargeService.CreditCardInfoSubject.OnNext(ConvertUserInfoCreditCard(_selectedCreditCard!));
                     _chargeService.CreditCardCardTypeSubject.OnNext(_selectedCreditCard.CardType);
                     _chargeService.MaskedCreditCardNumberSubject.OnNext(MaskedCreditCardNumber(_selectedCreditCard));
