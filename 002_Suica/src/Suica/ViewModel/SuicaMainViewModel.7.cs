@@ -131,6 +131,7 @@ namespace Suica.ViewModel
             if (status == null)
             {
                 Logger.Debug("required value UserInfoStatus is null");
+                return false;
             }
 
             // Any one pending item is enough to report that the membership cannot be left yet; a
