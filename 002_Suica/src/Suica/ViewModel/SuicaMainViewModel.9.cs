@@ -1050,9 +1050,13 @@ namespace Suica.ViewModel
                 finished = true;
             }
 
-            // The result is dereferenced without a null check, and ShowCardInfoProgress returns
-            // null when the card list, the current card or the stock response is missing.
+            // ShowCardInfoProgress returns null when the card list, the current card or the stock
+            // response is missing, and the flow stops here in that case.
             var getSuicaCardInfo = await this.ShowCardInfoProgress();
+            if (getSuicaCardInfo == null)
+            {
+                return;
+            }
             var suicaCard = GetCurrentSuicaCard(getSuicaCardInfo.SuicaCards, false, nameof(RequestPrepaidEmoneyTransferProcessAsync));
             var suicaServicePath = GetSuicaServicePath(suicaCard.cardState);
             var suicaCardType = suicaCard.cardType;
