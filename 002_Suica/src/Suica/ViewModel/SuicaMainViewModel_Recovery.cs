@@ -74,6 +74,10 @@ public partial class SuicaMainViewModel
 
         var resultCard =
             checkSssResultResponse.CardList?.FirstOrDefault(c => c.Cid == CurrentCid && c.IDm == CurrentIDm);
+        if (resultCard is null)
+        {
+            return false;
+        }
 
         // For business ID 109, no settlement and no pocket info means no payment was made, so the
         // card ID is removed and the flag sends the user back to splash.
