@@ -169,6 +169,7 @@ namespace Suica.ViewModel
 				var res = await _eventTicketService.GetEventMenuInfo();
 				return res;
 			}));
+			if (!result) return;
 			// 背景タスク内でdisposableを扱うとうまくいかないため、callback経由でページ遷移を行う
 			RegisterCallBack(() =>
 			{
