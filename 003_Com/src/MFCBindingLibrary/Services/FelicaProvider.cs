@@ -182,8 +182,8 @@ namespace MFCBindingLibrary.Services
 
         public IObservable<List<ICard>> GetCardList(bool useCache)
         {
-            // This path never touches the SDK or opens a connection. It returns cards whose status
-            // is 1 or 0 from the cache, so the result can be older than the device state.
+            // This path never touches the SDK or opens a connection. It returns active and lost
+            // cards from the cache, so the result can be older than the device state.
             if (useCache && CardListCache != null)
             {
                 return Observable.Create<List<ICard>>(
@@ -193,8 +193,8 @@ namespace MFCBindingLibrary.Services
                     OutputLog("Return Cached CardList.");
 
                     var cardList = CardListCache?.FindAll(card =>
-                    card.CardInfo.CardStatus == 1 ||
-                    card.CardInfo.CardStatus == 0);
+                    card.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE ||
+                    card.CardInfo.CardStatus == MfCardStatus.STATUS_LOST);
 
                     observer.OnNext(cardList);
                     observer.OnCompleted();
