@@ -265,6 +265,7 @@ namespace MFCBindingLibrary.Services
                 try
                 {
                     Felica.Open();
+                    IsFelicaOpened = true;
                     OutputLog("Open - Succeeded.");
                     observer.OnNext(Unit.Default);
                     observer.OnCompleted();
@@ -286,6 +287,7 @@ namespace MFCBindingLibrary.Services
                 try
                 {
                     Felica.Close();
+                    IsFelicaOpened = false;
                     OutputLog("Close - Succeeded.");
                     observer.OnNext(Unit.Default);
                     observer.OnCompleted();
