@@ -561,9 +561,6 @@ namespace Suica.Model.ApplicationPreferences
             // The hash changes whenever a setter changes a mixed-in value, so a manager must not
             // be mutated while it sits in a hashed collection.
             int hashCode = 2088696339;
-            // The DAO and path are mixed in here although Equals leaves them out.
-            hashCode = hashCode * -1521134295 + EqualityComparer<IJsonDao>.Default.GetHashCode(this._jsonDao);
-            hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(this._preferencePath);
             hashCode = hashCode * -1521134295 + this.IsFirstLaunching.GetHashCode();
             hashCode = hashCode * -1521134295 + this.IsFirstEnteringTopView.GetHashCode();
             hashCode = hashCode * -1521134295 + this.IsFirstEnteringCommuterPassView.GetHashCode();
@@ -587,13 +584,8 @@ namespace Suica.Model.ApplicationPreferences
             hashCode = hashCode * -1521134295 + this.IsAgreeTermsOfSuicaPocket.GetHashCode();
             hashCode = hashCode * -1521134295 + EqualityComparer<PreferenceList<PersonalNotice>>.Default.GetHashCode(this.WillShowingPersonalNotice);
             hashCode = hashCode * -1521134295 + this.LastChoudoChargeTargetAmount.GetHashCode();
-            hashCode = hashCode * -1521134295 + this.IsShowFirstTutorial.GetHashCode();
             hashCode = hashCode * -1521134295 + EqualityComparer<PreferenceList<EventTicketImageLastModified>>.Default.GetHashCode(EventTicketMenuImageLastModified);
             hashCode = hashCode * -1521134295 + EqualityComparer<PreferenceList<EventTicketImageLastModified>>.Default.GetHashCode(EventTicketFaceImageLastModified);
-            // JsonPreference declares no GetHashCode override, so this adds the object's default
-            // hash; a reload that creates a new JsonPreference changes the result even when every
-            // value is the same.
-            hashCode = hashCode * -1521134295 + EqualityComparer<JsonPreference>.Default.GetHashCode(this._jsonPreference);
             return hashCode;
         }
     }
