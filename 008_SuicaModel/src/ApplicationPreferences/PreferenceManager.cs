@@ -194,7 +194,7 @@ namespace Suica.Model.ApplicationPreferences
         public PreferenceList<PersonalNotice> WillShowingPersonalNotice
         {
             // Every read parses the stored JSON into a new list instance. Assigning an empty list
-            // leaves the earlier stored list in place.
+            // removes the earlier stored list.
             get => GetPreferenceList<PersonalNotice>(nameof(WillShowingPersonalNotice));
             set => SetPreferenceList<PersonalNotice>(nameof(WillShowingPersonalNotice), value);
         }
@@ -349,11 +349,14 @@ namespace Suica.Model.ApplicationPreferences
                     arr.Add(arrvalue);
                 }
 
-                // An empty list writes nothing, so the value already stored under the key stays in
-                // place and the next read returns it again.
+                // An empty list removes the key, so the next read returns an empty list.
                 if (arr.Count > 0)
                 {
                     Xamarin.Essentials.Preferences.Set(key, arr.ToString());
+                }
+                else
+                {
+                    Xamarin.Essentials.Preferences.Remove(key);
                 }
             }
             catch (Exception)
@@ -452,15 +455,22 @@ namespace Suica.Model.ApplicationPreferences
                    LanguageResourceLastModified == other.LanguageResourceLastModified &&
                    WillShowingCautionDialog == other.WillShowingCautionDialog &&
                    IsAgreeTermsOfSuicaPocket == other.IsAgreeTermsOfSuicaPocket &&
-                   (object)WillShowingPersonalNotice == (object)other.WillShowingPersonalNotice &&
-                   (object)LastChargeResult == (object)other.LastChargeResult &&
+                   SameList(WillShowingPersonalNotice, other.WillShowingPersonalNotice) &&
+                   SameList(LastChargeResult, other.LastChargeResult) &&
                    LastChoudoChargeTargetAmount == other.LastChoudoChargeTargetAmount &&
                    IsUseFingerprintLoginEnabled == other.IsUseFingerprintLoginEnabled &&
                    IsShowFirstTutorial == other.IsShowFirstTutorial &&
-                   (object)EventTicketMenuImageLastModified == (object)other.EventTicketMenuImageLastModified &&
-                   (object)EventTicketFaceImageLastModified == (object)other.EventTicketFaceImageLastModified &&
-                   EqualityComparer<List<ChargeResultEntity>>.Default.Equals(LastChargeResult, other.LastChargeResult);
+                   SameList(EventTicketMenuImageLastModified, other.EventTicketMenuImageLastModified) &&
+                   SameList(EventTicketFaceImageLastModified, other.EventTicketFaceImageLastModified);
 
+        }
+
+        /// <summary>
+        /// リスト内容比較
+        /// </summary>
+        private static bool SameList<T>(PreferenceList<T> a, PreferenceList<T> b)
+        {
+            return JsonConvert.SerializeObject(a) == JsonConvert.SerializeObject(b);
         }
 
         /// <summary>
