@@ -605,6 +605,8 @@ public class AppProperties : IAppProperties, IEquatable<AppProperties>
         // this one. References to this object already handed out through DI then see the loaded
         // settings, and no reference has to be swapped.
         this.Environment = appPropertiesFile.Environment;
+        this.ExternalSiteURL = appPropertiesFile.ExternalSiteURL;
+        this.AirCommuterPassURL = appPropertiesFile.AirCommuterPassURL;
         this.UserAgent = appPropertiesFile.UserAgent;
         this.OutputLog = appPropertiesFile.OutputLog;
         this.PaymentToken = appPropertiesFile.PaymentToken;
