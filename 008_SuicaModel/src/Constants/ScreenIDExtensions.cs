@@ -51,7 +51,7 @@ namespace Suica.Model.Constants
         /// values must stay unique so that RawValue and FromRawValue round-trip.
         /// </summary>
         public static ScreenID? FromRawValue(string value) =>
-            TABLE.Where(kvp => kvp.Value.Equals(value)).Select(kvp => kvp.Key).FirstOrDefault();
+            TABLE.Where(kvp => kvp.Value.Equals(value)).Select(kvp => (ScreenID?)kvp.Key).FirstOrDefault();
 
         /// <summary>
         /// Throws KeyNotFoundException for a ScreenID that has no row.
