@@ -68,7 +68,6 @@ namespace Suica.Model.BusinessEntity.Tickets
 			hashCode = hashCode * -1521134295 + TicketType.GetHashCode();
 			hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(TicketDisplay);
 			hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(ExpirationEnd);
-			hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(TicketDisplay2);
 			return hashCode;
 		}
 
