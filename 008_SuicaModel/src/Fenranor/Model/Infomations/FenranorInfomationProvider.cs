@@ -242,8 +242,11 @@ namespace Suica.Model.Infomations
                                     noticeRealm.ImageBody = imageDic[n.MessageId];
                                 }
                             }
-                            noticeRealm.Image = n.Image;
-                            noticeRealm.ImageUpdateDate = n.ImageUpdateDate;
+                            if (n.Image == null || imageDic.ContainsKey(n.MessageId))
+                            {
+                                noticeRealm.Image = n.Image;
+                                noticeRealm.ImageUpdateDate = n.ImageUpdateDate;
+                            }
                             // With update set to true, this upserts by primary key instead of
                             // throwing on an existing MessageId.
                             realm.Add<NoticeRealm>(noticeRealm, true);
