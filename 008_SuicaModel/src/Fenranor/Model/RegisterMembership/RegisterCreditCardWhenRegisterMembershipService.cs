@@ -158,7 +158,7 @@ namespace Suica.Model.RegisterMembership
         /// among subscribers of the same returned instance.
         /// </summary>
         public IObservable<bool> IsValidCreditCardNumber => InputCreditCardNumber
-            .WithLatestFrom(InputCreditCardNetworkObservable, (x, y) => new
+            .WithLatestFrom(InputCreditCardNetwork, (x, y) => new
                 {
                     Number = x,
                     CardNetwork = y
