@@ -76,7 +76,7 @@ namespace Suica.Model.GreenTicket
                 }
             }
 
-            var code = BusinessResultCodeConverter.Convert(response!.Header?.ResultCode);
+            var code = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
             return code;
         }
     }
