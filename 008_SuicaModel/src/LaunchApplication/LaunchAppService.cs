@@ -508,10 +508,12 @@ namespace Suica.Model.LaunchApplication
         /// <returns></returns>
         public async Task DerCheckAsync(string fingerprint)
         {
-            // The previous subject is disposed and replaced with one that replays only the latest
-            // state. A caller arriving mid-check then sees Running, not a stale result.
-            derCheckResult?.Dispose();
+            // The previous subject is replaced with one that replays only the latest state, and
+            // keeps receiving its states for callers already waiting on it. A caller arriving
+            // mid-check then sees Running, not a stale result.
+            var previousResult = derCheckResult;
             derCheckResult = new ReplaySubject<eDerCheckResult>(1);
+            if (previousResult != null) derCheckResult.Subscribe(previousResult);
             try
             {
                 Logger.Debug("**** DerCheckAsync - Start");
