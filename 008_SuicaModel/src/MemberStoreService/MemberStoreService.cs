@@ -178,7 +178,10 @@ namespace Suica.Model.MemberStoreService
                 // or entries in the response are ignored.
                 var coordinationInfo = response?.CardList?.FirstOrDefault()?.CoordinationInfoList?.FirstOrDefault();
                 // TransactionIDを記憶する
-                _transactionIDForNetPayment.OnNext(coordinationInfo.TransactionID);
+                if (coordinationInfo != null)
+                {
+                    _transactionIDForNetPayment.OnNext(coordinationInfo.TransactionID);
+                }
             }
             return result;
         }
@@ -202,7 +205,10 @@ namespace Suica.Model.MemberStoreService
             {
                 var coordinationInfo = response?.CardList?.FirstOrDefault()?.CoordinationInfoList?.FirstOrDefault();
                 // TransactionIDを記憶する
-                _transactionIDForSuicaPocket.OnNext(coordinationInfo.TransactionID);
+                if (coordinationInfo != null)
+                {
+                    _transactionIDForSuicaPocket.OnNext(coordinationInfo.TransactionID);
+                }
             }
             return result;
         }
@@ -228,9 +234,12 @@ namespace Suica.Model.MemberStoreService
                 // URL.
                 var coordinationInfo = response?.CardList?.FirstOrDefault()?.CoordinationInfoList?.FirstOrDefault();
                 // TransactionIDを記憶する
-                _transactionIDForIssueID.OnNext(coordinationInfo.TransactionID);
-                // 契約解除前会誘導先URLを記憶する
-                _returnURL.OnNext(coordinationInfo.ReturnURL);
+                if (coordinationInfo != null)
+                {
+                    _transactionIDForIssueID.OnNext(coordinationInfo.TransactionID);
+                    // 契約解除前会誘導先URLを記憶する
+                    _returnURL.OnNext(coordinationInfo.ReturnURL);
+                }
             }
             return result;
         }
