@@ -257,7 +257,10 @@ namespace Suica.Model.ModelChange
             request.Header.BusinessType = "90";
             var response = await _webAPI.LoginAsync(request);
 
-            _appStateService.SetGroupUserNumber(response.Result.GroupUserNumber!.Value);
+            if (response?.Result?.GroupUserNumber != null)
+            {
+                _appStateService.SetGroupUserNumber(response.Result.GroupUserNumber.Value);
+            }
 
             if(response?.Result?.RefreshToken != null)
             {
@@ -284,7 +287,10 @@ namespace Suica.Model.ModelChange
                 request.SetMailAddress(TextUtil.ReplaceYenToBackSlash(mailAddress), password);
             var response = await _webAPI.LoginAsync(request);
 
-            _appStateService.SetGroupUserNumber(response.Result.GroupUserNumber!.Value);
+            if (response?.Result?.GroupUserNumber != null)
+            {
+                _appStateService.SetGroupUserNumber(response.Result.GroupUserNumber.Value);
+            }
 
             if(response?.Result?.RefreshToken != null)
             {
