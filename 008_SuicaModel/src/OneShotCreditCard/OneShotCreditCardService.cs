@@ -175,7 +175,7 @@ namespace Suica.Model.OneShotCreditCard
         /// </summary>
         public IObservable<bool> IsValidCreditCardNumber
             => InputCreditCardNumber
-                .WithLatestFrom(InputCreditCardNetworkObservable, (x, y) => new { Number = x, CardNetwork = y })
+                .WithLatestFrom(InputCreditCardNetwork, (x, y) => new { Number = x, CardNetwork = y })
                 .Select(c => (c.Number?.Length > 0 && c.Number.Length == c.CardNetwork.NumberOfDigits()))
                 .StartWith(false)
                 .Publish()
