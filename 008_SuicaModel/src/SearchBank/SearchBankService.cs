@@ -78,7 +78,8 @@ namespace Suica.Model.SearchBank
                     return Enumerable.Empty<BankInfo>();
                 }
 
-                _tokenSource = new CancellationTokenSource();
+                var tokenSource = new CancellationTokenSource();
+                _tokenSource = tokenSource;
 
                 var request = new GetBankListRequest();
                 // The server receives the full-width form of the typed name.
@@ -121,7 +122,7 @@ namespace Suica.Model.SearchBank
                         Code = bank.BankCode, Name = bank.BankName };
                 });
                 // Set when newer input passed the throttle while this request was in flight.
-                if (_tokenSource.IsCancellationRequested) { return null; }
+                if (tokenSource.IsCancellationRequested) { return null; }
 
                 return result;
             })
@@ -147,7 +148,8 @@ namespace Suica.Model.SearchBank
                     return Enumerable.Empty<BankInfo>();
                 }
 
-                _tokenSource = new CancellationTokenSource();
+                var tokenSource = new CancellationTokenSource();
+                _tokenSource = tokenSource;
 
                 var request = new GetBranchListRequest();
 
@@ -200,7 +202,7 @@ namespace Suica.Model.SearchBank
                         Name = bank.BranchName
                     };
                 });
-                if (_tokenSource.IsCancellationRequested) { return null; }
+                if (tokenSource.IsCancellationRequested) { return null; }
 
                 return result;
             })
