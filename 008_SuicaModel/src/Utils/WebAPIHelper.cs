@@ -3,6 +3,7 @@ using MobileSuicaNGAPI.Util;
 using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using System.Reactive;
+using System.Reactive.Threading.Tasks;
 
 namespace Suica.Model.Utils;
 
@@ -50,18 +51,22 @@ public class WebAPIHelper : IWebAPIHelper
         // returns false once the popup is closed. A null header or code is not a notice.
         if ((header?.ResultCode ?? "").StartsWith("1"))
         {
-            _showPopupSubject.OnNext(new NoticeMessageArgs(header?.Message));
-            // The close subject does not replay, so a NotifyPopupClosed call made before this
-            // subscription is missed. That includes a call made synchronously inside the popup
-            // action.
-            await Observable.Create<Unit>(observer =>
+            if (_showPopupDisposable == null)
+            {
+                return false;
+            }
+            // The close subject does not replay, so the subscription is made before the popup is
+            // shown. That catches a call made synchronously inside the popup action.
+            var closedTask = Observable.Create<Unit>(observer =>
             {
                 return _popupClosedSubject.Subscribe(result =>
                 {
                     observer.OnNext(result);
                     observer.OnCompleted();
                 });
-            });
+            }).ToTask();
+            _showPopupSubject.OnNext(new NoticeMessageArgs(header?.Message));
+            await closedTask;
             return false;
         }
         return !WebApiUtil.Succeeded(header);
