@@ -433,9 +433,11 @@ namespace Suica.ViewModel
                             _oneShotCreditCardService.InitCreditCardInfo();
                             _oneShotCreditCardService.OneShotUseCaseSubject.OnNext(OneShotUseCase.ReservationPass);
 
-                            // Waits up to 1500 for the reservation card info. If it returns the
-                            // default value, goodsResult.TicketFace throws.
+                            // Waits up to 1500 for the reservation card info. Without a result,
+                            // nothing further is done.
                             var goodsResult = await _reservationCommuterPassService.ReservationCardInfoObservable.GetValueOrDefault(1500);
+                            if (goodsResult == null)
+                                break;
 
                             _oneShotCreditCardService.PurchaseGoodsFare.OnNext(goodsResult.TicketFace.Fare);
                             // This call is not awaited. The transition to card number entry is
