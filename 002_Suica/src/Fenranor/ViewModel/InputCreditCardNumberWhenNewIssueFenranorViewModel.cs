@@ -407,9 +407,10 @@ namespace Suica.ViewModel
                             }
 
                             var checkCreditCardInfoDataResponse = await _registerCreditCardService.CheckCreditCardAsync().ConfigureAwait(false);
+                            WebApiUtil.ThrowIfError(checkCreditCardInfoDataResponse?.Header);
                             // The security-code screen opens only when the response says
-                            // RequireSecurityCode is true. Any null along the way leads to the
-                            // confirmation screen.
+                            // RequireSecurityCode is true. Any other successful answer leads to
+                            // the confirmation screen.
                             return checkCreditCardInfoDataResponse?.CardList?.FirstOrDefault()?.RequireSecurityCode == true ? TransitionType.RequireSecurityCode : TransitionType.NonRequireSecurityCode;
                         }, "");
                     if (transitionType == TransitionType.ThreeDSecure)
