@@ -145,13 +145,13 @@ namespace Suica.ViewModel
                         .FirstOrDefault(c => c.Cid == Cid)
                         ?.UserInfo);
 
-            // Unlike the lookup above, this has no null guard on userInfo or Status.
+            // Like the lookup above, a missing card, UserInfo or Status counts as not registered.
             var isChargableNewCreditCardAmount =
                 observableRegisterCCUserInfo.Select((GetSuicaCardInfoResponse.UserInfo userInfo) =>
-                    userInfo.Status.CreditCardRegistered == true);
+                    userInfo?.Status?.CreditCardRegistered == true);
 
             var regiseterCreditCardCompletedUserInfo =
-                observableRegisterCCUserInfo.Select(
+                observableRegisterCCUserInfo.Where(userInfo => userInfo != null).Select(
                     (GetSuicaCardInfoResponse.UserInfo userInfo) =>
                     {
                         var generatedString = CreditCardTypeExtensions.AddAsteriskToShortCardNumber(
