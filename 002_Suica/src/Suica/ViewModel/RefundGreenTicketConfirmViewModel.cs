@@ -208,12 +208,11 @@ namespace Suica.ViewModel
             #endregion
 
             // CardList is searched for the card whose Cid matches the current one; if none
-            // matches, FirstOrDefault yields null and the next Select throws on
-            // currentCard.GreenTicketInfo, so a Cid with no card in CardList ends this property's
-            // stream.
+            // matches, FirstOrDefault yields null and the card does not count as refunding to a
+            // bank account.
             _refundToBankAccount = _appStateService.CurrentSuicaCardCidSubject
                 .Select(cid => _appStateService.CardList.FirstOrDefault(card => card.Cid == cid))
-                .Select(currentCard => currentCard.GreenTicketInfo?.Condition?.RefundReservationState == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
+                .Select(currentCard => currentCard?.GreenTicketInfo?.Condition?.RefundReservationState == MobileSuicaNGAPI.API.NAIQCI.GetSuicaCardInfoResponse.eRefundReservationState.bankAccount)
                 .ToProperty(this, vm => vm.RefundToBankAccount)
                 .DisposeWith(_disposeBag);
         }
