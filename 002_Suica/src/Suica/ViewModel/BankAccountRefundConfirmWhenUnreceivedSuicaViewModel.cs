@@ -91,7 +91,7 @@ namespace Suica.ViewModel
             // "12,345", and a missing balance gives an empty string.
             _displaySfAmount = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                 .CombineLatest(
-                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                     (x, y) => new { Card = x, SfValueDisplay = y })
                 .Select(x => x?.Card?.SfBalance?.ToString("#,0") ?? "")
                 .ToProperty(this, x => x.DisplaySfAmount)
@@ -102,7 +102,7 @@ namespace Suica.ViewModel
             // for the user status stream to emit first.
             _displaySfRefundFee = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                 .CombineLatest(
-                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                     (x, y) => new { SfRefundInfo = x, SfValueDisplay = y })
                 .Select(x => x.SfRefundInfo?.Contents?.RefundFee > 0 ? x.SfRefundInfo?.Contents.RefundFee?.ToString("#,0") : "0")
                 .ToProperty(this, x => x.DisplaySfRefundFee)
@@ -112,7 +112,7 @@ namespace Suica.ViewModel
             // ("0" at least). The pass and green amounts read as an empty string when missing.
             _displaySfRefundAmount = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                 .CombineLatest(
-                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                     (x, y) => new { SfRefundInfo = x, SfValueDisplay = y })
                 .Select(x => (x.SfRefundInfo?.Contents?.RefundAmount ?? 0).ToString("#,0"))
                 .ToProperty(this, x => x.DisplaySfRefundAmount)
