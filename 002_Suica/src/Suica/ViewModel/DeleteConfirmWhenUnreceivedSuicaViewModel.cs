@@ -176,7 +176,7 @@ namespace Suica.ViewModel
             // separators (12345 becomes "12,345"), and is empty when the info or balance is null.
             _displaySfAmount = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                         .CombineLatest(
-                        _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                        _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                         (x, y) => new { RefundInfo = x, SfValueDisplayStatus = y }
                         )
                         .Select(i => i?.RefundInfo?.SfBalance?.ToString("#,0") ?? "")
@@ -187,7 +187,7 @@ namespace Suica.ViewModel
             // empty string or a negative value; for example a fee of 220 shows "220".
             _displaySfRefundFee = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                                 .CombineLatest(
-                                _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                                _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                                 (x, y) => new { RefundInfo = x, SfValueDisplayStatus = y }
                                 )
                                 .Select(i => i.RefundInfo?.Contents?.RefundFee > 0 ? i.RefundInfo.Contents.RefundFee?.ToString("#,0") : "0")
@@ -200,7 +200,7 @@ namespace Suica.ViewModel
             // shows an empty string.
             _displaySfRefundAmount = _deleteUnreceivedSuicaCardService.RefundCardSfRefundInfo
                                     .CombineLatest(
-                                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i.SfValueDisplayStatus),
+                                    _deleteUnreceivedSuicaCardService.RefundCardUserInfoStatus.Select(i => i?.SfValueDisplayStatus),
                                     (x, y) => new { RefundInfo = x, SfValueDisplayStatus = y }
                                     )
                                     .Select(x => (x.RefundInfo?.Contents?.RefundAmount).GetValueOrDefault().ToString("#,0"))
