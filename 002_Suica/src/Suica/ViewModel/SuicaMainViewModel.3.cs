@@ -453,9 +453,10 @@ namespace Suica.ViewModel{
         #region 改札状態取得キャンセル用
         async Task GoEventTicketRefundAsync()
         {
-            await ExecuteBackGroundTask(async cancellationToken => {
+            var success = await ExecuteBackGroundTask(async cancellationToken => {
                 return await _topMenuSessionProvider.GetEventTicketService(false).GetEventMenuInfo();
             },"");
+            if (!success) return;
             // RegisterCallBack is not awaited here, unlike in the green ticket and commuter pass
             // flows.
             RegisterCallBack(() => {
