@@ -62,7 +62,7 @@ namespace Suica.Model.NewIssueSuica
         public IObservable<eCreditCardType?> InputCreditCardNetworkObservable => InputCreditCardNetwork.Take(1);
 
         public IObservable<bool> IsValidCreditCardNumber => InputCreditCardNumber
-            .WithLatestFrom(InputCreditCardNetworkObservable, (x, y) => new
+            .WithLatestFrom(InputCreditCardNetwork, (x, y) => new
             {
                 Number = x,
                 CardNetwork = y
