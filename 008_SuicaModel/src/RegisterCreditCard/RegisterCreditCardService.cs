@@ -65,7 +65,7 @@ namespace Suica.Model.RegisterCreditCard
         public IObservable<eCreditCardType?> InputCreditCardNetworkObservable => InputCreditCardNetwork.Take(1);
 
         public IObservable<bool> IsValidCreditCardNumber => InputCreditCardNumber
-            .WithLatestFrom(InputCreditCardNetworkObservable, (number, network) => number?.Length > 0 && number.Length == network.NumberOfDigits())
+            .WithLatestFrom(InputCreditCardNetwork, (number, network) => number?.Length > 0 && number.Length == network.NumberOfDigits())
             .StartWith(false)
             .Publish()
             .RefCount();
