@@ -80,6 +80,21 @@ public sealed class FelicaProviderTests : IDisposable
     }
 
     [Fact]
+    public async Task TheCachedCardListHoldsTheSameCardsAsTheChip_ALostCardIncluded()
+    {
+        var wallet = JArray.Parse(File.ReadAllText(WalletPath));
+        wallet.OfType<JObject>().Single(card => (string?)card["cid"] == Cid)["cardStatus"] = "statusLost";
+        File.WriteAllText(WalletPath, wallet.ToString());
+        var provider = CreateProvider();
+
+        var fromChip = await provider.GetCardList(true);
+        var fromCache = await provider.GetCardList(true);
+
+        Assert.Contains(fromChip, card => card.CardInfo.Cid == Cid);
+        Assert.Equal(fromChip.Select(card => card.CardInfo.Cid), fromCache.Select(card => card.CardInfo.Cid));
+    }
+
+    [Fact]
     public async Task CardAccessToAnUnknownCardEndsInAViewErrorNumberedForCardAccess()
     {
         var provider = CreateProvider();
