@@ -1,6 +1,7 @@
 using System.Reactive.Linq;
 using ApiServer;
 using MFCCommonLibrary.Interfaces;
+using MobileSuicaNGAPI.API.Common;
 using MobileSuicaNGAPI.API.NAKALG;
 using MobileSuicaNGAPI.API.NAKAQT;
 using MobileSuicaNGAPI.API.NASRRI;
@@ -15,6 +16,7 @@ using Suica.Model.SearchBank;
 using Suica.Model.SuicaDelete;
 using Suica.Model.UnReceivedCard;
 using Suica.Model.UseCaseSessionProviders;
+using Suica.Model.Utils;
 using Xunit;
 
 namespace Suica.Tests.Jobs.Pocket;
@@ -102,6 +104,21 @@ public sealed class PocketJobTests : IDisposable
             "run ReceiveButton_Click", "answer ShowConfirmPopupInteraction true", "run FooterBottomButtonClickCommand", "back", "back", "back");
 
         Assert.Equal("1,500円", Assert.IsType<Suica.ViewModel.ADSC_10.SuicaManagementTopViewModel>(phone.Runner.Current).Balance);
+    }
+
+    [Fact]
+    public async Task J07_ANoticeResultCode_LetsThePocketCallGoOn_WithOrWithoutAPopupToShowIt()
+    {
+        var helper = new WebAPIHelper();
+        var notice = new CommonResponseHeader("1000", "MNASPPRI0001", "お知らせがあります。", null);
+
+        // The app sets no popup action.
+        await helper.ThrowIfErrorAsync(notice).WaitAsync(TimeSpan.FromSeconds(5));
+
+        string? shown = null;
+        helper.SetShowPopupAction(message => { shown = message; helper.NotifyPopupClosed(); });
+        await helper.ThrowIfErrorAsync(notice).WaitAsync(TimeSpan.FromSeconds(5));
+        Assert.Equal("お知らせがあります。", shown);
     }
 
     [Fact]
