@@ -1,40 +1,31 @@
+using MobileSuicaNGAPI.API.NAIQCI;
+
 namespace Suica.ViewModel.ADSC_Main
 {
     /// <summary>
-    /// メイン画面選択種別
+    /// Parameters handed to the main screen, describing where it was opened from and what to show
+    /// or reload first.
     /// </summary>
-    public enum MainViewDisplayType
-    {
-        /// <summary>トップ画面</summary>
-        Top,
-
-        /// <summary>インフォメーション画面</summary>
-        Infomation,
-
-        /// <summary>
-        /// メンバーズID設定画面
-        /// </summary>
-        Membership,
-    }
-
-    /// <summary>
-    /// メイン画面パラメータ
-    /// </summary>
-    public interface IMainViewModelParam
+    public class MainViewModelParam : IMainViewModelParam
     {
         /// <summary>
-        /// メイン画面選択種別
+        /// Main画面への遷移元
         /// </summary>
-        MainViewDisplayType MainViewDisplayType { get; set; }
+        public MainViewDisplayType MainViewDisplayType { get; set; }
 
         /// <summary>
-        /// インフォメーションID
+        /// お知らせのID
         /// </summary>
-        string InfomationID { get; set; }
-        
+        public string InfomationID { get; set; }
+
         /// <summary>
-        /// 選択中のカードインデックス
+        /// 初期表示Suicaカード情報リストのindex
         /// </summary>
-        int SelectedCardIndex { get; set; }
+        public int SelectedCardIndex { get; set; }
+
+        /// <summary>
+        /// カード情報の再取得対象
+        /// </summary>
+        public GetSuicaCardInfoRequest.eTarget ReloadTarget { get; set; }
     }
 }
