@@ -1,4 +1,4 @@
-// Example for part 001: a locale's Name and its text for a key, through the binding and the host
+// Example for IOCardPaymentI18n: a locale's Name and its text for a key, through the binding and the host
 // Java VM of stubs/Android. Usage: I18nExample [LOCALE] [KEY] [COUNTRY], e.g. sv SCAN_GUIDE SE.
 using IO.Card.Payment.I18n;
 using IO.Card.Payment.I18n.Locales;

@@ -1,4 +1,4 @@
-// Example for part 006: subscribes to platform objects' events through the Rx wrappers and prints
+// Example for Android: subscribes to platform objects' events through the Rx wrappers and prints
 // what the host raises. On the phone the platform raises them; here HostEvents.Raise does.
 using Android.Media;
 using Android.Runtime;

@@ -1,5 +1,5 @@
 // Stand-in for the app's web API server: answers each request by its JSON header.apiID from the
-// state it keeps, in the request and response shapes of part 005 (MobileSuicaNGAPI).
+// state it keeps, in the request and response shapes of MobileSuicaNGAPI (MobileSuicaNGAPI).
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 

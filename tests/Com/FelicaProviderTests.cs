@@ -13,7 +13,7 @@ namespace Suica.Tests.Com;
 
 /// <summary>
 /// FelicaProvider over the JSON wallet mock, with the wallet and property files shipped in
-/// 003_Com/Mock copied to a fresh folder for each test.
+/// Com/Mock copied to a fresh folder for each test.
 /// </summary>
 public sealed class FelicaProviderTests : IDisposable
 {

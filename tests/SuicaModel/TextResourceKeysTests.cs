@@ -18,7 +18,7 @@ public class TextResourceKeysTests
         var root = RepositoryRoot();
         var held = JObject.Parse(File.ReadAllText(Path.Combine(root, texts)))["Resource"]!["stringList"]!
             .SelectMany(s => s["componentList"]!.Select(c => $"{s["screenId"]}.{c["id"]}")).ToHashSet();
-        var read = new[] { "002_Suica", "008_SuicaModel" }
+        var read = new[] { "Suica", "SuicaModel" }
             .SelectMany(part => Directory.EnumerateFiles(Path.Combine(root, part, "src"), "*.cs", SearchOption.AllDirectories))
             .SelectMany(file => Regex.Matches(File.ReadAllText(file), @"(?:GetTextResourceById|IsRichText)\(\s*""([^""]+)""\s*,\s*""([^""]+)""")
                 .Select(m => $"{m.Groups[1].Value}.{m.Groups[2].Value}"))

@@ -1,5 +1,5 @@
 // Stand-in for android.content.Context, Intent, ComponentName, IServiceConnection and the Bind
-// flags of the phone's platform, as far as part 003 (MFIUtil, the JSON wallet mock) calls them.
+// flags of the phone's platform, as far as Com (MFIUtil, the JSON wallet mock) calls them.
 // The host runs no Android services: BindService finds none to bind and says so.
 using Android.OS;
 

@@ -1,4 +1,4 @@
-// Stand-in for android.inputmethodservice.KeyboardView of the phone's platform (Mono.Android): only the events the Rx wrappers of part 006 attach to. The platform raises them from its Java listeners;
+// Stand-in for android.inputmethodservice.KeyboardView of the phone's platform (Mono.Android): only the events the Rx wrappers of Android attach to. The platform raises them from its Java listeners;
 // here the host raises them with Android.Runtime.HostEvents.Raise.
 #pragma warning disable CS0067 // raised by the host through HostEvents.Raise
 

@@ -1,5 +1,5 @@
 // Stand-in for android.os.IInterface, IBinder, Binder, Parcel, IParcelable, IParcelableCreator and
-// ParcelableWriteFlags of the phone's platform, as far as part 003's binding declares and calls
+// ParcelableWriteFlags of the phone's platform, as far as Com's binding declares and calls
 // them: the AIDL Stub classes derive from Binder and take Parcel arguments, the value classes are
 // IParcelable. The host has no binder driver, so these carry no transport of their own.
 using Android.Runtime;

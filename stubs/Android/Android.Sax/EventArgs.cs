@@ -1,5 +1,5 @@
 // Stand-in for the event argument types that the phone's platform (Mono.Android) declares at the
-// level of namespace Android.Sax, for the events the Rx wrappers of part 006 attach to. Declared here, in
+// level of namespace Android.Sax, for the events the Rx wrappers of Android attach to. Declared here, in
 // the platform namespace, they take precedence over System.IO.ErrorEventArgs in those wrappers.
 namespace Android.Sax
 {

@@ -1,4 +1,4 @@
-// Stand-in for android.view.View of the phone's platform (Mono.Android): the base class the Rx wrappers of part 006 name; it holds no members, as none are called.
+// Stand-in for android.view.View of the phone's platform (Mono.Android): the base class the Rx wrappers of Android name; it holds no members, as none are called.
 namespace Android.Views
 {
 	public class View

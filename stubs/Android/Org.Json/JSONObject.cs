@@ -1,4 +1,4 @@
-// Stand-in for org.json.JSONObject of the phone's platform: the base class of part 003's
+// Stand-in for org.json.JSONObject of the phone's platform: the base class of Com's
 // CachedCardInfoJson binding, which only derives from it.
 using Android.Runtime;
 

@@ -42,7 +42,7 @@ namespace Suica.App
         private const string WalletPropertyAsset = "MfiProperty.json";
         private const string WalletAsset = "Wallet.json";
 
-        /// <summary>Parts 002, 008, 005 and 003: where the services and view models live.</summary>
+        /// <summary>Suica, SuicaModel, MobileSuicaNGAPI and Com: where the services and view models live.</summary>
         private static readonly Assembly[] AppAssemblies =
         {
             typeof(SuicaApp).Assembly,

@@ -4,7 +4,7 @@ namespace MobileSuicaNGAPI.Constants
     /// 結果コード
     /// </summary>
     /// <remarks>
-    /// BusinessResultCodeConverter (008) parses each field's name into BusinessResultCode, so the
+    /// BusinessResultCodeConverter (SuicaModel) parses each field's name into BusinessResultCode, so the
     /// names must stay equal to that enum's members.
     /// </remarks>
     public static class ResultCode

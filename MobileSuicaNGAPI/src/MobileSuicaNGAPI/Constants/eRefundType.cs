@@ -6,7 +6,7 @@ namespace MobileSuicaNGAPI.Constants
     /// 払戻方法
     /// </summary>
     /// <remarks>
-    /// The wire names are those RefundTypeExtensions.ToTypeString (008) sends.
+    /// The wire names are those RefundTypeExtensions.ToTypeString (SuicaModel) sends.
     /// </remarks>
     public enum eRefundType
     {

@@ -4,7 +4,7 @@ namespace MobileSuicaNGAPI.Constants
     /// クレジットカード種別
     /// </summary>
     /// <remarks>
-    /// The wire value is the member name. ParseCreditCardType (008) tries the members in
+    /// The wire value is the member name. ParseCreditCardType (SuicaModel) tries the members in
     /// declaration order and unknown matches any number, so unknown stays last.
     /// </remarks>
     public enum eCreditCardType
