@@ -3,7 +3,7 @@
 // ResetMfiSdkFwTransState/WaitMfiSdkFwTransStateAvailable), and three members of the
 // reactive generation that reach classes no file declares (PluginModule, CheckServiceStartup,
 // CardHistoryRepository). Nothing in the project declares what they call, so this file is left
-// out of the build; FelicaProvider.cs and its pieces .2 to .8 hold the copy that is built.
+// out of the build; FelicaProvider.cs and its other partial files hold the copy that is built.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -1116,7 +1116,7 @@ namespace MFCBindingLibrary.Services
             });
         }
 
-        // from FelicaProvider.4.cs
+        // from FelicaProvider.Operations.cs
         /// <summary>
         /// FelicaのMFIバージョンチェック（必須アップデートの必要性チェック）
         /// </summary>
@@ -1174,7 +1174,7 @@ namespace MFCBindingLibrary.Services
              return Disposable.Empty;
          });
 
-        // from FelicaProvider.7.cs
+        // from FelicaProvider.IssueAndAccess.cs
         /// <summary>
         /// カードのオンライン操作&SP情報取得をする。
         /// </summary>
@@ -1223,7 +1223,7 @@ namespace MFCBindingLibrary.Services
         }
 
 
-        // from FelicaProvider.6.cs: it builds ICard values from CardProperty, which no file makes an ICard
+        // from FelicaProvider.CachedReads.cs: it builds ICard values from CardProperty, which no file makes an ICard
         /// <summary>
         /// Builds ICard values from whatever access check info is cached, with no card read, so a
         /// cid that was never fetched through GetAccessCheckInfo, or whose read failed, is absent

@@ -4,20 +4,20 @@
 // and no job reaches it (a charge's completion, which SendChargeResult also announces as
 // RechargeResult.CompleteChoudoCharge, runs through HandleChargeCompleteAsync;
 // UnfinishedRecoveryEventArgs is never sent).
-// The footer's ShowTicketDialog is built in SuicaMainViewModel.2.cs without its checks on
+// The footer's ShowTicketDialog is built in SuicaMainViewModel.InteractionsAndConstructor.cs without its checks on
 // CardType, IsGreenTickets and IsStoppedView, which no file declares. Also out: the
 // charge start over deposit managers and indicators (ExecuteChargeImpl; the charge runs through
 // ExecuteChargeConfirmAndExecuteChargeAsync), the ticket face dialogs behind FlagManager and
 // ShowMessageDialog (the ticket list runs through StartRedemptionProcess), the banner steps to
 // screens no file holds (MailAddressConfirm, MailAddressRegister, SuicaPocketBalanceRefund...,
-// AdsdFirstPage; the banners run through the steps in SuicaMainViewModel.7.cs), and the recovery
+// AdsdFirstPage; the banners run through the steps in SuicaMainViewModel.BannerSteps.cs), and the recovery
 // and reservation steps over CardDAO, _appSession, RequestInfo, RecoveryType,
 // UpdateReservationNewPassAsync and GetTicketGateService, which nothing calls.
 namespace Suica.ViewModel
 {
     public partial class SuicaMainViewModel
     {
-    // from SuicaMainViewModel.2.cs (constructor)
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs (constructor)
             // Charge completion runs on the main thread because it ends in interactions that show
             // dialogs.
             MessageBus
@@ -28,7 +28,7 @@ namespace Suica.ViewModel
                 .Select(_ => Unit.Default)
                 .InvokeCommand(Cmd_ExecuteChargeComplete);
 
-    // from SuicaMainViewModel.2.cs (constructor)
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs (constructor)
             MessageBus
                 .Current
                 .Listen<UnfinishedRecoveryEventArgs>()
@@ -50,10 +50,10 @@ namespace Suica.ViewModel
 
                 });
 
-    // from SuicaMainViewModel.2.cs
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs
             Cmd_ExecuteChargeComplete = CreateMSAsyncCommand(() => ExecuteChargeCompleteImpl());
 
-    // from SuicaMainViewModel.2.cs
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs
         private async Task ExecuteChargeCompleteImpl()
         {
 
@@ -104,7 +104,7 @@ namespace Suica.ViewModel
 
         }
 
-    // from SuicaMainViewModel.2.cs (ShowTicketDialog: the checks on card types, the green
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs (ShowTicketDialog: the checks on card types, the green
     // ticket flag and the stopped view, and the ticket step's name, of another version)
             if (SuicaCardFaceInfoList.Count is 0 || _greenTicketViewParam.IsGreenTickets is true)
 
@@ -146,10 +146,10 @@ namespace Suica.ViewModel
 
             await ShowCommuterTicketDialog_Impl();
 
-    // from SuicaMainViewModel.2.cs
+    // from SuicaMainViewModel.InteractionsAndConstructor.cs
         public ReactiveCommand<Unit, Unit> Cmd_ExecuteChargeComplete { get; }
     
-    // from SuicaMainViewModel.4.cs
+    // from SuicaMainViewModel.BannerActionsAndCharge.cs
         /// <summary>
         /// SFポケット残高返金画面に遷移する
         /// </summary>
@@ -174,7 +174,7 @@ namespace Suica.ViewModel
             this.Transition<MailAddressRegisterViewModel>();
         }
 
-    // from SuicaMainViewModel.4.cs
+    // from SuicaMainViewModel.BannerActionsAndCharge.cs
         /// <summary>
         /// Starts a top-up. The finally block always signals success and hides the indicator, even
         /// on failure, a null result or an exception, so the indicator never stays on screen.
@@ -252,7 +252,7 @@ namespace Suica.ViewModel
             }
         }
 
-    // from SuicaMainViewModel.4.cs
+    // from SuicaMainViewModel.BannerActionsAndCharge.cs
         /// <summary>
         /// The dialog opens only after the latest card emission. Otherwise error E1002011 is shown
         /// and nothing is emitted.
@@ -308,7 +308,7 @@ namespace Suica.ViewModel
             return Unit.Default;
         }
 
-    // from SuicaMainViewModel.3.cs
+    // from SuicaMainViewModel.CardFacesAndBanners.cs
         async Task GetTicketGateStatusWhenRefundCallback()
         {
             //　改札状態取得API通信
@@ -319,7 +319,7 @@ namespace Suica.ViewModel
             RegisterCallBack(GetPassRefundInfoCompletedCallback, nameof(GetTicketGateStatusWhenRefundCallback));
         }
 
-    // from SuicaMainViewModel.5.cs
+    // from SuicaMainViewModel.Unlock.cs
         /// <summary>
         /// 予約定期券の購入確認
         /// </summary>
@@ -344,7 +344,7 @@ namespace Suica.ViewModel
             RegisterCallBack(() => GoPurchaseReservationCommuterPassAsync(), "GoPurchaseReservationCommuterPassAsync");
         }
 
-    // from SuicaMainViewModel.5.cs
+    // from SuicaMainViewModel.Unlock.cs
         private async Task ApplyDeleteRecoveryAsync(bool deletedCardWasRecoverd, bool wasNetPayRecovered, bool netPayOrSuicaPocketWasRecovered)
         {
             // Post-recovery process.
@@ -369,7 +369,7 @@ namespace Suica.ViewModel
             }
         }
 
-    // from SuicaMainViewModel.5.cs
+    // from SuicaMainViewModel.Unlock.cs
         /// <summary>
         /// 回収処理
         /// </summary>
@@ -551,7 +551,7 @@ namespace Suica.ViewModel
             await ApplyDeleteRecoveryAsync(deletedCardWasRecoverd, wasNetPayRecovered, netPayOrSuicaPocketWasRecovered);
         }
 
-    // from SuicaMainViewModel.10.cs
+    // from SuicaMainViewModel.Notices.cs
         internal async Task StartQuitFeeSettingAsync()
         {
             var confirmResult = await ConfirmQuitFeeSettingDialogInteraction.Handle(Unit.Default);
@@ -631,7 +631,7 @@ namespace Suica.ViewModel
             }
         }
 
-    // from SuicaMainViewModel.11.cs
+    // from SuicaMainViewModel.SubMailAndUnlockBanners.cs
         /// <summary>
         /// 未完了可否の問い合わせ
         /// </summary>
