@@ -1,526 +1,495 @@
-using MFCCommonLibrary.Interfaces;
-using MobileSuicaNGAPI.API.NAKHTK;
-using MobileSuicaNGAPI.Constants;
-using ReactiveUI;
-using Suica.Model.ApplicationPreferences;
-using Suica.Model.ApplicationStates;
-using Suica.Model.CommuterTicketInfo;
-using Suica.Model.Enum;
-using Suica.Model.RefundCommuterPass;
-using Suica.Model.Redelivery;
-using Suica.Model.Reservation;
-using Suica.Model.Services;
-using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Reactive;
 using System.Reactive.Disposables;
 using System.Reactive.Linq;
-using System.Reactive.Subjects;
-using System.Threading.Tasks;
+using MobileSuicaNGAPI.API.NAKHTK;
+using MobileSuicaNGAPI.API.NAIQCI;
+using MobileSuicaNGAPI.Constants;
+using MobileSuicaNGAPI.Util;
+using MFCCommonLibrary.Models;
+using MFCCommonLibrary.Interfaces;
+using ReactiveUI;
+
+using Suica.Model.CommuterPassPurchase;
+using SuicaModel = Suica.Model;
 
 namespace Suica.ViewModel
 {
-    public class CommuterPassMainParentViewModel : SuicaBaseViewModel
+    /// <summary>
+    /// 定期券メインViewModel
+    /// </summary>
+    public class CommuterPassMainViewModel : SuicaBaseViewModel
     {
-        Suica.Model.ApplicationPreferences.IPreferencesManager _preferencesManager;
-        private readonly IRedeliveryCommuterPassService _redeliveryCommuterPassService;
-        private readonly IReservationCommuterPassService _reservationCommuterPassService;
-        private readonly IRefundCommuterPassService _refundCommuterPassService;
-        private readonly IFelicaProvider _felicaProvider;
 
-        private readonly ObservableAsPropertyHelper<bool> _existsPurchasedPass;
-        private readonly ObservableAsPropertyHelper<string> _currentCardIDm;
-        private readonly ObservableAsPropertyHelper<string> _currentCardCid;
-        private readonly ObservableAsPropertyHelper<GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
-        private readonly ObservableAsPropertyHelper<bool> _existsReDeliveryTicket;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationTicket;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationChange;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationRefund;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationSchoolPassUnApproved;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationNonPurchase;
-        private readonly ObservableAsPropertyHelper<eRedelivery> _redelivery;
-        private readonly ObservableAsPropertyHelper<eReservationNewPass> _reservationNewPass;
-        private readonly ObservableAsPropertyHelper<bool> _existsReservationSchoolPassModifiable;
-
-        public ReactiveCommand<Unit, Unit> ShowNoticesSequeintial { get; private set; }
-
-        public ReactiveCommand<Unit, Unit> ShowHeaderCautionDialog { get; private set; }
-
-        public ReactiveCommand<Unit, Unit> Cmd_TabButtonLeft_Click { get; private set; }
-
-        public ReactiveCommand<Unit, Unit> Cmd_TabButtonRight_Click { get; private set; }
-
+        readonly SuicaModel.ApplicationPreferences.IPreferencesManager _preferencesManager;
+        readonly SuicaModel.CommuterPassPurchase.ICommuterPassPurchaseService _commuterPassPurchaseService;
+        readonly SuicaModel.BusinessEntity.Tickets.ICurrentCommuterPassProvider _ticketFaceProvider;
+        readonly SuicaModel.RefundCommuterPass.IRefundCommuterPassService _refundCommuterPassService;
         /// <summary>
-        /// Backed directly by the preferences manager, so the value persists across launches.
-        /// Setting it here writes through with no change notification from this class.
+        /// The continue service is used only by the continue button. The purchase service is used
+        /// only by the new-purchase button.
         /// </summary>
-        public bool WillShowingCautionDialog 
-        { 
-            get => _preferencesManager.WillShowingCautionDialog;
-            set { _preferencesManager.WillShowingCautionDialog = value; }
-        }
+        readonly SuicaModel.CommuterPassPurchase.IContinuePassPurchaseService _continuePassPurchaseService;
+        readonly IFelicaProvider _felicaProvider;
 
-        public bool ExistsPurchasedPass
-        {
-            get => _existsPurchasedPass.Value;
-        }
+        public new ReactiveCommand<Unit, Unit> Cmd_FooterTopButton_Click { get; private set; }
+        public new ReactiveCommand<Unit, Unit> Cmd_FooterMiddleButton_Click { get; private set; }
+        public new ReactiveCommand<Unit, Unit> Cmd_FooterMiddle2Button_Click { get; private set; }
+        public new ReactiveCommand<Unit, Unit> Cmd_FooterBottomButton_Click { get; private set; }
 
-        public string CurrentCardIDm
-        {
-            get => _currentCardIDm.Value;
-        }
+        public Interaction<Unit, Unit> ChangePassNoticeDialog { get; } = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> RefundPassNoticeDialog { get; } = new Interaction<Unit, Unit>();
+        /// <summary>
+        /// Each gate interaction pairs an action with the gate type, so the view can show a
+        /// different message for purchase, change and refund.
+        /// </summary>
+        public Interaction<Unit, Unit> ShowInsideLocalGate = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowInsideBulletGate = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowInsideLocalGateWhenChangeSection = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowInsideBulletGateWhenChangeSection = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowInsideLocalGateWhenRefund = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowInsideBulletGateWhenRefund = new Interaction<Unit, Unit>();
+        public Interaction<Unit, Unit> ShowOffpeakMessageHistoryPurchase = new Interaction<Unit, Unit>();
+        /// <summary>
+        /// The handler returns false when the user declines the history-based purchase.
+        /// </summary>
+        public Interaction<Unit, bool> ShowConfirmPurchaseCommuterPass = new Interaction<Unit, bool>();
+        public Interaction<Unit, Unit> ShowUnavailablePurchaseCommuterPass = new Interaction<Unit, Unit>();
 
-        public string CurrentCardCid
-        {
-            get => _currentCardCid.Value;
-        }
+        readonly ObservableAsPropertyHelper<string> _cid;
+        public string Cid => _cid.Value;
 
-        public GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo
-        {
-            get => _refundInfo.Value;
-        }
+        readonly ObservableAsPropertyHelper<string> _idm;
+        public string IDm => _idm.Value;
+
+        readonly ObservableAsPropertyHelper<string> _departureStation;
+        public string DepartureStation => _departureStation.Value;
+
+        readonly ObservableAsPropertyHelper<string> _arrivalStation;
+        public string ArrivalStation => _arrivalStation.Value;
+
+        readonly ObservableAsPropertyHelper<SuicaModel.CommuterPassPurchase.PassType?> _passType;
+        public SuicaModel.CommuterPassPurchase.PassType? PassType => _passType.Value;
+
+        readonly ObservableAsPropertyHelper<string> _name;
+        public string Name => _name.Value;
+
+        readonly ObservableAsPropertyHelper<GetPassMenuInfoResponse.CommuterPassInfoTicketFace> _ticketFace;
+        public GetPassMenuInfoResponse.CommuterPassInfoTicketFace TicketFace => _ticketFace.Value;
+
+        readonly ObservableAsPropertyHelper<SuicaModel.BusinessEntity.Tickets.TicketExpiryState?> _passExpiryState;
+        public SuicaModel.BusinessEntity.Tickets.TicketExpiryState? PassExpiryState => _passExpiryState.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _canPurchaseFromHistory;
+        public bool CanPurchaseFromHistory => _canPurchaseFromHistory.Value;
+
+        readonly ObservableAsPropertyHelper<eHistoryPurchase> _historyPurchase;
+        public eHistoryPurchase HistoryPurchase => _historyPurchase.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _canContinuePass;
+        public bool CanContinuePass => _canContinuePass.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _canChangeSection;
+        public bool CanChangeSection => _canChangeSection.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _canContinuePassVisibility;
+        public bool CanContinuePassVisibility => _canContinuePassVisibility.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _canRefund;
+        public bool CanRefund => _canRefund.Value;
 
         /// <summary>
-        /// This persists like WillShowingCautionDialog. ShowNoticesSequentialImpl sets it to false
-        /// after the first onboarding.
+        /// This reads and writes the preference store directly. The value persists beyond this view
+        /// model and raises no property-change notification.
         /// </summary>
         public bool IsFirstEnteringCommuterPassView
         {
-            get => _preferencesManager.IsFirstEnteringCommuterPassView;
-            set { _preferencesManager.IsFirstEnteringCommuterPassView = value;  }
+            get { return _preferencesManager.IsFirstEnteringCommuterPassView; }
+            set { _preferencesManager.IsFirstEnteringCommuterPassView = value; }
         }
 
-        public bool ExistsReDeliveryTicket
+        readonly ObservableAsPropertyHelper<GetPurchaseRefundPassInfoResponse.RefundInfo> _refundInfo;
+        public GetPurchaseRefundPassInfoResponse.RefundInfo RefundInfo => _refundInfo.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _llTicketContainer_Visibility;
+        public bool llTicketContainer_Visibility => _llTicketContainer_Visibility.Value;
+
+        readonly ObservableAsPropertyHelper<bool> _llNoTicketContainer_Visibility;
+        public bool llNoTicketsContainer_Visibility => _llNoTicketContainer_Visibility.Value;
+
+        public string GraduationDate { get; set; }
+
+        public bool IsShowGraduationDate { get; set; }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="backgroundTaskService">バックグラウンドタスクサービス</param>
+        public CommuterPassMainViewModel(
+            SuicaModel.Services.IBackgroundTaskService backgroundTaskService,
+            SuicaModel.ApplicationStates.IAppStateService appStateService,
+            SuicaModel.CommuterPassPurchase.ICommuterPassPurchaseService commuterPassPurchaseService,
+            SuicaModel.CommuterPassPurchase.IContinuePassPurchaseService continuePassPurchaseService,
+            SuicaModel.BusinessEntity.Tickets.ICurrentCommuterPassProvider ticketFaceProvider,
+            SuicaModel.RefundCommuterPass.IRefundCommuterPassService refundCommuterPassService,
+            SuicaModel.ApplicationPreferences.IPreferencesManager preferencesManager,
+            IFelicaProvider felicaProvider
+            ) : base(
+                backgroundTaskService,
+                appStateService,
+                null)
         {
-            get => _existsReDeliveryTicket.Value;
-        }
-
-        public bool ExistsReservationTicket
-        {
-            get => _existsReservationTicket.Value;
-        }
-
-        public bool ExistsResevationChange
-        {
-            get => _existsReservationChange.Value;
-        }
-
-        public bool ExistsResevationRefund
-        {
-            get => _existsReservationRefund.Value;
-        }
-
-        public bool ExistsReservationSchoolPassUnApproved
-        {
-            get => _existsReservationSchoolPassUnApproved.Value;
-        }
-
-        public bool ExistsReservationNonPurchase
-        {
-            get => _existsReservationNonPurchase.Value;
-        }
-
-        public eRedelivery Redelivery
-        {
-            get => _redelivery.Value;
-        }
-
-        public eReservationNewPass ReservationNewPass
-        {
-            get => _reservationNewPass.Value;
-        }
-
-        public bool ExistsReservationSchoolPassModifiable
-        {
-            get => _existsReservationSchoolPassModifiable.Value;
-        }
-
-        public Interaction<Unit, Unit> ShowCautionDialogInteraction { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> ShowOnboardingDialogInteraction { get; } = new Interaction<Unit, Unit>();
-        
-        public Interaction<Unit, bool> ShowRedeliveryPassDialogInterction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, bool> ShowReservationPassDialogInteraction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, bool> ShowChangeSectionReservationPassDialogInteraction { get; } = new Interaction<Unit, bool>();
-        
-        public Interaction<Unit, bool> ShowRefundPassDialogInteraction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, bool> ShowUnApprovedReservationSchoolPassDialogInteraction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, bool> ShowReservationNonPurchaseDialogInteraction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, Unit> HeaderCautionDialogInteraction { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> Cmd_TabButtonLeft_Interaction { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> Cmd_TabButtonRight_Interaction { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> ShowInsideLocalGateWhenRefund { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> ShowInsideBulletGateWhenRefund { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, bool> ShowReservationSchoolPassModifiableDialogInteraction { get; } = new Interaction<Unit, bool>();
-
-        public Interaction<Unit, Unit> ShowUnavailableRedeliveryDialogInterction { get; } = new Interaction<Unit, Unit>();
-
-        public Interaction<Unit, Unit> ShowUnavailableReservationNewPassDialogInterction { get; } = new Interaction<Unit, Unit>();
-
-        public CommuterPassMainParentViewModel( IBackgroundTaskService        backgroundTaskService,
-                                                IAppStateService              appStateService,
-                                                ICommuterPassStateProvider    commuterTicketInfoService,
-                                                IPreferencesManager           preferencesManager,
-                                                IRedeliveryCommuterPassService    redeliveryCommuterPassService,
-                                                IReservationCommuterPassService   reservationCommuterPassService,
-                                                IRefundCommuterPassService        refundCommuterPassService,
-                                                IFelicaProvider felicaProvider ) : base( backgroundTaskService, appStateService )
-        {
-            _redeliveryCommuterPassService = redeliveryCommuterPassService;
-            _reservationCommuterPassService = reservationCommuterPassService;
-            _refundCommuterPassService = refundCommuterPassService;
-
+            _commuterPassPurchaseService = commuterPassPurchaseService;
+            _continuePassPurchaseService = continuePassPurchaseService;
             _preferencesManager = preferencesManager;
+            _ticketFaceProvider = ticketFaceProvider;
+            _refundCommuterPassService = refundCommuterPassService;
             _felicaProvider = felicaProvider;
 
-            //プロパティ
-            _existsPurchasedPass = commuterTicketInfoService.ExistsPurchasedPass.ToProperty( this, vm => vm.ExistsPurchasedPass )
-                                                                                .DisposeWith( _disposeBag );
+            _canPurchaseFromHistory = _ticketFaceProvider.CanPurchaseFromHistory.ToProperty(this, x => x.CanPurchaseFromHistory).DisposeWith(_disposeBag);
+            _historyPurchase = _ticketFaceProvider.HistoryPurchase.ToProperty(this, x => x.HistoryPurchase).DisposeWith(_disposeBag);
+            _canContinuePass = _ticketFaceProvider.CanContinue.ToProperty(this, x => x.CanContinuePass).DisposeWith(_disposeBag);
+            // The continue button is hidden only when continuing is not allowed but buying from
+            // history is, which is the reissue case. Every other combination keeps it visible,
+            // including when both flags are false.
+            _canContinuePassVisibility = (this.WhenAnyValue(x => x.CanContinuePass, x => x.CanPurchaseFromHistory, (canContinuePass, canPurchaseFromHistory) =>
+             {
+                 // 「継続購入」か「継続購入可能期間外」なら表示
+                 // 「再発行」なら表示しない
+                 if (!canContinuePass && canPurchaseFromHistory)
+                 {
+                     return false;
+                 }
+                 return true;
+             })).ToProperty(this, x => x.CanContinuePassVisibility).DisposeWith(_disposeBag);
+            _canChangeSection = _ticketFaceProvider.CanChangeSection.ToProperty(this, x => x.CanChangeSection).DisposeWith(_disposeBag);
+            _canRefund = _ticketFaceProvider.CanRefund.ToProperty(this, x => x.CanRefund).DisposeWith(_disposeBag);
 
-            _currentCardIDm = commuterTicketInfoService.CurrentCommuterPassIDm.ToProperty( this, x => x.CurrentCardIDm )
-                                                                              .DisposeWith( _disposeBag );
+            // Each footer command can run only while its provider flag is true. The flags come
+            // straight from the current pass provider, so the view never decides availability
+            // itself.
+            Cmd_FooterTopButton_Click = CreateMSAsyncCommand(FooterTopButton_Click, this.WhenAnyValue(x => x.CanPurchaseFromHistory));
+            Cmd_FooterMiddleButton_Click = CreateMSAsyncCommand(FooterMiddleButton_Click, this.WhenAnyValue(x => x.CanContinuePass));
+            Cmd_FooterMiddle2Button_Click = CreateMSAsyncCommand(FooterMiddle2Button_Click, this.WhenAnyValue(x => x.CanChangeSection));
+            Cmd_FooterBottomButton_Click = CreateMSAsyncCommand(FooterBottomButton_Click, this.WhenAnyValue(x => x.CanRefund));
+            _ticketFace = _ticketFaceProvider.PassMenuInfoTicketFace.ToProperty(this, vm => vm.TicketFace).DisposeWith(_disposeBag);
+            // A null ticket face passes a null pass type into the conversion, so PassType depends
+            // on how ConvertCommuterPassType handles null.
+            _passType = _ticketFaceProvider.PassMenuInfoTicketFace.Select(face => (face?.PassType).ConvertCommuterPassType()).ToProperty(this, vm => vm.PassType).DisposeWith(_disposeBag);
+            // Publish().RefCount() shares one subscription to the station projection between
+            // subscribers. The source is projected separately for departure and arrival.
+            _departureStation = _ticketFaceProvider.PassMenuInfoTicketFace.Select(face => face?.DepartureStationName1NoLine).Publish().RefCount().ToProperty(this, vm => vm.DepartureStation).DisposeWith(_disposeBag);
+            _arrivalStation = _ticketFaceProvider.PassMenuInfoTicketFace.Select(face => face?.ArrivalStationName1NoLine).Publish().RefCount().ToProperty(this, vm => vm.ArrivalStation).DisposeWith(_disposeBag);
+            _name = _ticketFaceProvider.PassMenuInfoName.ToProperty(this, vm => vm.Name).DisposeWith(_disposeBag);
+            _refundInfo = refundCommuterPassService.RefundInfo.ToProperty(this, vm => vm.RefundInfo).DisposeWith(_disposeBag);
+            _cid = _ticketFaceProvider.CurrentCommuterPassCid.ToProperty(this, x => x.Cid).DisposeWith(_disposeBag);
+            _idm = _ticketFaceProvider.CurrentCommuterPassIDm.ToProperty(this, x => x.IDm).DisposeWith(_disposeBag);
+            // This and the next property are exact opposites of the same null check. For every
+            // ticket-face value, exactly one of the two containers is visible.
+            _llTicketContainer_Visibility = _ticketFaceProvider.PassMenuInfoTicketFace
+                .Select(x => x != null)
+                .ToProperty(this, x => x.llTicketContainer_Visibility)
+                .DisposeWith(_disposeBag);
+            _llNoTicketContainer_Visibility = _ticketFaceProvider.PassMenuInfoTicketFace
+                .Select(x => x == null)
+                .ToProperty(this, x => x.llNoTicketsContainer_Visibility)
+                .DisposeWith(_disposeBag);
+            _passExpiryState = _ticketFaceProvider.PassMenuInfoExpiryState.ToProperty(this, vm => vm.PassExpiryState).DisposeWith(_disposeBag);
 
-            _currentCardCid = commuterTicketInfoService.CurrentCommuterPassCid.ToProperty( this, x => x.CurrentCardCid )
-                                                                              .DisposeWith( _disposeBag );
-
-            _existsReDeliveryTicket = commuterTicketInfoService.ExistsReDeliveryTicket.ToProperty( this, vm => vm.ExistsReDeliveryTicket )
-                                                                                      .DisposeWith( _disposeBag );
-            
-            _existsReservationTicket = commuterTicketInfoService.ExistsReservationTicket.ToProperty( this, vm => vm.ExistsReservationTicket )
-                                                                                        .DisposeWith( _disposeBag );
-
-            _existsReservationChange = commuterTicketInfoService.ExistsReservationChangeSectionTicket.ToProperty( this, vm => vm.ExistsResevationChange )
-                                                                                                      .DisposeWith( _disposeBag );
-            
-            _existsReservationRefund = commuterTicketInfoService.ExistsRefundReservationTicket.ToProperty( this, vm => vm.ExistsResevationRefund )
-                                                                                              .DisposeWith( _disposeBag );
-
-            _existsReservationSchoolPassUnApproved = commuterTicketInfoService.ExistsReservationSchoolPassUnApproved.ToProperty( this, vm => vm.ExistsReservationSchoolPassUnApproved )
-                                                                                                                    .DisposeWith( _disposeBag );
-
-            _existsReservationNonPurchase = commuterTicketInfoService.ExistsReservationNonPurchase.ToProperty( this, vm => vm.ExistsReservationNonPurchase )
-                                                                                                  .DisposeWith( _disposeBag );
-
-            // This comes from the refund service, not the state provider, so it changes only when
-            // that service publishes refund info.
-            _refundInfo = _refundCommuterPassService.RefundInfo.ToProperty( this, vm => vm.RefundInfo )
-                                                               .DisposeWith( _disposeBag );
-
-            _redelivery = commuterTicketInfoService.Redelivery.ToProperty( this, vm  => vm.Redelivery )
-                                                              .DisposeWith( _disposeBag );
-            
-            _reservationNewPass = commuterTicketInfoService.ReservationNewPass.ToProperty( this, vm => vm.ReservationNewPass )
-                                                                              .DisposeWith( _disposeBag );
-
-            _existsReservationSchoolPassModifiable = commuterTicketInfoService.ExistsReservationSchoolPassModifiable.ToProperty( this, x => x.ExistsReservationSchoolPassModifiable )
-                                                                                                                     .DisposeWith( _disposeBag );
-
-            // The CreateMSAsyncCommand helper wraps all four commands, which keeps how async tasks
-            // run in one place.
-            ShowNoticesSequeintial = CreateMSAsyncCommand( ShowNoticesSequentialImpl );
-
-            ShowHeaderCautionDialog = CreateMSAsyncCommand( ShowHeaderCautionDialogImpl );
-            
-            Cmd_TabButtonLeft_Click = CreateMSAsyncCommand( Cmd_TabButtonLeft_ClickImpl );
-
-            Cmd_TabButtonRight_Click = CreateMSAsyncCommand( Cmd_TabButtonRight_ClickImpl );
-        }
-        
-
-        private async Task Cmd_TabButtonLeft_ClickImpl()
-        {
-            await Cmd_TabButtonLeft_Interaction.Handle( Unit.Default );
-        }
-
-        private async Task Cmd_TabButtonRight_ClickImpl()
-        {
-            await Cmd_TabButtonRight_Interaction.Handle( Unit.Default );
+            // This reads TicketFace once, at construction. GraduationDate and IsShowGraduationDate
+            // do not follow later ticket-face emissions, and they raise no change notification.
+            if (this.TicketFace is not null && this.TicketFace.GraduationYMD is not null)
+            {
+                this.IsShowGraduationDate = true;
+                // The format has no zero padding, so month 4 and day 9 appear as "4月9日", not
+                // "04月09日".
+                this.GraduationDate = this.TicketFace.GraduationYMD.Value.ToString("yyyy年M月d日");
+            }
+            else
+            {
+                this.IsShowGraduationDate = false;
+            }
         }
 
         /// <summary>
-        /// Notices run in a fixed order: onboarding, then caution, then at most one procedure
-        /// prompt. The else-if chain ranks the procedures as redelivery, new reservation,
-        /// modifiable school pass, section change, refund, unapproved school pass, non-purchase.
-        /// Only the first matching flag is offered, even when several are true.
+        /// 現在の定期券の改札状況を取得するメソッド
         /// </summary>
-        private async Task ShowNoticesSequentialImpl()
+        private async Task<TicketGateStatus> GetTicketGateStatus()
         {
-            if( IsFirstEnteringCommuterPassView ) // 初回はオンボーディングダイアログを開始
-            {
-                await ShowOnboardingDialogInteraction.Handle( Unit.Default );
+            var cardProperties = await _felicaProvider.GetCardProperties(new List<string> { Cid }, false);
+            var ticketCardProperty = cardProperties.FirstOrDefault();
 
-                // The flag is cleared only after the onboarding interaction completes. If the
-                // handler throws, onboarding shows again on the next entry.
-                IsFirstEnteringCommuterPassView = false;
+            // The two card flags map onto four states. Callers treat insideBoth the same as
+            // insideBullet, so the bullet-gate message wins when the card is inside both gates.
+            if (ticketCardProperty.IsInStation && ticketCardProperty.IsInBulletTrainStation)
+            {
+                return TicketGateStatus.insideBoth;
+            }
+            else if (ticketCardProperty.IsInStation && !ticketCardProperty.IsInBulletTrainStation)
+            {
+                return TicketGateStatus.insideLocal;
+            }
+            else if (!ticketCardProperty.IsInStation && ticketCardProperty.IsInBulletTrainStation)
+            {
+                return TicketGateStatus.insideBullet;
+            }
+            else
+            {
+                return TicketGateStatus.outside;
+            }
+        }
+
+        /// <summary>「新規購入」ボタンを押された時に呼ばれます</summary>
+        private async Task FooterTopButton_Click()
+        {
+            // Here the gate check runs inside the background task wrapper. The continue, change
+            // and refund handlers call GetTicketGateStatus directly.
+            var gateStatus = await this.ExecuteBackGroundTask(async cancellationToken => await GetTicketGateStatus(), "");
+
+            switch (gateStatus)
+            {
+                case TicketGateStatus.insideLocal:
+                    // When the card is inside a gate, the handler only queues the matching notice
+                    // and stops. The purchase service is not initialized.
+                    await RegisterCallBack(InsideLocalCallback, "FooterTopButton_Click");
+                    return;
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
+                    await RegisterCallBack(InsideBulletCallback, "FooterTopButton_Click");
+                    return;
+                default:
+                    break;
             }
 
-            // This runs on every entry, whether or not onboarding was shown. Only the preference
-            // decides whether the caution dialog appears.
-            if( WillShowingCautionDialog ) // 注意事項ダイアログはデフォルトは表示する
+            // The purchase service is reset and marked as a new purchase before the history checks
+            // run. A declined or unavailable purchase therefore still leaves the service reset.
+            _commuterPassPurchaseService.Initialize(true);
+            _commuterPassPurchaseService.PurchaseBusinessType.OnNext(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.New);
+
+            // Related asks the user to confirm, and a "no" ends the flow. NotRelation shows the
+            // unavailable notice and ends it. Any other value goes straight on to the fare
+            // request.
+            if (this.HistoryPurchase == eHistoryPurchase.Related)
             {
-                await ShowCautionDialogInteraction.Handle( Unit.Default );
+                var yesOrNo = await this.ShowConfirmPurchaseCommuterPass.Handle(Unit.Default);
+                if (yesOrNo == false) return;
+            }
+            else if (this.HistoryPurchase == eHistoryPurchase.NotRelation)
+            {
+                await ShowUnavailablePurchaseCommuterPass.Handle(Unit.Default);
+                return;
             }
 
-            if( ExistsReDeliveryTicket ) // 再送用チケットが存在した場合
-            {
-                if( await ShowRedeliveryPassDialogInterction.Handle( Unit.Default ) ) //「受け取る」を押した
-                {
-                    /// 一時的に Redeliveryが eRedelivery.invisible のケースは表示機能自体を停止しているため
-                    /// 再送のチケットが表示されても、軟件エラー表示の代わりにメインに遷移させる
-                    if( Redelivery == eRedelivery.invisible )
-                    {
-                        await ShowUnavailableRedeliveryDialogInterction.Handle( Unit.Default );
+            // The fare request always uses New with no extra argument, matching the
+            // business type set above.
+            var response = await this.ExecuteBackGroundTask(async token => await _commuterPassPurchaseService.GetPassFareInfo(SuicaModel.CommuterPassPurchase.CommuterPassPurchaseBusinessType.New, null), "");
 
-                        await GoMainImpl();
-                    }
-                    else
-                    {
-                        await GetRedeliveryTicketImpl();
-                    }
-                }
-                else
-                {
-                    // Duplicateじゃ無い場合はそのまま放置として、画面遷移はさせる
-                    await GoMainImpl(); // メインへ
-                }
-            }
-            else if( ExistsReservationTicket ) // 予約用チケットが存在した場合
+            // The period-selection screen opens only when the response header reports success.
+            // Otherwise the user stays on this screen.
+            if (WebApiUtil.Succeeded(response?.Header))
             {
-                if( await ShowReservationPassDialogInteraction.Handle( Unit.Default ) )
-                {
-                    /// 一時的に ReservationNewPass が eReservationNewPass.invisible のケースは表示機能自体を停止しているため
-                    /// 予約・購入の購入チケットが表示されても、軟件エラー表示の代わりにメインに遷移させる
-                    if( ReservationNewPass == eReservationNewPass.invisible )
-                    {
-                        await ShowUnavailableReservationNewPassDialogInterction.Handle( Unit.Default );
+                // The fare response may hold several cards, so the ticket face is taken from the
+                // entry whose Cid matches the current pass.
+                var ticketFace = response?.CardList?.FirstOrDefault(x => x.Cid == Cid)?.CommuterPassInfo?.FareInfo?.TicketFace;
 
-                        await GoMainImpl(); // メインへ
-
-                    }
-                    else
-                    {
-                        await GetReservationTicketImpl(); // 「予約ページへ遷移」
-                    }
-                }
-                else
+                var passType = (ticketFace?.PassType).ConvertCommuterPassType();
+                // The off-peak notice is shown for the commuter and off-peak types, single and
+                // double section. It is awaited before the transition is queued, so the user
+                // sees it first.
+                switch (passType)
                 {
-                    await GoMainImpl(); // メインへ
-                }
-            }
-            else if( ExistsReservationSchoolPassModifiable ) // 予約・訂正可能のケースが存在した場合
-            {
-                if( await ShowReservationSchoolPassModifiableDialogInteraction.Handle( Unit.Default ) )
-                {
-                    /// 一時的に ReservationNewPass が eReservationNewPass.invisible のケースは表示機能自体を停止しているため
-                    /// 予約・購入の購入チケットが表示されても、軟件エラー表示の代わりにメインに遷移させる
-                    if( ReservationNewPass == eReservationNewPass.invisible )
-                    {
-                        await ShowUnavailableReservationNewPassDialogInterction.Handle( Unit.Default );
-
-                        await GoMainImpl(); // メインへ
-                    }
-                    else
-                    {
-                        await GetReservationTicketImpl(); // 「「訂正」ボタンを押した」
-                    }
-                }
-                else
-                {
-                    await GoMainImpl();  // メインへ
-                }
-            }
-            else if( ExistsResevationChange )
-            {
-                if( await ShowChangeSectionReservationPassDialogInteraction.Handle( Unit.Default ) )
-                {
-                    await GetReservationTicketImpl(); // 予約ページへ遷移
-                }
-                else
-                {
-                    await GoMainImpl(); // メインへ
-                }
-            }
-            //「一度払い戻しを予約した状態で 予約購入開始を行うと、当該パスの払戻しがキャンセルされます」の確認ダイアログを表示
-            else if( ExistsResevationRefund && !await ShowRefundPassDialogInteraction.Handle( Unit.Default ) )
-            {
-                await GoMainImpl(); // メインへ
-            }
-            else if( ExistsResevationRefund )
-            {
-                //　OKの場合はリクエスト開始
-                var gateStatus = await GetTicketGateStatus();
-
-                switch( gateStatus )
-                {
-                    case TicketGateStatus.insideLocal: // 在来線 
+                    case SuicaModel.CommuterPassPurchase.PassType.CommuterPass:
+                    case SuicaModel.CommuterPassPurchase.PassType.OffpeakCommuterPass:
+                    case SuicaModel.CommuterPassPurchase.PassType.CommuterPassDoubleSection:
+                    case SuicaModel.CommuterPassPurchase.PassType.OffpeakCommuterPassDoubleSection:
                         {
-                            await ShowInsideLocalGateWhenRefund.Handle( Unit.Default );
-                            break;
-                        }
-                    case TicketGateStatus.insideBullet:       // 新幹線 
-                    case TicketGateStatus.insideBoth:       // 通常 + 新幹線
-                        {
-                            await ShowInsideBulletGateWhenRefund.Handle( Unit.Default );
-                            break;
-                        }
-                    default:    // 改札外にいる場合
-                        {
-                            //払い戻し処理開始
-                            await GetRefundReservationInfoImpl();
-
+                            await this.ShowOffpeakMessageHistoryPurchase.Handle(Unit.Default);
                             break;
                         }
                 }
+
+                await RegisterCallBack(GetPassFareInfoCompletedCallback, "FooterTopButton_Click");
             }
-            else if( ExistsReservationSchoolPassUnApproved ) // 予約した定期券（学生）が学校承認未完了でも、事前予約期間を迎え次第プリペイドiC・モバイルSuicaに追加可能です
+        }
+
+        private async Task InsideLocalCallback()
+        {
+            await this.ShowInsideLocalGate.Handle(Unit.Default);
+        }
+
+        private async Task InsideBulletCallback()
+        {
+            await this.ShowInsideBulletGate.Handle(Unit.Default);
+        }
+
+        private Task GetPassFareInfoCompletedCallback()
+        {
+            Transition<CommuterPassSelectPeriodViewModel>();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>「継続購入」ボタンを押された時に呼ばれます</summary>
+        private async Task FooterMiddleButton_Click()
+        {
+            var gateStatus = await GetTicketGateStatus();
+
+            switch (gateStatus)
             {
-                if( await ShowUnApprovedReservationSchoolPassDialogInteraction.Handle( Unit.Default ) )
-                {
-                    await GetReservationTicketImpl(); // OKの場合は次のフェーズに進む
-                }
-                else
-                {
-                    await GoMainImpl(); //キャンセルの場合は、軟件終了
-                }
+                case TicketGateStatus.insideLocal:
+                    await RegisterCallBack(GetTicketGateStatusInsideLocalCallback, "FooterMiddleButton_Click");
+                    return;
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
+                    await RegisterCallBack(GetTicketGateStatusInsideBulletCallback, "FooterMiddleButton_Click");
+                    return;
+                default:
+                    break;
             }
-            else if( ExistsReservationNonPurchase )
+
+            // The continue-purchase service is reset before the fare request, so earlier state is
+            // cleared.
+            _continuePassPurchaseService.Initialize(true);
+
+            // The IDm and Cid passed here are the current property values read when the request
+            // starts.
+            var code = await this.ExecuteBackGroundTask(async token =>
             {
-                if( await ShowReservationNonPurchaseDialogInteraction.Handle( Unit.Default ) )
-                {
-                    await GetReservationTicketImpl(); // OKの場合は 次フェーズに進む
-                }
-                else
-                {
-                    await GoMainImpl(); // キャンセルの場合は、軟件終了
-                }
+                return await _continuePassPurchaseService.GetPassFareInfoWhenContinue(IDm, Cid);
+            });
+
+            // The period-selection screen opens only for a business success code. Other codes
+            // leave the user here.
+            if (SuicaModel.Enum.BusinessResultCodeConstants.IsSuccessCode(code))
+            {
+                RegisterCallBack(GetPassFareInfoWhenContinueCompletedCallback, "FooterMiddleButton_Click");
             }
+        }
+
+        private async Task GetTicketGateStatusInsideLocalCallback()
+        {
+            await this.ShowInsideLocalGate.Handle(Unit.Default);
+        }
+
+        private async Task GetTicketGateStatusInsideBulletCallback()
+        {
+            await this.ShowInsideBulletGate.Handle(Unit.Default);
+        }
+
+        private void GetPassFareInfoWhenContinueCompletedCallback()
+        {
+            Transition<ContinuousCommuterPassSelectPeriodViewModel>();
+        }
+
+        /// <summary>「変更」ボタンを押された時に呼ばれます</summary>
+        private async Task FooterMiddle2Button_Click()
+        {
+            var gateStatus = await GetTicketGateStatus();
+
+            switch (gateStatus)
+            {
+                case TicketGateStatus.insideLocal:
+                    await RegisterCallBack(InsideLocalWhenChangeSectionCallback, "FooterMiddle2Button_Click");
+                    return;
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
+                    await RegisterCallBack(InsideBulletWhenChangeSectionCallback, "FooterMiddle2Button_Click");
+                    return;
+                default:
+                    break;
+            }
+
+            // Route change needs no server call before navigation. Once the card is outside the
+            // gates, only the notice and the transition remain.
+            await RegisterCallBack(GetTicketGateStatusCompleteCallback, "FooterMiddle2Button_Click");
+        }
+
+        private async Task InsideLocalWhenChangeSectionCallback()
+        {
+            await this.ShowInsideLocalGateWhenChangeSection.Handle(Unit.Default);
+        }
+
+        private async Task InsideBulletWhenChangeSectionCallback()
+        {
+            await this.ShowInsideBulletGateWhenChangeSection.Handle(Unit.Default);
         }
 
         /// <summary>
-        /// The call goes through ExecuteBackGroundTask, which takes a cancellation token. The
-        /// service call here does not receive that token.
+        /// The change notice is awaited, so the section-change flow starts only after the dialog is
+        /// closed.
         /// </summary>
-        private async Task GetRedeliveryTicketImpl()
+        private async Task GetTicketGateStatusCompleteCallback()
         {
-            var resultCode = await ExecuteBackGroundTask<BusinessResultCode>( async token =>
-            {
-               return await _redeliveryCommuterPassService.GetRedeliveryTicketInfoAsync();
+            // 変更
+            await ChangePassNoticeDialog.Handle(Unit.Default);
+            Transition<SelectPassTypeWhenChangeSectionViewModel>();
+        }
 
-            } );
+        ///<summary>「定期券払いもどし」を押された時に呼ばれます</summary>
+        private async Task FooterBottomButton_Click()
+        {
+            var gateStatus = await GetTicketGateStatus();
 
-            // The transition callback is registered only for a success code. On any other code the
-            // screen stays where it is.
-            if( BusinessResultCodeConstants.IsSuccessCode( resultCode ) )
+            switch (gateStatus)
             {
-                RegisterCallBack( GetRedeliveryTicketInfoCompletedCallback );
+                case TicketGateStatus.insideLocal:
+                    await RegisterCallBack(InsideLocalWhenRefundCallback, "FooterBottomButton_Click");
+                    return;
+                case TicketGateStatus.insideBullet:
+                case TicketGateStatus.insideBoth:
+                    await RegisterCallBack(InsideBulletWhenRefundCallback, "FooterBottomButton_Click");
+                    return;
+                default:
+                    break;
             }
-        }
-        
-        private void GetRedeliveryTicketInfoCompletedCallback()
-        {
-            this.Transition<ConfirmRedeliveryCommuterPassViewModel>();
+
+            await RegisterCallBack(GetTicketGateStatusWhenRefundCallback, "FooterBottomButton_Click");
         }
 
-        /// <summary>
-        /// The false argument goes with the comment below about bypassing the PIN page. The
-        /// response is not read, and the transition depends only on the callback.
-        /// </summary>
-        private async Task GetReservationTicketImpl()
+        private async Task InsideLocalWhenRefundCallback()
         {
-            // 暗証番号ページを迂回し、定期券区間画面を取得する場合
-            var response = await ExecuteBackGroundTask<GetPassFareInfoResponse>( async token =>
+            await this.ShowInsideLocalGateWhenRefund.Handle(Unit.Default);
+        }
+
+        private async Task InsideBulletWhenRefundCallback()
+        {
+            await this.ShowInsideBulletGateWhenRefund.Handle(Unit.Default);
+        }
+
+        private async Task GetTicketGateStatusWhenRefundCallback()
+        {
+            // 払戻し対象定期バナー情報の取得
+            var banner = this._appStateService.CardList.Where(item => item.Cid == Cid && item.IDm == IDm).FirstOrDefault().BannerList;
+            // The refund notice is skipped when this card already shows a passRefundReservation banner. It is
+            // shown when the card has no banners or no such banner.
+            if (banner is null || !banner.Any(item => item.NoticeContents == GetSuicaCardInfoResponse.eNoticeContents.passRefundReservation))
             {
-                return await _reservationCommuterPassService.GetReservationTicketFareInfo( CurrentCardIDm, CurrentCardCid, false );
-            } );
+                await RefundPassNoticeDialog.Handle(Unit.Default);
+            }
 
-            // The callback is registered whatever the response is, unlike the redelivery path,
-            // which checks the result code first.
-            RegisterCallBack( GetReservationTicketFareInfoCompletedCallback );
-        }
-
-        /// <summary>
-        /// 予約取得_遷移
-        /// </summary>
-        private void GetReservationTicketFareInfoCompletedCallback()
-        {
-            //予約取得_遷移
-
-            this.Transition<ReservationCommuterPassConfirmRouteViewModel>();
-        }
-
-        private async Task GetRefundReservationInfoImpl()
-        {
-            // Initialize runs before the request, presumably so state from an earlier refund
-            // attempt is cleared first. RefundInfo mirrors the service's RefundInfo stream and is
-            // read in the completion callback.
+            // The refund service is reset before the fetch. RefundInfo is bound to the service's
+            // RefundInfo stream, so the completion callback reads the freshly fetched result.
             _refundCommuterPassService.Initialize();
 
-            var resultCode = await ExecuteBackGroundTask<BusinessResultCode>( async token =>
-            {
-                return await _refundCommuterPassService.GetPassRefundInfoAsync( CurrentCardIDm, CurrentCardCid );
-
-            } );
-
-            // The callback is registered without checking resultCode, so it can run even when the
-            // request failed.
-            RegisterCallBack( GetPassRefundInfoCompletedCallback );
+            // The refund info is fetched whether or not the notice was shown, and navigation is
+            // queued after the fetch finishes.
+            await this.ExecuteBackGroundTask(async token => await _refundCommuterPassService.GetPassRefundInfoAsync(IDm, Cid), "");
+            RegisterCallBack(GetPassRefundInfoCompletedCallback, "GetTicketGateStatusWhenRefundCallback");
         }
 
         private void GetPassRefundInfoCompletedCallback()
         {
-            //「金融機関・銀行口座」->「口座引き落としが終了」
-            //※支払方法が口座振替の場合のみ
-            if( RefundInfo?.Pass?.TransferAccountFlg == true )
+            // Only an explicit true flag leads to bank-account registration. A null RefundInfo, a
+            // null Pass or a false flag all go to the refund confirmation.
+            if (RefundInfo?.Pass?.TransferAccountFlg == true)
             {
-                this.Transition<GuideRegisterBankAccountForRefundPassViewModel>();
-                //遷移してきた後に口座情報をチェック
+                Transition<GuideRegisterBankAccountForRefundPassViewModel>();
             }
-            else //クレジットカードの場合、次の画面に遷移する
+            else
             {
-                this.Transition<ConfirmRefundCommuterPassViewModel>();
+                Transition<ConfirmRefundCommuterPassViewModel>();
             }
-        }
-
-        private async Task<TicketGateStatus> GetTicketGateStatus()
-        {
-            var dic = await _felicaProvider.GetCardProperties( new() { CurrentCardCid } );
-
-            var prop = dic.FirstOrDefault();
-
-            // The four checks cover every pair of the two flags. Both flags set maps to
-            // insideBoth, and the caller treats that the same as insideBullet, so any bullet-train
-            // flag shows the bullet-gate notice.
-            if( prop.IsInStation && prop.IsInBulletTrainStation )
-            {
-                return TicketGateStatus.insideBoth; // 改札内(通常 + 新幹線)
-            }
-            else if( prop.IsInStation && !prop.IsInBulletTrainStation )
-            {
-                return TicketGateStatus.insideLocal; //改札内(通常)
-            }
-            else if( !prop.IsInStation && prop.IsInBulletTrainStation )
-            {
-                return TicketGateStatus.insideBullet;  // 改札内(新幹線)
-            }
-            // Reached only when neither flag is set. This is the one status that lets the refund
-            // request go ahead.
-            return TicketGateStatus.outside; // 改札外
-        }
-
-        private async Task ShowHeaderCautionDialogImpl()
-        {
-            await HeaderCautionDialogInteraction.Handle( Unit.Default );
         }
     }
-
 }
