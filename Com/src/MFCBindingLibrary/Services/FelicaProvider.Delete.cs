@@ -52,9 +52,9 @@ namespace MFCBindingLibrary.Services
 				// subscriber as MfiCardNotFoundException.
 				if (card == null)
 				{
-	                var messagea = $"CardDelete - card not found. (cid:{cid})";
-	                OutputLog(messagea);
-	                throw new MfiCardNotFoundException(cid, messagea);
+	                var message = $"CardDelete - card not found. (cid:{cid})";
+	                OutputLog(message);
+	                throw new MfiCardNotFoundException(cid, message);
 				}
 
 				return await card.Delete(linkageData);

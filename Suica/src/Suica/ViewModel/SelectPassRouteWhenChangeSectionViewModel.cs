@@ -188,7 +188,7 @@ public class SelectPassRouteWhenChangeSectionViewModel : SuicaBaseViewModel
         // The fare request runs as a background task. The callback is registered only after it
         // completes, so the transition cannot fire before the fare data is fetched.
         await ExecuteBackGroundTask(
-            bkx,
+            GetPassFareInfoAsync,
             "");
 
         RegisterCallBack(GetPassFareInfoCallback, nameof(GoSelectPassPeriodImpl));
@@ -220,7 +220,7 @@ public class SelectPassRouteWhenChangeSectionViewModel : SuicaBaseViewModel
     }
 
 
-    private async Task bkx(CancellationToken token)
+    private async Task GetPassFareInfoAsync(CancellationToken token)
     {
         // The pass type must convert to an int for the request. A null or non-numeric type throws
         // here and aborts the fare fetch.

@@ -343,10 +343,10 @@ namespace Suica.ViewModel{
                         await GoReissueCommuterPassAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.subMailAddressRegist:
-                        await ShowRequestAllBannerDialog();
+                        await StartSubMailRegistrationAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.mailAddressConfirm:
-                        await RecoveryRenewMethodAsync();
+                        await ConfirmMailAddressAsync();
                         break;
                     case GetSuicaCardInfoResponse.eNoticeContents.sfSettlement:
                         await GoSfSettlementAsync();

@@ -146,7 +146,7 @@ namespace Suica.ViewModel
             return chargedCid != null && chargedCid == card.Cid;
         }
 
-        private async Task RecoveryRenewMethodAsync()
+        private async Task ConfirmMailAddressAsync()
         {
             if (!await RecoveryExecutionConfirm.Handle(new RecoveryConfirmDialogModel("登録メールアドレスの確認を\r\n実施しますか？", "キャンセル", "実施する")))
             {

@@ -23,7 +23,7 @@ namespace Suica.ViewModel
         /// Asks before registering a sub mail address; if the dialog returns false, nothing else
         /// runs.
         /// </summary>
-        private async Task ShowRequestAllBannerDialog()
+        private async Task StartSubMailRegistrationAsync()
         {
             if (await ConfirmSubMailRegistrationDialog.Handle(Unit.Default))
             {

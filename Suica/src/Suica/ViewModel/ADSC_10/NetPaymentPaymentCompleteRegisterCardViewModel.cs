@@ -131,7 +131,7 @@ namespace Suica.ViewModel.ADSC_10
             // Storing the settlement ID runs with a modal shown, so the user cannot press the
             // buttons again while it is in progress.
             var result = await _backgroundTaskService.ExecuteBackGroundTask(
-                async token => await bto(token),
+                async token => await SetSettlementIDAsync(token),
                 showIndicator: true);
 
             // The user leaves for the merchant page only when storing the settlement ID succeeds.
@@ -258,7 +258,7 @@ namespace Suica.ViewModel.ADSC_10
             }
         }
 
-        private async Task<BusinessResultCode> bto(System.Threading.CancellationToken token)
+        private async Task<BusinessResultCode> SetSettlementIDAsync(System.Threading.CancellationToken token)
         {
             var result = await _memberStoreService.SetSettlementIDAsync(
                 SSSResultProcessCard.IDm,
