@@ -175,18 +175,13 @@ namespace Suica.Model.ApplicationPreferences
         /// <param name="list"></param>
         void SetPreferenceList<T>(string key, PreferenceList<T> list);
 
-        //MODELCHG-1237-----
-
         /// <summary>
         /// モデル変更案内画面 表示フラグ
         /// </summary>
         bool IsModelChangeAnnounceEntering { get; set; }
-        //------MODELCHG-1237
 
-        //MODELCHG-1444-----
         // 鉄道会社用 初回登録済みかどうか
         bool IsFirstEnteringAfterEvdenex { get; set; }
-        //------MODELCHG-1444
     }
 
 }

@@ -35,7 +35,6 @@ namespace Suica.Model.ApplicationStates
 
     }
 
-    //------MODELCHG-1444
     public interface IAppStateService
     {
         /// <summary>
@@ -262,9 +261,7 @@ namespace Suica.Model.ApplicationStates
         /// </summary>
         /// <value>The error stream.</value>
         Subject<ErrorReason> ErrorStream { get; }
-        //------MODELCHG-1450
 
-        //------MODELCHG-1225	
         /// <summary>
         /// グループユーザ番号設定
         /// </summary>
@@ -276,8 +273,7 @@ namespace Suica.Model.ApplicationStates
         /// カード会員情報削除・移行結果画面（情報有効期限経過）からの遷移判別用情報設定
         /// </summary>
         /// <param name="sourceFlag"></param>
-        void SetScreenTranslationSource(bool sourceFlag); // MODELCHG-1397
-        //------MODELCHG-1225
+        void SetScreenTranslationSource(bool sourceFlag);
 
         Task GetSuicaCardInfoAsync(bool isReadChip = true);
 
@@ -288,9 +284,7 @@ namespace Suica.Model.ApplicationStates
         /// </summary>
         Task GetSuicaCardInfoAsync(IList<GetSuicaCardInfoRequest.eTarget> targets);
 
-        //MODELCHG-1469-----
         Task GetSuicaCardFaceInfoImpl();
-        //-----MODELCHG-1469
 
         /// <summary>
         /// サーバーで更新された配信コンテンツ（駅マスタ・表示文言・おしらせ・カード面画像）をダウンロードする
@@ -303,7 +297,6 @@ namespace Suica.Model.ApplicationStates
         /// </summary>
         /// <returns></returns>
         Task GetNotMembersSuicaCardInfoAsync(bool isReadChip = true);
-        //------MODELCHG-1423
 
         /// <summary>
         /// アプリ起動開始情報取得

@@ -19,7 +19,7 @@ namespace Suica.Model.CommuterPassPurchase
 		IObservable<PassType?> CommuterPassType { get; }
 		ReplaySubject<string> DepartureStation1 { get; }
 
-		//INTOUCH-17987 電子定期券継続購入でお届け先にお客様がいなかった場合に継続購入可能区域を表示させる
+		// 電子定期券継続購入でお届け先にお客様がいなかった場合に継続購入可能区域を表示させる
 		IObservable<string> RoutedStationSummaryDisplay { get; }
 
 		ReplaySubject<string> ArrivalStation1 { get; }

@@ -54,7 +54,7 @@ namespace MFCBindingLibrary.Services
                     // without an SE identifier.
                     if (string.IsNullOrEmpty(seInfoCallback.SeId))
                     {
-                        // [MFC-1558] FelicaError SeInfoの場合にもログにエラーコードを出力する
+                        // FelicaError SeInfoの場合にもログにエラーコードを出力する
                         throw new MfiException($"Invalid SeId:{seInfoCallback.SeId}",
                             new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                     MobileFelicaCardEnums.InternalReasonCode.SEU_GET_SEINFO_ERROR));
@@ -92,7 +92,7 @@ namespace MFCBindingLibrary.Services
                     // assigns a value.
                     if (callback.MfServiceStatus == null)
                     {
-                        // [MFC-1558] FelicaError IdentifyServiceの場合にもログにエラーコードを出力する
+                        // FelicaError IdentifyServiceの場合にもログにエラーコードを出力する
                         throw new MfiException($"Invalid MfServiceStatus",
                             new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                     MobileFelicaCardEnums.InternalReasonCode.SEU_INDENTIFY_SERVICE_ERROR));
@@ -124,7 +124,7 @@ namespace MFCBindingLibrary.Services
                 // from a null array.
                 if (IDm == null || IDm.Length == 0)
                 {
-                    // [MFC-1558] FelicaError IDmの場合にもログにエラーコードを出力する
+                    // FelicaError IDmの場合にもログにエラーコードを出力する
                     throw new MfiException($"Invalid idm value:{IDm}",
                         new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                     MobileFelicaCardEnums.InternalReasonCode.SEU_GET_IDM_ERROR));
@@ -161,7 +161,7 @@ namespace MFCBindingLibrary.Services
                 var IDm = getIdmCallback.Idm;
                 if (IDm == null || IDm.Length == 0)
                 {
-                    // [MFC-1558] FelicaError IDmの場合にもログにエラーコードを出力する
+                    // FelicaError IDmの場合にもログにエラーコードを出力する
                     throw new MfiException($"Invalid idm value:{IDm}",
                         new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                     MobileFelicaCardEnums.InternalReasonCode.SEU_GET_IDM_ERROR));
@@ -1047,8 +1047,8 @@ namespace MFCBindingLibrary.Services
                     }
                     catch (MfiException mfiException)
                     {
-                        // [MFC-1263] (MB-KD) ミッション終了に失敗の場合の対応(カードリスト取得)
-                        // [MFC-1496] ETag不整合エラー対応
+                        // (MB-KD) ミッション終了に失敗の場合の対応(カードリスト取得)
+                        // ETag不整合エラー対応
                         // カード数上限エラーは、AddNewCardで対応するのでここではスルー。それ以外は例外を返す
                         int reasonCode = mfiException.MfiError.ReasonCode;
                         OutputLog($"GetCardList - Error - [{reasonCode}] ReasonCode");

@@ -89,7 +89,7 @@ namespace MFCBindingLibrary.Services
                 // without an SE identifier.
                 if (string.IsNullOrEmpty(seInfo?.SeId))
                 {
-                    // [MFC-1558] FelicaError SeInfoの場合にもログにエラーコードを出力する
+                    // FelicaError SeInfoの場合にもログにエラーコードを出力する
                     throw new MfiException($"Invalid SeId:{seInfo?.SeId}",
                         new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                 MobileFelicaCardEnums.InternalReasonCode.SEU_GET_SEINFO_ERROR));
@@ -121,7 +121,7 @@ namespace MFCBindingLibrary.Services
 
                 if (string.IsNullOrEmpty(IDm))
                 {
-                    // [MFC-1558] FelicaError IDmの場合にもログにエラーコードを出力する
+                    // FelicaError IDmの場合にもログにエラーコードを出力する
                     throw new MfiException($"Invalid idm value:{IDm}",
                         new MfiError(MobileFelicaCardEnums.ErrorCategory.ERROR_CATEGORY_INTERNAL,
                                     MobileFelicaCardEnums.InternalReasonCode.SEU_GET_IDM_ERROR));

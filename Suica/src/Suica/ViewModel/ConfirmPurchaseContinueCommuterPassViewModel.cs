@@ -132,7 +132,6 @@ namespace Suica.ViewModel
             }
         }
 
-        // #2123 コールバックメソッドを追加 --- START --- 
         #region コールバックメソッド
 
         /// <summary>
@@ -152,7 +151,6 @@ namespace Suica.ViewModel
         }
 
         #endregion
-        // #2123 コールバックメソッドを追加 --- END ---
 
         /// <summary>
         /// 購入完了のコールバックメソッド

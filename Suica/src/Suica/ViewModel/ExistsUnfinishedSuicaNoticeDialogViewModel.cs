@@ -16,7 +16,7 @@ namespace Suica.ViewModel
 
         // ========== Proxy field ==========
 
-        //MSMFC-5498 チャージされたら、、失敗した時の値が表示されていた为、此プロパティを入れます
+        // チャージされたら、、失敗した時の値が表示されていた为、此プロパティを入れます
         string _targetCardRemainingBalanceText;
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Suica.ViewModel
             // to the card info does not update this text.
             _suicaCardFaceInfo = suicaCardFaceInfo;
 
-            //MSMFC-5498 チャージされたら、、失敗した時の値が表示されていたを修正します。
+            // チャージされたら、、失敗した時の値が表示されていたを修正します。
             TargetCardRemainingBalanceText = _suicaCardFaceInfo.ChargedBalance.ToString("#,0");
             
             //完了ボタンのイベント処理を宣言。

@@ -117,7 +117,7 @@ namespace Suica.ViewModel
                 {
                     await this.ExecuteBackGroundTask(async cancellationToken =>
                     {
-                        // [MOBILEAPPG-577]次年度定期券を購入後は購入アプリを起動する導線としないので処理終了
+                        // 次年度定期券を購入後は購入アプリを起動する導線としないので処理終了
                         await InitCommuterPassConditionImpl();
                         // Once the next-year pass is already confirmed, fare info is not fetched
                         // and no transition follows.
