@@ -6,6 +6,7 @@ using Suica.Model.ApplicationStates;
 using MobileSuicaNGAPI.API.NAIQCI;
 using Suica.Model.ApplicationPreferences;
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
 using MobileSuicaNGAPI.API.NAVASP;
 using MobileSuicaNGAPI.API.AACMSI;
 using MobileSuicaNGAPI.API.NACMSB;
@@ -156,7 +157,7 @@ namespace Suica.Model.LaunchApplication
                 {
                     // Only cards in status 1 or 0 are reported. If none qualify, the request
                     // carries no cards.
-                    if (pass.CardInfo.CardStatus == 1 || pass.CardInfo.CardStatus == 0) //1:認証済み 0:認証前
+                    if (pass.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE || pass.CardInfo.CardStatus == MfCardStatus.STATUS_IN_PROCESS) //1:認証済み 0:認証前
                     {
                         // リクエストにカード情報すべてを設定する
                         request.AddCard(pass.GetIDm(), pass.GetCid());
@@ -285,7 +286,7 @@ namespace Suica.Model.LaunchApplication
             {
                 foreach (var pass in _appStateService.SuicaCardInfoList)
                 {
-                    if (pass.CardInfo.CardStatus == 1 || pass.CardInfo.CardStatus == 0) //1:認証済み 0:認証前
+                    if (pass.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE || pass.CardInfo.CardStatus == MfCardStatus.STATUS_IN_PROCESS) //1:認証済み 0:認証前
                     {
                         request.AddCard(pass.GetIDm(), pass.GetCid());
                     }
@@ -460,7 +461,7 @@ namespace Suica.Model.LaunchApplication
                         {
                             // Only authenticated cards count. The IDm comes from CardList by
                             // matching Cid, and Closed cards are skipped.
-                            if (pass.CardInfo.CardStatus == 1) //1:認証済み
+                            if (pass.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE) //1:認証済み
                             {
                                 var idm = _appStateService.CardList.FirstOrDefault(c => c.Cid == pass.CardInfo.Cid && c.CardCondition != GetSuicaCardInfoResponse.eCardCondition.quit)?.IDm;
                                 if (idm != null)
@@ -495,7 +496,7 @@ namespace Suica.Model.LaunchApplication
             request.SetArticlesInformation(articlesId, updateDate);
             // At least one card in status 1 or 0 must exist. Otherwise idmCardInfo is null and the
             // next line throws.
-            var idmCardInfo = _appStateService.SuicaCardInfoList.FirstOrDefault(c => c.CardInfo.CardStatus == 1 || c.CardInfo.CardStatus == 0); //1:認証済み,0:認証前
+            var idmCardInfo = _appStateService.SuicaCardInfoList.FirstOrDefault(c => c.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE || c.CardInfo.CardStatus == MfCardStatus.STATUS_IN_PROCESS); //1:認証済み,0:認証前
             request.AddCard(idmCardInfo.GetIDm(), idmCardInfo.GetCid());
             await _webAPI.UpdateAgreementAsync(request);
             Logger.Debug("*** UpdateAgreementToken - End");

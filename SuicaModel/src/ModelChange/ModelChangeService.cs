@@ -1,4 +1,5 @@
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
 using MobileSuicaNGAPI.API.NAKALG;
 using MobileSuicaNGAPI.API.NAKAMD;
 using MobileSuicaNGAPI.API.NATEST;
@@ -311,8 +312,8 @@ namespace Suica.Model.ModelChange
                 _appStateService.CardList?.ToList().ForEach(card =>
                 {
                     var suicaCard = _appStateService.SuicaCardInfoList?.FirstOrDefault(chipCard => chipCard.GetIDm() == card.IDm && chipCard.GetCid() == card.Cid);
-                    if(suicaCard?.CardInfo?.CardStatus == 1
-                    || suicaCard?.CardInfo?.CardStatus == 0)
+                    if(suicaCard?.CardInfo?.CardStatus == MfCardStatus.STATUS_ACTIVE
+                    || suicaCard?.CardInfo?.CardStatus == MfCardStatus.STATUS_IN_PROCESS)
                     {
                         // A card without its own group user number falls back to the one held in
                         // app state.

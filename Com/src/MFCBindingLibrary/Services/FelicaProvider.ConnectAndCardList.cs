@@ -11,6 +11,7 @@ using Com.Torvaria.Mfc;
 using MFCBindingLibrary.Utilities;
 using MFCCommonLibrary.Exceptions;
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
 
 namespace MFCBindingLibrary.Services
 {
@@ -150,7 +151,7 @@ namespace MFCBindingLibrary.Services
             var cardList    = await GetCardListCacheAsync(false);
             // Only cards whose CardStatus is 0 or 1 are kept. For example, statuses [0, 2, 1] keep
             // the first and the third card.
-            var cancelCards = cardList?.FindAll(card => card.CardInfo.CardStatus == 1 || card.CardInfo.CardStatus == 0);
+            var cancelCards = cardList?.FindAll(card => card.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE || card.CardInfo.CardStatus == MfCardStatus.STATUS_IN_PROCESS);
             OutputCardListLog(cancelCards);
             // ServiceId is taken from the first kept card. It becomes null when the list is null
             // or no card matches, so a value from an earlier call is always overwritten.

@@ -1,3 +1,4 @@
+using MFCCommonLibrary.Models;
 using MobileSuicaNGAPI.API.NAIQCI;
 using ReactiveUI;
 
@@ -72,7 +73,7 @@ public class DisabledCardFaceViewModel : SuicaBaseViewModel
     /// </summary>
     private string GetDisabledReason(GetSuicaCardInfoResponse.eCardCondition condition, int cardStatus, bool negaState)
     {
-        if (cardStatus == 0) return _disableCause_inProcess;
+        if (cardStatus == MfCardStatus.STATUS_IN_PROCESS) return _disableCause_inProcess;
         
         if (negaState) return _disableCause_chipnega;
 

@@ -7,6 +7,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using MFCCommonLibrary.Interfaces;
+using MFCCommonLibrary.Models;
 using MobileSuicaNGAPI.API.NAIQCI;
 using MobileSuicaNGAPI.Client;
 using MobileSuicaNGAPI.Constants;
@@ -110,7 +111,7 @@ public partial class LoginViewModel : SuicaBaseViewModel
         {
             var cardName = "";
             var suicaCardInfo = _appStateService.SuicaCardInfoList.FirstOrDefault(sci =>
-                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == 1);
+                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE);
 
             if (suicaCardInfo is not null)
             {
@@ -139,7 +140,7 @@ public partial class LoginViewModel : SuicaBaseViewModel
         {
             var balance = 0m;
             var suicaCardInfo = _appStateService.SuicaCardInfoList.FirstOrDefault(sci =>
-                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == 1);
+                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE);
 
             if (suicaCardInfo is not null)
             {
@@ -168,7 +169,7 @@ public partial class LoginViewModel : SuicaBaseViewModel
         {
             var cardInfoConstants = new CardInfoConstants();
             var suicaCardInfo = _appStateService.SuicaCardInfoList.FirstOrDefault(sci =>
-                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == 1);
+                sci.CardInfo.CardPosition == 0 && sci.CardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE);
 
             return suicaCardInfo != null;
         }

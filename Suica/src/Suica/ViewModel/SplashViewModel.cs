@@ -350,7 +350,7 @@ namespace Suica.ViewModel
                         // state throws instead of going on.
                         if (this._launchAppService.LaunchViewParam.StartUpID == null)
                             throw new ArgumentException($"LaunchViewParam is null");
-                        if (this._launchAppService.LaunchViewParam.EvdeNexLinkState != 1)
+                        if (this._launchAppService.LaunchViewParam.EvdeNexLinkState != EvdeNexLinkStateKind.LinkCompleted)
                             throw new ArgumentException($"Unexpected EvdeNexLinkState: {this._launchAppService.LaunchViewParam.EvdeNexLinkState}");
 
                         // 再起動時に上書きされる前に起動パラメータをコピーしておく

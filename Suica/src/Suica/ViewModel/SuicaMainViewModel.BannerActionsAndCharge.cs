@@ -197,8 +197,9 @@ namespace Suica.ViewModel
         /// <summary>
         /// Rebuilds the banner list for the selected card. Runs off the main thread under
         /// _bannerInfoListLock, so the list is never rebuilt by two calls at once.
-        /// BannerNoMsg_Visibility ends as 0 when no card has banners, 1 when some card has banners
-        /// but none are shown for this one, and 2 when this card shows at least one.
+        /// BannerNoMsg_Visibility ends as ViewGone (0) when no card has banners, ViewInvisible (1) when
+        /// some card has banners but none are shown for this one, and ViewVisible (2) when this card
+        /// shows at least one.
         /// </summary>
         private async Task SummarizeDisplayBannersImpl()
         {
@@ -207,17 +208,17 @@ namespace Suica.ViewModel
                 lock (_bannerInfoListLock)
                 {
                     _displayBannerInfo.Clear();
-                    // Resets to state 1 with no flip before filtering, so stale banners from the
+                    // Resets to ViewInvisible with no flip before filtering, so stale banners from the
                     // previous card are not left visible while the new list is worked out.
-                    SetBannerViewState(1, false);
+                    SetBannerViewState(ViewInvisible, false);
 
                     // Checked across every card, not just the selected one. It decides between
-                    // state 1 and state 0 when the selected card ends up showing nothing.
+                    // ViewInvisible and ViewGone when the selected card ends up showing nothing.
                     var hasAnyBanner = CardList.Any(item => item.BannerList != null && item.BannerList.Count > 0);
                     var banners = CardList.FirstOrDefault(c => c.IDm == CurrentIDm && c.Cid == CurrentCid)?.BannerList;
                     if (banners == null || !banners.Any())
                     {
-                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        SetBannerViewState(hasAnyBanner ? ViewInvisible : ViewGone, false);
                         return;
                     }
 
@@ -228,9 +229,9 @@ namespace Suica.ViewModel
                     // Banners are shown only when card status is 1, the condition is Normal and
                     // the nega state is exactly false. A null from any of the three lookups also
                     // hides them.
-                    if (!(cardStatus == 1 && cardCondition == eCardCondition.available && negaState == false))
+                    if (!(cardStatus == MfCardStatus.STATUS_ACTIVE && cardCondition == eCardCondition.available && negaState == false))
                     {
-                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        SetBannerViewState(hasAnyBanner ? ViewInvisible : ViewGone, false);
                         return;
                     }
 
@@ -244,7 +245,7 @@ namespace Suica.ViewModel
                     })?.OrderBy(s => s.Order);
                     if (orderedBanners == null)
                     {
-                        SetBannerViewState(hasAnyBanner ? 1 : 0, false);
+                        SetBannerViewState(hasAnyBanner ? ViewInvisible : ViewGone, false);
                         return;
                     }
 
@@ -254,9 +255,9 @@ namespace Suica.ViewModel
                     }
 
                     // Flip is turned on only when more than one banner is shown. For example,
-                    // three shown banners give state 2 with flip, one gives state 2 without flip,
-                    // and none falls back to 1 or 0.
-                    SetBannerViewState(_displayBannerInfo.Any() ? 2 : hasAnyBanner ? 1 : 0, _displayBannerInfo.Count > 1);
+                    // three shown banners give ViewVisible with flip, one gives ViewVisible without
+                    // flip, and none falls back to ViewInvisible or ViewGone.
+                    SetBannerViewState(_displayBannerInfo.Any() ? ViewVisible : hasAnyBanner ? ViewInvisible : ViewGone, _displayBannerInfo.Count > 1);
                 }
             });
         }

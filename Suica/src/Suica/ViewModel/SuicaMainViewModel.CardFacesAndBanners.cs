@@ -45,7 +45,7 @@ namespace Suica.ViewModel{
                     // Status 1 is the value that also enables tickets, buttons and banners in the
                     // Update*Visibility methods, so the fallback makes an unknown card look
                     // active.
-                    var cancelStatus = _appStateService.SuicaCardInfoList.FirstOrDefault(status => status.CardInfo.Cid == card.Cid)?.CardInfo.CardStatus ?? 1;
+                    var cancelStatus = _appStateService.SuicaCardInfoList.FirstOrDefault(status => status.CardInfo.Cid == card.Cid)?.CardInfo.CardStatus ?? MfCardStatus.STATUS_ACTIVE;
                     bool isNegaState = _appStateService.SuicaPassProperties.FirstOrDefault(property => property.Cid == card.Cid)?.NegaState ?? false;
 
                     bool isDefault = false;
@@ -61,7 +61,7 @@ namespace Suica.ViewModel{
                     // Cards whose status is 2 or 3 are left out of the face list, so list
                     // positions do not match CardList positions; a card with no entry in
                     // SuicaCardInfoList falls back to status 1 and is shown.
-                    if (cancelStatus != 3 && cancelStatus != 2) 
+                    if (cancelStatus != MfCardStatus.STATUS_DELETED && cancelStatus != MfCardStatus.STATUS_LOST) 
                     {
                         _suicaCardFaceInfoList.Add(new SuicaCardFaceInfo(cardName: card.UserInfo?.Group?.SuicaCardName?.ReplaceBackSlashToYen() ?? "名称未設定のSuica",
                             chargedBalance: suicaPoint,
@@ -156,7 +156,7 @@ namespace Suica.ViewModel{
             // Only an active, normal, non-negative card in normal, sfDownload or
             // useDateRenew state switches to the bought/no-ticket panels; every other case
             // hides both.
-            if (selectedCardInfoShow.CardStatus == 1 && selectedCardInfoShow.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available 
+            if (selectedCardInfoShow.CardStatus == MfCardStatus.STATUS_ACTIVE && selectedCardInfoShow.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available 
                 && !selectedCardInfoShow.IsNegaState)
             {
                 if ((selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.normal || selectedCardInfoShow.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.sfDownload ||
@@ -193,7 +193,7 @@ namespace Suica.ViewModel{
                 return;
             }
 
-            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
+            if (selectedCardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
             && !selectedCardInfo.IsNegaState && selectedCardInfo.Unfinished == GetSuicaCardInfoResponse.eUnfinishedState.normal)
             {
                 BtCardStatus_Visibility = true;
@@ -217,7 +217,7 @@ namespace Suica.ViewModel{
                 return;
             }
 
-            if (selectedCardInfo.CardStatus == 1 && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
+            if (selectedCardInfo.CardStatus == MfCardStatus.STATUS_ACTIVE && selectedCardInfo.CardCondition == GetSuicaCardInfoResponse.eCardCondition.available
             && !selectedCardInfo.IsNegaState)
             {
                 BannerCardStatus_Visibility = true;

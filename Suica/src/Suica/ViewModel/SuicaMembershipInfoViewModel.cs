@@ -146,7 +146,7 @@ namespace Suica.ViewModel
                     var lastFourDigits = (!string.IsNullOrEmpty(c.UserInfo?.CreditCard?.CardNumber) && c.UserInfo?.CreditCard?.CardType != null) ? "**** " + c.UserInfo.CreditCard.CardNumber : null;
                     var status = _appStateService.SuicaCardInfoList
                     .FirstOrDefault(status => status.CardInfo.Cid == c.Cid)
-                    ?.CardInfo.CardStatus ?? 1;
+                    ?.CardInfo.CardStatus ?? MfCardStatus.STATUS_ACTIVE;
 
                     // A missing SuicaPassProperties entry counts as not in the nega state.
                     bool isNegaState = _appStateService.SuicaPassProperties.FirstOrDefault(property => property.Cid == c.Cid)?.NegaState ?? false;
@@ -506,7 +506,7 @@ namespace Suica.ViewModel
             // State 0 shows the password dialog here and then refreshes card info if it reports
             // success. States 1 to 3 go through the ChangePasswordClicked interaction to the
             // member info change. Any other value throws ArgumentException.
-            if(_launchAppService.LaunchViewParam.EvdeNexLinkState == 0) // 紐つけ未完了時のみ
+            if(_launchAppService.LaunchViewParam.EvdeNexLinkState == EEvdeNexLinkStates.NotCompletedEvdeNexLink) // 紐つけ未完了時のみ
             {
                 bool resultChg = await ShowUpdatePasswordDialogInteraction.Handle(Unit.Default);
                 if (resultChg)
@@ -521,7 +521,7 @@ namespace Suica.ViewModel
                 return ;
             }
 
-            if (_launchAppService.LaunchViewParam.EvdeNexLinkState == 1 || _launchAppService.LaunchViewParam.EvdeNexLinkState == 2 || _launchAppService.LaunchViewParam.EvdeNexLinkState == 3)
+            if (_launchAppService.LaunchViewParam.EvdeNexLinkState == EvdeNexLinkStateKind.LinkCompleted || _launchAppService.LaunchViewParam.EvdeNexLinkState == EvdeNexLinkStateKind.LinkProcess || _launchAppService.LaunchViewParam.EvdeNexLinkState == EvdeNexLinkStateKind.LinkProcessAllocate)
             {
                 bool resultChg = await ChangePasswordClicked.Handle(Unit.Default);
                 if (resultChg)

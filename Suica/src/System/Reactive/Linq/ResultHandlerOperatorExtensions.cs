@@ -24,8 +24,8 @@ public static class ResultHandlerOperatorExtensions
     {
         switch (result)
         {
-            // Zero is the success value; it is compared as a literal, not as a named member.
-            case 0:
+            // Succeeded (zero) is the success value.
+            case BusinessResultCode.Succeeded:
                 //成功
                 break;
             case BusinessResultCode.Unknown:
