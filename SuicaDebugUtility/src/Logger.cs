@@ -35,8 +35,7 @@ namespace Suica.Debug.Utility
 
         private static string BuildFileName()
         {
-            string result = DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".txt";
-            return result;
+            return DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".txt";
         }
 
         public static void Shutdown()

@@ -25,9 +25,7 @@ namespace Suica.Model.Encryption
 
 			using (var csp = new RSACryptoServiceProvider())
 			{
-				var sessionId = Convert.ToBase64String(csp.Encrypt(v, RSAEncryptionPadding.OaepSHA1));
-
-				return sessionId;
+				return Convert.ToBase64String(csp.Encrypt(v, RSAEncryptionPadding.OaepSHA1));
 			}
 		}
 

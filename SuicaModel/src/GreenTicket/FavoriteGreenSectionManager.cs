@@ -169,9 +169,7 @@ namespace Suica.Model.GreenTicket
             string idm = await CurrentSuicaCardIdm.GetValueOrDefault(1500);
             string currentCid = await CurrentSuicaCardCid.GetValueOrDefault(1500);
             request.AddCard(idm, currentCid, departureStation, arrivalStation);
-            var result = await _webApi.RegistFavoriteSectionAsync(request);
-
-            return result;
+            return await _webApi.RegistFavoriteSectionAsync(request);
         }
 
         public async Task<bool> DeleteFavoriteSectionAsync(List<DeleteFavoriteSectionRequest.FavoriteSection> favoriteSections)

@@ -76,8 +76,7 @@ namespace Suica.Model.GreenTicket
                 }
             }
 
-            var code = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
-            return code;
+            return BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
         }
     }
 }

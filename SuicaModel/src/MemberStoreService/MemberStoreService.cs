@@ -153,8 +153,7 @@ namespace Suica.Model.MemberStoreService
             var request = new SetTransactionIDRequest();
             request.SetTransactionID(idm, cid, transactionID);
             var response = await _webApi.SetTransactionIDAsync(request);
-            BusinessResultCode result = BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
-            return result;
+            return BusinessResultCodeConverter.Convert(response?.Header?.ResultCode);
         }
 
         /// <summary>

@@ -175,9 +175,7 @@ namespace Suica.Model.NetPayment
                 settlementCard.SettlementID,
                 settlementCard.SfBalance
             );
-            var result = await _webAPI.RequestSfSettlementAsync(request);
-
-            return result;
+            return await _webAPI.RequestSfSettlementAsync(request);
         }
 
 
@@ -215,8 +213,7 @@ namespace Suica.Model.NetPayment
             request.AddCard(idm, cid, businessID);
             // Retries a fixed number of times with a fixed delay, both taken from
             // WebAccessConstants.
-            var response = await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
-            return response;
+            return await _webAPI.CheckSSSResultProcessWithRetryAsync(request, WebAccessConstants.CheckSSSResultRetryCount, WebAccessConstants.CheckSSSResultRetryTimeSpan);
         }
 
         /// <summary>

@@ -214,8 +214,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
             routeList,
             settlementInfo);
 
-        var response = await _webApi.RegistUserInfoTempProcessAsync(request);
-        return response;
+        return await _webApi.RegistUserInfoTempProcessAsync(request);
     }
 
     private async Task<bool> GetCardObservable(ISeInfo seInfo)
@@ -239,9 +238,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
         request.SetUserInfoTemp(_userNumberTemp);
         request.SetIssueData(seInfo.SeId!, seInfo.SepId!, seInfo.SeType!);
 
-        var response = await _webApi.GetCardAsync(request);
-
-        return response;
+        return await _webApi.GetCardAsync(request);
     }
 
     private async Task<bool> IssueNewCardObservable(
@@ -298,9 +295,7 @@ public class NewIssueCommuterPassService : INewIssueCommuterPassService
             request.SetPayload(cardNumber, otp, seType);
         }
 
-        var response = await _webApi.IssueNewCardAsync(request);
-
-        return response;
+        return await _webApi.IssueNewCardAsync(request);
     }
 
     private static RegistUserInfoTempProcessRequest.TicketFace ConvertTicketFace(GetPurchaseRefundPassInfoResponse.TicketFace ticketFace)

@@ -172,9 +172,7 @@ namespace Suica.Model.RegisterMembership
 			request.Header.BusinessType = "01";
 			request.SetConfirmCode(_oneTimeCode.Value, confirmCode);
 
-			var response = await _webAPI.CheckConfirmCodeAsync(request);
-
-			return response;
+			return await _webAPI.CheckConfirmCodeAsync(request);
 		}
 
 		private async Task<RegistUserInfoTempProcessResponse> CheckMailAddressImpl()
@@ -187,9 +185,7 @@ namespace Suica.Model.RegisterMembership
 			}
 			request.AddCard_21(mailAddress);
 
-			var response = await _webAPI.RegistUserInfoTempProcessAsync(request);
-
-			return response;
+			return await _webAPI.RegistUserInfoTempProcessAsync(request);
 		}
 
 		private async Task<RegistUserInfoTempProcessResponse> RequestRegisterUserInfoTempProcessAsync(

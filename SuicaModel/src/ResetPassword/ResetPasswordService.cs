@@ -254,8 +254,7 @@ namespace Suica.Model.ResetPassword
             var onetimekey = await _oneTimeKey.GetValueOrDefault(1500);
             request.SetOneTimeKey(onetimekey);
             
-            var loginResponse = await _webApi.LoginAsync(request);
-            return loginResponse;
+            return await _webApi.LoginAsync(request);
         }
 
         public async Task<BusinessResultCode> UpdatePasswordObservable()

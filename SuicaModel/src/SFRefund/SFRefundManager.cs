@@ -149,8 +149,7 @@ namespace Suica.Model.SFRefund
       }
       request.AddCard(currentIdm, currentCid, requestKey);
 
-      var ct = await _webApi.GetRepayInfoAsync(request);
-      return ct;
+      return await _webApi.GetRepayInfoAsync(request);
     }
 
     /// <summary>

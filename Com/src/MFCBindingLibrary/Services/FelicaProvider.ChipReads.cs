@@ -219,7 +219,7 @@ namespace MFCBindingLibrary.Services
                 // CID
                 Cid = cid,
                 //  交通料金残額（int）
-                TransitBalance = (decimal)amount,
+                TransitBalance = amount,
                 //  駅構内に入っているか（bool）
                 IsInStation = isEnter,
                 //  新幹線駅に入っているか（bool）
@@ -319,7 +319,7 @@ namespace MFCBindingLibrary.Services
                 //  CID（string）
                 Cid = cid,
                 //  交通料金残額（int）
-                TransitBalance = (decimal)transitBalance,
+                TransitBalance = transitBalance,
                 //  定期券チャージを許可するかのステータス（bool）
                 IsBalanceAllowedForCommute = isBalanceAllowedForCommute,
                 //  交通料金残額が不足しているときに通知するステータス（bool）

@@ -168,8 +168,7 @@ namespace MFCBindingLibrary.Services
             // Select(3) runs before the read, because the IDm is taken from the currently selected
             // target.
             await MfiUtil.Select(3);
-            var idm = await MfiUtil.GetSelectedIDm();
-            return idm;
+            return await MfiUtil.GetSelectedIDm();
         }
 
         /// <summary>
@@ -181,8 +180,7 @@ namespace MFCBindingLibrary.Services
             try
             {
                 await MfiUtil.Select(3);
-                var spStatus = await MfiUtil.GetSelectedIDm();
-                return spStatus;
+                return await MfiUtil.GetSelectedIDm();
             }
             catch (FelicaException ex)
             {

@@ -62,8 +62,7 @@ namespace MFCBindingLibrary.Services
             return Connect(Observable.FromAsync(async () =>
             {
                 // エラーハンドリングを行うため例外をスローします。
-                var checkResult = await GetFelicaVersionCheckResult(mfiLowestVersion);
-                return checkResult;
+                return await GetFelicaVersionCheckResult(mfiLowestVersion);
             }), METHOD_CMN_CHECKFELICAVERSION);
         }
 

@@ -552,9 +552,7 @@ namespace Suica.ViewModel
                     TdsrTransID = transId
                 };
             }
-            var result = await ExecuteBackGroundTask((cancellationToken) => ExecuteCharge(false, creditCard));
-
-            return result;
+            return await ExecuteBackGroundTask((cancellationToken) => ExecuteCharge(false, creditCard));
         }
       
 

@@ -123,8 +123,7 @@ public class InputReceiveGreenTicketSectionViewModel : SuicaBaseViewModel
             // read at click time, so switching cards afterwards does not affect this request.
             var currentIdm = await _appStateService.CurrentSuicaCardIdmSubject.GetValueOrDefault(1500);
             var currentCid = await _appStateService.CurrentSuicaCardCidSubject.GetValueOrDefault(1500);
-            var result = await _greenTicketPresentService.GetGreenTicketFare(currentIdm, currentCid);
-            return result;
+            return await _greenTicketPresentService.GetGreenTicketFare(currentIdm, currentCid);
         }
 
         var result = await ExecuteBackGroundTask(GetReceiveTicketFareInfo);

@@ -85,8 +85,7 @@ namespace Suica.ViewModel
         /// <returns></returns>
         private async Task<bool> GetImportableSuicaAsync(CancellationToken cancellationToken)
         {
-            bool ret = await _modelChangeService.GetImportableSuicaObservable();
-            return ret;
+            return await _modelChangeService.GetImportableSuicaObservable();
         }
     }
 }

@@ -91,16 +91,13 @@ namespace Suica.ViewModel
 
                 // The null-forgiving Values throw if period, start date or fare were never chosen;
                 // this screen assumes the earlier steps filled them in.
-                var result = await _continuePassPurchaseService.GetPurchasePassInfoWhenContinue(
+                return await _continuePassPurchaseService.GetPurchasePassInfoWhenContinue(
                     IDm, 
                     Cid, 
                     SelectedPeriod!.Value, 
                     UsingStartDate!.Value, 
                     SelectedFare!.Value, 
                     true);
-
-                return result;
-
             });
 
             // The confirmation transition is registered after the task returns whatever its result

@@ -59,12 +59,10 @@ namespace Suica.ViewModel
                 // Agreement is set before the request, so it stays true even if the request fails.
                 _commuterPassPurchaseService.IsAgreementOffpeak.OnNext(true);
 
-                var purchasePassInfoResponse = await _commuterPassPurchaseService.GetPurchasePassInfo(
+                return await _commuterPassPurchaseService.GetPurchasePassInfo(
                     PurchaseBusinessType,
                     _passRouteInfo.Value,
                     true);
-
-                return purchasePassInfoResponse;
             }, true);
 
             // The callback is registered whatever the background task returned, unlike the

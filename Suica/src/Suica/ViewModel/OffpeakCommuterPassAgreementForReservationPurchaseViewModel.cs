@@ -97,13 +97,12 @@ namespace Suica.ViewModel
             {
                 // The section-change and transition flags are passed through unchanged; the
                 // trailing true matches the agreement just recorded.
-                var response = await _reservationCommuterPassService.GetReservationTicketInfoAsync(
+                return await _reservationCommuterPassService.GetReservationTicketInfoAsync(
                     ReservationCardIDm,
                     ReservationCardCid,
                     ReservationChangeSectionFlag,
                     TransitionTreatFlag,
                     true);
-                return response;
             });
 
             // Registered whatever the response was; the callback itself does not look at the

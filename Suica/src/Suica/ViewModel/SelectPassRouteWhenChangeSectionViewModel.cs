@@ -178,8 +178,7 @@ public class SelectPassRouteWhenChangeSectionViewModel : SuicaBaseViewModel
         // the service, has already produced a value.
         if (SelectedRoute is not null)
         {
-            var temp = Routes.IndexOf(SelectedRoute);
-            RouteComponentListAdapter_SelectedPosition = temp + 1;
+            RouteComponentListAdapter_SelectedPosition = Routes.IndexOf(SelectedRoute) + 1;
         }
     }
 

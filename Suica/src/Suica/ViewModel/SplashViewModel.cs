@@ -827,8 +827,7 @@ namespace Suica.ViewModel
         private async Task<eFelicaVersionCheckResult> CheckFelicaVersionAsync(
             )
         {
-            var felicaVersionCheckResult = (await _felicaProvider.CheckFelicaVersion(this._appProperties.MfiLowestVersion)).Result;
-            return felicaVersionCheckResult;
+            return (await _felicaProvider.CheckFelicaVersion(this._appProperties.MfiLowestVersion)).Result;
         }
 
         private void ToFelicaClientUpdate()

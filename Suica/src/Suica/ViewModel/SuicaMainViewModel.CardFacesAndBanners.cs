@@ -168,8 +168,8 @@ namespace Suica.ViewModel{
 
             if (!alwaysShowing)
             {
-                ClBoughtTicket_Visibility = hasTicket ? true : false;
-                ClNoTicket_Visibility = hasTicket ? false : true;
+                ClBoughtTicket_Visibility = hasTicket;
+                ClNoTicket_Visibility = !hasTicket;
             }
             else
             {

@@ -153,7 +153,7 @@ namespace Suica.ViewModel
                 return;
             }
 
-            var changeMembershipService = _topMenuSessionProvider.GetChangeMembershipService(true);
+            _topMenuSessionProvider.GetChangeMembershipService(true);
             await ExecuteBackGroundTask(token => GetMenbershipInfoAsync(), "");
         }
 

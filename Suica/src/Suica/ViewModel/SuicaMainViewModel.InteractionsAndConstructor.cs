@@ -390,9 +390,7 @@ namespace Suica.ViewModel
             // SFUseHistoryError.
             _response = await ExecuteBackGroundTask(async cancellationToken =>
             {
-                var response = await service.ProcessStoredFareHistory(CurrentIDm, CurrentCid);
-
-                return response;
+                return await service.ProcessStoredFareHistory(CurrentIDm, CurrentCid);
             });
 
 

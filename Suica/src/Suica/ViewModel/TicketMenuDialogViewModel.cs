@@ -151,8 +151,7 @@ namespace Suica.ViewModel
 			{
 				// Reads the card IDs at click time, so they are whatever the app-state subjects
 				// last pushed, possibly still unset.
-				var res = await commuterTicketInfoService.GetPassMenuObservable(this.CurrentIDm, CurrentCid);
-				return res;
+				return await commuterTicketInfoService.GetPassMenuObservable(this.CurrentIDm, CurrentCid);
 			}));
 
 			// False from the pass-menu fetch keeps the user on this dialog.
@@ -166,8 +165,7 @@ namespace Suica.ViewModel
 			// EventTicketのメニュー情報を取得する
 			bool result = await ExecuteBackGroundTask((async (cancellationToken) =>
 			{
-				var res = await _eventTicketService.GetEventMenuInfo();
-				return res;
+				return await _eventTicketService.GetEventMenuInfo();
 			}));
 			if (!result) return;
 			// 背景タスク内でdisposableを扱うとうまくいかないため、callback経由でページ遷移を行う

@@ -125,7 +125,7 @@ public class JsonWallet
         var propertyInfo = new CardProperty
         {
             Cid = cid,
-            TransitBalance = (decimal)amount,
+            TransitBalance = amount,
             IsInStation = false,
             IsInBulletTrainStation = false,
             IsGreenCarTicketUsed = false,
@@ -157,8 +157,7 @@ public class JsonWallet
 
         // A card already in the list with the same cid is replaced in place, not added a second
         // time.
-        var result = await AddCardAsync(cardInfo);
-        return result;
+        return await AddCardAsync(cardInfo);
     }
 
     public async Task<Card?> UpdateBalanceAsync(string cid, int balance)
@@ -170,7 +169,7 @@ public class JsonWallet
         {
             // The int becomes a decimal exactly, so 1500 is stored as 1500M. The change stays in
             // memory until SaveAsync runs.
-            exist.Property.TransitBalance = (decimal)balance;
+            exist.Property.TransitBalance = balance;
         }
         return exist;
     }

@@ -260,12 +260,10 @@ namespace Suica.ViewModel.ADSC_10
 
         private async Task<BusinessResultCode> SetSettlementIDAsync(System.Threading.CancellationToken token)
         {
-            var result = await _memberStoreService.SetSettlementIDAsync(
+            return await _memberStoreService.SetSettlementIDAsync(
                 SSSResultProcessCard.IDm,
                 SSSResultProcessCard.Cid,
                 SSSResultProcessCard?.SfSettlementCompleteInfo?.SettlementID ?? 0);
-
-            return result;
         }
     }
 }

@@ -95,8 +95,7 @@ public class ViewExpressApplicationInputPinViewModel : SuicaBaseViewModel
         {
             // The shuffled value picks which label text this box shows. The same rule applies to
             // the other three boxes.
-            var view = _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[0]);
-            return view;
+            return _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[0]);
         }
     }
 
@@ -107,8 +106,7 @@ public class ViewExpressApplicationInputPinViewModel : SuicaBaseViewModel
     {
         get
         {
-            var view = _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[1]);
-            return view;
+            return _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[1]);
         }
     }
     /// <summary>
@@ -118,8 +116,7 @@ public class ViewExpressApplicationInputPinViewModel : SuicaBaseViewModel
     {
         get
         {
-            var view = _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[2]);
-            return view;
+            return _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[2]);
         }
     }
 
@@ -130,8 +127,7 @@ public class ViewExpressApplicationInputPinViewModel : SuicaBaseViewModel
     {
         get
         {
-            var view = _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[3]);
-            return view;
+            return _textResourceProvider.GetTextResourceById("ADSC-1007-02", "descriptionText", _randomCodeList[3]);
         }
     }
 

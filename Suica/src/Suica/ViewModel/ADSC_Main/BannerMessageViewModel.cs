@@ -867,8 +867,7 @@ namespace Suica.ViewModel.ADSC_Main
         {
             await ExecuteBackGroundTask(async (cancellationToken) =>
             {
-                var result1 = await _eventTicketService.GetEventMenuInfo();
-                return result1;
+                return await _eventTicketService.GetEventMenuInfo();
             });
 
             RegisterCallBack(() =>
