@@ -5,7 +5,7 @@ namespace Suica.Model.Entities
     /// </summary>
     public class CreditCardEntity : ICreditCardEntity
     {
-        public int CreditCardNumber { get; set; }
+        public string CreditCardNumber { get; set; }
 
         public CreditCardBrand Brand { get; set; }
     }

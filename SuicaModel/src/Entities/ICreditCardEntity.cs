@@ -17,7 +17,7 @@ namespace Suica.Model.Entities
     public interface ICreditCardEntity
     {
         //カード番号
-        int CreditCardNumber { get; set; }
+        string CreditCardNumber { get; set; }
 
         //カードブランド
         CreditCardBrand Brand { get; set; }

@@ -95,12 +95,12 @@ namespace Suica.Model.MembershipMenuSelectedSuicaCard
             request.SetCardFaceInformation(selectedCampaignCode);
 
             // バックエンド顔変更データ選択情報更新
-            await _webAPI.UpdateCardFaceAsync(request);
+            var response = await _webAPI.UpdateCardFaceAsync(request);
+            // An error result code throws, so the caller shows no change confirmation.
+            WebApiUtil.ThrowIfError(response?.Header);
             // The card tab shows the design from the cards read again.
             await _appStateService.GetSuicaCardInfoAsync(false);
 
-            // This is reached whatever the server returned, because the response is not read.
-            // Callers get no result code from this method.
             Logger.Debug("*** UpdateCradFaceSelectInfo - End");
         }
     }

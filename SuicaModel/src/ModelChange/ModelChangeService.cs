@@ -409,7 +409,7 @@ namespace Suica.Model.ModelChange
                     suica.IDm,
                     suica.Cid,
                     suica.UserInfo.UserNumber!.Value,
-                    _appStateService.GroupUserNumber,
+                    _appStateService.HasGroupUserNumber ? _appStateService.GroupUserNumber : null,
                     suica.UserInfo.Group.Optimist,
                     suica.ModelChangeInfo.FirstTimeFlg!.Value,
                     suica.ModelChangeInfo.CardStatusCode.ToString().TrimStart('_'),

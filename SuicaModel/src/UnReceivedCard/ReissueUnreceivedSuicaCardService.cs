@@ -62,7 +62,7 @@ namespace Suica.Model.UnReceivedCard
                     card.IDm,
                     card.Cid,
                     card.UserInfo?.UserNumber ?? 0,
-                    _appStateService.GroupUserNumber,
+                    _appStateService.HasGroupUserNumber ? _appStateService.GroupUserNumber : null,
                     card.UserInfo?.Group?.Optimist,
                     card.ModelChangeInfo?.FirstTimeFlg ?? false,
                     card.ModelChangeInfo?.CardStatusCode?.ToString().TrimStart('_'),

@@ -1009,7 +1009,7 @@ namespace MFCBindingLibrary.Services
         {
             return Observable.FromAsync(async () =>
             {
-                CheckFelicaVersion(MFI_LOWEST_VERSION_DEFAULT).FirstAsync();
+                await CheckFelicaVersion(MFI_LOWEST_VERSION_DEFAULT).FirstAsync();
 
                 string idm = await GetIDm().FirstAsync();
                 OutputLog($"idm:{idm}");

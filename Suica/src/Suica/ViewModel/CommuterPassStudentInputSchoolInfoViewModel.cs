@@ -409,8 +409,8 @@ namespace Suica.ViewModel
         private async Task FooterButton_ClickImpl()
         {
             // Each call either arms its flag or validates. A field never focused before has only
-            // its flag armed here, so its result stays non-Success and the submit stops on the
-            // first press.
+            // its flag armed here, so its result keeps its starting value, Success, and the
+            // submit goes on.
             SchoolNameValidationCheckImp();
             SchoolAddressValidationCheckImp();
             SchoolNearestStationValidationCheckImp();

@@ -388,9 +388,9 @@ namespace Suica.ViewModel
             {
                 // 回収依頼
                 var requestRecoveryProcessResponse = await recoveryService.RequestRecoveryProcessAsync(CurrentIDm, CurrentCid);
-                // Unlike the unlock path, only a missing header counts as failure here; the
-                // header's success code is not checked before the card list is read.
-                if (requestRecoveryProcessResponse?.Header == null)
+                // A missing header or an error result code returns false before the card list is
+                // read.
+                if (!WebApiUtil.Succeeded(requestRecoveryProcessResponse?.Header))
                     return false;
 
                 var card = requestRecoveryProcessResponse.CardList?.FirstOrDefault(c => c.Cid == CurrentCid && c.IDm == CurrentIDm);

@@ -570,8 +570,9 @@ namespace Suica.ViewModel
 
                 // ログアウトURLを取得する
                 var suica = CardList.FirstOrDefault();
-                // The logout URL is requested with the IDm of the first card in CardList.
-                string url = _evdenexService.RequestCommonIdLogoutURL(suica.IDm);
+                // The logout URL is requested with the IDm of the first card in CardList, or none
+                // when the list is empty.
+                string url = _evdenexService.RequestCommonIdLogoutURL(suica?.IDm);
 
                 await LaunchGoogleCustomTabs.Handle(url);
                 return;

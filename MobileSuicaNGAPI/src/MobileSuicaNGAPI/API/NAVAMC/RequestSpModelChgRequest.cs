@@ -34,11 +34,11 @@ namespace MobileSuicaNGAPI.API.NAVAMC
         /// <param name="firstTimeFlg">カード子番号をまだ取得していないか</param>
         /// <param name="cardStatusCode">カード発行ステータスコード</param>
         /// <param name="selectionCardFlg">選択したカードかのフラグ</param>
-        public void AddCard(string idm, string cid, int userNumber, int groupUserNumber, string optimist, bool firstTimeFlg, string cardStatusCode, bool selectionCardFlg)
+        public void AddCard(string idm, string cid, int userNumber, int? groupUserNumber, string optimist, bool firstTimeFlg, string cardStatusCode, bool selectionCardFlg)
         {
             // Nested anonymous objects fix the JSON shape; property names here become the wire
-            // keys, and int and bool values are always emitted, while null strings are dropped by
-            // NullValueHandling.Ignore.
+            // keys, and int and bool values are always emitted, while nulls (a string, or the
+            // group user number of an owner in no group) are dropped by NullValueHandling.Ignore.
             _cardList.Add(new
             {
                 idm = idm,
